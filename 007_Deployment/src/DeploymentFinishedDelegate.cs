@@ -1,0 +1,7 @@
+namespace Deployment
+{
+    /// <summary>
+    /// Raised with the task that finished.
+    /// </summary>
+    internal delegate void DeploymentFinishedDelegate(DeploymentTask task);
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Remote //UIStatusMonitorInterface.cs
+{
+    [Serializable]
+    public struct TransferAction
+    {
+        public string protocolName;
+        public object data;
+    }
+}

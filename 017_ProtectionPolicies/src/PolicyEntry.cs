@@ -1,0 +1,12 @@
+namespace ProtectionPolicies
+{
+	class PolicyEntry
+	{
+		public string PolicyGuid;
+		public string Description;
+
+		public PolicyEntry()
+		{
+		}
+	}
+}
