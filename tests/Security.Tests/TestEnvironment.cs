@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// Puts crmiini.xml beside the test assemblies, naming a fresh temporary data and log folder,
+    /// the way the programs find their own install folder.
+    /// </summary>
+    internal static class TestEnvironment
+    {
+        public static readonly string BinDir = Path.GetDirectoryName(typeof(TestEnvironment).Assembly.Location);
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "esec-tests-" + Guid.NewGuid().ToString("N"));
+        public static readonly string DataDir = Path.Combine(Root, "Data") + Path.DirectorySeparatorChar;
+        public static readonly string LogDir = Path.Combine(Root, "Logs") + Path.DirectorySeparatorChar;
+
+        static TestEnvironment()
+        {
+            Directory.CreateDirectory(DataDir);
+            Directory.CreateDirectory(LogDir);
+            File.WriteAllText(Path.Combine(BinDir, "crmiini.xml"),
+                "<Settings><Configuration section=\"CRMI\">" +
+                "<DataDir>" + DataDir + "</DataDir><LogDir>" + LogDir + "</LogDir><Path>" + BinDir + Path.DirectorySeparatorChar + "</Path>" +
+                "<Build>100</Build><AgentBuild>100</AgentBuild><LanguageID>1033</LanguageID><RegistryPath>SOFTWARE\\Security</RegistryPath>" +
+                "</Configuration></Settings>");
+        }
+
+        /// <summary>touches the static constructor before a test uses the product's classes</summary>
+        public static void Ensure() { }
+    }
+}
