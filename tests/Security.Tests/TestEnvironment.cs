@@ -16,13 +16,25 @@ namespace Security.Tests
 
         static TestEnvironment()
         {
-            Directory.CreateDirectory(DataDir);
             Directory.CreateDirectory(LogDir);
+            CopyFolder(Path.Combine(BinDir, "Data"), DataDir);
             File.WriteAllText(Path.Combine(BinDir, "crmiini.xml"),
                 "<Settings><Configuration section=\"CRMI\">" +
                 "<DataDir>" + DataDir + "</DataDir><LogDir>" + LogDir + "</LogDir><Path>" + BinDir + Path.DirectorySeparatorChar + "</Path>" +
                 "<Build>100</Build><AgentBuild>100</AgentBuild><LanguageID>1033</LanguageID><RegistryPath>SOFTWARE\\Security</RegistryPath>" +
                 "</Configuration></Settings>");
+        }
+
+        /// <summary>copies a folder of default data with its sub-folders</summary>
+        public static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            if (!Directory.Exists(from))
+                return;
+            foreach (string file in Directory.GetFiles(from))
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+            foreach (string folder in Directory.GetDirectories(from))
+                CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
         }
 
         /// <summary>touches the static constructor before a test uses the product's classes</summary>

@@ -1,0 +1,266 @@
+#region Using Directives
+
+using System;
+using System.IO;
+using System.Threading;
+using System.Xml;
+
+using LandetroLogging;
+
+#endregion
+
+namespace ESECCrmi
+{
+    /// <summary>
+    /// one settings file: &lt;Settings&gt;&lt;Configuration section="..."&gt;&lt;Key&gt;value&lt;/Key&gt;...
+    /// in the data folder (or an absolute path); Begin/Commit/Cancel lock the file across processes
+    /// </summary>
+    public abstract class SettingsFile
+    {
+        #region Private Members
+
+        private const int LockTimeoutMs = 15000;
+
+        protected XmlDocument document;
+        protected string section;
+        private FileStream lockStream;
+
+        #endregion
+
+        #region Constructors
+
+        protected SettingsFile(string fileName) : this(fileName, null)
+        {
+        }
+
+        /// <param name="fileName">a name in the data folder, or an absolute path</param>
+        /// <param name="section">the Configuration section Get/SetProperty work on</param>
+        protected SettingsFile(string fileName, string section)
+        {
+            FileName = ResolvePath(Path.IsPathRooted(fileName) ? fileName : Path.Combine(CRMIIni.DataDir, fileName));
+            this.section = section;
+            Reload();
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>full path of the file</summary>
+        public string FileName { get; private set; }
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>selects the section the properties are read from and written to</summary>
+        public void SetModule(string section)
+        {
+            this.section = section;
+        }
+
+        /// <summary>the value of a key of the current section, "" when missing</summary>
+        public string GetProperty(string key)
+        {
+            XmlElement node = FindKey(key);
+            return node == null ? String.Empty : node.InnerText;
+        }
+
+        /// <summary>an attribute of a key of the current section, "" when missing</summary>
+        public string GetProperty(string key, string attribute)
+        {
+            XmlElement node = FindKey(key);
+            return node == null ? String.Empty : node.GetAttribute(attribute);
+        }
+
+        /// <summary>the text of a key (multi-line texts)</summary>
+        public string GetText(string key)
+        {
+            return GetProperty(key);
+        }
+
+        public void SetProperty(string key, string value)
+        {
+            XmlElement node = FindKey(key);
+            if (node == null)
+            {
+                node = document.CreateElement(key);
+                GetSection(true).AppendChild(node);
+            }
+            node.InnerText = value ?? String.Empty;
+        }
+
+        public bool PropertyExists(string key)
+        {
+            return FindKey(key) != null;
+        }
+
+        /// <summary>starts a transaction: locks the file across processes and reloads it</summary>
+        public void Begin()
+        {
+            Begin(GetType().Name);
+        }
+
+        public void Begin(string callerTag)
+        {
+            if (lockStream == null)
+                lockStream = AcquireLock(FileName, callerTag);
+            Reload();
+        }
+
+        /// <summary>writes the document and ends the transaction</summary>
+        public void Commit()
+        {
+            try
+            {
+                Save();
+            }
+            finally
+            {
+                ReleaseLock();
+            }
+        }
+
+        /// <summary>drops the changes and ends the transaction</summary>
+        public void Cancel()
+        {
+            ReleaseLock();
+            Reload();
+        }
+
+        /// <summary>writes the document in place (so that file watchers see a change)</summary>
+        public virtual void Save()
+        {
+            string folder = Path.GetDirectoryName(FileName);
+            if (!Directory.Exists(folder))
+                Directory.CreateDirectory(folder);
+            using (FileStream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.Read))
+                document.Save(stream);
+        }
+
+        /// <summary>re-reads the file; a missing or unreadable file gives an empty document</summary>
+        public virtual void Reload()
+        {
+            XmlDocument doc = new XmlDocument();
+            try
+            {
+                if (File.Exists(FileName))
+                    doc.Load(FileName);
+            }
+            catch (Exception ex)
+            {
+                LANDETROLog.LogError("Failed to read {0}: {1}", FileName, ex.Message);
+                doc = new XmlDocument();
+            }
+            if (doc.DocumentElement == null)
+                doc.AppendChild(doc.CreateElement(RootName));
+            document = doc;
+        }
+
+        #endregion
+
+        #region Protected Methods
+
+        /// <summary>name of the root element of a new document</summary>
+        protected virtual string RootName
+        {
+            get { return "Settings"; }
+        }
+
+        /// <summary>the Configuration element of the current section (the root when there is no section)</summary>
+        protected XmlElement GetSection(bool create)
+        {
+            XmlElement root = document.DocumentElement;
+            if (section == null)
+                return root;
+            foreach (XmlNode node in root.ChildNodes)
+            {
+                XmlElement element = node as XmlElement;
+                if (element != null && element.Name == "Configuration" &&
+                    String.Equals(element.GetAttribute("section"), section, StringComparison.OrdinalIgnoreCase))
+                    return element;
+            }
+            if (!create)
+                return null;
+            XmlElement created = document.CreateElement("Configuration");
+            created.SetAttribute("section", section);
+            root.AppendChild(created);
+            return created;
+        }
+
+        /// <summary>the first child element of a parent whose name matches, ignoring case</summary>
+        protected static XmlElement FindChild(XmlNode parent, string name)
+        {
+            if (parent == null || name == null)
+                return null;
+            foreach (XmlNode node in parent.ChildNodes)
+                if (node is XmlElement && String.Equals(node.Name, name, StringComparison.OrdinalIgnoreCase))
+                    return (XmlElement)node;
+            return null;
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private XmlElement FindKey(string key)
+        {
+            return FindChild(GetSection(false), key);
+        }
+
+        /// <summary>the existing file whose name matches ignoring case, else the path as given</summary>
+        internal static string ResolvePath(string path)
+        {
+            try
+            {
+                string folder = Path.GetDirectoryName(path);
+                if (File.Exists(path) || !Directory.Exists(folder))
+                    return path;
+                string name = Path.GetFileName(path);
+                foreach (string file in Directory.GetFiles(folder))
+                    if (String.Equals(Path.GetFileName(file), name, StringComparison.OrdinalIgnoreCase))
+                        return file;
+            }
+            catch (Exception)
+            {
+            }
+            return path;
+        }
+
+        private static FileStream AcquireLock(string fileName, string callerTag)
+        {
+            string lockFile = fileName + ".lock";
+            DateTime until = DateTime.Now.AddMilliseconds(LockTimeoutMs);
+            while (true)
+            {
+                try
+                {
+                    string folder = Path.GetDirectoryName(lockFile);
+                    if (!Directory.Exists(folder))
+                        Directory.CreateDirectory(folder);
+                    return new FileStream(lockFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                }
+                catch (IOException)
+                {
+                    if (DateTime.Now > until)
+                    {
+                        LANDETROLog.LogWarning("{0}: {1} stayed locked, going on without the lock", callerTag, fileName);
+                        return null;
+                    }
+                    Thread.Sleep(20);
+                }
+            }
+        }
+
+        private void ReleaseLock()
+        {
+            if (lockStream != null)
+            {
+                lockStream.Dispose();
+                lockStream = null;
+            }
+        }
+
+        #endregion
+    }
+}
