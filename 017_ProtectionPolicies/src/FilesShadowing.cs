@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using CommonUtils.PropertyPage;
 using CommonUtils;
-using PRINODORCrmi;
 using optempaccess;
 
 namespace ProtectionPolicies
@@ -19,7 +18,7 @@ namespace ProtectionPolicies
 	/// </summary>
 	public class FilesShadowing : System.Windows.Forms.Form
 	{
-		private PRINODORCrmi.PolicySettings		policySettings;
+		private ESECCrmi.PolicySettings		policySettings;
 		Dictionary<string, UserRow>			usersDictionary;
 		List<string>						initialUsersList;
 
@@ -68,7 +67,7 @@ namespace ProtectionPolicies
 		private System.ComponentModel.IContainer components;
 
 
-		public PRINODORCrmi.PolicySettings MyPolicySettings
+		public ESECCrmi.PolicySettings MyPolicySettings
 		{
 			get { return policySettings; }
 			set { policySettings = value; }

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Xml;
@@ -24,6 +25,9 @@ namespace ESECCrmi
         protected XmlDocument document;
         protected string section;
         private FileStream lockStream;
+
+        /// <summary>the lock files held by this process</summary>
+        private static readonly HashSet<string> heldLocks = new HashSet<string>();
 
         #endregion
 
@@ -199,6 +203,24 @@ namespace ESECCrmi
             return null;
         }
 
+        /// <summary>the next sibling element with the same name (ignoring case), null at the end</summary>
+        protected static XmlElement FindNextSibling(XmlElement element)
+        {
+            if (element == null)
+                return null;
+            for (XmlNode node = element.NextSibling; node != null; node = node.NextSibling)
+                if (node is XmlElement && String.Equals(node.Name, element.Name, StringComparison.OrdinalIgnoreCase))
+                    return (XmlElement)node;
+            return null;
+        }
+
+        /// <summary>the text of a child element of a parent (name ignoring case), "" when missing</summary>
+        protected static string GetChildText(XmlNode parent, string name)
+        {
+            XmlElement child = FindChild(parent, name);
+            return child == null ? String.Empty : child.InnerText;
+        }
+
         #endregion
 
         #region Private Methods
@@ -227,28 +249,64 @@ namespace ESECCrmi
             return path;
         }
 
+        /// <summary>
+        /// takes the lock of a file: first among the threads of this process (the lock files held
+        /// here), then among processes with a record lock on &lt;file&gt;.lock (a sharing mode alone
+        /// does not reach other processes under Mono); after the time-out the caller goes on without it
+        /// </summary>
         private static FileStream AcquireLock(string fileName, string callerTag)
         {
             string lockFile = fileName + ".lock";
             DateTime until = DateTime.Now.AddMilliseconds(LockTimeoutMs);
+            lock (heldLocks)
+            {
+                while (heldLocks.Contains(lockFile))
+                {
+                    TimeSpan left = until - DateTime.Now;
+                    if (left <= TimeSpan.Zero)
+                        return LockTimedOut(lockFile, callerTag);
+                    Monitor.Wait(heldLocks, left);
+                }
+                heldLocks.Add(lockFile);
+            }
             while (true)
             {
+                FileStream stream = null;
                 try
                 {
                     string folder = Path.GetDirectoryName(lockFile);
                     if (!Directory.Exists(folder))
                         Directory.CreateDirectory(folder);
-                    return new FileStream(lockFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                    stream = new FileStream(lockFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                    stream.Lock(0, 1);
+                    return stream;
                 }
                 catch (IOException)
                 {
+                    if (stream != null)
+                        stream.Dispose();
                     if (DateTime.Now > until)
                     {
-                        LANDETROLog.LogWarning("{0}: {1} stayed locked, going on without the lock", callerTag, fileName);
-                        return null;
+                        ReleaseHeldLock(lockFile);
+                        return LockTimedOut(lockFile, callerTag);
                     }
                     Thread.Sleep(20);
                 }
+            }
+        }
+
+        private static FileStream LockTimedOut(string lockFile, string callerTag)
+        {
+            LANDETROLog.LogWarning("{0}: {1} stayed locked, going on without the lock", callerTag, lockFile);
+            return null;
+        }
+
+        private static void ReleaseHeldLock(string lockFile)
+        {
+            lock (heldLocks)
+            {
+                heldLocks.Remove(lockFile);
+                Monitor.PulseAll(heldLocks);
             }
         }
 
@@ -258,6 +316,7 @@ namespace ESECCrmi
             {
                 lockStream.Dispose();
                 lockStream = null;
+                ReleaseHeldLock(FileName + ".lock");
             }
         }
 

@@ -314,7 +314,7 @@ namespace Remote //UIStatusMonitorComm.cs
             {
                 #region Main loop
 
-                while (this.statusQueue.Count > 0)
+                while (this.eventServerCall != null && this.statusQueue.Count > 0)
                 {
                     TransferAction smAction;
                     lock (statusQueue)

@@ -1,0 +1,31 @@
+#region Using Directives
+
+using System;
+
+#endregion
+
+namespace ESECCrmi
+{
+    /// <summary>what an import does with a policy that already exists</summary>
+    public enum Action
+    {
+        ACTION_OVERWRITE,
+        ACTION_KEEPEXISTING,
+        ACTION_MERGE
+    }
+
+    /// <summary>an imported policy whose name clashes with an existing one, and the action chosen for it</summary>
+    [Serializable]
+    public class PolicyChoices
+    {
+        public PolicyChoices(string policyName)
+        {
+            PolicyName = policyName;
+            Action = Action.ACTION_KEEPEXISTING;
+        }
+
+        public string PolicyName { get; private set; }
+
+        public Action Action { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+#region Using Directives
+
+using System;
+
+#endregion
+
+namespace OpCommon.Computers
+{
+    /// <summary>a computer of a browsed domain, with its check mark in the selection dialog</summary>
+    [Serializable]
+    public class Computer
+    {
+        public Computer(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; private set; }
+
+        /// <summary>checked in the selection dialog</summary>
+        public bool Selected { get; set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}

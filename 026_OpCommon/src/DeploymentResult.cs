@@ -1,0 +1,30 @@
+#region Using Directives
+
+using System;
+
+#endregion
+
+namespace OpCommon
+{
+    /// <summary>what a successful deployment did (the capitalised and the lower-case spellings are the same values)</summary>
+    [Serializable]
+    public enum DeploymentResultType
+    {
+        Install = 0,
+        success = Install,
+        Uninstall = 1,
+        uninstall = Uninstall,
+        Update = 2,
+        update = Update
+    }
+
+    /// <summary>a successful deployment (protocol "DeploymentSuccessEvent")</summary>
+    [Serializable]
+    public class DeploymentResult
+    {
+        public DeploymentResultType type;
+
+        /// <summary>the deployed computer</summary>
+        public ESECCrmi.Computer data;
+    }
+}

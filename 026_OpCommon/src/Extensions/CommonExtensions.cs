@@ -1,0 +1,43 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+#endregion
+
+namespace OpCommon.Extensions
+{
+    /// <summary>extension methods of sequences and XML elements</summary>
+    public static class CommonExtensions
+    {
+        /// <summary>the sequence, or an empty one when it is null</summary>
+        public static IEnumerable<T> NullGuard<T>(this IEnumerable<T> source)
+        {
+            return source ?? Enumerable.Empty<T>();
+        }
+
+        /// <summary>true when the sequence is null or has no element</summary>
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
+        {
+            return source == null || !source.Any();
+        }
+
+        /// <summary>runs an action on every element</summary>
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (T item in source)
+                action(item);
+        }
+
+        /// <summary>the value of an attribute, null when the element or the attribute is missing</summary>
+        public static string GetAttributeByName(this XElement element, string name)
+        {
+            if (element == null)
+                return null;
+            XAttribute attribute = element.Attribute(name);
+            return attribute == null ? null : attribute.Value;
+        }
+    }
+}
