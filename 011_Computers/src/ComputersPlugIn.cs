@@ -10,10 +10,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using CommonUtils;
 using ESECCrmi;
-using GfiAppFramework;
-using GfiAppFramework.Exceptions;
-using GfiAppFramework.UI;
-using GfiAppFramework.UI.ListViews;
+using LandetroAppFramework;
+using LandetroAppFramework.Exceptions;
+using LandetroAppFramework.UI;
 using GfiLogging;
 using OpCommon;
 
@@ -24,14 +23,14 @@ namespace Computers
     /// </summary>
     /// <remarks>
     /// To specify the type of this plug-in or add additional properties
-    /// use the <see cref="GfiAppFramework.PageAttribute">PageAttribute</see>.
+    /// use the <see cref="LandetroAppFramework.PageAttribute">PageAttribute</see>.
     /// </remarks>
     /// 
     [Page()]
     public class ComputersPlugIn : PageControl
     {
-        private GfiAppFramework.UI.TreeNavigationPanel navPnComputers;
-        private GfiAppFramework.UI.ActionsNavigationPanel actionsNavigationPanel1;
+        private LandetroAppFramework.UI.TreeNavigationPanel navPnComputers;
+        private LandetroAppFramework.UI.ActionsNavigationPanel actionsNavigationPanel1;
         private System.Windows.Forms.Panel panelBand;
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.Windows.Forms.Label labelBand;
@@ -39,14 +38,14 @@ namespace Computers
         private System.Windows.Forms.Panel panelComputers;
         private System.Windows.Forms.Panel pnComputers;
         private System.Windows.Forms.ImageList globalImages;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkDeploySelected;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkScheduleDeployment;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkRemoveSelected;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkAssignPolicy;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkMoveToGroup;
-        private GfiAppFramework.UI_Controls.ActionsNavigationPanelEx helpNavigationPanel;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkHelp;
-        private GfiAppFramework.UI.PageHeader pageHeader1;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkDeploySelected;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkScheduleDeployment;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkRemoveSelected;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkAssignPolicy;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkMoveToGroup;
+        private LandetroAppFramework.UI_Controls.ActionsNavigationPanelEx helpNavigationPanel;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkHelp;
+        private LandetroAppFramework.UI.PageHeader pageHeader1;
         private System.Windows.Forms.Panel panel2;
         private VirtualListView lvComputers;
         private System.Windows.Forms.ColumnHeader columnHeader1;
@@ -73,11 +72,11 @@ namespace Computers
         private System.Windows.Forms.ContextMenuStrip deploymentMenu;
         private System.Windows.Forms.ToolStripMenuItem deployAgentsToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem scheduleDeploymentToolStripMenuItem;
-        private GfiAppFramework.UI.ActionsNavigationPanel commonTasksNavigationPanel;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkNewGroup;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkAddComputer;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkDeployAll;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkSettings;
+        private LandetroAppFramework.UI.ActionsNavigationPanel commonTasksNavigationPanel;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkNewGroup;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkAddComputer;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkDeployAll;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkSettings;
         private ContextMenuStrip groupsMenuStrip;
         private ToolStripMenuItem createGroupToolStripMenuItem;
         private ToolStripMenuItem renameGroupToolStripMenuItem;
@@ -87,14 +86,14 @@ namespace Computers
         private ToolStripSeparator toolStripSeparator4;
         private ToolStripMenuItem moveToAnotherGroupTtoolStripMenuItem;
         private ToolStripMenuItem SetLogonCredentialsToolStripMenuItem;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkSetDescription;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkSetDescription;
         private ToolStripMenuItem setDescriptionMenuItem;
         public delegate void DelegateFromThread();
         private ToolStripSeparator toolStripSeparator5;
         private ToolStripMenuItem addComputersToolStripMenuItem;
         private ToolStripMenuItem deploymentToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator1;
-        private GfiAppFramework.UI.ActionLinkLabel actionLinkSetLogonCredentials;
+        private LandetroAppFramework.UI.ActionLinkLabel actionLinkSetLogonCredentials;
         private ToolStripMenuItem deployAgentsToolStripMenuItem;
         private ToolStripMenuItem scheduleDeploymentForAgentsToolStripMenuItem;
         private SplitContainer splitContainer1;
@@ -402,7 +401,7 @@ namespace Computers
             this.crmiActivities = new ESECCrmi.ComputerActivityHistory();
             this.moduleStrings = new ESECCrmi.ModuleStrings();
             this.moduleStrings.SetModule("AutoProtect");
-            computersMenuStrip.Renderer = new GfiAppFramework.UI.ToolStrips.ContextMenuStripRenderer();
+            computersMenuStrip.Renderer = new LandetroAppFramework.UI.ToolStrips.ContextMenuStripRenderer();
 
             LoadHelpTopics();
 
@@ -3973,7 +3972,7 @@ namespace Computers
             this.computersMessagesMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.clearAllMessagesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.globalImages = new System.Windows.Forms.ImageList(this.components);
-            this.navPnComputers = new GfiAppFramework.UI.TreeNavigationPanel();
+            this.navPnComputers = new LandetroAppFramework.UI.TreeNavigationPanel();
             this.groupsMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.createGroupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
@@ -3986,33 +3985,33 @@ namespace Computers
             this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
             this.renameGroupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.actionsNavigationPanel1 = new GfiAppFramework.UI.ActionsNavigationPanel();
-            this.actionLinkDeploySelected = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkScheduleDeployment = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkAssignPolicy = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkMoveToGroup = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkSetLogonCredentials = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkSetDescription = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkRemoveSelected = new GfiAppFramework.UI.ActionLinkLabel();
+            this.actionsNavigationPanel1 = new LandetroAppFramework.UI.ActionsNavigationPanel();
+            this.actionLinkDeploySelected = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkScheduleDeployment = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkAssignPolicy = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkMoveToGroup = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkSetLogonCredentials = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkSetDescription = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkRemoveSelected = new LandetroAppFramework.UI.ActionLinkLabel();
             this.panelBand = new System.Windows.Forms.Panel();
             this.labelBand = new System.Windows.Forms.Label();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.overlappedControl1 = new CommonUtils.OverlappedControl();
             this.panelComputers = new System.Windows.Forms.Panel();
             this.panel2 = new System.Windows.Forms.Panel();
-            this.pageHeader1 = new GfiAppFramework.UI.PageHeader();
+            this.pageHeader1 = new LandetroAppFramework.UI.PageHeader();
             this.pnComputers = new System.Windows.Forms.Panel();
-            this.helpNavigationPanel = new GfiAppFramework.UI_Controls.ActionsNavigationPanelEx();
-            this.actionLinkHelp = new GfiAppFramework.UI.ActionLinkLabel();
+            this.helpNavigationPanel = new LandetroAppFramework.UI_Controls.ActionsNavigationPanelEx();
+            this.actionLinkHelp = new LandetroAppFramework.UI.ActionLinkLabel();
             this.timerComputers = new System.Windows.Forms.Timer(this.components);
             this.deploymentMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.deployAgentsToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.scheduleDeploymentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.commonTasksNavigationPanel = new GfiAppFramework.UI.ActionsNavigationPanel();
-            this.actionLinkNewGroup = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkAddComputer = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkDeployAll = new GfiAppFramework.UI.ActionLinkLabel();
-            this.actionLinkSettings = new GfiAppFramework.UI.ActionLinkLabel();
+            this.commonTasksNavigationPanel = new LandetroAppFramework.UI.ActionsNavigationPanel();
+            this.actionLinkNewGroup = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkAddComputer = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkDeployAll = new LandetroAppFramework.UI.ActionLinkLabel();
+            this.actionLinkSettings = new LandetroAppFramework.UI.ActionLinkLabel();
             this.backgroundWorkerComputerMessages = new System.ComponentModel.BackgroundWorker();
             this.toolTipHelp = new System.Windows.Forms.ToolTip(this.components);
             this.navigationControl.SuspendLayout();

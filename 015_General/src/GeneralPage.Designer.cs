@@ -30,9 +30,9 @@ namespace General
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GeneralPage));
-            this.treeGeneral = new GfiAppFramework.UI.TreeNavigationPanel();
+            this.treeGeneral = new LandetroAppFramework.UI.TreeNavigationPanel();
             this.imageList = new System.Windows.Forms.ImageList(this.components);
-            this.treeLinks = new GfiAppFramework.UI.TreeNavigationPanel();
+            this.treeLinks = new LandetroAppFramework.UI.TreeNavigationPanel();
             this.menuVersionInformation = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.checkForNewerBuildsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.menuLicensing = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -44,7 +44,7 @@ namespace General
             this.extendEvaluationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.buyNowToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.visitWwwgficomForMoreInformationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.treeSupport = new GfiAppFramework.UI.TreeNavigationPanel();
+            this.treeSupport = new LandetroAppFramework.UI.TreeNavigationPanel();
             this.headerPanel = new CommonUtils.HeaderPanel.HeaderPanel();
             this.webBrowser = new System.Windows.Forms.WebBrowser();
             this.updateMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -257,9 +257,9 @@ namespace General
 
         #endregion
 
-        private GfiAppFramework.UI.TreeNavigationPanel treeGeneral;
+        private LandetroAppFramework.UI.TreeNavigationPanel treeGeneral;
         private System.Windows.Forms.ImageList imageList;
-        private GfiAppFramework.UI.TreeNavigationPanel treeLinks;
+        private LandetroAppFramework.UI.TreeNavigationPanel treeLinks;
         private System.Windows.Forms.ContextMenuStrip menuVersionInformation;
         private System.Windows.Forms.ToolStripMenuItem checkForNewerBuildsToolStripMenuItem;
         private System.Windows.Forms.ContextMenuStrip menuLicensing;
@@ -268,7 +268,7 @@ namespace General
         private System.Windows.Forms.ToolStripMenuItem enterLicenseKeyToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
         private System.Windows.Forms.ToolStripMenuItem visitWwwgficomForMoreInformationToolStripMenuItem;
-        private GfiAppFramework.UI.TreeNavigationPanel treeSupport;
+        private LandetroAppFramework.UI.TreeNavigationPanel treeSupport;
         private CommonUtils.HeaderPanel.HeaderPanel headerPanel;
         private System.Windows.Forms.WebBrowser webBrowser;
         private System.Windows.Forms.ToolStripMenuItem findNearestresellerToolStripMenuItem;

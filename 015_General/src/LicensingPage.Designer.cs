@@ -29,8 +29,8 @@ namespace General
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LicensingPage));
-			this.taskPadHeader1 = new GfiAppFramework.UI.TaskPadHeader();
-			this.borderedPanel = new GfiAppFramework.UI.BorderedPanel();
+			this.taskPadHeader1 = new LandetroAppFramework.UI.TaskPadHeader();
+			this.borderedPanel = new LandetroAppFramework.UI.BorderedPanel();
 			this.contactReseller = new System.Windows.Forms.Label();
 			this.panelEvalKey = new System.Windows.Forms.Panel();
 			this.redSubtitle = new System.Windows.Forms.Label();
@@ -68,7 +68,7 @@ namespace General
 			// borderedPanel
 			// 
 			resources.ApplyResources(this.borderedPanel, "borderedPanel");
-			this.borderedPanel.Border = GfiAppFramework.UI.BorderType.LightBorder;
+			this.borderedPanel.Border = LandetroAppFramework.UI.BorderType.LightBorder;
 			this.borderedPanel.Controls.Add(this.contactReseller);
 			this.borderedPanel.Controls.Add(this.panelEvalKey);
 			this.borderedPanel.Controls.Add(this.licenseInfoPanel);
@@ -239,8 +239,8 @@ namespace General
 
 		#endregion
 
-		private GfiAppFramework.UI.TaskPadHeader taskPadHeader1;
-		private GfiAppFramework.UI.BorderedPanel borderedPanel;
+		private LandetroAppFramework.UI.TaskPadHeader taskPadHeader1;
+		private LandetroAppFramework.UI.BorderedPanel borderedPanel;
 		private System.Windows.Forms.Panel panel2;
 		private System.Windows.Forms.Button btnExtendEval;
 		private System.Windows.Forms.Button btnBuyNow;

@@ -63,9 +63,9 @@ namespace General
             // the normal-licence branch replaces it.
             this.licenseType.Text = String.Format(Nagware.NagwareUtils.GetString("LicTypeEval"), lv.EvaluationDays);
 			if ( !lv.IsUnlimited && lv.ComputersAllowed < ComputersCount )
-				this.borderedPanel.Border = GfiAppFramework.UI.BorderType.RedBorder ;
+				this.borderedPanel.Border = LandetroAppFramework.UI.BorderType.RedBorder ;
 			else
-				this.borderedPanel.Border = GfiAppFramework.UI.BorderType.LightBorder ;
+				this.borderedPanel.Border = LandetroAppFramework.UI.BorderType.LightBorder ;
 
             
 			string productName = "";
@@ -91,7 +91,7 @@ namespace General
 					if ( lv.IsExpired )
 					{
                         // red border
-                        this.borderedPanel.Border = GfiAppFramework.UI.BorderType.RedBorder;
+                        this.borderedPanel.Border = LandetroAppFramework.UI.BorderType.RedBorder;
                         this.redSubtitle.Text = Nagware.NagwareUtils.GetString("SubtitleExpired").Replace("[PRODUCT_NAME]", productName);
                         this.licenseType.Text += " " + String.Format(Nagware.NagwareUtils.GetString("ExpiredText"), expirationDate.ToShortDateString());
 						this.licenseLimits.Text = Nagware.NagwareUtils.GetString("FreewareModeLimitation");
@@ -152,7 +152,7 @@ namespace General
 			else
 			{
                 // red border
-                this.borderedPanel.Border = GfiAppFramework.UI.BorderType.RedBorder;
+                this.borderedPanel.Border = LandetroAppFramework.UI.BorderType.RedBorder;
                 this.redSubtitle.Text = Nagware.NagwareUtils.GetString("SubtitleExpired").Replace("[PRODUCT_NAME]", productName);
                 this.licenseType.Text = Nagware.NagwareUtils.GetString("TitleInvalidLic");
 				this.licenseLimits.Text = String.Format( Nagware.NagwareUtils.GetString( "FreewareModeLimitation" ) ) ;

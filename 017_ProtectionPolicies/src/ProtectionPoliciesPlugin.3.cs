@@ -5,13 +5,11 @@ using System.Drawing;
 using System.ComponentModel;
 
 
-using GfiAppFramework;
+using LandetroAppFramework;
 
-using GfiAppFramework.UI;
+using LandetroAppFramework.UI;
 using Divelements.SandGrid;
-using GfiAppFramework.Services.ESECCrmi;
 using ESECCrmi;
-using GfiAppFramework.Reporting;
 
 using PlUserGroupsForSecurity;
 using System.Media;

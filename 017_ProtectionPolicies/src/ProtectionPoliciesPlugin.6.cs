@@ -12,8 +12,8 @@ using System.Security.Cryptography;
 
 using EventLoggingLib;
 using Divelements.SandGrid;
-using GfiAppFramework;
-using GfiAppFramework.UI;
+using LandetroAppFramework;
+using LandetroAppFramework.UI;
 using General;
 using Helper;
 using ResourceStructures;

@@ -102,7 +102,7 @@ namespace ProtectionPolicies
             this.devicesSelectedColumn = DeviceCheckedColumn.Description;
             this.selectedGuids = new List<string>();
             this.devicesIndexByGuid = new Dictionary<string, int>();
-            this.contextMenuDevices.Renderer = new GfiAppFramework.UI.ToolStrips.ContextMenuStripRenderer();
+            this.contextMenuDevices.Renderer = new LandetroAppFramework.UI.ToolStrips.ContextMenuStripRenderer();
             CommonUtils.ListViewUtils.Initialize(this.lvDevices, this.devicesIcons);
             // Image 10 is the up arrow for ascending order and 11 the down arrow.
             CommonUtils.ListViewUtils.SetHeaderImage(this.lvDevices.Columns[(int) this.devicesSelectedColumn], 10);

@@ -8,8 +8,8 @@ using System.Threading;
 using System.Windows.Forms;
 
 using ESECCrmi;
-using GfiAppFramework;
-using GfiAppFramework.UI;
+using LandetroAppFramework;
+using LandetroAppFramework.UI;
 using GfiLogging;
 using StatusAgents.Panels;
 using StatusComm;
@@ -1156,8 +1156,8 @@ namespace StatusAgents
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AgentsStatusPage));
-            this.dashboardControl = new GfiAppFramework.UI.DashboardControl();
-            this.pageHeader = new GfiAppFramework.UI.PageHeader();
+            this.dashboardControl = new LandetroAppFramework.UI.DashboardControl();
+            this.pageHeader = new LandetroAppFramework.UI.PageHeader();
             this.backgroundWorkerRefresh = new System.ComponentModel.BackgroundWorker();
             this.timerRefresh = new System.Windows.Forms.Timer(this.components);
             this.timerUpdateOffline = new System.Windows.Forms.Timer(this.components);

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CommonUtils;
 using Deployment;
 using ESECCrmi;
-using GFI.AppFramework.Utilities;
 using GfiLogging;
 using System.Threading;
 using System.Globalization;

@@ -18,7 +18,6 @@ using LandetroLogging;
 
 using StatusGeneral.Panels;
 
-using LandetroAppFramework.IPC;
 using ESECCrmi;
 using ESECCrmi.Settings;
 
@@ -785,7 +784,7 @@ namespace StatusGeneral
                         return;
                     }
                     OpCommon.DiscoveryEntry entry = (OpCommon.DiscoveryEntry)data;
-                    if (entry.discoveryStatus == OpCommon.DiscoveryStatus.DiscoveryStatus_Done)
+                    if (entry.discoveryStatus == OpCommon.DiscoveryStatus.dstPerformed)
                     {
                         Framework.SendRequest("idStatusComm", "idMonitorGeneral", "MonitorComputersRefresh", false, true, (object[])null);
                     }

@@ -93,7 +93,7 @@ namespace StatusRiskAssessment
                             DiscoveryEntry entry = (DiscoveryEntry)data;
                             // Computers are refreshed only when discovery has completed, not on
                             // intermediate discovery states.
-                            if (entry.discoveryStatus == DiscoveryStatus.discover_COMPLETED)
+                            if (entry.discoveryStatus == DiscoveryStatus.dstPerformed)
                             {
                                 Framework.SendRequest("idStatusComm", "idMonitorAgents", "MonitorComputersRefresh", false, true);
                             }

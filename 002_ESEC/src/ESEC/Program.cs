@@ -14,7 +14,6 @@ using System.Diagnostics;
 
 using CommonUtils;
 using LandetroAppFramework;
-using LandetroAppFramework.Enums;
 using LandetroAppFramework.Exceptions;
 using LandetroAppFramework.Interfaces;
 using LandetroLogging;

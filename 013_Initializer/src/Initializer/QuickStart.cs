@@ -14,7 +14,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
-using GfiAppFramework;
+using LandetroAppFramework;
 using CommonUtils;
 using CommonUtils.Wizard;
 using ESECCrmi;

@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using GfiAppFramework.UI;
-using GfiAppFramework.UI.ToolStrips;
+using LandetroAppFramework.UI;
+using LandetroAppFramework.UI.ToolStrips;
 
 using CommonUtils;
 

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using GfiAppFramework.UI;
+using LandetroAppFramework.UI;
 
 using StatusAgents.Properties;
 

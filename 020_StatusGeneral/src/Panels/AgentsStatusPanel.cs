@@ -7,7 +7,7 @@ namespace StatusGeneral.Panels
     /// <summary>
     /// Dashboard panel that shows the status of the agents as a pie chart.
     /// </summary>
-    public partial class AgentsStatusPanel : GfiAppFramework.UI.DashboardPanel
+    public partial class AgentsStatusPanel : LandetroAppFramework.UI.DashboardPanel
     {
         private int countUpToDate;
 

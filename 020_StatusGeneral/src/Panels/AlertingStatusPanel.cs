@@ -6,7 +6,7 @@ namespace StatusGeneral.Panels
     /// <summary>
     /// Dashboard panel that shows the alerting configuration status.
     /// </summary>
-    public partial class AlertingStatusPanel : GfiAppFramework.UI.DashboardPanel
+    public partial class AlertingStatusPanel : LandetroAppFramework.UI.DashboardPanel
     {
         private AlertingStatus alertingStatus;
 

@@ -6,7 +6,7 @@ namespace StatusGeneral.Panels
     /// <summary>
     /// Dashboard panel that shows the database status.
     /// </summary>
-    public partial class DatabaseStatusPanel : GfiAppFramework.UI.DashboardPanel
+    public partial class DatabaseStatusPanel : LandetroAppFramework.UI.DashboardPanel
     {
         private DatabaseStatus databaseStatus;
 

@@ -1,5 +1,5 @@
 using DevExpress.XtraCharts;
-using GfiAppFramework.UI;
+using LandetroAppFramework.UI;
 using GfiLogging;
 using OpCommon.Extensions;
 using StatusRiskAssessment.Models;

@@ -3,17 +3,17 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using GfiAppFramework;
+using LandetroAppFramework;
 using ESECCrmi;
 
 namespace StatusRiskAssessment.Panels
 {
-    public class SelectedComputerStatusPanel : GfiAppFramework.UI.DashboardPanel
+    public class SelectedComputerStatusPanel : LandetroAppFramework.UI.DashboardPanel
     {
         StatusRiskAssessment.Models.Computer computer;
         ESECCrmi.Computers computers;
 
-        public GfiAppFramework.IFramework Framework { get; set; }
+        public LandetroAppFramework.IFramework Framework { get; set; }
         public string ParentPageId { get; set; }
 
         public SelectedComputerStatusPanel()

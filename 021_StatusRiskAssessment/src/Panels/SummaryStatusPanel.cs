@@ -1,5 +1,5 @@
-using GfiAppFramework;
-using GfiAppFramework.UI;
+using LandetroAppFramework;
+using LandetroAppFramework.UI;
 using StatusRiskAssessment.Models;
 using System.Windows.Forms;
 using StatusRiskAssessment.Properties;

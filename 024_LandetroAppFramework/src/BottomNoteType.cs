@@ -1,0 +1,11 @@
+namespace LandetroAppFramework
+{
+    /// <summary>
+    /// kinds of notes shown in the bottom note bar
+    /// </summary>
+    public enum BottomNoteType
+    {
+        Information,
+        Warning
+    }
+}
