@@ -62,6 +62,7 @@ namespace OpStatusMonitor
             usedProtocols.Add("InvalidLicense");
             usedProtocols.Add("ComputerDeployedEvent");
             usedProtocols.Add("DiscoveryStatusEvent");
+            usedProtocols.Add("DiscoveryAlertEvent");
             usedProtocols.Add("DeploymentSuccessEvent");
             usedProtocols.Add("Rollover");
             usedProtocols.Add("Updates");
@@ -194,6 +195,7 @@ namespace OpStatusMonitor
                         GFILog.LogEntry(GFILogType.Debug, "Computer '{0}' has been updated as deployment complete.", compDep.ComputerName );
                         break;
 
+                    case "DiscoveryAlertEvent":
                     case "DiscoveryStatusEvent":
                         GFILog.LogInfo(protocolName);
                         NotifyAllUIs(protocolName, protocol);
@@ -540,7 +542,7 @@ namespace OpStatusMonitor
                                     Computer compItem = crmiComputers.GetFirstComputer("");
                                     while (compItem != null)
                                     {
-                                        if (compItem.PolicyGuid != PolicyGuid)
+                                        if (PolicyXmlGuid != "" && compItem.PolicyGuid.Replace("-", "").ToLower() == PolicyXmlGuid)
                                         {
                                             compItem.PolicyGuid = PolicyGuid;
                                             crmiComputers.UpdateComputer(compItem);
