@@ -66,7 +66,7 @@ namespace ProtectionPolicies
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            var picker = new ObjectPickerUsers.ObjectPickerUtilities();
+            var picker = new DeviceScan.ObjectPickerUtilities();
             var result = picker.BrowseForUsers(Handle);
 
             if (Users == null)

@@ -6,7 +6,8 @@ using System.IO;
 using System.Windows.Forms;
 using ESECCrmi;
 
-using ObjectPickerUsers;
+using ControlModelingEntities;
+using ObjectPickerUtilities = DeviceScan.ObjectPickerUtilities;
 
 namespace ProtectionPolicies
 {

@@ -1,4 +1,5 @@
-using ObjectPickerUsers;
+using ControlModelingEntities;
+using ObjectPickerUtilities = DeviceScan.ObjectPickerUtilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -4,7 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using CommonUtils;
-using ObjectPickerUsers;
+using ControlModelingEntities;
+using ObjectPickerUtilities = DeviceScan.ObjectPickerUtilities;
 using CommonUtils.PropertyPage;
 using ESECCrmi;
 

@@ -88,7 +88,7 @@ namespace LandetroAppFramework
             table.Add(new PageInfo("idPolicies", "idConfiguration", "Protection policies", "icoPolicy", "ProtectionPolicies.ProtectionPoliciesPlugin"));
             table.Add(new PageInfo("idConfigAlerts", "idConfiguration", "Alerting options", "icoOptions", ""));
             table.Add(new PageInfo("idConfigDatabase", "idConfiguration", "Database backend", "icoOptions", ""));
-            table.Add(new PageInfo("idDeviceScan", null, "Scanning", "icoDeviceScan", ""));
+            table.Add(new PageInfo("idDeviceScan", null, "Scanning", "icoDeviceScan", "DeviceScan.DeviceScanPage"));
             table.Add(new PageInfo("idGeneral", null, "General", null, "General.GeneralPage"));
             return table;
         }

@@ -5,12 +5,13 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Linq;
 using CommonUtils.PropertyPage;
-using ESECCrmi.Settings.Scan;
+using static ESECCrmi.Settings.Scan;
 using CommonUtils;
 using CommonUtils.Computers;
 using System.Reflection;
 using ESECCrmi;
 using OpCommon.Computers;
+using ControlModelingEntities;
 using CommonUtils.BrowseComputers;
 using System.Collections;
 using LandetroLogging;
@@ -278,7 +279,7 @@ namespace DeviceScan
 
 		private void btnAdd_Click(object sender, EventArgs e)
 		{
-			if (DeviceScanUtilities.GetItemType(edTarget.Text) == ResolveType.IPv4) 
+			if (DeviceScanUtilities.GetItemType(edTarget.Text) == DeviceScanUtilities.ItemType.Computer) 
 			{
 				string blockText = "";
 				int noChanges = 0;

@@ -52,9 +52,16 @@ namespace DeviceScan
                 uint length = (uint)sb.Capacity;
                 // A nonzero return means success; on failure the link keeps its previous text. The
                 // size is counted in characters, so 1024 is the buffer limit.
+                try
+                {
                 if (GetUserNameEx(Convert.ToInt32(EXTENDED_NAME_FORMAT.NameSamCompatible), sb, ref length) != 0)
                 {
                     this.linkCredentials.Text = sb.ToString();
+                }
+                }
+                catch (DllNotFoundException)
+                {
+                    // secur32 exists only on Windows: the link keeps its previous text, as on a failed call.
                 }
             }
 

@@ -11,7 +11,7 @@ using System.ComponentModel;
 
 namespace DeviceScan
 {
-    class ObjectPickerUtilities
+    public class ObjectPickerUtilities
     {
         const int NO_ERROR = 0;
         const int ERROR_INSUFFICIENT_BUFFER = 122;
@@ -175,7 +175,7 @@ namespace DeviceScan
 
                     // Skip past cItems
                     // Point to aDsSelection[] Array
-                    tempPtr = (IntPtr)((int)tempPtr + Marshal.SizeOf((uint)0) * 2);
+                    tempPtr = (IntPtr)((long)tempPtr + Marshal.SizeOf((uint)0) * 2);
 
                     LandetroLogging.LANDETROLog.LogInfo("UserGroupObjectPicker.ProcessSelections - total selected users & groups : {0}", nTotalUsersAndGroups);
                     // Process for each selected user and group
@@ -188,7 +188,7 @@ namespace DeviceScan
                         Marshal.DestroyStructure(tempPtr, typeof(DS_SELECTION));
 
                         // Move to next selected user or group
-                        tempPtr = (IntPtr)((int)tempPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
+                        tempPtr = (IntPtr)((long)tempPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
 
                         arrUserGroup[i] = new UserGroupData();
 
@@ -353,12 +353,12 @@ namespace DeviceScan
             // The scope array is copied into unmanaged memory because DSOP_INIT_INFO holds it by
             // pointer; six records of the same marshalled size sit back to back.
             IntPtr scopeInfosPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO)) * 6);
-            Marshal.StructureToPtr(scopeInfos[0], scopeInfosPtr, true);
-            Marshal.StructureToPtr(scopeInfos[1], (IntPtr)(scopeInfosPtr + Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), true);
-            Marshal.StructureToPtr(scopeInfos[2], (IntPtr)(scopeInfosPtr + 2 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), true);
-            Marshal.StructureToPtr(scopeInfos[3], (IntPtr)(scopeInfosPtr + 3 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), true);
-            Marshal.StructureToPtr(scopeInfos[4], (IntPtr)(scopeInfosPtr + 4 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), true);
-            Marshal.StructureToPtr(scopeInfos[5], (IntPtr)(scopeInfosPtr + 5 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), true);
+            Marshal.StructureToPtr(scopeInfos[0], scopeInfosPtr, false);
+            Marshal.StructureToPtr(scopeInfos[1], (IntPtr)(scopeInfosPtr + Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), false);
+            Marshal.StructureToPtr(scopeInfos[2], (IntPtr)(scopeInfosPtr + 2 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), false);
+            Marshal.StructureToPtr(scopeInfos[3], (IntPtr)(scopeInfosPtr + 3 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), false);
+            Marshal.StructureToPtr(scopeInfos[4], (IntPtr)(scopeInfosPtr + 4 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), false);
+            Marshal.StructureToPtr(scopeInfos[5], (IntPtr)(scopeInfosPtr + 5 * Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), false);
 
             DSOP_INIT_INFO rInitInfo = new DSOP_INIT_INFO();
             // cbSize must hold the marshalled struct size for the picker to accept the structure.
@@ -587,7 +587,7 @@ namespace DeviceScan
 
                     // Skip past cItems
                     // Point to aDsSelection[] Array
-                    tempPtr = (IntPtr)((int)tempPtr + Marshal.SizeOf(typeof(UInt32)) * 2);
+                    tempPtr = (IntPtr)((long)tempPtr + Marshal.SizeOf(typeof(UInt32)) * 2);
 
                     LandetroLogging.LANDETROLog.LogInfo("ObjectPickerUtilities.ProcessSelections - total selected users & groups : {0}", nTotalComputers);
                     // Process for each selected computer
@@ -598,7 +598,7 @@ namespace DeviceScan
                         Marshal.DestroyStructure(tempPtr, typeof(DS_SELECTION));
 
                         // Move to next selected computer
-                        tempPtr = (IntPtr)((int)tempPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
+                        tempPtr = (IntPtr)((long)tempPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
 
                         arrComputer[i] = new ComputerData();
                         // Only the picked name is kept for computers; path, class and SID are not

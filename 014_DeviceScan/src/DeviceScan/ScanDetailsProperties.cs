@@ -466,7 +466,7 @@ namespace DeviceScan
                 areaDef => 
                     (areaDef.type == def.type) && 
                     ((String.IsNullOrEmpty(areaDef.param) && String.IsNullOrEmpty(def.param)) || 
-                     (areaDef.param.Equals(def.param, StringComparison.CurrentCultureIgnoreCase))));
+                     (String.Equals(areaDef.param, def.param, StringComparison.CurrentCultureIgnoreCase))));
 
             if(itemIndex != -1)
             {

@@ -83,7 +83,10 @@ namespace ESECCrmi.Settings
             scan_IDLE = 0,
 
             /// <summary>the request was refused (the service rejects pending requests when it starts)</summary>
-            Rejected
+            Rejected,
+
+            /// <summary>a scan was requested (the device scan page's StartScan) and waits for the service</summary>
+            scan_START
         }
 
         /// <summary>one area of the scan: its kind, whether it is scanned or excepted, and its parameter (domain, IP range, computer list)</summary>
