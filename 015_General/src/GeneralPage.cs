@@ -239,12 +239,15 @@ namespace General
 
             string msg = "";
             BottomNoteType type;
+            // the flag tested below is the one reset once the note is shown
+            string flag = "NewUpdates";
 
             if (updates.GetProperty("InstallUpdatesAutomatically") == "1")
             {
                 //the updates have been installed
                 if(updates.GetProperty("NewlyInstalledUpdates") != "1")
                     return;
+                flag = "NewlyInstalledUpdates";
 
                 type = BottomNoteType.Information;
 
@@ -273,7 +276,7 @@ namespace General
             {
                 Framework.ShowBottomNoteBar(msg, type, new System.EventHandler(OnUpdateBottomNoteClick));
                 // reset Update Notification
-                updates.SetProperty("NewUpdates", "0");
+                updates.SetProperty(flag, "0");
                 updates.Save();
             }
         }

@@ -9,7 +9,7 @@ namespace General
 
 	#region Class LicenseValidator
 
-	internal class LicenseValidator
+	public class LicenseValidator
 	{
 		[ DllImport( "plmodlop.dll" ) ]
 		private static extern int ProcessDataEx( [ MarshalAs( UnmanagedType.LPStr ) ] string p_strSerial, ref ExData exData ) ;

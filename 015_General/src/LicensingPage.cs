@@ -142,9 +142,9 @@ namespace General
 
 				this.licenseUsage.Text = String.Format( str, FormatNumber( ComputersCount ) );
 				
-				// A count of -1 replaces the usage text with the allowed number alone.
+				// A count of -1 (the count could not be read) shows N/A instead of a usage.
 				if ( this.ComputersCount == -1 )
-					this.licenseUsage.Text = FormatNumber( lv.ComputersAllowed );
+					this.licenseUsage.Text = General.Properties.Resources.NA;
 
 				if ( !lv.IsUnlimited && this.ComputersCount > lv.ComputersAllowed )
 					this.licenseUsage.ForeColor = Color.Red;

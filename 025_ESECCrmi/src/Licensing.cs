@@ -22,6 +22,14 @@ namespace ESECCrmi
             return GetProperty("LicenseKey");
         }
 
+        /// <summary>stores a licence key as entered (the file is rewritten in place, so its watchers see it)</summary>
+        public void SetLicenseKey(string licenseKey)
+        {
+            Begin();
+            SetProperty("LicenseKey", licenseKey);
+            Commit();
+        }
+
         /// <summary>true when the stored freeware flag is "1"</summary>
         public bool GetFreewareMode()
         {

@@ -157,11 +157,13 @@ namespace UpdateTool
                     }
                     else
                     {
+                        status.Succeeded = false;
                         status.Reason.Add(string.Format(CultureInfo.CurrentCulture, "Bad http response - {0}", response.StatusCode));
                     }
                 }
                 catch (Exception exception)
                 {
+                    status.Succeeded = false;
                     status.Exception.Add(exception);
                 }
                 finally
@@ -371,7 +373,7 @@ namespace UpdateTool
                     {
                         using (Process process = new Process())
                         {
-                            process.StartInfo.FileName = Path.GetFileName(file);
+                            process.StartInfo.FileName = file;
                             process.StartInfo.WorkingDirectory = Path.GetDirectoryName(file);
                             process.StartInfo.Arguments = "-install";
                             process.StartInfo.CreateNoWindow = true;
@@ -478,7 +480,7 @@ namespace UpdateTool
         {
             var ms = new Users();
             string userName = ms.UserExists("endpointsecurityadministrator", true);
-            if (string.IsNullOrEmpty(userName))
+            if (!string.IsNullOrEmpty(userName))
             {
                 bool result = ms.MoveToUser(userName, false);
                 if (result)

@@ -9,9 +9,8 @@ using System.Globalization;
 
 using ESECCrmi;
 using LandetroLogging;
-using Licensing;
 
-using NDesk.Options;
+using Mono.Options;
 
 using UpdateTool.Models;
 using ESECCrmi.Settings;
@@ -156,9 +155,9 @@ namespace UpdateTool
         /// <returns>true if license is valid; false otherwise.</returns>
         static Boolean IsValidLicence()
         {
-            Licensing.LicenseValidator validator;
+            General.LicenseValidator validator;
             ESECCrmi.Licensing eseccrmiLic = new ESECCrmi.Licensing();
-            validator = new Licensing.LicenseValidator(eseccrmiLic.GetLicenseKey());
+            validator = new General.LicenseValidator(eseccrmiLic.GetLicenseKey());
             // Non-evaluation licences only need to be valid; evaluation licences must also not be
             // expired.
             return validator.IsValid && (!validator.IsEvaluation || (validator.IsEvaluation && !validator.IsExpired));

@@ -1,0 +1,279 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using ESECCrmi;
+using ESECCrmi.Settings;
+using Ionic.Zip;
+using Microsoft.CSharp;
+using UpdateTool;
+using UpdateTool.Models;
+using Xunit;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The update tool (update.exe) against the update server stand-in (UpdateServer.exe), started
+    /// here on a free port of 127.0.0.1, serving a folder of packages made by each test.
+    /// </summary>
+    public class UpdateToolTests : IDisposable
+    {
+        private const string Product = "SEC4.3";
+
+        private readonly int port;
+        private readonly string served;
+        private readonly string downloads;
+        private readonly Process server;
+
+        public UpdateToolTests()
+        {
+            TestEnvironment.Ensure();
+            string root = Path.Combine(TestEnvironment.Root, "update-" + Guid.NewGuid().ToString("N"));
+            served = Path.Combine(root, "served");
+            downloads = Path.Combine(root, "downloads");
+            Directory.CreateDirectory(Path.Combine(served, "updates"));
+            Directory.CreateDirectory(downloads);
+
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(TestEnvironment.BinDir, "UpdateServer.exe"), port, served)) { UseShellExecute = false });
+            WaitForServer();
+
+            Miscellaneous misc = new Miscellaneous();
+            misc.Begin();
+            misc.SetModule("UpdateTool");
+            misc.SetProperty("UpdateServer", "http://127.0.0.1:" + port);
+            misc.SetProperty("DownloadLocation", downloads);
+            misc.Commit();
+            Updates updates = new Updates();
+            updates.Begin();
+            foreach (string flag in new[] { "CheckInProgress", "NewUpdates", "NewlyInstalledUpdates", "NotifyUI" })
+                updates.SetProperty(flag, "0");
+            updates.SetProperty("LastCheck", "");
+            updates.Commit();
+            File.Delete(Path.Combine(TestEnvironment.DataDir, "updateHistory.xml"));
+        }
+
+        public void Dispose()
+        {
+            if (!server.HasExited)
+                server.Kill();
+            server.Dispose();
+        }
+
+        [Fact]
+        public void SilentCheckAtTheServerReportsTheRefusedLicence()
+        {
+            using (Process update = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" -s -a", Path.Combine(TestEnvironment.BinDir, "update.exe")))
+            {
+                UseShellExecute = false,
+                WorkingDirectory = TestEnvironment.BinDir
+            }))
+            {
+                Assert.True(update.WaitForExit(60000), "update.exe -s did not end by itself");
+                Assert.Equal(1, update.ExitCode);
+            }
+
+            Assert.Contains("HTTP OK (License Expired)", File.ReadAllText(Path.Combine(TestEnvironment.LogDir, "update.log")));
+            Updates flags = new Updates();
+            Assert.Equal("0", flags.GetProperty("CheckInProgress"));
+            Assert.Equal(DateTime.Today, DateTime.Parse(flags.GetProperty("LastCheck"), System.Globalization.CultureInfo.InvariantCulture).Date);
+            Assert.Equal("0", flags.GetProperty("NewUpdates"));
+        }
+
+        [Fact]
+        public void SilentRunInstallsTheProductsUpdatesAndRefusesABadChecksum()
+        {
+            PublishUpdates(true);
+
+            bool shown;
+            int exitCode = RunUpdateTool(new Options { NoUI = true }, false, out shown);
+
+            Assert.False(shown);
+            Assert.Equal(1, exitCode);
+            Assert.Equal("-install", File.ReadAllText(Path.Combine(downloads, "good", "installed.txt")));
+            Assert.False(File.Exists(Path.Combine(downloads, "bad", "installed.txt")));
+            Assert.False(File.Exists(Path.Combine(downloads, "other.zip")));
+
+            XmlDocument history = new XmlDocument();
+            history.Load(Path.Combine(TestEnvironment.DataDir, "updateHistory.xml"));
+            XmlNodeList installed = history.SelectNodes("//Update");
+            Assert.Equal(1, installed.Count);
+            Assert.Equal("Good update", ((XmlElement)installed[0]).GetAttribute("name"));
+            Assert.Equal("101", ((XmlElement)installed[0]).GetAttribute("patchNumber"));
+
+            Updates flags = new Updates();
+            Assert.Equal("1", flags.GetProperty("NewlyInstalledUpdates"));
+            Assert.Equal("0", flags.GetProperty("NewUpdates"));
+            Assert.Equal("0", flags.GetProperty("CheckInProgress"));
+            Assert.NotEqual("", flags.GetProperty("LastCheck"));
+        }
+
+        [Fact]
+        public void AutoCheckOnlyFlagsTheNewUpdates()
+        {
+            PublishUpdates(false);
+
+            bool shown;
+            int exitCode = RunUpdateTool(new Options { NoUI = true, AutoCheck = true }, false, out shown);
+
+            Assert.Equal(0, exitCode);
+            Assert.Equal("1", new Updates().GetProperty("NewUpdates"));
+            Assert.False(Directory.Exists(Path.Combine(downloads, "good")));
+        }
+
+        [Fact]
+        public void InvalidLicenceListsButInstallsNothing()
+        {
+            PublishUpdates(false);
+
+            bool shown;
+            int exitCode = RunUpdateTool(new Options { NoUI = true }, true, out shown);
+
+            Assert.Equal(1, exitCode);
+            Assert.Equal("1", new Updates().GetProperty("NewUpdates"));
+            Assert.False(Directory.Exists(Path.Combine(downloads, "good")));
+            Assert.False(File.Exists(Path.Combine(TestEnvironment.DataDir, "updateHistory.xml")));
+        }
+
+        #region Helpers
+
+        private void WaitForServer()
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (TcpClient client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, port);
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new InvalidOperationException("the update server stand-in did not start");
+        }
+
+        /// <summary>
+        /// esecupdateinfo.xml with a good and (optionally) a badly checksummed package of this
+        /// product's version, and one of another product's version
+        /// </summary>
+        private void PublishUpdates(bool withBadChecksum)
+        {
+            string folder = Path.Combine(served, "updates");
+            string good = MakePackage(folder, "good.zip");
+            MakePackage(folder, "bad.zip");
+            string other = MakePackage(folder, "other.zip");
+            string xml =
+                "<ProductUpdates>" +
+                "<Product name=\"" + Product + "\">" +
+                UpdateNode("Good update", "101", "good.zip", good) +
+                (withBadChecksum ? UpdateNode("Bad update", "102", "bad.zip", "0000000000000000000000000000000000000000") : "") +
+                "</Product>" +
+                "<Product name=\"SEC5.0\">" + UpdateNode("Other update", "201", "other.zip", other) + "</Product>" +
+                "</ProductUpdates>";
+            File.WriteAllText(Path.Combine(folder, "esecupdateinfo.xml"), xml);
+        }
+
+        private static string UpdateNode(string name, string patch, string file, string checksum)
+        {
+            return "<Update name=\"" + name + "\" patchNumber=\"" + patch + "\">" +
+                   "<UpdateFileName>" + file + "</UpdateFileName><UpdateDate>12/01/2010</UpdateDate>" +
+                   "<UpdateDescription>" + name + "</UpdateDescription><UpdateSize>12</UpdateSize>" +
+                   "<RestartType>0</RestartType><Checksum>" + checksum + "</Checksum></Update>";
+        }
+
+        /// <summary>a zip holding setup.exe, which records its arguments beside itself; returns its SHA1</summary>
+        private static string MakePackage(string folder, string name)
+        {
+            string path = Path.Combine(folder, name);
+            using (ZipFile zip = new ZipFile())
+            {
+                zip.AddFile(Installer, "");
+                zip.Save(path);
+            }
+            using (SHA1 sha1 = SHA1.Create())
+                return BitConverter.ToString(sha1.ComputeHash(File.ReadAllBytes(path))).Replace("-", "");
+        }
+
+        private static string installer;
+
+        private static string Installer
+        {
+            get
+            {
+                if (installer == null)
+                {
+                    string folder = Path.Combine(TestEnvironment.Root, "installer");
+                    Directory.CreateDirectory(folder);
+                    CompilerParameters parameters = new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(folder, "setup.exe") };
+                    CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
+                        "class Setup { static int Main(string[] args) { System.IO.File.WriteAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, \"installed.txt\"), string.Join(\" \", args)); return 0; } }");
+                    Assert.Empty(results.Errors);
+                    installer = parameters.OutputAssembly;
+                }
+                return installer;
+            }
+        }
+
+        /// <summary>
+        /// runs the update tool's window in an application domain configured like update.exe, with
+        /// its debug URL pointing at the stand-in's esecupdateinfo.xml
+        /// </summary>
+        private int RunUpdateTool(Options options, bool invalidLicence, out bool shown)
+        {
+            XmlDocument config = new XmlDocument();
+            config.Load(Path.Combine(TestEnvironment.BinDir, "update.exe.config"));
+            ((XmlElement)config.SelectSingleNode("//appSettings/add[@key='debug']")).SetAttribute("value", "true");
+            ((XmlElement)config.SelectSingleNode("//appSettings/add[@key='debugUrl']")).SetAttribute("value",
+                "http://127.0.0.1:" + port + "/updates/esecupdateinfo.xml");
+            ((XmlElement)config.SelectSingleNode("//appSettings/add[@key='debugProductCode']")).SetAttribute("value", Product);
+            string configFile = Path.Combine(downloads, "..", "update.exe.config");
+            config.Save(configFile);
+
+            AppDomain domain = AppDomain.CreateDomain("update", null,
+                new AppDomainSetup { ApplicationBase = TestEnvironment.BinDir, ConfigurationFile = configFile });
+            try
+            {
+                UpdateToolRunner runner = (UpdateToolRunner)domain.CreateInstanceAndUnwrap(
+                    typeof(UpdateToolRunner).Assembly.FullName, typeof(UpdateToolRunner).FullName);
+                return runner.Run(options.NoUI, options.AutoCheck, invalidLicence, out shown);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        #endregion
+    }
+
+    /// <summary>runs MainForm as update.exe's Main does, in the domain it is created in</summary>
+    public class UpdateToolRunner : MarshalByRefObject
+    {
+        public int Run(bool noUI, bool autoCheck, bool invalidLicence, out bool shown)
+        {
+            bool wasShown = false;
+            using (MainForm form = new MainForm(new Options { NoUI = noUI, AutoCheck = autoCheck }, invalidLicence))
+            using (new System.Threading.Timer(delegate { form.BeginInvoke((MethodInvoker)form.Close); }, null, 60000, Timeout.Infinite))
+            {
+                form.VisibleChanged += delegate { wasShown |= form.Visible; };
+                Application.Run(form);
+            }
+            shown = wasShown;
+            return MainForm.ExitCode;
+        }
+    }
+}
