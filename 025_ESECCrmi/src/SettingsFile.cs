@@ -146,15 +146,25 @@ namespace ESECCrmi
         public virtual void Reload()
         {
             XmlDocument doc = new XmlDocument();
-            try
+            // a writer in another thread or process may be rewriting the file in place: try again shortly
+            for (int attempt = 1; ; attempt++)
             {
-                if (File.Exists(FileName))
-                    doc.Load(FileName);
-            }
-            catch (Exception ex)
-            {
-                LANDETROLog.LogError("Failed to read {0}: {1}", FileName, ex.Message);
-                doc = new XmlDocument();
+                try
+                {
+                    if (File.Exists(FileName))
+                        doc.Load(FileName);
+                    break;
+                }
+                catch (Exception ex)
+                {
+                    doc = new XmlDocument();
+                    if (attempt == 5)
+                    {
+                        LANDETROLog.LogError("Failed to read {0}: {1}", FileName, ex.Message);
+                        break;
+                    }
+                    Thread.Sleep(50);
+                }
             }
             if (doc.DocumentElement == null)
                 doc.AppendChild(doc.CreateElement(RootName));
