@@ -23,6 +23,7 @@ namespace Deployment
         private static int currentAgentBuild = -1;
         private static bool rebootAfterInstall = false;
         private static string rebootMessage = null;
+        private static string homePath = null;
 
         /// <summary>
         /// Loads the settings on first use of the class. Initialize may still be called explicitly
@@ -47,6 +48,7 @@ namespace Deployment
             CRMIIni ini = new CRMIIni();
             ESECCrmi.Settings.CustomMessages customMessages = new ESECCrmi.Settings.CustomMessages();
 
+            homePath = CRMIIni.HomePath;
             dataFolderPath = ini.GetProperty("DataDir");
             policiesFolderPath = dataFolderPath + @"\Policies";
             agentFolderPath = ini.GetProperty("Path") + @"\Agent";
@@ -85,6 +87,14 @@ namespace Deployment
 
             // Reboot is enabled only when the show property equals exactly "1".
             rebootAfterInstall = (customMessages.GetProperty("RebootMessage", "show") == "1");
+        }
+
+        /// <summary>
+        /// The folder of the installed program files (next to crmiini.xml) on the server machine.
+        /// </summary>
+        public static string HomePath
+        {
+            get { return homePath; }
         }
 
         /// <summary>

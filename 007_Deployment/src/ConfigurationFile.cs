@@ -1,5 +1,4 @@
 using System;
-using OP.Common;
 using System.Collections.Generic;
 using System.IO;
 

@@ -227,6 +227,8 @@ namespace Deployment
                 else
                 {
                     remotePath = information.AgentFolder;
+                    if (!remotePath.EndsWith("\\"))
+                        remotePath += "\\";
                 }
 
                 GFILog.LogInfo("RemotePath " + remotePath);
@@ -242,8 +244,7 @@ namespace Deployment
                 foreach (string fileName in debugFiles)
                 {
                     GFILog.LogInfo("Copy file {0}...", fileName);
-                    // remotePath ends with a backslash in the remote case, but the local
-                    // AgentFolder is used as it stands.
+                    // remotePath ends with a backslash in both cases.
                     remoteFile = remotePath + "DebugLogs\\" + fileName;
 
                     // make sure the file exists

@@ -92,6 +92,9 @@ namespace Deployment
 
             base.Uninitialize();
 
+            // no more refreshes: a new manager (a restarted host) clears the static stop signal
+            timerRefresh.Close();
+
             // wait for all the deployment task to finish
             manager.WaitToStop();
 

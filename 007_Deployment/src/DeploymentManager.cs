@@ -4,7 +4,7 @@ using System.Threading;
 using ESECCrmi;
 using GfiLogging;
 using DeploymentComm;
-using ESECCrmi.DeploymentHistory;
+using static ESECCrmi.DeploymentHistory;
 using ESECCrmi.Settings;
 
 namespace Deployment
@@ -27,10 +27,10 @@ namespace Deployment
 
         private int maxDeployments = 20;
         /// <summary>
-        /// 190000 ms is 190 seconds. Refresh overwrites this value and maxDeployments from
-        /// AdvancedSettings.
+        /// 190 seconds (each task's TimeOut takes seconds). Refresh overwrites this value and
+        /// maxDeployments from AdvancedSettings.
         /// </summary>
-        private int deploymentTimeout = 190000;  //in ms
+        private int deploymentTimeout = 190;  //in s
 
         //stop server
         internal static bool stopSignaled;
@@ -241,15 +241,23 @@ namespace Deployment
             process.StartInfo.UseShellExecute = true;
             // update.exe is resolved relative to the directory of this assembly's module.
             process.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
-            process.StartInfo.FileName = "update.exe";
+            process.StartInfo.FileName = System.IO.Path.Combine(process.StartInfo.WorkingDirectory, "update.exe");
             if (settings.GetProperty("InstallUpdatesAutomatically") == "1")
-                process.StartInfo.Arguments = "noui";
+                process.StartInfo.Arguments = "-noui";
             else
-                process.StartInfo.Arguments = "autocheck noui";
+                process.StartInfo.Arguments = "-autocheck -noui";
             process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             // Start does not wait for the process to exit, so the following log line runs while
-            // the updater is still active.
-            process.Start();
+            // the updater is still active. A failed start must not stop the deployment scan.
+            try
+            {
+                process.Start();
+            }
+            catch (Exception ex)
+            {
+                GFILog.LogError("Failed to start the updater: {0}", ex.Message);
+                return;
+            }
 
             GFILog.LogInfo("<< Updater closed.");
         }
@@ -432,13 +440,13 @@ namespace Deployment
             StartDeployments();
         }
 
-        private void task_ComputerUpdate(bool removed, Computer computer, DeploymentType deploymentType)
+        private void task_ComputerUpdate(bool removed, Computer computer, DeploymentHistory.DeploymentType deploymentType)
         {
             if (ComputerUpdate != null)
                 ComputerUpdate(removed, computer, deploymentType);
         }
 
-        private void task_ComputerDeployed(bool removed, Computer computer, DeploymentType deploymentType)
+        private void task_ComputerDeployed(bool removed, Computer computer, DeploymentHistory.DeploymentType deploymentType)
         {
             if (ComputerDeployed != null)
                 ComputerDeployed(removed, computer, deploymentType);

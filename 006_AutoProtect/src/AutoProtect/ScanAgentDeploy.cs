@@ -18,7 +18,7 @@ using LandetroLogging;
 
 namespace AutoProtect
 {
-    public class ScanAgentDeploy
+    internal class ScanAgentDeploy
     {
         private const string AgentInstallerApp = "agentinstaller.exe";
         private const string AgentInstaller64App = "agentinstaller64.exe";
@@ -52,10 +52,10 @@ namespace AutoProtect
         private Computers crmiComputers;
 
         /// <summary>
-        /// This must run before Execute. It creates the list that PrepareInstallationFiles clears
-        /// and fills, and it sets the 150 second service wait. Without it, FilesToDeploy is null.
+        /// Creates the list that PrepareInstallationFiles clears and fills, and sets the 150 second
+        /// service wait.
         /// </summary>
-        public void ScanAgentDeploymentTask()
+        public ScanAgentDeploy()
         {
             this.filesToDeploy = new List<FileToDeploy>();
             this.TimeOut = 150;
@@ -500,8 +500,17 @@ namespace AutoProtect
                     return;
                 }
                 string newShareName = "";
-                LANDETROLog.LogInfo("Prepare RemoteShares");
-                PrepareRemoteShares(information, ref newShareName);
+                if (!RemoteConnection.IsLocalComputer(ComputerName))
+                {
+                    LANDETROLog.LogInfo("Prepare RemoteShares");
+                    PrepareRemoteShares(information, ref newShareName);
+                }
+                else
+                {
+                    // The local computer's folder is written directly, as the deployment does.
+                    this.remotePath = GetRemoteBasePath(information.WindowsFolder);
+                    CreateRemoteFolder(this.computerName);
+                }
                 LANDETROLog.LogInfo("RemotePath: " + this.remotePath);
                 foreach (FileToDeploy fileToDeploy in FilesToDeploy)
                 {

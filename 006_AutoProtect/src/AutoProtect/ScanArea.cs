@@ -6,7 +6,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using ESECCrmi;
-using ESECCrmi.Settings.Scan;
+using static ESECCrmi.Settings.Scan;
 
 namespace AutoProtect
 {
@@ -333,13 +333,17 @@ namespace AutoProtect
         private string GetNextIpInRange(int[] currentIp, int[] endIp)
         {
             bool bIsInRange = false;
-            // Stops once no octet is below the end. The check looks at each octet on its own, not
-            // at the address as a number.
+            // Stops once the current address reaches the end, comparing the octets from the first
+            // as the address's digits.
             for (int i = 0; i < endIp.Length; i++)
             {
                 if (currentIp[i] < endIp[i])
                 {
                     bIsInRange = true;
+                    break;
+                }
+                if (currentIp[i] > endIp[i])
+                {
                     break;
                 }
             }
@@ -359,7 +363,7 @@ namespace AutoProtect
                     break;
                 }
 
-                currentIp[index] = 1;
+                currentIp[index] = 0;
             }
 
             return GetIpAsString(currentIp);

@@ -217,9 +217,8 @@ namespace Deployment.NetUtils
 				// The processor architecture is taken as the first word of the identifier, and a
 				// "64" in that word marks a 64-bit system.
 				int idx = processorIdentifier.IndexOf(' ');
-				// If the identifier contains no space, idx is -1 and Substring throws;
-				// GatherInformation then rethrows it as RemoteInformationException.
-				isX64 = processorIdentifier.Substring(0, idx).IndexOf("64") == -1 ? false : true;
+				// If the identifier contains no space, the whole identifier is that word.
+				isX64 = (idx == -1 ? processorIdentifier : processorIdentifier.Substring(0, idx)).IndexOf("64") == -1 ? false : true;
 				// On a 64-bit target this starts out true, meaning the Wow6432Node branch is read
 				// explicitly.
 				isRedirectionRequired = isX64;
@@ -228,12 +227,12 @@ namespace Deployment.NetUtils
 
 				if (isRedirectionRequired)
 				{
-					LANDETROLog.LogInfo("Current OS {0}.{1}", System.Environment.OSVersion.Version.Major, System.Environment.OSVersion.Version.Minor);
+					LANDETROLog.LogInfo("Target OS {0}", windowsVersion);
 
-					// The test uses the version of the machine running this tool, not the
-					// target's, combined as Major*10+Minor; for example 5.2 gives 52 and 6.1 gives
-					// 61.
-					if ((System.Environment.OSVersion.Version.Major * 10 + System.Environment.OSVersion.Version.Minor) >= 52)
+					// The test uses the target's Windows version, combined as Major*10+Minor; for
+					// example 5.2 gives 52 and 6.1 gives 61.
+					Version targetVersion;
+					if (Version.TryParse(windowsVersion, out targetVersion) && (targetVersion.Major * 10 + targetVersion.Minor) >= 52)
 					{
 						LANDETROLog.LogInfo("Registry redirection is enabled");
 						// From 52 upward the explicit Wow6432Node prefix is dropped and the plain

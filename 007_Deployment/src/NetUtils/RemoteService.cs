@@ -244,12 +244,12 @@ namespace Deployment.NetUtils
 
             // A null handle from OpenSCManager signals failure, and the Win32 error is reported in
             // the exception.
-            if (SCHandle.ToInt32() != 0)
+            if (SCHandle != IntPtr.Zero)
             {
                 // Check if a service already exists on the remote machine
                 IntPtr svcHandle = OpenService(SCHandle, svcName, (int)SCM_ACCESS.SC_MANAGER_ALL_ACCESS);
 
-                if (svcHandle.ToInt32() != 0)
+                if (svcHandle != IntPtr.Zero)
                 {
                     // A service already exists on the remote machine.
                     // If it is stopped, remove it first.
@@ -285,7 +285,7 @@ namespace Deployment.NetUtils
                                             null,
                                             null);
 
-                if (iPtr.ToInt32() == 0)
+                if (iPtr == IntPtr.Zero)
                 {
                     CloseServiceHandle(SCHandle);
 
@@ -424,9 +424,9 @@ namespace Deployment.NetUtils
 		public delegate void StopCheckDelegate();
 
 		/// <summary>
-		/// Polls once a second until the service reports Stopped. It returns false only on timeout
-		/// and true in every other case, including when the manager or service cannot be opened.
-		/// StopCheck is never called.
+		/// Polls once a second until the service reports Stopped. It returns false on timeout and
+		/// true when the service stopped or no longer exists. StopCheck is called on every poll
+		/// and ends the wait by throwing; other errors are thrown as ServiceException.
 		/// </summary>
 		public static bool WaitForService(string machine, string svcName, int timeout, StopCheckDelegate StopCheck)
 		{
@@ -437,12 +437,12 @@ namespace Deployment.NetUtils
 				IntPtr SCHandle = OpenSCManager(machine, null, 
 					(int)SCM_ACCESS.SC_MANAGER_CREATE_SERVICE);
 
-				if (SCHandle.ToInt32() != 0)
+				if (SCHandle != IntPtr.Zero)
 				{
 					IntPtr svcHandle = OpenService(SCHandle, svcName, 
 						(int)SCM_ACCESS.SC_MANAGER_ALL_ACCESS);
 
-					if (svcHandle.ToInt32() != 0)
+					if (svcHandle != IntPtr.Zero)
 					{
 						SERVICE_STATUS status = new SERVICE_STATUS();
 						int waitTime = timeout;
@@ -451,6 +451,7 @@ namespace Deployment.NetUtils
 							&& status.dwCurrentState != SERVICE_STATE.SERVICE_STOPPED)
 						{
 							LANDETROLog.LogInfo("Service Status is: {0} Time remaining: {1}",status.dwCurrentState, waitTime);
+							StopCheck();
 							System.Threading.Thread.Sleep(1000);
 							// The timeout is in milliseconds and is counted down by sleep
 							// intervals, so the real wait slightly exceeds it; for example 5000
@@ -472,18 +473,29 @@ namespace Deployment.NetUtils
 					CloseServiceHandle(SCHandle);
 					bRetVal = true;
 				}
+				else
+				{
+					// Failed to open the service manager.
+					throw new ServiceException("Failed to open the service manager", Marshal.GetLastWin32Error());
+				}
 			}
 			catch (System.ServiceProcess.TimeoutException)
 			{ 
 				LANDETROLog.LogInfo("Timeout while waiting for service to stop.");
 				bRetVal = false;
 			}
+			catch (ServiceException)
+			{
+				throw;
+			}
+			catch (AborException)
+			{
+				throw;
+			}
 			catch (Exception e)
 			{
 				LANDETROLog.LogInfo("Exception occured while waiting for the service to stop. {0}", e.Message);
-				// Other errors count as success, so the caller goes on as if the service had
-				// stopped.
-				bRetVal = true;
+				throw new ServiceException("Failed to wait for the service", e);
 			}
 
 			return bRetVal;

@@ -103,9 +103,8 @@ namespace Deployment.NetUtils
 
                     shinfo502 = (SHARE_INFO_502)Marshal.PtrToStructure(currentPtr, typeof(SHARE_INFO_502));
                     shareInfoList.Add(shinfo502);
-                    // Steps through the buffer by the managed struct size; ToInt32 truncates
-                    // pointers in a 64-bit process.
-                    currentPtr = new IntPtr(currentPtr.ToInt32() + dwStructSize);
+                    // Steps through the buffer by the managed struct size.
+                    currentPtr = new IntPtr(currentPtr.ToInt64() + dwStructSize);
                 }
 
                 // The buffer is freed only on success and only after every entry's strings have
