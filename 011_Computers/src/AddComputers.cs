@@ -14,6 +14,9 @@ using General;
 
 using CommonUtils.Computers;
 using OpCommon.Computers;
+using Computer = ESECCrmi.Computer;
+using ControlModelingEntities;
+using ObjectPickerUtilities = DeviceScan.ObjectPickerUtilities;
 
 namespace Computers
 {
@@ -499,7 +502,6 @@ namespace Computers
             string strIp1 = strIp.Substring(startIndex, index - startIndex);
             if ((strIp1.Trim() == "" || !IsNumber(strIp1)))
             {
-                if (logError)
                     return false;
             }
 
@@ -703,6 +705,7 @@ namespace Computers
                       "\n\n" + Properties.Resources.DenyComputerAdd,
                       MessageBoxButtons.OK,
                       MessageBoxIcon.Exclamation);
+                this.Invoke(new SaveComputersFinished(this.OnSaveComputersFinished));
                 return;
             }
             SaveComputersFinished res = new SaveComputersFinished(this.OnSaveComputersFinished);
@@ -888,11 +891,14 @@ namespace Computers
         {
 			// Saved domains are loaded from the data directory before the picker opens. They are
 			// written back only when the picker closes with OK.
-			string fullPath = crmiIni.GetProperty("DataDir") + "\\" + domainsXmlFile;
+			string fullPath = Path.Combine(crmiIni.GetProperty("DataDir"), domainsXmlFile);
+			Domains storedDomains = null;
 			if (File.Exists(fullPath))
-				OpCommon.Computers.Domains.LoadFromFile(fullPath);
+				storedDomains = OpCommon.Computers.Domains.LoadFromFile(fullPath);
             
             DSelectComputers dialog = new DSelectComputers();
+            if (storedDomains != null)
+                dialog.Domains = storedDomains;
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {
                 for (int i = 0; i < dialog.SelectedComputers.Count; i++)
@@ -1039,6 +1045,13 @@ namespace Computers
         private void vlvPolicies_QueryItemImage(int item, int subItem, out int imageIndex)
         {
             imageIndex = 1;
+        }
+
+        private void vlvPolicies_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)
+        {
+            policiesSortedAscending = !policiesSortedAscending;
+            vlvPolicies.Columns[0].ImageIndex = policiesSortedAscending ? 2 : 3;
+            this.vlvPolicies.Refresh();
         }
 
         #endregion
@@ -1215,7 +1228,7 @@ namespace Computers
             this.vlvPolicies.VirtualMode = true;
             this.vlvPolicies.QueryItemText += new CommonUtils.QueryItemTextHandler(this.vlvPolicies_QueryItemText);
             this.vlvPolicies.QueryItemImage += new CommonUtils.QueryItemImageHandler(this.vlvPolicies_QueryItemImage);
-            this.vlvPolicies.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.lvComputers_ColumnClick);
+            this.vlvPolicies.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.vlvPolicies_ColumnClick);
             this.vlvPolicies.SelectedIndexChanged += new System.EventHandler(this.vlvPolicies_SelectedIndexChanged);
             // 
             // columnHeader1

@@ -1244,6 +1244,7 @@ namespace Computers
                 bool threadRunning = this.reloadComputersThread.IsAlive;
                 while (this.reloadComputersThread.IsAlive)
                 {
+                    Application.DoEvents();
                     System.Threading.Thread.Sleep(25);
                 }
                 if (threadRunning)
@@ -1483,7 +1484,14 @@ namespace Computers
             this.crmiPolicies = new ESECCrmi.Policies();
 
             // Try to get the name of the local user account used by the service
+            try
+            {
             this.serviceLogonUser = this.DetermineServiceLogonUser();
+            }
+            catch (TypeLoadException ex) // advapi32 is absent off Windows: no service user shown
+            {
+                GFILog.LogError("Cannot read the service logon user: {0}", ex.Message); this.serviceLogonUser = "";
+            }
             // Activate double buffering to avoid flickering
             this.lvMessages.DoubleBuffered = true;
             // The activity log is loaded off the UI thread. LoadComputerMessages updates the list
@@ -2344,9 +2352,11 @@ namespace Computers
                     return null;
 
                 case "NewComputerFromBeep":
+                    {
                     ESECCrmi.Computer computer = (ESECCrmi.Computer)list[0];
                     AddComputerMessageAndRefresh (ComputerActivityMessageType.NewComputerFoundByBeeping, computer.ComputerName,true);
                     return null;
+                    }
 
 
                 case "DiscoveryStatusEvent":
@@ -2394,7 +2404,7 @@ namespace Computers
                                 
                                 break;
                             case OpCommon.DiscoveryStatus.dstAborted:
-                                AddComputerMessageAndRefresh(ComputerActivityMessageType.AutoDiscoveryStarted,null,true);
+                                AddComputerMessageAndRefresh(ComputerActivityMessageType.AutoDiscoveryFinished,null,true);
 
                                 break;
                         }
@@ -2571,12 +2581,9 @@ namespace Computers
         /// <returns></returns>
         private bool PolicyIsUpdateRequired()
         {
-            Thread checkReq = new Thread(new ThreadStart(this.CheckDeploymentIsRequiredInThread));
-            checkReq.IsBackground = true;
-            checkReq.Start();
-            // Unlike the banner check, this one waits for the thread, because the caller needs the
-            // answer. showUpdateBar, however, is set later through Invoke.
-            checkReq.Join();
+            // Unlike the banner check, this one waits for the answer, because the caller needs it.
+            // It runs on the caller's (UI) thread: a thread joined here could not finish its Invoke.
+            this.CheckDeploymentIsRequiredInThread();
             return this.showUpdateBar;
         }
 
@@ -3019,6 +3026,7 @@ namespace Computers
         private void actionLinkSetDescription_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
            ComputerRow compRow = GetComputerByIndex( this.lvComputers.SelectedIndices[0]);
+            if (compRow == null) return;
 
             SetDescription dlg = new SetDescription(compRow.Description );
             if (dlg.ShowDialog(this) == DialogResult.OK)
@@ -3424,7 +3432,7 @@ namespace Computers
                                 {
                                     GFILog.LogWarning("Computer at position {0} not found in CrmiComputers!", i);
                                 }
-                                if (curComputer.PolicyGuid == "" || curComputer.PolicyGuid == null)
+                                if (curComputer != null && (curComputer.PolicyGuid == "" || curComputer.PolicyGuid == null))
                                 {
                                     foundComputerWithoutPolicy = true;
                                 }
@@ -3690,7 +3698,8 @@ namespace Computers
                             string policyName = this.crmiPolicies.PolicyNameExists(thisComputer.Policy);
                             if (policyName != "")
                             {
-                                this.policiesLogging.PolicyId = policyName;
+                                this.crmiPolicies.MoveToPolicy(policyName);
+                                this.policiesLogging.PolicyId = this.crmiPolicies.GetProperty("policyGUID");
                                 this.policiesLogging.AddLog(string.Format(global::Computers.Properties.Resources.ActionLogRemoveComputerPolicy, thisComputer.ComputerName));
                             }
 
@@ -3706,6 +3715,10 @@ namespace Computers
                                 this.crmiActivities.InsertEntry(new ESECCrmi.ComputerActivityEntry(messageText, System.DateTime.Now.ToOADate()));
 
                             }
+                            else if (computer == null)
+                            {
+                                GFILog.LogWarning("Computer Guid not found in CrmiComputers:{0} ", thisComputer.Guid);
+                            }
                             else if (!computer.PendingDeployment)
                             {
                                 // Set as deleted, the agent will be uninstalled
@@ -3719,7 +3732,9 @@ namespace Computers
                                 if (computer.DeploymentType == (int)DeploymentType.dtInstall)  
                                 {
                                     this.crmiComputers.RemoveComputer(thisComputer.Guid);
+                                    string messageText = this.FormatComputerMessageString(ComputerActivityMessageType.ComputerDeletedWithoutUninstall, thisComputer.ComputerName);
                                     this.AddComputerMessageAndRefresh(ComputerActivityMessageType.ComputerDeletedWithoutUninstall, thisComputer.ComputerName, false);
+                                    this.crmiActivities.InsertEntry(new ESECCrmi.ComputerActivityEntry(messageText, System.DateTime.Now.ToOADate()));
                                 }
                                 else
                                 {

@@ -132,7 +132,9 @@ namespace Computers
                         if ((groupGuid == "") || computer.GroupGuid == groupGuid)
                         {
                             computer.InheritLogonCredentials = (rbInherit.Checked ? "1" : "0");
+                            if (rbSpecified.Checked)
                             computer.LoginUserName = edUserName.Text;
+                            if (rbSpecified.Checked && edPassword.Text != "<DummyPassword>")
                             computer.LoginUserPassword = encryptedPassword;
                             crmiComputers.UpdateComputer(computer);
                             computerUpdated = true;
@@ -147,7 +149,9 @@ namespace Computers
                         if (computer != null)
                         {
                             computer.InheritLogonCredentials = (rbInherit.Checked ? "1" : "0");
+                            if (rbSpecified.Checked)
                             computer.LoginUserName = edUserName.Text;
+                            if (rbSpecified.Checked && edPassword.Text != "<DummyPassword>")
                             computer.LoginUserPassword = encryptedPassword;
                             crmiComputers.UpdateComputer(computer);
                             computerUpdated = true;

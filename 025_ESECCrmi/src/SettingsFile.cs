@@ -138,8 +138,22 @@ namespace ESECCrmi
             string folder = Path.GetDirectoryName(FileName);
             if (!Directory.Exists(folder))
                 Directory.CreateDirectory(folder);
-            using (FileStream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.Read))
-                document.Save(stream);
+            // a reader or writer of another thread may have it open for a moment: try again shortly
+            for (int attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    using (FileStream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write, FileShare.Read))
+                        document.Save(stream);
+                    return;
+                }
+                catch (IOException)
+                {
+                    if (attempt == 20)
+                        throw;
+                    Thread.Sleep(50);
+                }
+            }
         }
 
         /// <summary>re-reads the file; a missing or unreadable file gives an empty document</summary>
@@ -152,7 +166,8 @@ namespace ESECCrmi
                 try
                 {
                     if (File.Exists(FileName))
-                        doc.Load(FileName);
+                        using (FileStream stream = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                            doc.Load(stream);
                     break;
                 }
                 catch (Exception ex)

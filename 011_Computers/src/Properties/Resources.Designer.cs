@@ -478,7 +478,7 @@ namespace Computers.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Some computers are being deployed. Try again later..
+        ///   Looks up a localized string similar to Loading the computers....
         /// </summary>
         internal static string ProtectionPolicyComputersBusy {
             get {
@@ -487,7 +487,7 @@ namespace Computers.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No computers are selected..
+        ///   Looks up a localized string similar to There are no computers in this group..
         /// </summary>
         internal static string ProtectionPolicyNoComputers {
             get {
@@ -496,7 +496,7 @@ namespace Computers.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to ASCII text files.
+        ///   Looks up a localized string similar to ASCII text files (*.txt)|*.txt|All files (*.*)|*.*.
         /// </summary>
         internal static string TextFileTypeDescription {
             get {
@@ -505,7 +505,7 @@ namespace Computers.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Computers found: {0}. Total Computers scanned: {1}..
+        ///   Looks up a localized string similar to Total computers: {0}.
         /// </summary>
         internal static string TotalComputers {
             get {
