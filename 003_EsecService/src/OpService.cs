@@ -123,7 +123,8 @@ namespace EsecService
 
             // Disabled first so a license file change during shutdown cannot recreate the
             // licensing thread being stopped.
-            licenseConfigWatcher.EnableRaisingEvents = false;
+            if (licenseConfigWatcher != null)
+                licenseConfigWatcher.EnableRaisingEvents = false;
 
             // stop SP
             try
@@ -160,6 +161,14 @@ namespace EsecService
                     parallelThread.Abort();
                     parallelThread.Join();
                     parallelThread = null;
+                }
+
+                // the n thread is a foreground thread: alive, it would keep the process running
+                if (nagwareThread != null)
+                {
+                    nagwareThread.Abort();
+                    nagwareThread.Join();
+                    nagwareThread = null;
                 }
 
                 // Non-zero only after InitializeEx for an unexpired evaluation.
@@ -224,6 +233,9 @@ namespace EsecService
 
                 // this is an evaluation license, initialize an operational license
                 // so that the apps support will not be stopped
+                // (the handle of the previous check is released first: the check repeats)
+                if (internalLicenseHandle != 0)
+                    LicenseValidator.Uninitialize(internalLicenseHandle);
                 internalLicenseHandle = licenser.InitializeEx();
             }
             else
@@ -298,9 +310,10 @@ namespace EsecService
                     parallelThread = null;
                 }
 
-                if (internalLicenseHandle != 0)
+                if (internalLicenseHandle != 0 && !(isLicensed && licenser.IsEvaluation))
                 {
                     LicenseValidator.Uninitialize(internalLicenseHandle);
+                    internalLicenseHandle = 0;
                 }
             }
             catch (Exception ex)
@@ -724,7 +737,7 @@ namespace EsecService
             // get statistics parameters
             string strControlledCom, strAccesses, strAllowed, strBlocked;
             GetStatistics(out strControlledCom, out strAccesses, out strAllowed, out strBlocked);
-            message += strings.GetFormatedString("IDS_EmailStatisticsTable", new object[] { strControlledCom});
+            message += strings.GetFormatedString("IDS_EmailStatisticsTable", new object[] { strControlledCom, strAccesses, strAllowed, strBlocked });
 
             // add the links and call for action
             if (licensing.IsShortEval || licensing.IsShortEvalExp || licensing.IsExtEval || licensing.IsExtEvalExp || !licensing.IsValid)

@@ -327,7 +327,6 @@ namespace ImportExport
             // 
             // serviceController
             // 
-            this.serviceController.ServiceName = "EsecSvc";
             // 
             // ImportExportDialog
             // 

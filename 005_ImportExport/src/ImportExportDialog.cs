@@ -432,7 +432,7 @@ namespace ImportExport
 
             // Logging and alerting cannot be transferred unless the alerting options are also
             // selected.
-            if (loggingChecked == true && alertSettings.Checked == false)
+            if (loggingChecked == true && alertSettings != null && alertSettings.Checked == false)
             {
                 MsgBox.Show(this, String.Format(Properties.Resources.AlertingRequired, this.edLocation.Text),
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -602,7 +602,7 @@ namespace ImportExport
         {
             this.policyChoices = settingsManager.GetPolicyActions(this.settingsConverted, this.dataFolder);
 
-            GFILog.LogInfo("Choises count {0}", this.policyChoices.Count);
+            GFILog.LogInfo("Choises count {0}", this.policyChoices == null ? 0 : this.policyChoices.Count);
 
             // if computers or policies are selected
             if (((this.settingsFilters & SettingFilters.SELECT_ALL_CONTENT) == SettingFilters.SELECT_ALL_CONTENT) ||
@@ -667,7 +667,7 @@ namespace ImportExport
         {
             this.policyChoices = settingsManager.GetPolicyActions(this.settingsConverted, this.dataFolder);
 
-            GFILog.LogInfo("Choises count {0}", this.policyChoices.Count);
+            GFILog.LogInfo("Choises count {0}", this.policyChoices == null ? 0 : this.policyChoices.Count);
 
             // if exist policies to resolve
             if ( this.policyChoices != null && this.policyChoices.Count > 0)
@@ -742,6 +742,7 @@ namespace ImportExport
                     this.settingsFilters == ESECCrmi.SettingFilters.FILTER_ERROR_AFTERLOADING)
                 {
                     GFILog.LogInfo("Failed getting available settings {0} <<", this.settingsFilters);
+                    this.settingsConverted = null;
                     return false;
                 }
 
@@ -786,6 +787,7 @@ namespace ImportExport
                     this.settingsFilters == ESECCrmi.SettingFilters.FILTER_ERROR_AFTERLOADING)
                 {
                     GFILog.LogInfo("Failed getting available settings {0} <<", this.settingsFilters); 
+                    this.settingsConverted = null;
                     return false;
                 }
 
@@ -1198,7 +1200,7 @@ namespace ImportExport
             result.AppendLine("");
 
             // -1 and any negative code not listed get the general check-failed message.
-            if (this.databaseCheckResult < 0)
+            if (this.databaseCheckResult < 0 && this.databaseCheckResult != -2)
             {
                 switch (this.databaseCheckResult)
                 {
@@ -1254,6 +1256,7 @@ namespace ImportExport
                 // Reset on every call, so StartService restarts the service only if this call
                 // stopped it.
                 this.wasServiceRunning = false;
+                this.serviceController.ServiceName = "EsecSvc";
                 this.serviceController.Refresh();
                 if (this.serviceController.Status == ServiceControllerStatus.Running)
                 {
@@ -1394,7 +1397,7 @@ namespace ImportExport
                             GFILog.LogInfo("Database checked successfully. Version is: " + dbExistingVersion);
                             // check the existing version of the database
                             // if the version is correct no need to do anything, its the latest database version
-                            if (dbExistingVersion == "6.1")
+                            if (dbExistingVersion == "4.2")
                             {
                                 // The version is already current, so the database and the settings
                                 // are left as they are.
@@ -1439,7 +1442,7 @@ namespace ImportExport
                             }
 
                             // The current name becomes the base for the numbered copies.
-                            String existingDbName = protocol.DatabaseName;
+                            String existingDbName = doc.SelectSingleNode("Settings/Configuration[@section=\"Database\"]/Database").InnerText;
                             int copyNumber = 0;
                             bool dbDoesNotExist = false;
                             bool dbIsDisabled = false;

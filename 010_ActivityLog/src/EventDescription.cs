@@ -112,8 +112,8 @@ namespace ActivityLog
         /// </summary>
         public static void InitializePorts(DataTable table)
         {
-            if (deviceCategories == null)
-                deviceCategories = new Dictionary<int, string>();
+            if (connectionPorts == null)
+                connectionPorts = new Dictionary<int, string>();
 
             for (int i = 0; i < table.Rows.Count; i++)
             {

@@ -112,7 +112,7 @@ namespace ConfigDatabase
 
             // Only the first two characters are used, joined by a dot, e.g. "42" gives "4.2". An
             // empty version gives "".
-            string dbver = databaseVersion[0] + "." + databaseVersion[1];
+            string dbver = databaseVersion.Contains(".") ? databaseVersion : databaseVersion[0] + "." + databaseVersion[1];
 
             return dbver;
         }
@@ -577,7 +577,7 @@ namespace ConfigDatabase
                 }
 
                 // Update status
-                this.progressBar.Value = e.ProgressPercentage + (status.IsBackupDatabase ? 50 : 0);
+                this.progressBar.Value = Math.Min(100, e.ProgressPercentage + (status.IsBackupDatabase ? 50 : 0));
             }
             else
             {
@@ -762,11 +762,11 @@ namespace ConfigDatabase
             GfiLogging.GFILog.LogEntry( GfiLogging.GFILogType.Info,
                     "Stopping service (if started)...");
 
-            // Check whether the service is running
-            serviceEngine.Refresh();
-
             try
             {
+                // Check whether the service is running
+                serviceEngine.Refresh();
+
                 // StartPending counts as running, so a service that is still starting is stopped
                 // and later restarted.
                 bool isRunning = this.serviceEngine.Status == System.ServiceProcess.ServiceControllerStatus.Running

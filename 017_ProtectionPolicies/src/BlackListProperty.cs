@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using CommonUtils;
 using CommonUtils.PropertyPage;
-using DeviceClasses;
 using ESECCrmi;
-using ESECCrmi.OperationStatus;
-using ESECCrmi.Utilities;
-using GFI.FAM.Common.Data;
 
 namespace ProtectionPolicies
 {
@@ -195,6 +191,7 @@ namespace ProtectionPolicies
 
 		private void LoadVendorsList()
 		{
+			vendorsList.Clear();
 			ESECCrmi.DeviceData.Devices devices = new ESECCrmi.DeviceData.Devices();
 
 			ESECCrmi.DeviceData.VendorEntry vendorEntry = devices.GetFirstVendor();

@@ -16,7 +16,7 @@ namespace ProtectionPolicies
 
     public class DeviceDataChecked
     {
-        static DeviceData.Devices devices;
+        static ESECCrmi.DeviceData.Devices devices;
 
         public bool CheckedDevice;
         public string GuidString;
@@ -40,7 +40,7 @@ namespace ProtectionPolicies
             // first constructor call, so LoadFromDeviceRow needs one instance built before it
             // runs.
             if (devices == null)
-                devices = new DeviceData.Devices();
+                devices = new ESECCrmi.DeviceData.Devices();
         }
 
         public string Description

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using CommonUtils;
 using CommonUtils.PropertyPage;
-using CommonUtils.IO;
 using ESECCrmi;
 using Template = ESECCrmi.ContentTemplates.Template;
 

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using CommonUtils;
 using ESECCrmi;
-using ESECCrmi.ContentTemplates;
+using static ESECCrmi.ContentTemplates;
 using LandetroLogging;
 using OpCommon.Extensions;
 using ProtectionPolicies.Properties;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using CreateGroupsWidget;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using LandetroLogging;

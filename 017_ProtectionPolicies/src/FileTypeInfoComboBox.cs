@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Drawing;
 using System.ComponentModel;
-using Telvirex.Common.SystemInterop;
 using ProtectionPolicies.Properties;
 using ESECCrmi.Settings;
 

@@ -83,7 +83,7 @@ namespace ProtectionPolicies
 				{
 					UserRow ur = new UserRow();
 					ur.UserName = policySettings.GetSubNodeProperty("name");
-					if (policySettings.HasUserProperty("description")) 
+					if (policySettings.HasSubnodeProperty("description")) 
 					{
 						ur.UserDescription = policySettings.GetSubNodeProperty("description");
 					}

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ESECCrmi;
 using Divelements.SandGrid;
 using Divelements.SandGrid.Rendering;
-using ObjectPickerForUsers;
 using LandetroAppFramework;
 using System.Globalization;
 using System.Security.Principal;
@@ -14,7 +13,6 @@ using LandetroLogging;
 using LandetroAppFramework.UI;
 using System.Linq;
 using CommonUtils;
-using SmartFCAssignments;
 using ProtectionPolicies.Properties;
 
 namespace ProtectionPolicies
@@ -22,7 +20,6 @@ namespace ProtectionPolicies
 	/// <summary>
 	/// GUI of the Control Panel of the Application
 	/// </summary>
-	[Page]
 	public partial class ProtectionPoliciesPlugin : PageControl
 	{
 		#region implementation of methods

@@ -11,9 +11,7 @@ using LandetroAppFramework.UI;
 using Divelements.SandGrid;
 using ESECCrmi;
 
-using PlUserGroupsForSecurity;
 using System.Media;
-using Acc = DevExpress.Accessibility;
 
 #endregion
 

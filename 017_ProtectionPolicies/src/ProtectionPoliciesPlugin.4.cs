@@ -421,7 +421,11 @@ namespace ProtectionPolicies
             DialogResult result = dlgFile.ShowDialog(this);
             if (result == DialogResult.OK)
             {
+#if DEPLOYMENT_PART
                 Deployment.AgentMSIUpdate.PrepareBuild(policies.GetProperty("policyGUID"), dlgFile.FileName);
+#else
+                LandetroLogging.LANDETROLog.LogError("The agent package cannot be built: the deployment part (007) is not in this build");
+#endif
             }
         }
 
@@ -645,7 +649,7 @@ namespace ProtectionPolicies
            
             if (policySettings.MoveToUser(userCRMIIndex))
             {
-                if ((int)deviceData.ChildType == (int)UserChildData.ChildDataType.DevCategory)
+                if ((int)deviceData.ChildType == (int)UserChildData.ChildDataType.DeviceCategory)
                 {
                     policiesLogging.AddLog(string.Format(Resources.ActionLogDeletePermissionDevCategory, deviceData.Description, policySettings.GetUserProperty("name")));
                     // Categories and ports are removed by their numeric id as text. Devices are
@@ -673,7 +677,7 @@ namespace ProtectionPolicies
             // moved. The remove calls then act on whichever user the cursor points at.
             if (policySettings.MoveToUser(currentUsersData[userIndex].CRMIIndex))
             {
-                if ((int)userChildData.ChildType == (int)UserChildData.ChildDataType.DevCategory)
+                if ((int)userChildData.ChildType == (int)UserChildData.ChildDataType.DeviceCategory)
                 {
                     policiesLogging.AddLog(string.Format(Resources.ActionLogDeletePermissionDevCategory, userChildData.Description, currentUsersData[userIndex].UserName));
                     policySettings.RemoveUserDeviceCategory(userChildData.ChildId.ToString());
@@ -717,7 +721,7 @@ namespace ProtectionPolicies
                     UserChildData userChildData = GetSortedChildData(virtualRow.Index, usersGrid.SelectedElements[selectedIndex].Index);
                     this.DeleteSecurityPermission(virtualRow.Index, userChildData);
                     //store the userindex for resetting the priority
-                    changedUserIndexes.Add(userData.CRMIIndex);
+                    changedUserIndexes.Add(virtualRow.Index);
                     
                     // The counts are read right after the delete, while the cursor still points at
                     // this user, to spot users with no permissions left. Those users are removed

@@ -15,13 +15,10 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using Timer = System.Windows.Forms.Timer;
 using ESECCrmi;
-using EseCrmiData;
-using PLProtection;
 
 
 namespace ProtectionPolicies
 {
-    [Page]
     public partial class ProtectionPoliciesPlugin : PageControl
     {
 
@@ -222,7 +219,7 @@ namespace ProtectionPolicies
             {
                 string userName = policySettings.GetUserProperty("name");
 
-                if (dataType == UserChildData.ChildDataType.Category)
+                if (dataType == UserChildData.ChildDataType.DeviceCategory)
                 {
                     if (policySettings.MoveToUserDeviceCategory(dataCrmiIndex))
                     {
@@ -682,7 +679,7 @@ namespace ProtectionPolicies
 
                         if(parentData.ChildType == UserChildData.ChildDataType.Device)
                             preSelectDevices.Add(parentData);
-                        else if(parentData.ChildType == UserChildData.ChildDataType.Category)
+                        else if(parentData.ChildType == UserChildData.ChildDataType.DeviceCategory)
                             preSelectCategories.Add((ResourceStructures.DeviceCategories)parentData.DevId);
                         else if (parentData.ChildType == UserChildData.ChildDataType.Port)
                             preSelectPorts.Add((ResourceStructures.DevicePorts)parentData.DevId);

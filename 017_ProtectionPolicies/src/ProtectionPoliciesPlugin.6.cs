@@ -10,20 +10,16 @@ using System.Drawing;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 
-using EventLoggingLib;
 using Divelements.SandGrid;
 using LandetroAppFramework;
 using LandetroAppFramework.UI;
 using General;
-using Helper;
-using ResourceStructures;
-using StringsMessageStructures;
+using static ProtectionPolicies.ResourceStructures;
 using GfiLogging;
 using CreateGroups;
 using DevExpress.XtraEditors;
 using ESECCrmi.Settings;
 using System.Globalization;
-using np.SettingsController;
 
 
 
@@ -71,7 +67,15 @@ namespace ProtectionPolicies
         /// </summary>
         private void obsoleteAllComputers()
         {
-            string policyGuid = policies.GetProperty("policyGUID");
+            obsoleteAllComputers(policies.GetProperty("policyGUID"));
+        }
+
+        /// <summary>
+        /// Marks the computers of a policy for redeployment (the requests from other pages name
+        /// the computer's policy, which need not be the one selected in the tree).
+        /// </summary>
+        private void obsoleteAllComputers(string policyGuid)
+        {
             bool ret = (bool)Framework.SendRequest(this.ID, "idComputers", "PolicyChanged", false, new Object[] { policyGuid });
 
             if(ret == true)
@@ -276,7 +280,7 @@ namespace ProtectionPolicies
                     // Any change to the policy marks all computers on it as needing redeployment.
                     if (fileTypeDialog.ContentWasChanged == true)
                     {
-                        obsoleteAllComputers();
+                        obsoleteAllComputers(computer.PolicyGuid);
                     }
                 }
             }
@@ -295,7 +299,7 @@ namespace ProtectionPolicies
                     encryptionDialog.ShowDialog(this);
                     if (encryptionDialog.ContentWasChanged == true)
                     {
-                        obsoleteAllComputers();
+                        obsoleteAllComputers(computer.PolicyGuid);
                     }
                 }
             }
@@ -323,7 +327,7 @@ namespace ProtectionPolicies
                     controlledCategDialog.ShowDialog(this);
                     if (controlledCategDialog.ContentWasChanged == true)
                     {
-                        obsoleteAllComputers();
+                        obsoleteAllComputers(computer.PolicyGuid);
                     }
 
                     // The active worker restarts even when nothing changed, so the grid reflects
@@ -350,7 +354,7 @@ namespace ProtectionPolicies
                     contentProperty.ShowDialog(this);
                     if (contentProperty.ContentWasChanged == true)
                     {
-                        obsoleteAllComputers();
+                        obsoleteAllComputers(computer.PolicyGuid);
                     }
                 }
             }
@@ -416,12 +420,12 @@ namespace ProtectionPolicies
 
 
             this.devicesDictionary.Clear();
-            this.usersExpandedDictionary.Clear();
+            this.devicesExpandedDictionary.Clear();
             this.devicesLookupDictionary.Clear();
             this.devicesSortedDictionary.Clear();
             this.devicesLightweightGridDataDictionary.Clear();
 
-            this.formsNotUpdatedWithDeviceDatabase.Clear();
+            formsNotUpdatedWithDeviceDatabase.Clear();
         }
 
         /// <summary>
@@ -565,7 +569,7 @@ namespace ProtectionPolicies
             if (devicesProperty == null)
             {
                 devicesProperty = new DevicesProperty();
-                devicesProperty.Devices = this.Devices;
+                devicesProperty.Devices = Devices;
             }
 
             // Both branches resolve the selection through the virtual-to-real mapping. If the
@@ -973,12 +977,12 @@ namespace ProtectionPolicies
         /// </summary>
         private void deployAgentsToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            Framework.SendRequest(this.ID, "idComputers", "Deploy", false, true);
+            Framework.SendRequest(this.ID, "idComputers", "Deploy", false, new object[] { true });
         }
 
         private void scheduleDeploymentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Framework.SendRequest(this.ID, "idComputers", "Deploy", true, false);
+            Framework.SendRequest(this.ID, "idComputers", "Deploy", true, new object[] { false });
         }
 
         private void deploymentTaskPad_LinkClicked(string linkId)

@@ -1150,9 +1150,9 @@ namespace ProtectionPolicies
         {
             get
             {
-                // Values of 12 characters or fewer are reported as an empty Sid, although they are
-                // still stored.
-                if (((string)fields[0]).Length > 12)
+                // An empty value is reported as an empty Sid; well-known SIDs such as S-1-1-0
+                // are short, so any other length is a Sid.
+                if (((string)fields[0]).Length > 0)
                     return (string)fields[0];
                 else
                     return "";

@@ -10,21 +10,14 @@ using System.Security.Principal;
 using System.Windows.Forms;
 using Divelements.SandGrid;
 using Divelements.SandGrid.Rendering;
-using Divelements.SandGrid.Specialized;
-using ESECCrmComponents;
 using LandetroAppFramework;
 using ProtectionPolicies.Properties;
-using PlDataException;
 using System.Threading;
 using General;
-using ESECCrmi.UsersGroupsClass;
-using ESECCrmi.ObjectPicker;
 using ESECCrmi.DeviceData;
 using LandetroAppFramework.UI;
 using GfiLogging;
 using LandetroAppFramework.UI.ToolStrips;
-using ESECCrmi.Policies_Activity;
-using General.Controls_General.ObjectPicker;
 using ESECCrmi;
 using ESECCrmi.Settings;
 using LandetroAppFramework.UI_Controls;
@@ -76,7 +69,6 @@ namespace ProtectionPolicies
             }
         }
 
-        private string showDeploymentBanner = "";
 
         /// <summary>
         /// Dictionary where we hold the devices table for each policy

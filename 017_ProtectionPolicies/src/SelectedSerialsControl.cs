@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ESECCrmi.DeviceData;
-using ESECCrmi.DeviceManagement;
 using CommonUtils;
 
 namespace ProtectionPolicies {

@@ -6,6 +6,7 @@ namespace ProtectionPolicies {
     using System.Globalization;
     using System.Threading;
     using System.Resources;
+    using ESECCrmi;
     using ESECCrmi.DeviceData;
     using CommonUtils;
     using CommonUtils.PropertyPage;
@@ -161,6 +162,7 @@ namespace ProtectionPolicies {
         }
         
         private void LoadVendorsList() {
+            this.vendorsList.Clear();
             ESECCrmi.DeviceData.Devices devicesDB = new ESECCrmi.DeviceData.Devices();
             ESECCrmi.DeviceData.VendorEntry vendor = devicesDB.GetFirstVendor();
             while ((vendor != null)) {

@@ -315,6 +315,20 @@ namespace ESECCrmi
             return userPort != null;
         }
 
+        /// <summary>adds a port (by id) to the current user; it becomes the current port</summary>
+        public void AddNewUserPort(string id)
+        {
+            if (user == null)
+                return;
+            userPort = FindById(user, PortTag, id);
+            if (userPort == null)
+            {
+                userPort = document.CreateElement(PortTag);
+                userPort.SetAttribute("id", id);
+                user.AppendChild(userPort);
+            }
+        }
+
         /// <summary>removes a port (by id) from the current user</summary>
         public void RemoveUserPort(string id)
         {
@@ -402,6 +416,24 @@ namespace ESECCrmi
             StoreXml.SetAttribute(element, "readAccess", entry.ReadAccess.ToString());
             StoreXml.SetAttribute(element, "writeAccess", entry.WriteAccess.ToString());
             StoreXml.SetAttribute(element, "priority", entry.Priority.ToString());
+        }
+
+        /// <summary>adds a device to the current user (a device with the same guid and serials is replaced)</summary>
+        public void AddNewUserDevice(PolicySettingsDeviceEntry entry)
+        {
+            if (user == null || entry == null)
+                return;
+            List<XmlElement> devices = StoreXml.Children(user, DeviceTag);
+            entry.Index = devices.FindIndex(d => String.Equals(StoreXml.GetAttribute(d, "id"), entry.DeviceId, StringComparison.OrdinalIgnoreCase)
+                && StoreXml.GetAttribute(d, "serial") == (entry.Serial ?? String.Empty));
+            if (entry.Index < 0)
+            {
+                XmlElement element = document.CreateElement(DeviceTag);
+                element.SetAttribute("id", entry.DeviceId ?? String.Empty);
+                user.AppendChild(element);
+                entry.Index = devices.Count;
+            }
+            UpdateUserDevice(entry);
         }
 
         /// <summary>removes a device (by its guid) from the current user</summary>

@@ -31,6 +31,7 @@ namespace Security.Tests
         public ServicePluginTests()
         {
             TestEnvironment.Ensure();
+            TestEnvironment.ResetData();
             TestEnvironment.CopyFolder(TestEnvironment.DataDir, backup);
         }
 

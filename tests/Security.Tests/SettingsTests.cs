@@ -18,6 +18,7 @@ namespace Security.Tests
         public SettingsTests()
         {
             TestEnvironment.Ensure();
+            TestEnvironment.ResetData();
         }
 
         [Fact]

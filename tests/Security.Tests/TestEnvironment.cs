@@ -37,6 +37,12 @@ namespace Security.Tests
                 CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
         }
 
+        /// <summary>puts the default data back, for tests that start from it whatever others left behind</summary>
+        public static void ResetData()
+        {
+            CopyFolder(Path.Combine(BinDir, "Data"), DataDir);
+        }
+
         /// <summary>touches the static constructor before a test uses the product's classes</summary>
         public static void Ensure() { }
     }

@@ -68,11 +68,12 @@ namespace Initializer
             }
             CRMIIni ini = new CRMIIni();
             string strRegPath = ini.GetProperty("RegistryPath");
-            RegistryKey landetroKey = Registry.LocalMachine.OpenSubKey(strRegPath, true);
+            RegistryKey landetroKey;
             bool reload_wc = false;
             string strImport;
             try
             {
+                landetroKey = Registry.LocalMachine.OpenSubKey(strRegPath, true);
                 // A missing registry key leaves landetroKey null. The exception that follows is
                 // caught below and only logged, skipping the import.
                 strImport = (string)landetroKey.GetValue("Import");
@@ -82,8 +83,8 @@ namespace Initializer
                     {
                         // These version strings are set only here, so IsVersionOlderThan43 is
                         // false whenever no import folder was found.
-                        olderMajorVer = new Branding().GetProperty("ProductMajorVer");
-                        olderMinorVer = new Branding().GetProperty("ProductMinorVer");
+                        olderMajorVer = new ImportedBranding(strImport).GetProperty("ProductMajorVer");
+                        olderMinorVer = new ImportedBranding(strImport).GetProperty("ProductMinorVer");
                         string productName = new Branding().GetProperty("ProductNameShort");
 
                         if (MsgBox.Show(Properties.Resources.OlderVersion.Replace("[PRODUCT_NAME]", productName), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -207,6 +208,18 @@ namespace Initializer
             update.SetProperty("UpdateTime", updateTime.ToString());
             
             update.Commit();
+        }
+
+        /// <summary>
+        /// The branding of the installation being imported: branding.xml in the import folder. A
+        /// missing file reads as empty versions, so the import is not taken as older than 4.3.
+        /// </summary>
+        private class ImportedBranding : SettingsFile
+        {
+            public ImportedBranding(string importFolder)
+                : base(Path.Combine(importFolder, "branding.xml"), "Branding")
+            {
+            }
         }
     }
 }

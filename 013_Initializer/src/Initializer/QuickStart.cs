@@ -20,7 +20,7 @@ using CommonUtils.Wizard;
 using ESECCrmi;
 using ESECCrmi.Settings;
 using GfiLogging;
-using ObjectPickerUsers;
+using ControlModelingEntities;
 using General;
 using CreateGroups;
 
@@ -368,7 +368,7 @@ namespace Initializer
             Thread.CurrentThread.CurrentUICulture = this.mainCultureInfo;
             bool installationFailed = false;
 
-            SaveDatabasePageSettings(bw);
+            installationFailed = !SaveDatabasePageSettings(bw);
             SaveRiskAssessmentPageSettings(bw);
             SaveAutoDiscoveryPageSettings(bw);
             SavePowerUsersPageSettings(bw);
@@ -569,7 +569,7 @@ namespace Initializer
             }
 
             List<string> sqlInstances = GetLocalSqlServerInstances();
-            if (sqlInstances.Count == 0 && sqlInstances.Contains(this.SqlInstance))
+            if (sqlInstances.Count != 0 && sqlInstances.Contains(this.SqlInstance))
             {
                 CommonUtils.MsgBox.Show(
                     Initializer.Properties.Resources.SqlServerInstanceConflict,
@@ -883,7 +883,7 @@ namespace Initializer
 
             if (isEvaluationLicenseExpired || isPaidLicenseExpired)
             {
-                cbSetEndPointSecurityPowerUsers.Checked = false;
+                cbConfigureUserGroups.Checked = false;
                 return;
             }
 
@@ -1378,6 +1378,11 @@ namespace Initializer
                     memDatabaseSettings.Save();
                     worker.ReportProgress(-1, Initializer.Properties.Resources.Done);
                 }
+                else
+                {
+                    worker.ReportProgress(-1, Initializer.Properties.Resources.CouldNotCofigureTheDatabase);
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -1435,7 +1440,7 @@ namespace Initializer
             else
                 sqlDownloadLink = miscSql.GetProperty("DownloadLink");
 
-            string systemDrive = Path.GetPathRoot(Environment.SystemDirectory);
+            string systemDrive = Path.GetPathRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath());
             sqlDownloadPath = Path.Combine(Path.GetTempPath(), SQLFileName);
             sqlSetupFilesExtractionPath = Path.Combine(systemDrive, Guid.NewGuid().ToString());
 
@@ -1696,9 +1701,16 @@ namespace Initializer
             {
                 StringBuilder userName = new StringBuilder(1024);
                 uint userNameSize = (uint)userName.Capacity;
+                try
+                {
                 if (GetUserNameEx(((int)EXTENDED_NAME_FORMAT.NameSamCompatible), userName, ref userNameSize) != 0)
                 {
                     lblCredentials.Text = userName.ToString();
+                }
+                }
+                catch (DllNotFoundException)
+                {
+                    // secur32 exists only on Windows: the label keeps its text, as on a failed call.
                 }
             }
 

@@ -33,6 +33,7 @@ namespace LogsBrowser
         private const string counterString = "exec ('SELECT COUNT(*) AS CNT" +
             " FROM AGENT_LOGS LEFT OUTER JOIN DEVICE_CLASSES ON AGENT_LOGS.DEVICE_CLASS =  DEVICE_CLASSES.ID " +
             " LEFT OUTER JOIN PRODUCTS ON AGENT_LOGS.PRODUCT_ID = PRODUCTS.ID " +
+            " LEFT OUTER JOIN ESEC_CONN_PORTS ON AGENT_LOGS.CONN_PORT = ESEC_CONN_PORTS.ID " +
             " LEFT OUTER JOIN VENDORS ON PRODUCTS.VENDOR_ID = VENDORS.ID" +
             " WHERE {0}')";
 
@@ -509,8 +510,7 @@ namespace LogsBrowser
             if (resultsTable == null || status != returnCodes.Ok)
             {
                 LANDETROLog.LogInfo("Query (ESEC_CATEGORIES) returned null, or query failed");
-                lvEvents.VirtualListSize = 0;
-                lvEvents.Refresh();
+                BeginInvoke((MethodInvoker)delegate { lvEvents.VirtualListSize = 0; lvEvents.Refresh(); });
 
                 UpdateConfigurationStatusInformation(status);
 
@@ -539,10 +539,9 @@ namespace LogsBrowser
             if (resultsTable == null || status != returnCodes.Ok)
             {
                 LANDETROLog.LogInfo("Query (ESEC_CONN_PORTS) returned null, or query failed");
-                lvEvents.VirtualListSize = 0;
+                BeginInvoke((MethodInvoker)delegate { lvEvents.VirtualListSize = 0; lvEvents.Refresh(); });
 
                 UpdateConfigurationStatusInformation(status);
-                lvEvents.Refresh();
                 LANDETROLog.LogInfo("LoadEvents <<");
                 return false;
             }
@@ -576,6 +575,7 @@ namespace LogsBrowser
 
             try
             {
+                failedToConnect = false;
                 if (deviceCategories.Count == 0)
                 {
                     failedToConnect = !LoadCategoriesAnPorts();
@@ -695,7 +695,7 @@ namespace LogsBrowser
                 LANDETROLog.LogInfo("Starting loading the page...");
                 navigationBar1.Position = 1;
 
-                if (currentPosition == navigationBar1.Position) //Position has not been changed, do a manual load of the page
+                if (currentPosition == navigationBar1.Position && navigationBar1.Count > 0) //Position has not been changed, do a manual load of the page
                 {
                     OnPositionChanged(null, null);
                 }
@@ -953,7 +953,7 @@ namespace LogsBrowser
 
             ToggleTreeNavigationQuery(true);
 
-            if (interogationFailed)
+            if (!interogationFailed)
             {
                 UpdateConfigurationStatusInformation(returnCodes.Ok);
             }
@@ -981,6 +981,12 @@ namespace LogsBrowser
         
          private void UpdateConfigurationStatusInformation(returnCodes status)
          {
+             if (InvokeRequired)
+             {
+                 BeginInvoke(new Action<returnCodes>(UpdateConfigurationStatusInformation), status);
+                 return;
+             }
+
              if (System.Threading.Thread.CurrentThread.CurrentUICulture.LCID != mainCultureInfo.LCID)
              {
                  System.Threading.Thread.CurrentThread.CurrentUICulture = (System.Globalization.CultureInfo)mainCultureInfo.Clone();
@@ -995,13 +1001,13 @@ namespace LogsBrowser
              switch (status)
              {
                  case returnCodes.DatabaseNotConfigured:
-                     pageHeaderBrowser.Title = string.Format(queryInformation + " ({0})", Properties.Resources.DatabaseNotConfigured);
+                     pageHeaderBrowser.Title = string.Format("{0} ({1})", queryInformation, Properties.Resources.DatabaseNotConfigured);
 
                      lvEvents.VirtualListSize = 0;
                      lvEvents.Refresh();
                      break;
                  case returnCodes.FailedToConnect:
-                     pageHeaderBrowser.Title = string.Format(queryInformation + " ({0})", Properties.Resources.FailedToConnect);
+                     pageHeaderBrowser.Title = string.Format("{0} ({1})", queryInformation, Properties.Resources.FailedToConnect);
 
                      lvEvents.VirtualListSize = 0;
                      lvEvents.Refresh();
@@ -1011,7 +1017,7 @@ namespace LogsBrowser
                      System.Globalization.NumberFormatInfo numberInfo = new System.Globalization.NumberFormatInfo();
                      numberInfo.NumberGroupSeparator = ",";
 
-                     pageHeaderBrowser.Title = string.Format(queryInformation + Properties.Resources.TotalEvents, navigationBar1.Count.ToString("#,###;-#,###;0"));
+                     pageHeaderBrowser.Title = queryInformation + string.Format(Properties.Resources.TotalEvents, navigationBar1.Count.ToString("#,###;-#,###;0"));
                      break;
              }
          }
@@ -1182,7 +1188,7 @@ namespace LogsBrowser
 
             if (subItem == 0)
             {
-                text = eventShortDescriptions[eventsRow.MessageType];
+                text = eventShortDescriptions.ContainsKey(eventsRow.MessageType) ? eventShortDescriptions[eventsRow.MessageType] : "";
             }
             else if (subItem == 3)
             {
@@ -1384,14 +1390,14 @@ namespace LogsBrowser
 
                     edDetailedEvent.Text = String.Format(description, eventRow.Username, eventRow.ProductName, extraData,
                     eventRow.DeviceDescription, deviceCategories[eventRow.CategoryId], eventRow.ClassName,
-                    connectionPorts[eventRow.ConnPort], eventRow.VendorName, eventRow.ProductId, eventRow.ProductSerial,
+                    (connectionPorts.ContainsKey(eventRow.ConnPort) ? connectionPorts[eventRow.ConnPort] : ""), eventRow.VendorName, eventRow.ProductId, eventRow.ProductSerial,
                     eventRow.ApplicationName, eventRow.ProcessId, accessesText);
                 }
                 else if (eventRow.MessageType == 3000 || eventRow.MessageType == 3001 || eventRow.MessageType == 4000 || eventRow.MessageType == 4001)
                 {
                     edDetailedEvent.Text = String.Format(description, eventRow.Username, eventRow.ProductName,
                         eventRow.DeviceDescription, deviceCategories[eventRow.CategoryId], eventRow.ClassName,
-                        connectionPorts[eventRow.ConnPort], eventRow.VendorName, eventRow.ProductId, eventRow.ProductSerial);
+                        (connectionPorts.ContainsKey(eventRow.ConnPort) ? connectionPorts[eventRow.ConnPort] : ""), eventRow.VendorName, eventRow.ProductId, eventRow.ProductSerial);
                 }          
             }
             if (lvEvents.SelectedIndices.Count > 0)
@@ -1413,6 +1419,7 @@ namespace LogsBrowser
             queryBuilder.QueryInformation = new Query();
             string id = queryBuilder.QueryInformation.Id;
             string parentId = "";
+            if (treeNavQueries.SelectedNode == null) treeNavQueries.SelectedNode = treeNavQueries.Nodes[0];
 
             if (treeNavQueries.Nodes[0] != treeNavQueries.SelectedNode)
             {

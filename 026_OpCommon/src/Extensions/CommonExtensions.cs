@@ -31,13 +31,12 @@ namespace OpCommon.Extensions
                 action(item);
         }
 
-        /// <summary>the value of an attribute, null when the element or the attribute is missing</summary>
-        public static string GetAttributeByName(this XElement element, string name)
+        /// <summary>an attribute of the element, null when the element or the attribute is missing</summary>
+        public static XAttribute GetAttributeByName(this XElement element, string name)
         {
             if (element == null)
                 return null;
-            XAttribute attribute = element.Attribute(name);
-            return attribute == null ? null : attribute.Value;
+            return element.Attribute(name);
         }
     }
 }

@@ -109,11 +109,29 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// handle of the focused row, -1 when none
+        /// handle of the focused row, -1 when none; setting it moves the focus (a handle past the
+        /// last row focuses none) and raises FocusedRowChanged when it changed
         /// </summary>
         public int FocusedRowHandle
         {
             get { return focusedRowHandle; }
+            set
+            {
+                int rowHandle = gridControl != null && value >= 0 && value < gridControl.Surface.Rows.Count ? value : -1;
+                SetFocusedRow(rowHandle);
+                if (gridControl != null)
+                {
+                    RestoreSurfaceFocus();
+                }
+            }
+        }
+
+        /// <summary>
+        /// number of selected rows: the focused row, if any
+        /// </summary>
+        public int SelectedRowsCount
+        {
+            get { return gridControl == null ? 0 : gridControl.Surface.SelectedRows.Count; }
         }
 
         public DrawFocusRectStyle FocusRectStyle { get; set; }
@@ -152,6 +170,34 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return null;
             }
             return rows[(int)gridControl.Surface.Rows[rowHandle].Tag];
+        }
+
+        /// <summary>
+        /// the value the row shows in the column, or null for -1 or a handle past the last row
+        /// </summary>
+        public object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            if (gridControl == null || column == null || rowHandle < 0 || rowHandle >= gridControl.Surface.Rows.Count)
+            {
+                return null;
+            }
+            return GetValue(column, (int)gridControl.Surface.Rows[rowHandle].Tag);
+        }
+
+        /// <summary>
+        /// scrolls the grid so that the row is shown
+        /// </summary>
+        public void MakeRowVisible(int rowHandle)
+        {
+            if (gridControl == null || rowHandle < 0 || rowHandle >= gridControl.Surface.Rows.Count)
+            {
+                return;
+            }
+            DataGridView surface = gridControl.Surface;
+            if (!surface.Rows[rowHandle].Displayed)
+            {
+                surface.FirstDisplayedScrollingRowIndex = rowHandle;
+            }
         }
 
         public void BeginInit()

@@ -1,0 +1,12 @@
+namespace ConfigDatabase
+{
+    /// <summary>
+    /// the operation on a database whose failure the change-database dialog reports
+    /// </summary>
+    public enum DBOperationType
+    {
+        Check,
+        Create,
+        Update
+    }
+}

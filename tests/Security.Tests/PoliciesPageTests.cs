@@ -1,0 +1,673 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using Divelements.SandGrid;
+using ESECCrmi;
+using LandetroAppFramework;
+using LandetroAppFramework.Interfaces;
+using ProtectionPolicies;
+using Xunit;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The protection policies page (idPolicies) as the console loads it: the framework creates it
+    /// on the first request and its OnSelect lists the stored policies. Most of its actions are
+    /// enabled only with a licence (every key is refused here), so the tests start behind that
+    /// check by calling the page's handlers, and drive the dialogs through their controls while
+    /// they are shown modally. Every test starts from the default data (one policy, "General
+    /// control", whose Everyone group has the ten device categories with priorities 0 to 9).
+    /// </summary>
+    public class PoliciesPageTests
+    {
+        private const string ConsoleName = "Policies test";
+        private const string DefaultPolicyGuid = "a5c1f9d2-3b4e-4f60-8d7a-1e2b3c4d5e6f";
+        private const string DefaultPolicyName = "General control";
+
+        public PoliciesPageTests()
+        {
+            TestEnvironment.Ensure();
+            RestoreDefaultData();
+        }
+
+        #region Policies
+
+        [Fact]
+        public void WizardOkStoresTheNewPolicyWithTheDefaultsTheWizardWrites()
+        {
+            string name = null;
+            List<string> tree = null;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenDialog(delegate(CreateProtectionPolicy wizard)
+                {
+                    name = GetField<TextBox>(wizard, "edProtectionName").Text;
+                    CommonUtils.Wizard.Wizard steps = GetField<CommonUtils.Wizard.Wizard>(wizard, "wizard1");
+                    for (int i = 0; i < 20 && wizard.DialogResult == DialogResult.None; i++)
+                        steps.btnNext.PerformClick();
+                });
+                Call(page, "policyCreateNewPolicy_Click", null, EventArgs.Empty);
+                tree = Tree(page).Nodes.Cast<TreeNode>().Select(n => n.Text).ToList();
+            });
+
+            Assert.Equal(new[] { DefaultPolicyName, name }, tree);
+            Policies policies = new Policies();
+            Assert.Equal(2, PolicyNames(policies).Count);
+            string guid = policies.PolicyNameExists(name);
+            Assert.NotEqual("", guid);
+            PolicySettings settings = new PolicySettings(guid);
+            Assert.Equal("1111111101", Node(settings, "ControlledDeviceCategories", "deviceCategory"));
+            Assert.Equal("11111111", Node(settings, "ControlledPorts", "ports"));
+            Assert.Equal("111001", Node(settings, "Alerting", "alertEventTypes"));
+            Assert.Equal("1", Node(settings, "Logger", "windowsLog"));
+            Assert.Equal("1", Node(settings, "Logger", "centralDB"));
+            Assert.Equal("111111", Node(settings, "Logger", "logEventTypes"));
+            Assert.Equal("allowAll", Node(settings, "FileFilter", "operation"));
+            Assert.Equal("1", Node(settings, "LogonCredentials", "inherit"));
+        }
+
+        [Fact]
+        public void WizardCancelRemovesTheTemporaryPolicy()
+        {
+            int policiesWhileOpen = 0;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenDialog(delegate(CreateProtectionPolicy wizard)
+                {
+                    policiesWhileOpen = PolicyNames(new Policies()).Count;
+                    Call(GetField<CommonUtils.Wizard.Wizard>(wizard, "wizard1"), "btnCancel_Click", null, EventArgs.Empty);
+                });
+                Call(page, "policyCreateNewPolicy_Click", null, EventArgs.Empty);
+            });
+
+            Assert.Equal(2, policiesWhileOpen);
+            Assert.Equal(new[] { DefaultPolicyName }, PolicyNames(new Policies()));
+        }
+
+        [Fact]
+        public void RenamingToAnExistingNameIsRefusedAndAFreeNameIsStored()
+        {
+            AddPolicy("Office");
+            List<string> messages = new List<string>();
+            bool refusedEditCancelled = false;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                TreeView tree = Tree(page);
+                TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == DefaultPolicyName);
+                tree.SelectedNode = node;
+                Pump(() => false, 200);
+                AnswerMessages(messages, DialogResult.OK);
+
+                // F2 on the policy, a taken name typed, then a free one
+                tree.LabelEdit = true;
+                NodeLabelEditEventArgs taken = null;
+                tree.AfterLabelEdit += delegate(object sender, NodeLabelEditEventArgs e) { if (taken == null) taken = e; };
+                node.BeginEdit();
+                Pump(() => false, 200);
+                FindAll(tree).OfType<TextBox>().First().Text = "Office";
+                node.EndEdit(false);
+                Pump(() => false, 200);
+                refusedEditCancelled = taken != null && taken.Label == "Office" && taken.CancelEdit;
+
+                FindAll(tree).OfType<TextBox>().First().Text = "Head office";
+                node.EndEdit(false);
+                Pump(() => false, 200);
+            });
+
+            Assert.True(refusedEditCancelled);
+            Assert.Equal(new[] { Resource("ProtectionPolicyDuplicateName") }, messages);
+            Policies policies = new Policies();
+            Assert.Equal(new[] { "Head office", "Office" }, PolicyNames(policies).OrderBy(n => n));
+            Assert.Equal(DefaultPolicyGuid, policies.PolicyNameExists("Head office"));
+        }
+
+        #endregion
+
+        #region Permissions
+
+        [Fact]
+        public void ReadToggledInTheUsersGridIsSavedToThePolicy()
+        {
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                SandGrid grid = OpenSecurity(page);
+                GridRow everyone = grid.Rows[0];
+                everyone.Expanded = true;
+                Pump(() => false, 200);
+                // a click in the middle of the read column of the first category
+                ClickCell(page, grid, everyone.NestedRows[0], 2);
+                Pump(() => false, 200);
+            });
+
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.Equal(new[] { "0:0/0" }.Concat(Enumerable.Range(1, 9).Select(i => i + ":1/1")), CategoryAccess(settings));
+        }
+
+        [Fact]
+        public void DeletingAPermissionRenumbersTheUsersRemainingPriorities()
+        {
+            // a power user comes before the users in the grid's data, so grid and policy indexes differ
+            PolicySettings policy = new PolicySettings(DefaultPolicyGuid);
+            policy.AddSubNode("PowerUsers", "User");
+            policy.SetSubNodeProperty("name", "bob");
+            policy.SetSubNodeProperty("sid", "S-1-5-21-1-2-3-1001");
+            policy.SetSubNodeProperty("isGroup", "0");
+            policy.Save();
+            List<string> messages = new List<string>();
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                SandGrid grid = OpenSecurity(page, 2);
+                GridRow everyone = Enumerable.Range(0, grid.Rows.Count).Select(i => grid.Rows[i]).Single(r => r.NestedRows.Count > 0);
+                everyone.Expanded = true;
+                Pump(() => false, 200);
+                grid.SelectedElements.Clear();
+                grid.SelectElement(everyone.NestedRows[4]);
+                AnswerMessages(messages, DialogResult.Yes);
+                Call(page, "deleteSelectedPermissionsToolStripMenuItem_Click", null, EventArgs.Empty);
+                WaitForUsersGrid(page);
+            });
+
+            Assert.Single(messages);
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.True(settings.MoveToUser(0));
+            List<string> priorities = new List<string>();
+            for (bool found = settings.MoveFirstUserDeviceCategory(); found; found = settings.MoveNextUserDeviceCategory())
+                priorities.Add(settings.GetUserDeviceCategoryProperty("id") + ":" + settings.GetUserDeviceCategoryProperty("priority"));
+            Assert.Equal(new[] { "0:1", "1:2", "2:3", "3:4", "5:5", "6:6", "7:7", "8:8", "9:9" }, priorities);
+        }
+
+        #endregion
+
+        #region Devices
+
+        [Fact]
+        public void DeviceAddedToTheBlackListIsStoredAndRemovedAgain()
+        {
+            List<string> stored = null;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                // add: a new device of the device database, through the browser's New device dialog
+                WhenDialog(delegate(BlackListProperty blackList)
+                {
+                    WhenDialog(delegate(DeviceBrowserWithSerials browser)
+                    {
+                        SelectedDevicesControl devices = GetField<SelectedDevicesControl>(browser, "selectedDevicesControl1");
+                        WhenDialog(delegate(NewDevice device)
+                        {
+                            GetField<TextBox>(device, "tbDescription").Text = "Test stick";
+                            GetField<TextBox>(device, "tbVendorId").Text = "VID_1234";
+                            GetField<TextBox>(device, "tbProductId").Text = "PID_0001";
+                            GetField<ComboBox>(device, "cbCategory").SelectedIndex = 2;
+                            GetField<Button>(device, "btnOk").PerformClick();
+                        });
+                        Call(devices, "btnAdd_Click", null, EventArgs.Empty);
+                        Later(delegate
+                        {
+                            Call(devices, "checkAllToolStripMenuItem2_Click", null, EventArgs.Empty);
+                            NextUntilClosed(browser, GetField<CommonUtils.Wizard.Wizard>(browser, "wizard1"));
+                        });
+                    });
+                    Call(blackList, "btnAdd_Click", null, EventArgs.Empty);
+                    GetField<Button>(blackList, "btnOK").PerformClick();
+                });
+                Call(page, "SetBlackList");
+                stored = BlackListed(new PolicySettings(DefaultPolicyGuid));
+
+                // remove it again
+                WhenDialog(delegate(BlackListProperty blackList)
+                {
+                    ListView list = GetField<ListView>(blackList, "lvDevices");
+                    list.SelectedIndices.Add(0);
+                    Call(blackList, "btnRemove_Click", null, EventArgs.Empty);
+                    GetField<Button>(blackList, "btnOK").PerformClick();
+                });
+                Call(page, "SetBlackList");
+            });
+
+            Assert.Equal(new[] { "Test stick 2 VID_1234 PID_0001" }, stored);
+            Assert.Empty(BlackListed(new PolicySettings(DefaultPolicyGuid)));
+        }
+
+        #endregion
+
+        #region File control
+
+        [Fact]
+        public void FileTypeFilterIsSavedAndReadBack()
+        {
+            int rowsReadBack = 0;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenDialog(delegate(FileTypeFilterProperty filter)
+                {
+                    WhenDialog(delegate(FileTypeUsers users)
+                    {
+                        GetField<Control>(users, "cbFileTypes").Text = "txt";
+                        WhenPicker("alice");
+                        Call(users, "btnAdd_Click", null, EventArgs.Empty);
+                        GetField<Button>(users, "btnOk").PerformClick();
+                    });
+                    Call(filter, "btnAdd_Click", null, EventArgs.Empty);
+                    GetField<RadioButton>(filter, "rbBlockAll").Checked = true;
+                    GetField<Button>(filter, "btnOK").PerformClick();
+                });
+                Call(page, "SetFileTypes");
+
+                WhenDialog(delegate(FileTypeFilterProperty filter)
+                {
+                    rowsReadBack = GetField<ListView>(filter, "lvFileTypes").VirtualListSize;
+                    GetField<Button>(filter, "btnCancel").PerformClick();
+                });
+                Call(page, "SetFileTypes");
+            });
+
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.Equal("denyAll", Node(settings, "FileFilter", "operation"));
+            Assert.True(settings.MoveFirstSubNode("File"));
+            Assert.Equal("alice", settings.GetSubNodeProperty("users"));
+            Assert.False(settings.MoveNextSubNode("File"));
+            Assert.True(settings.SelectNode("FileUsers"));
+            Assert.True(settings.MoveFirstSubNode("User"));
+            Assert.Equal("alice", settings.GetSubNodeProperty("name"));
+            Assert.Equal(1, rowsReadBack);
+        }
+
+        [Fact]
+        public void ContentTemplateIsSavedAndReadBack()
+        {
+            string readBack = null;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenDialog(delegate(ContentAwarenessProperty content)
+                {
+                    WhenDialog(delegate(ContentAwarenessTemplateCreation creation)
+                    {
+                        GetField<ComboBox>(creation, "cbUse").SelectedIndex = 0;
+                        GetField<TextBox>(creation, "tbName").Text = "Card numbers";
+                        GetField<TextBox>(creation, "tbDescription").Text = "Payment cards";
+                        GetField<TextBox>(creation, "tbValue").Text = @"\d{4}-\d{4}-\d{4}-\d{4}";
+                        GetField<Button>(creation, "btnOk").PerformClick();
+                    });
+                    Call(content, "btnAddTemplate_Click", null, EventArgs.Empty);
+                    GetField<Button>(content, "btnOK").PerformClick();
+                });
+                Call(page, "SetContentAwareness");
+
+                ContentTemplates.Templates.Clear();
+                WhenDialog(delegate(ContentAwarenessProperty content)
+                {
+                    DevExpress.XtraGrid.Views.Grid.GridView view = GetField<DevExpress.XtraGrid.Views.Grid.GridView>(content, "gvTemplates");
+                    ContentTemplates.Template template = (ContentTemplates.Template)view.GetRow(0);
+                    readBack = template.Name + "|" + template.Description + "|" + template.Type + "|" + template.Value;
+                    GetField<Button>(content, "btnCancel").PerformClick();
+                });
+                Call(page, "SetContentAwareness");
+            });
+
+            Assert.Equal(@"Card numbers|Payment cards|RegularExpression|\d{4}-\d{4}-\d{4}-\d{4}", readBack);
+            Assert.Contains("Card numbers", File.ReadAllText(Path.Combine(TestEnvironment.DataDir, "Templates.xml")));
+        }
+
+        #endregion
+
+        #region Deployment
+
+        [Fact]
+        public void DeployReachesTheComputersPageWithItsFlag()
+        {
+            List<string> messages = new List<string>();
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                AnswerMessages(messages, DialogResult.OK);
+                // deploy now, then scheduled: the computers page reads the flag from the list and
+                // opens the deployment of either kind, which refuses without a licence
+                Call(page, "deployAgentsToolStripMenuItem1_Click", null, EventArgs.Empty);
+                Pump(() => messages.Count > 0, 3000);
+                Call(page, "scheduleDeploymentToolStripMenuItem_Click", null, EventArgs.Empty);
+                Pump(() => messages.Count > 1, 3000);
+            });
+
+            string refused = new ResourceManager("Computers.Properties.Resources", Assembly.Load("Computers")).GetString("DenyComputerDeploy");
+            Assert.Equal(new[] { refused, refused }, messages);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        /// <summary>the default policy list, policy, device database and template library</summary>
+        private static void RestoreDefaultData()
+        {
+            string from = Path.Combine(TestEnvironment.BinDir, "Data");
+            string policies = Path.Combine(TestEnvironment.DataDir, "Policies");
+            if (Directory.Exists(policies))
+                Directory.Delete(policies, true);
+            TestEnvironment.CopyFolder(Path.Combine(from, "Policies"), policies);
+            foreach (string file in new[] { "toolcfg_policies.xml", "devices.xml", "Templates.xml" })
+                File.Copy(Path.Combine(from, file), Path.Combine(TestEnvironment.DataDir, file), true);
+            ContentTemplates.Load();
+        }
+
+        private static void AddPolicy(string name)
+        {
+            Policies policies = new Policies();
+            policies.Begin();
+            policies.AddPolicy(name);
+            policies.Commit();
+        }
+
+        private static List<string> PolicyNames(Policies policies)
+        {
+            List<string> names = new List<string>();
+            for (bool found = policies.MoveFirstPolicy(); found; found = policies.MoveNextPolicy())
+                names.Add(policies.GetProperty("policyName"));
+            return names;
+        }
+
+        private static string Node(PolicySettings settings, string path, string attribute)
+        {
+            Assert.True(settings.SelectNode(path));
+            return settings.GetNodeProperty(attribute);
+        }
+
+        /// <summary>id:read/write of the first user's device categories</summary>
+        private static List<string> CategoryAccess(PolicySettings settings)
+        {
+            Assert.True(settings.MoveToUser(0));
+            List<string> access = new List<string>();
+            for (bool found = settings.MoveFirstUserDeviceCategory(); found; found = settings.MoveNextUserDeviceCategory())
+                access.Add(settings.GetUserDeviceCategoryProperty("id") + ":" + settings.GetUserDeviceCategoryProperty("readAccess") + "/" + settings.GetUserDeviceCategoryProperty("writeAccess"));
+            return access;
+        }
+
+        /// <summary>description, category, vendor and product of the black-listed devices</summary>
+        private static List<string> BlackListed(PolicySettings settings)
+        {
+            List<string> devices = new List<string>();
+            Assert.True(settings.SelectNode("DeviceExceptions"));
+            for (bool found = settings.MoveFirstSubNode("Device"); found; found = settings.MoveNextSubNode("Device"))
+            {
+                if (settings.GetSubNodeProperty("type") == "black")
+                    devices.Add(settings.GetSubNodeProperty("description") + " " + settings.GetSubNodeProperty("deviceCategory") + " " +
+                        settings.GetSubNodeProperty("vendorID") + " " + settings.GetSubNodeProperty("originalDeviceID"));
+            }
+            return devices;
+        }
+
+        /// <summary>shows the permissions of the default policy, as its Security node does, once loaded</summary>
+        private static SandGrid OpenSecurity(ProtectionPoliciesPlugin page, int rows = 1)
+        {
+            Call(page, "LoadSecurity", DefaultPolicyName);
+            WaitForUsersGrid(page);
+            SandGrid grid = GetField<SandGrid>(page, "usersGrid");
+            Assert.Equal(rows, grid.Rows.Count);
+            return grid;
+        }
+
+        private static void WaitForUsersGrid(ProtectionPoliciesPlugin page)
+        {
+            Pump(() => false, 200);
+            Pump(() => !GetField<bool>(page, "userGridThreadIsRunning"), 20000);
+            Pump(() => false, 300);
+        }
+
+        /// <summary>left click in the middle of a column of a row, as the grid reports it</summary>
+        private static void ClickCell(ProtectionPoliciesPlugin page, SandGrid grid, GridRow row, int column)
+        {
+            int x = 0;
+            for (int i = 0; i < column; i++)
+                x += grid.Columns[i].Width;
+            x += grid.Columns[column].Width / 2;
+            int y = Enumerable.Range(0, 3000).First(top => grid.GetElementAt(new Point(1, top)) == row) + 2;
+            Point origin = grid.PointToGrid(Point.Empty);
+            Call(page, "usersGrid_MouseClick", grid, new MouseEventArgs(MouseButtons.Left, 1, x - origin.X, y - origin.Y, 0));
+        }
+
+        private static void RunPage(Action<IFramework, ProtectionPoliciesPlugin> check)
+        {
+            PageConsole console = new PageConsole();
+            console.MainFormSize = new Size(1000, 700);
+            Exception failure = null;
+            console.ApplicationInitializer = new PageInitializer(delegate(IFramework framework)
+            {
+                try
+                {
+                    framework.SendRequest("test", "idPolicies", "select", true);
+                    ProtectionPoliciesPlugin page = FindPage();
+                    Assert.NotNull(page);
+                    Pump(() => false, 300);
+                    check(framework, page);
+                    // the page checks on a thread whether a redeployment is due each time it is
+                    // entered; it must find the page still open
+                    Pump(() => false, 1000);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            try
+            {
+                console.Run();
+            }
+            finally
+            {
+                foreach (System.Windows.Forms.Timer timer in timers)
+                    timer.Dispose();
+                timers.Clear();
+            }
+            if (failure != null)
+                throw new Exception("inside the console: " + failure.Message, failure);
+        }
+
+        private static readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
+
+        private static ProtectionPoliciesPlugin FindPage()
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                foreach (Control control in FindAll(form))
+                {
+                    if (control is ProtectionPoliciesPlugin)
+                        return (ProtectionPoliciesPlugin)control;
+                }
+            }
+            return null;
+        }
+
+        private static TreeView Tree(ProtectionPoliciesPlugin page)
+        {
+            Control panel = GetField<Control>(page, "navPnProtectionPolicies");
+            return (TreeView)FindAll(panel).First(c => c is TreeView);
+        }
+
+        private static List<Control> FindAll(Control parent)
+        {
+            List<Control> all = new List<Control>();
+            foreach (Control child in parent.Controls)
+            {
+                all.Add(child);
+                all.AddRange(FindAll(child));
+            }
+            return all;
+        }
+
+        /// <summary>lets the UI thread run the Invokes of the page's threads until done holds</summary>
+        private static void Pump(Func<bool> done, int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static System.Windows.Forms.Timer NewTimer()
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timers.Add(timer);
+            return timer;
+        }
+
+        /// <summary>runs an action on the UI thread a little later, from the message loop</summary>
+        private static void Later(System.Action action)
+        {
+            System.Windows.Forms.Timer timer = NewTimer();
+            timer.Interval = 300;
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                action();
+            };
+            timer.Start();
+        }
+
+        /// <summary>clicks a wizard's Next, one page per tick, until its form closes</summary>
+        private static void NextUntilClosed(Form form, CommonUtils.Wizard.Wizard wizard)
+        {
+            wizard.btnNext.PerformClick();
+            if (form.DialogResult == DialogResult.None && form.Visible)
+                Later(() => NextUntilClosed(form, wizard));
+        }
+
+        /// <summary>acts on the next shown form of a type, one tick after it appears</summary>
+        private static void WhenDialog<T>(Action<T> action) where T : Form
+        {
+            WhenForm(f => f is T, f => action((T)f));
+        }
+
+        private static void WhenForm(Func<Form, bool> match, Action<Form> action)
+        {
+            System.Windows.Forms.Timer timer = NewTimer();
+            int seen = 0;
+            timer.Tick += delegate
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
+                if (form == null || ++seen < 2)
+                    return;
+                timer.Stop();
+                action(form);
+            };
+            timer.Start();
+        }
+
+        /// <summary>answers the directory picker stand-in with the typed names</summary>
+        private static void WhenPicker(string names)
+        {
+            WhenForm(f => f.GetType().Name == "ObjectPickerDialog", delegate(Form picker)
+            {
+                GetField<TextBox>(picker, "txtName").Text = names;
+                GetField<Button>(picker, "btnOK").PerformClick();
+            });
+        }
+
+        /// <summary>answers every message box shown until the console closes, noting its text</summary>
+        private static void AnswerMessages(List<string> messages, DialogResult answer)
+        {
+            System.Windows.Forms.Timer timer = NewTimer();
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.Visible && form.GetType().FullName.Contains("MessageBox"))
+                    {
+                        // Mono's message box draws its text, held in msgbox_text
+                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                        form.DialogResult = answer;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        private static string Resource(string name)
+        {
+            return new ResourceManager("ProtectionPolicies.Properties.Resources", typeof(ProtectionPoliciesPlugin).Assembly).GetString(name);
+        }
+
+        private static T GetField<T>(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        private static object Call(object target, string name, params object[] args)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+                if (method != null)
+                {
+                    try
+                    {
+                        return method.Invoke(target, args);
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        throw new Exception(name + ": " + e.InnerException.Message, e.InnerException);
+                    }
+                }
+            }
+            throw new MissingMethodException(target.GetType().Name, name);
+        }
+
+        private class PageProduct : IProductInformation
+        {
+            public string AutocheckId { get { return "test"; } }
+            public int BuildNumber { get { return 1; } }
+            public string DataPath { get { return TestEnvironment.DataDir; } }
+            public string DownloadLocation { get { return ""; } }
+            public string HomePath { get { return TestEnvironment.BinDir; } }
+            public bool IsEvaluation { get { return true; } }
+            public string LanguageId { get { return "1033"; } }
+            public string ShortName { get { return ConsoleName; } }
+        }
+
+        private class PageConsole : FormApplication<PageProduct>
+        {
+        }
+
+        private class PageInitializer : IAppInitializer
+        {
+            private readonly Action<IFramework> check;
+
+            public PageInitializer(Action<IFramework> check)
+            {
+                this.check = check;
+            }
+
+            public bool RunInitialization(IFramework framework)
+            {
+                check(framework);
+                Form main = Application.OpenForms.Cast<Form>().First(f => f.Text == ConsoleName);
+                main.BeginInvoke(new MethodInvoker(main.Close));
+                return true;
+            }
+        }
+
+        #endregion
+    }
+}

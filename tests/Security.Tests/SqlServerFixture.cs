@@ -1,0 +1,120 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using ESECCrmi;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// Starts the SQL Server stand-in (bin/SqlServer.exe under mono) on a free port of 127.0.0.1
+    /// with a temporary data folder, and points the database settings of the test data folder at
+    /// it; stops it and puts the settings back when disposed. Use it as a class fixture.
+    /// </summary>
+    public class SqlServerFixture : IDisposable
+    {
+        public const string User = "sa";
+        public const string Password = "Security1";
+
+        private readonly Process server;
+        private readonly string settingsFile;
+        private readonly string savedSettings;
+
+        public int Port { get; private set; }
+
+        /// <summary>the Server setting that names the stand-in: 127.0.0.1,port</summary>
+        public string Server { get { return "127.0.0.1," + Port; } }
+
+        /// <summary>the folder of the stand-in's database files (name.db)</summary>
+        public string DataFolder { get; private set; }
+
+        public SqlServerFixture()
+        {
+            TestEnvironment.Ensure();
+            DataFolder = Path.Combine(TestEnvironment.Root, "sql-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataFolder);
+            Port = FreePort();
+
+            string exe = Path.GetFullPath(Path.Combine(TestEnvironment.BinDir, "..", "..", "..", "bin", "SqlServer.exe"));
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + DataFolder + "\" " + User + " " + Password);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
+            ManualResetEvent listening = new ManualResetEvent(false);
+            StringBuilder errors = new StringBuilder();
+            server = new Process();
+            server.StartInfo = start;
+            server.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e)
+            {
+                if (e.Data != null && e.Data.Contains("listening on"))
+                    listening.Set();
+            };
+            server.ErrorDataReceived += delegate(object sender, DataReceivedEventArgs e)
+            {
+                lock (errors)
+                    errors.AppendLine(e.Data);
+            };
+            server.Start();
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            if (!listening.WaitOne(TimeSpan.FromSeconds(30)))
+            {
+                Dispose();
+                lock (errors)
+                    throw new InvalidOperationException("The SQL Server stand-in did not start: " + errors);
+            }
+
+            DatabaseSettings settings = new DatabaseSettings();
+            settingsFile = settings.FileName;
+            savedSettings = File.Exists(settingsFile) ? File.ReadAllText(settingsFile) : null;
+        }
+
+        /// <summary>points DatabaseSettings (Server, Database, User, Pass) at a database of the stand-in</summary>
+        public void UseDatabase(string database)
+        {
+            DatabaseSettings settings = new DatabaseSettings();
+            settings.Begin();
+            settings.SetProperty("Server", Server);
+            settings.SetProperty("Database", database);
+            settings.SetProperty("User", User);
+            settings.SetProperty("Pass", Password);
+            settings.Commit();
+        }
+
+        /// <summary>the connection string the product builds for a database of the stand-in</summary>
+        public string ConnectionString(string database)
+        {
+            return string.Format("Data Source={0};Initial Catalog={1};Persist Security Info=True;User ID={2};Password={3};Connection Timeout=5",
+                Server, database, User, Password);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!server.HasExited)
+                {
+                    server.Kill();
+                    server.WaitForExit(5000);
+                }
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            if (savedSettings != null)
+                File.WriteAllText(settingsFile, savedSettings);
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
