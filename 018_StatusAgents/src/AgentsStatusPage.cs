@@ -13,8 +13,13 @@ using LandetroAppFramework.UI;
 using GfiLogging;
 using StatusAgents.Panels;
 using StatusComm;
-using StatusComm.StatusMonitorComm;
+using static StatusComm.StatusMonitorComm;
 using OpCommon;
+using ServiceStatusPanel = StatusGeneral.Panels.ServiceStatusPanel;
+using DatabaseStatusPanel = StatusGeneral.Panels.DatabaseStatusPanel;
+using OnlineStatusPanel = StatusGeneral.Panels.OnlineStatusPanel;
+using AlertingStatus = StatusGeneral.AlertingStatus;
+using DatabaseStatus = StatusGeneral.DatabaseStatus;
 
 namespace StatusAgents
 {
@@ -602,6 +607,7 @@ namespace StatusAgents
         {
             try
             {
+                MonitorComm.CreateControl();
                 MonitorComm.Framework = Framework;
                 MonitorComm.LoadPanels("idMonitorAgents", dashboardControl, panels);
                 MonitorComm.CommunicationDataReceived += new CommunicationDelegate(MonitorComm_CommunicationDataReceived);
@@ -970,7 +976,7 @@ namespace StatusAgents
             {
                 // isActive gates the event-driven and timer refreshes. A reload runs at once so a
                 // page returning to view is current.
-                isActive = true;
+                base.OnSelect();
                 if (!backgroundWorkerRefresh.IsBusy)
                 {
                     backgroundWorkerRefresh.RunWorkerAsync();
@@ -1164,7 +1170,7 @@ namespace StatusAgents
             this.timerLoad = new System.Windows.Forms.Timer(this.components);
             this.timerOnlineStatus = new System.Windows.Forms.Timer(this.components);
             this.bgWorkerOnlineStatus = new System.ComponentModel.BackgroundWorker();
-            this.serviceController = new System.ServiceProcess.ServiceController();
+            this.serviceController = new System.ServiceProcess.ServiceController("EsecSvc");
             this.timerServiceStatus = new System.Windows.Forms.Timer(this.components);
             this.timerDatabaseStatus = new System.Windows.Forms.Timer(this.components);
             this.bgWorkerDatabaseStatus = new System.ComponentModel.BackgroundWorker();
@@ -1237,7 +1243,6 @@ namespace StatusAgents
             // 
             // serviceController
             // 
-            this.serviceController.ServiceName = "EsecSvc";
             // 
             // timerServiceStatus
             // 
@@ -1258,6 +1263,11 @@ namespace StatusAgents
             // 
             this.bgWorkerServiceStatus.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgWorkerServiceStatus_DoWork);
             this.bgWorkerServiceStatus.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgWorkerServiceStatus_RunWorkerCompleted);
+            // 
+            // bgWorkerAgentsStatus
+            // 
+            this.bgWorkerAgentsStatus.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorkerRefresh_DoWork);
+            this.bgWorkerAgentsStatus.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorkerRefresh_RunWorkerCompleted);
             // 
             // AgentsStatusPage
             // 

@@ -77,7 +77,7 @@ namespace StatusAgents
 				task.StatusChanged += new DebugingTask.StatusDelegate(task_StatusChanged);
 				// The second argument is true only for an empty user name. User must be set before
 				// the form loads.
-				task.ExecuteTask(computer, user.Length == 0, user, password);
+				task.ExecuteTask(computer, string.IsNullOrEmpty(user), user, password);
 			}
 			catch (Exception ex)
 			{
@@ -113,6 +113,9 @@ namespace StatusAgents
 		/// <param name="e"></param>
 		private void bgworkerCollectLogs_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			// cancelled: the dialog was closed while the task ran
+			if (!this.Visible)
+				return;
 			btnCancel.Text = Properties.Resources.OK;
 			if (task.IsSuccessfull)
 			{
@@ -152,8 +155,11 @@ namespace StatusAgents
 				{
 					paramObject[i - 1] = parameters[i];
 				}
-				resultMessage = String.Format(Properties.Resources.ResourceManager.GetString(parameters[0]), paramObject);
+				resultMessage = String.Format(Properties.Resources.ResourceManager.GetString(parameters[0]) ?? parameters[0], paramObject);
 			}
+			// an unknown key, or the empty one of a timeout, is shown as it came
+			if (resultMessage == null)
+				resultMessage = message;
 
 			// replace [PRODUCT_NAME]
 			Branding brand = new Branding();

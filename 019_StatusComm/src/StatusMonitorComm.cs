@@ -213,6 +213,7 @@ namespace StatusComm
 				isServiceRunning = value;
 				// Raised on every set, even if the value did not change, and run through Invoke so
 				// handlers run on the UI thread.
+				if (this.IsHandleCreated)
 				this.Invoke(new StatusChangedDelegate(this.OnServiceStatus));
 			}
 		}
@@ -244,6 +245,7 @@ namespace StatusComm
 					this.framework.SendRequest("idStatusComm", "idBrowser", "DatabaseStatusChanged", false, false);
 					this.framework.SendRequest("idStatusComm", "idActivityLog", "DatabaseStatusChanged", false, false);
 				}
+				if (this.IsHandleCreated)
 				this.Invoke(new StatusChangedDelegate(this.OnDatabaseStatus));
 			}
 		}
@@ -270,6 +272,7 @@ namespace StatusComm
 				framework.SetSharedObject("IsDatabaseServerConfigured", value);
 				this.framework.SendRequest("idStatusComm", "idBrowser", "DatabaseStatusChanged", false, false);
 				this.framework.SendRequest("idStatusComm", "idActivityLog", "DatabaseStatusChanged", false, false);
+				if (this.IsHandleCreated)
 				this.Invoke(new StatusChangedDelegate(this.OnDatabaseStatus));
 			}
 		}
@@ -439,6 +442,7 @@ namespace StatusComm
 				return;
 			}
 			GFILog.LogInfo("Monitor communication object created.");
+			this.communication.eventServerCall -= new Remote.UIStatusMonitorComm.delegateServerCall(communication_eventServerCall);
 			this.communication.eventServerCall += new Remote.UIStatusMonitorComm.delegateServerCall(communication_eventServerCall);
 		}
 
@@ -474,6 +478,7 @@ namespace StatusComm
 		public void ResendUIStartMessage()
 		{
 			GFILog.LogInfo("Resending initialization notification...");
+			if (this.communication != null)
 			this.communication.ResendUIStart();
 			GFILog.LogInfo("Notification sent.");
 		}
@@ -630,6 +635,7 @@ namespace StatusComm
 		public void SendUIEvent(string eventName)
 		{
 			GFILog.LogInfo(">>");
+			if (this.communication != null)
 			this.communication.SendUIEvent(eventName);
 			GFILog.LogInfo("<<");
 		}
@@ -645,6 +651,7 @@ namespace StatusComm
 				// counts at the same time.
 				lock (computersStatistics)
 				{
+					CheckStatisticsDay();
 					for (int index = 0; index < statusEntries.Count; index++)
 					{
 						GFILog.LogInfo("Status entry for computer {0}, IsCategory {1}, PortCategoryId {2}, Allowed {3}, Blocked {4}", statusEntries[index].ComputerName, statusEntries[index].IsCategoryId, statusEntries[index].CategoryPortId, statusEntries[index].AllowedCount, statusEntries[index].BlockedCount);
@@ -755,6 +762,26 @@ namespace StatusComm
 			}
 		}
 
+		/// <summary>
+		/// Moves the statistics window on to the current day once the day it covers has passed:
+		/// the time slots of the totals and of every computer start again from the new day.
+		/// Called under the statistics lock.
+		/// </summary>
+		private void CheckStatisticsDay()
+		{
+			if (DateTime.Now < maxDateTime)
+			{
+				return;
+			}
+			minDateTime = DateTime.Today;
+			maxDateTime = minDateTime.AddDays(1);
+			allComputersStatistics.RebuildTimeStatistics(minDateTime, maxDateTime);
+			foreach (ComputerStatisticsData computerStatistic in computersStatistics.Values)
+			{
+				computerStatistic.RebuildTimeStatistics(minDateTime, maxDateTime);
+			}
+		}
+
 		public ComputerStatisticsData GetAllComputersStatistics()
 		{
 			return allComputersStatistics;
@@ -816,6 +843,7 @@ namespace StatusComm
 				}
 				if (statusTable != null) {
 					lock (computersStatistics) {
+						CheckStatisticsDay();
 						// Rebuilt from nothing under the lock, so rows added to the old totals are
 						// not counted twice. The query returns rows oldest first.
 						allComputersStatistics = new ComputerStatisticsData(this.minDateTime, this.maxDateTime);
@@ -860,14 +888,16 @@ namespace StatusComm
 		}
 
 		/// <summary>
-		/// Replaces the collections instead of clearing them, so callers holding the old objects
-		/// keep their old data.
+		/// Replaces the all-computers totals instead of clearing them, so callers holding the old
+		/// object keep their old data; the per-computer table is emptied under its lock.
 		/// </summary>
 		public void ClearStatistics() {
+			lock (computersStatistics) {
 			areStatisticsLoad = false;
-			computersStatistics = new Dictionary<string, ComputerStatisticsData>();
+			computersStatistics.Clear();
 			allComputersStatistics = new ComputerStatisticsData(minDateTime, maxDateTime);
 			allComputersStatistics.ComputerName = string.Empty;
+			}
 		}
 
 		public void ClearStatisticsInternal() {

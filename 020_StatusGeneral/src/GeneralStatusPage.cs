@@ -1003,7 +1003,15 @@ namespace StatusGeneral
         private void LoadOnlineStatus(object obj)
         {
             LoadOnlineStatus();
-            Invoke(new RefreshStatusDelegate(EnableOnlineStatusTimer));
+            try
+            {
+                Invoke(new RefreshStatusDelegate(EnableOnlineStatusTimer));
+            }
+            catch (Exception ex)
+            {
+                // the page was closed before the beeps were loaded
+                LANDETROLog.LogError("Error enabling the online status timer: " + ex.Message);
+            }
         }
 
         void bgWorkerOnlineStatus_DoWork(object sender, DoWorkEventArgs e)
@@ -1039,6 +1047,7 @@ namespace StatusGeneral
             {
                 int countOnline = 0;
                 int countOffline = 0;
+                int countNoAgent = 0;
                 // This takes the same shared lock as LoadAgentsStatus, because both walk the one
                 // crmiComputers cursor.
                 lock (crmiComputersLock)
@@ -1053,7 +1062,13 @@ namespace StatusGeneral
                         // 10:00 is still online at 10:01:59 and offline after 10:02. A computer
                         // with no beep record, or one stored as DateTime.MinValue, always counts
                         // as offline.
-                        if (onlineStatus.ContainsKey(comp.ComputerGuid))
+                        // A computer with no policy and nothing pending has no agent (the agents
+                        // panel's "no policy assigned"); it is neither online nor offline.
+                        if ((comp.PolicyGuid == null || comp.PolicyGuid == "") && !comp.PendingDeployment)
+                        {
+                            countNoAgent++;
+                        }
+                        else if (onlineStatus.ContainsKey(comp.ComputerGuid))
                         {
                             DateTime dt = onlineStatus[comp.ComputerGuid];
                             if (dt < DateTime.Now.AddMinutes(-OfflineInterval))
@@ -1075,8 +1090,7 @@ namespace StatusGeneral
                     }
                     crmiComputers.Cancel();
                 }
-                // The third value passed to AddStatus is always 0 here.
-                onlineStatusPanel.AddStatus(countOnline, countOffline, 0);
+                onlineStatusPanel.AddStatus(countOnline, countOffline, countNoAgent);
             }
             catch(Exception ex)
             {
@@ -1222,7 +1236,7 @@ namespace StatusGeneral
             this.pageHeader = new LandetroAppFramework.UI.PageHeader();
             this.dashboardControl = new LandetroAppFramework.UI.DashboardControl();
             this.timerLoad = new System.Windows.Forms.Timer(this.components);
-            this.serviceController = new System.ServiceProcess.ServiceController();
+            this.serviceController = new System.ServiceProcess.ServiceController("EsecSvc");
             this.timerServiceStatus = new System.Windows.Forms.Timer(this.components);
             this.timerDatabaseStatus = new System.Windows.Forms.Timer(this.components);
             this.timerOnlineStatus = new System.Windows.Forms.Timer(this.components);
@@ -1297,10 +1311,6 @@ namespace StatusGeneral
             // timerLoad
             // 
             this.timerLoad.Tick += new System.EventHandler(this.timerLoad_Tick);
-            // 
-            // serviceController
-            // 
-            this.serviceController.ServiceName = "EsecSvc";
             // 
             // timerServiceStatus
             // 

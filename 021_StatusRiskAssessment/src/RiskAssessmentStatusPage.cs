@@ -9,8 +9,10 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.Xsl;
 
-using StatusComm.StatusMonitorComm;
+using static StatusComm.StatusMonitorComm;
+using StatusComm;
 
+using ESECCrmi;
 using ESECCrmi.Settings;
 using System.ComponentModel;
 using System.Globalization;
@@ -143,6 +145,8 @@ namespace StatusRiskAssessment
         public override object OnRequest(string senderId, string method, params object[] list)
         {
             // Process requests from the framework...
+            try
+            {
             if (method == "refreshConnection")
             {
                 StatusMonitorComm.MonitorComm.ResendUIStartMessage();
@@ -211,6 +215,11 @@ namespace StatusRiskAssessment
 
                                     this.selectedComputerStatusPanel.RefreshUI();
                                 }
+            }
+            catch (Exception ex)
+            {
+                LandetroLogging.LANDETROLog.LogError("Error in OnRequest: " + ex.Message);
+            }
 
             // Every request, handled here or not, is also passed on to the base page.
             return base.OnRequest(senderId, method, list);
@@ -461,7 +470,7 @@ namespace StatusRiskAssessment
             // ReportsFolder is joined by plain concatenation, so it has to end with a path
             // separator. Month and day are not zero-padded, which gives names like
             // Report_202435_1.html.
-            string reportFileName = Config.ReportsFolder + "Report_{0}{1}{2}_{3}.html";
+            string reportFileName = Path.Combine(Config.ReportsFolder, "Report_{0}{1}{2}_{3}.html");
 
             int year = DateTime.Now.Year;
             int month = DateTime.Now.Month;
@@ -606,7 +615,7 @@ namespace StatusRiskAssessment
                 // can show the message box.
                 this.fswUpdates.Path = config.GetProperty("DataDir");
                 this.fswUpdates.Filter = "toolcfg_updates.xml";
-                new Thread(new ThreadStart(() => fswUpdates_Changed(null, null)));
+                new Thread(new ThreadStart(() => fswUpdates_Changed(null, null))).Start();
                 LandetroLogging.LANDETROLog.LogInfo("<<");
             }
             catch (Exception ex)

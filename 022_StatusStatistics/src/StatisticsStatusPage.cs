@@ -23,8 +23,8 @@ namespace StatusStatistics
         private const int MaxComputers = 1000;
         private const int OfflineInterval = 2;
 
-        private Panels.ProtectionStatusPanel protectionStatusPanel;
-        private Panels.DeviceClassesStatusPanel deviceClassesStatusPanel;
+        private StatusGeneral.Panels.ProtectionStatusPanel protectionStatusPanel;
+        private StatusGeneral.Panels.DeviceClassesStatusPanel deviceClassesStatusPanel;
         private Panels.PortsStatusPanel portStatusPanel;
 
         private Dictionary<string, DateTime> onlineStatus;
@@ -63,8 +63,8 @@ namespace StatusStatistics
         {
             InitializeComponent();
 
-            protectionStatusPanel = new Panels.ProtectionStatusPanel();
-            deviceClassesStatusPanel = new Panels.DeviceClassesStatusPanel();
+            protectionStatusPanel = new StatusGeneral.Panels.ProtectionStatusPanel();
+            deviceClassesStatusPanel = new StatusGeneral.Panels.DeviceClassesStatusPanel();
             portStatusPanel = new Panels.PortsStatusPanel();
 
             onlineStatus = new Dictionary<string, DateTime>();
@@ -326,7 +326,6 @@ namespace StatusStatistics
                 // that field and crmiBeeping are only assigned further down in this method. If the
                 // worker starts before those assignments, lock throws on the null reference, the
                 // catch logs it, and onlineStatus stays empty until beeper events fill it.
-                ThreadPool.QueueUserWorkItem(new WaitCallback(this.LoadOnlineStatus));
 
                 timerLoad.Enabled = true;
 
@@ -340,15 +339,11 @@ namespace StatusStatistics
                 crmiComputersLock = StatusMonitorComm.MonitorComm.CrmiComputersLock;
 
                 crmiBeeping = StatusMonitorComm.MonitorComm.CrmiBeeping;
+                ThreadPool.QueueUserWorkItem(new WaitCallback(this.LoadOnlineStatus));
 
                 // The database counts as configured when both Server and Database are non-empty.
-                // In that case it is also marked as running, before any status change event has
-                // arrived.
+                // Whether it runs is told by the statistics load below, which queries it.
                 StatusComm.StatusMonitorComm.MonitorComm.IsDatabaseServerConfigured = IsDatabaseConfigured();
-                if (StatusComm.StatusMonitorComm.MonitorComm.IsDatabaseServerConfigured)
-                {
-                    StatusComm.StatusMonitorComm.MonitorComm.IsDatabaseServerRunning = true;
-                }
 
                 timerLoadStatistics_Tick(this, new System.EventArgs());
 
@@ -470,8 +465,11 @@ namespace StatusStatistics
             {
                 return;
             }
+            // the computer shown stays selected
+            string shown = cbComputers.Text;
             cbComputers.Items.Clear();
             cbComputers.Items.AddRange(computers);
+            cbComputers.Text = shown;
         }
 
         //********************************************************
@@ -676,8 +674,6 @@ namespace StatusStatistics
                 StatusMonitorComm.MonitorComm.LoadStatistics();
 
                 databaseStatisticsRunning = false;
-
-                cbComputers.Enabled = StatusMonitorComm.MonitorComm.AreStatisticsLoad;
             }
             catch (System.Exception ex)
             {
@@ -693,6 +689,7 @@ namespace StatusStatistics
                 // The 60 s reload timer is re-armed only while the page is active. OnLeave
                 // disables it, and OnSelect restarts the cycle by calling the tick directly.
                 timerLoadStatistics.Enabled = isActive;
+                cbComputers.Enabled = StatusMonitorComm.MonitorComm.AreStatisticsLoad;
             }
             catch (System.Exception ex)
             {

@@ -29,6 +29,7 @@ namespace Security.Tests
         public ComputersPageTests()
         {
             TestEnvironment.Ensure();
+            TestEnvironment.ResetData();
             ClearStore();
         }
 

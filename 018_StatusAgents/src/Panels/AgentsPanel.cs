@@ -11,8 +11,6 @@ using CommonUtils;
 using StatusAgents.Properties;
 
 using ESECCrmi;
-using StatusAgents.Forms;
-using StatusAgents.Datasets;
 
 namespace StatusAgents.Panels
 {

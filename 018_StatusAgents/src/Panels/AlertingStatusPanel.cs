@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using LandetroAppFramework.UI;
 
 using StatusAgents.Properties;
+using AlertingStatus = StatusGeneral.AlertingStatus;
 
 namespace StatusAgents.Panels
 {

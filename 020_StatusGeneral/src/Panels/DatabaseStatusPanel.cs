@@ -14,7 +14,7 @@ namespace StatusGeneral.Panels
         /// Gets or sets the DatabaseStatus.
         /// </summary>
         /// <value>The DatabaseStatus.</value>
-        internal DatabaseStatus DatabaseStatus
+        public DatabaseStatus DatabaseStatus
         {
             get { return this.databaseStatus; }
             // Setting the status, server or database name changes nothing on screen until

@@ -248,7 +248,9 @@ namespace StatusGeneral.Panels
         {
             // Invoke runs SetValuesMain on the control's UI thread and blocks the caller until it
             // finishes, so SetValues can be called from a worker thread. The control's handle must
-            // already exist.
+            // already exist: a panel the layout leaves out has none, and nothing to show.
+            if (!this.IsHandleCreated)
+                return;
             this.Invoke(new RefreshStatusDelegate(this.SetValuesMain), new object[] { computerStatistics });
         }
 
@@ -275,6 +277,9 @@ namespace StatusGeneral.Panels
             // at matching times.
             this.chartStatus.Series[0].Points.DataBindXY(timeIntervalSeries, allowSeries);
             this.chartStatus.Series[1].Points.DataBindXY(timeIntervalSeries, blockSeries);
+
+            // The statistics move on to the next day after midnight, and the axis with them
+            this.AdjustAxes(StatusMonitorComm.MonitorComm.MinDateTime, StatusMonitorComm.MonitorComm.MaxDateTime);
         }
         #endregion
 
@@ -437,6 +442,7 @@ namespace StatusGeneral.Panels
             legend1.Name = "Default";
             this.chartStatus.Legends.Add(legend1);
             this.chartStatus.Name = "chartStatus";
+            this.chartStatus.ContextMenuStrip = this.contextMenuStrip;
             series1.ChartType = "Area";
             series1.Name = "Default";
             this.chartStatus.Series.Add(series1);

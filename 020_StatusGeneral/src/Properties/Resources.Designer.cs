@@ -278,5 +278,438 @@ namespace StatusGeneral.Properties {
                 return ResourceManager.GetString("UpToDate", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to General status.
+        /// </summary>
+        internal static string GeneralStatus {
+            get {
+                return ResourceManager.GetString("GeneralStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Agents installed:.
+        /// </summary>
+        internal static string AgentsInstalled {
+            get {
+                return ResourceManager.GetString("AgentsInstalled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Agents not up to date:.
+        /// </summary>
+        internal static string AgentsNotUpdated {
+            get {
+                return ResourceManager.GetString("AgentsNotUpdated", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Scheduled deployments:.
+        /// </summary>
+        internal static string ScheduledDeployments {
+            get {
+                return ResourceManager.GetString("ScheduledDeployments", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device accesses allowed:.
+        /// </summary>
+        internal static string AccessesAllowed {
+            get {
+                return ResourceManager.GetString("AccessesAllowed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device accesses blocked:.
+        /// </summary>
+        internal static string AccessesBlocked {
+            get {
+                return ResourceManager.GetString("AccessesBlocked", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Online status.
+        /// </summary>
+        internal static string OnlineStatus {
+            get {
+                return ResourceManager.GetString("OnlineStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Online.
+        /// </summary>
+        internal static string StatusOnline {
+            get {
+                return ResourceManager.GetString("StatusOnline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Offline.
+        /// </summary>
+        internal static string StatusOffline {
+            get {
+                return ResourceManager.GetString("StatusOffline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No agent.
+        /// </summary>
+        internal static string StatusNoAgent {
+            get {
+                return ResourceManager.GetString("StatusNoAgent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View agents status.
+        /// </summary>
+        internal static string ViewAgentsStatus {
+            get {
+                return ResourceManager.GetString("ViewAgentsStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device classes.
+        /// </summary>
+        internal static string DeviceClassesStatus {
+            get {
+                return ResourceManager.GetString("DeviceClassesStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View statistics.
+        /// </summary>
+        internal static string ViewStatistics {
+            get {
+                return ResourceManager.GetString("ViewStatistics", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Clear all statistics.
+        /// </summary>
+        internal static string ClearAllStatistics {
+            get {
+                return ResourceManager.GetString("ClearAllStatistics", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No device access recorded..
+        /// </summary>
+        internal static string NoStatistics {
+            get {
+                return ResourceManager.GetString("NoStatistics", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Floppy disks.
+        /// </summary>
+        internal static string DeviceCategoryFloppyDisk {
+            get {
+                return ResourceManager.GetString("DeviceCategoryFloppyDisk", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CD/DVD.
+        /// </summary>
+        internal static string DeviceCategoryCDDVD {
+            get {
+                return ResourceManager.GetString("DeviceCategoryCDDVD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Storage devices.
+        /// </summary>
+        internal static string DeviceCategoryStorageDevices {
+            get {
+                return ResourceManager.GetString("DeviceCategoryStorageDevices", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Printers.
+        /// </summary>
+        internal static string DeviceCategoryPrinters {
+            get {
+                return ResourceManager.GetString("DeviceCategoryPrinters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PDAs.
+        /// </summary>
+        internal static string DeviceCategoryPDA {
+            get {
+                return ResourceManager.GetString("DeviceCategoryPDA", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Network adapters.
+        /// </summary>
+        internal static string DeviceCategoryNetworkAdapters {
+            get {
+                return ResourceManager.GetString("DeviceCategoryNetworkAdapters", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modems.
+        /// </summary>
+        internal static string DeviceCategoryModems {
+            get {
+                return ResourceManager.GetString("DeviceCategoryModems", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Imaging devices.
+        /// </summary>
+        internal static string DeviceCategoryImagingDevices {
+            get {
+                return ResourceManager.GetString("DeviceCategoryImagingDevices", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Human interface devices.
+        /// </summary>
+        internal static string DeviceCategoryHID {
+            get {
+                return ResourceManager.GetString("DeviceCategoryHID", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Other devices.
+        /// </summary>
+        internal static string DeviceCategoryOthers {
+            get {
+                return ResourceManager.GetString("DeviceCategoryOthers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Alerting options.
+        /// </summary>
+        internal static string AlertingOptions {
+            get {
+                return ResourceManager.GetString("AlertingOptions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The mail server that alerts are sent through, and the administrators who receive them..
+        /// </summary>
+        internal static string AlertingOptionsDescription {
+            get {
+                return ResourceManager.GetString("AlertingOptionsDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mail server: {0}, port {1}
+        ///Sender: {2}.
+        /// </summary>
+        internal static string AlertingSummary {
+            get {
+                return ResourceManager.GetString("AlertingSummary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Configure alerting.
+        /// </summary>
+        internal static string ConfigureAlerting {
+            get {
+                return ResourceManager.GetString("ConfigureAlerting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mail server:.
+        /// </summary>
+        internal static string AlertingServerName {
+            get {
+                return ResourceManager.GetString("AlertingServerName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Port:.
+        /// </summary>
+        internal static string AlertingPort {
+            get {
+                return ResourceManager.GetString("AlertingPort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sender e-mail address:.
+        /// </summary>
+        internal static string AlertingSenderEmail {
+            get {
+                return ResourceManager.GetString("AlertingSenderEmail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sender name:.
+        /// </summary>
+        internal static string AlertingSenderName {
+            get {
+                return ResourceManager.GetString("AlertingSenderName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The mail server requires a logon.
+        /// </summary>
+        internal static string AlertingLogonRequired {
+            get {
+                return ResourceManager.GetString("AlertingLogonRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to User name:.
+        /// </summary>
+        internal static string AlertingUserName {
+            get {
+                return ResourceManager.GetString("AlertingUserName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Password:.
+        /// </summary>
+        internal static string AlertingPassword {
+            get {
+                return ResourceManager.GetString("AlertingPassword", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Administrators who receive the alerts:.
+        /// </summary>
+        internal static string AlertingAdministrators {
+            get {
+                return ResourceManager.GetString("AlertingAdministrators", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Administrator.
+        /// </summary>
+        internal static string AlertingAdministrator {
+            get {
+                return ResourceManager.GetString("AlertingAdministrator", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to E-mail addresses (separated by ;).
+        /// </summary>
+        internal static string AlertingMailAddresses {
+            get {
+                return ResourceManager.GetString("AlertingMailAddresses", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string OK {
+            get {
+                return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The progress of the deployments started from this console..
+        /// </summary>
+        internal static string DeploymentDescription {
+            get {
+                return ResourceManager.GetString("DeploymentDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time.
+        /// </summary>
+        internal static string DeploymentTime {
+            get {
+                return ResourceManager.GetString("DeploymentTime", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Computer.
+        /// </summary>
+        internal static string DeploymentComputer {
+            get {
+                return ResourceManager.GetString("DeploymentComputer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Type.
+        /// </summary>
+        internal static string DeploymentType {
+            get {
+                return ResourceManager.GetString("DeploymentType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Status.
+        /// </summary>
+        internal static string DeploymentStatus {
+            get {
+                return ResourceManager.GetString("DeploymentStatus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Progress.
+        /// </summary>
+        internal static string DeploymentProgress {
+            get {
+                return ResourceManager.GetString("DeploymentProgress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Message.
+        /// </summary>
+        internal static string DeploymentMessage {
+            get {
+                return ResourceManager.GetString("DeploymentMessage", resourceCulture);
+            }
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraGauges.Core.Base;
 using DevExpress.XtraGauges.Core.Drawing;
-using DevExpress.XtraGauges.Core.Primitive;
 using DevExpress.XtraGauges.Win;
 using DevExpress.XtraGauges.Win.Base;
 using System.Resources;

@@ -63,6 +63,8 @@ namespace StatusRiskAssessment.Panels
             // Stored even when null, so the click handlers see the cleared state.
             this.scanResult = scanResult;
 
+            try
+            {
             if (scanResult != null)
             {
                 // The needle's scale runs from 0 to 10 in the designer; nothing here clamps
@@ -85,6 +87,11 @@ namespace StatusRiskAssessment.Panels
                 llProtectComputers.Visible = false;
                 llShowScanDetails.Visible = false;
                 llReassessRiskLevel.Text = Resources.AssessRiskLevel;
+            }
+            }
+            catch (Exception ex)
+            {
+                LandetroLogging.LANDETROLog.LogError("Error loading panel data: {0}", ex.Message);
             }
         }
 

@@ -67,6 +67,7 @@ namespace StatusRiskAssessment.Panels
                         ccDeviceThreat.Series.Add(chartSeries);
                         ccDeviceThreat.DataSource = data;
                         ccDeviceThreat.Series[0].ArgumentDataMember = "Key";
+                        ccDeviceThreat.Series[0].ValueDataMembers.Clear();
                         ccDeviceThreat.Series[0].ValueDataMembers.AddRange(new string[] { "Value" });
                     }
                 }

@@ -74,6 +74,7 @@ namespace StatusRiskAssessment.Panels
                         ccDeviceUsage.Series.Add(chartSeries);
                         ccDeviceUsage.DataSource = data;
                         ccDeviceUsage.Series[0].ArgumentDataMember = "Key";
+                        ccDeviceUsage.Series[0].ValueDataMembers.Clear();
                         ccDeviceUsage.Series[0].ValueDataMembers.AddRange(new string[] { "Value" });
                     }
                 }

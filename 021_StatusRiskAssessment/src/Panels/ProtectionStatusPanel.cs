@@ -61,6 +61,7 @@ namespace StatusRiskAssessment.Panels
                         ccProtectionStatus.Series.Add(chartSeries);
                         ccProtectionStatus.DataSource = dataSource;
                         ccProtectionStatus.Series[0].ArgumentDataMember = "Key";
+                        ccProtectionStatus.Series[0].ValueDataMembers.Clear();
                         ccProtectionStatus.Series[0].ValueDataMembers.AddRange(new[] { "Value" });
                     }
                 }

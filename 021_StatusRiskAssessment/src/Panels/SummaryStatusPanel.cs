@@ -22,6 +22,8 @@ namespace StatusRiskAssessment.Panels
 
         public void LoadPanelData(ScanResult scanResult)
         {
+            try
+            {
             if (scanResult != null)
             {
                 lblTime.Text = scanResult.Time.ToString();
@@ -48,6 +50,11 @@ namespace StatusRiskAssessment.Panels
                 lblProtectedEndpoints.Text = Resources.NA;
                 lblUnprotectedEndpoints.Text = Resources.NA;
                 lblDevicesDiscovered.Text = Resources.NA;
+            }
+            }
+            catch (System.Exception ex)
+            {
+                LandetroLogging.LANDETROLog.LogError("Error loading panel data: {0}", ex.Message);
             }
         }
 
