@@ -10,6 +10,7 @@ using InteropUtils = CommonUtils.Interop.InteropUtils.InteropUtils;
 using Microsoft.Win32;
 using GfiLogging;
 using CommonUtils;
+using ProtectionPolicies;
 using General;
 
 using CommonUtils.Computers;

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Drawing;
 using CommonUtils;
+using ProtectionPolicies;
 using ESECCrmi;
 using LandetroAppFramework;
 using LandetroAppFramework.Exceptions;
