@@ -10,6 +10,7 @@ using ESECCrmi;
 using LandetroAppFramework;
 using LandetroAppFramework.Interfaces;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -43,7 +44,7 @@ namespace Security.Tests
             RunPage(delegate(IFramework framework, ComputersPlugIn page)
             {
                 // the page's own add action refuses at once without a licence
-                AnswerDialogs(messages, DialogResult.OK);
+                AnswerMessages(messages, DialogResult.OK);
                 Call(page, "actionLinkAddComputer_LinkClicked", null, null);
 
                 // behind that check: the wizard as the page sets it up
@@ -109,7 +110,7 @@ namespace Security.Tests
                 StoreComputer("pc-sales", PolicyGuid, false, 0, 40000, groupGuid);
                 framework.SendRequest("idStatusComm", "idComputers", "RefreshComputers", false, false);
                 SelectGroup(page, groupGuid);
-                AnswerDialogs(messages, DialogResult.Yes);
+                AnswerMessages(messages, DialogResult.Yes);
                 Call(page, "deleteToolStripMenuItem_Click", null, null);
             });
 
@@ -167,7 +168,7 @@ namespace Security.Tests
             RunPage(delegate(IFramework framework, ComputersPlugIn page)
             {
                 SelectComputers(page, "pc-a", "pc-b");
-                AnswerDialogs(new List<string>(), DialogResult.Yes);
+                AnswerMessages(new List<string>(), DialogResult.Yes);
                 Call(page, "deleteComputersWithoutUninstallMenuItem_Click", null, null);
                 WaitForDelete(page);
             });
@@ -186,7 +187,7 @@ namespace Security.Tests
             RunPage(delegate(IFramework framework, ComputersPlugIn page)
             {
                 SelectComputers(page, "pc-installed", "pc-new");
-                AnswerDialogs(new List<string>(), DialogResult.Yes);
+                AnswerMessages(new List<string>(), DialogResult.Yes);
                 Call(page, "deleteComputersMenuItem_Click", null, null);
                 WaitForDelete(page);
             });
@@ -417,52 +418,14 @@ namespace Security.Tests
         /// </summary>
         private static void RunPage(Action<IFramework, ComputersPlugIn> check)
         {
-            PageConsole console = new PageConsole();
-            console.MainFormSize = new System.Drawing.Size(1000, 700);
-            console.ApplicationInitializer = new PageInitializer(delegate(IFramework framework)
+            RunConsole(delegate(IFramework framework)
             {
                 framework.SendRequest("test", "idComputers", "select", true);
-                ComputersPlugIn page = FindPage();
+                ComputersPlugIn page = FindControl<ComputersPlugIn>();
                 Assert.NotNull(page);
                 WaitForList(page);
                 check(framework, page);
             });
-            try
-            {
-                console.Run();
-            }
-            finally
-            {
-                foreach (System.Windows.Forms.Timer timer in timers)
-                    timer.Dispose();
-                timers.Clear();
-            }
-        }
-
-        private static readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
-
-        private static ComputersPlugIn FindPage()
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                Control[] found = FindControls(form);
-                if (found.Length > 0)
-                    return (ComputersPlugIn)found[0];
-            }
-            return null;
-        }
-
-        private static Control[] FindControls(Control parent)
-        {
-            List<Control> found = new List<Control>();
-            foreach (Control child in parent.Controls)
-            {
-                if (child is ComputersPlugIn)
-                    found.Add(child);
-                else
-                    found.AddRange(FindControls(child));
-            }
-            return found.ToArray();
         }
 
         private static TreeView Tree(ComputersPlugIn page)
@@ -474,17 +437,6 @@ namespace Security.Tests
                     return (TreeView)child;
             }
             throw new InvalidOperationException("the group tree is missing");
-        }
-
-        private static List<Control> FindAll(Control parent)
-        {
-            List<Control> all = new List<Control>();
-            foreach (Control child in parent.Controls)
-            {
-                all.Add(child);
-                all.AddRange(FindAll(child));
-            }
-            return all;
         }
 
         /// <summary>selects a group's node and waits for its computers</summary>
@@ -529,25 +481,13 @@ namespace Security.Tests
             WaitForList(page);
         }
 
-        /// <summary>lets the UI thread run the Invokes of the page's threads until done holds</summary>
-        private static void Pump(Func<bool> done, int milliseconds)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         /// <summary>handles the next modal form for which handle returns true</summary>
         private static void WhenDialog(Func<Form, bool> handle)
         {
             System.Windows.Forms.Timer timer = NewTimer();
-            timer.Interval = 100;
             timer.Tick += delegate
             {
-                foreach (Form form in new List<Form>(OpenForms()))
+                foreach (Form form in OpenForms())
                 {
                     if (form.Modal && form.Visible && handle(form))
                     {
@@ -557,62 +497,6 @@ namespace Security.Tests
                 }
             };
             timer.Start();
-        }
-
-        /// <summary>answers every message box shown until the console closes, noting its text</summary>
-        private static void AnswerDialogs(List<string> messages, DialogResult answer)
-        {
-            System.Windows.Forms.Timer timer = NewTimer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in new List<Form>(OpenForms()))
-                {
-                    if (form.Modal && form.Visible && form.GetType().FullName.Contains("MessageBox"))
-                    {
-                        // Mono's message box draws its text, held in msgbox_text
-                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.DialogResult = answer;
-                    }
-                }
-            };
-            timer.Start();
-        }
-
-        /// <summary>a timer of the UI thread, stopped when the console closes</summary>
-        private static System.Windows.Forms.Timer NewTimer()
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timers.Add(timer);
-            return timer;
-        }
-
-        private static List<Form> OpenForms()
-        {
-            List<Form> forms = new List<Form>();
-            foreach (Form form in Application.OpenForms)
-                forms.Add(form);
-            return forms;
-        }
-
-        private static T GetField<T>(object target, string name)
-        {
-            FieldInfo field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return (T)field.GetValue(target);
-        }
-
-        private static object Call(object target, string name, params object[] args)
-        {
-            MethodInfo method = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            try
-            {
-                return method.Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
         }
 
         private static string Resource(string name)
@@ -727,43 +611,6 @@ namespace Security.Tests
                 messages.Add(entry.ActivityMessage);
             history.Cancel();
             return messages;
-        }
-
-        private class PageProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 1; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return "Computers page test"; } }
-        }
-
-        private class PageConsole : FormApplication<PageProduct>
-        {
-        }
-
-        private class PageInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public PageInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                check(framework);
-                foreach (Form main in OpenForms())
-                {
-                    if (main.Text == new PageProduct().ShortName)
-                        main.BeginInvoke(new MethodInvoker(main.Close));
-                }
-                return true;
-            }
         }
 
         #endregion

@@ -8,6 +8,7 @@ using ESECCrmi.Settings;
 using LandetroAppFramework;
 using LandetroAppFramework.Interfaces;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -18,8 +19,6 @@ namespace Security.Tests
     /// </summary>
     public class DeviceScanTests : IDisposable
     {
-        private const string ConsoleName = "Device scan test";
-
         public DeviceScanTests()
         {
             TestEnvironment.Ensure();
@@ -200,18 +199,6 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>
-        /// runs the framework the way the console's Program does; the check runs as the
-        /// application initializer, then the main window is closed
-        /// </summary>
-        private static void RunConsole(Action<IFramework> check)
-        {
-            TestConsole console = new TestConsole();
-            console.MainFormSize = new System.Drawing.Size(800, 600);
-            console.ApplicationInitializer = new TestInitializer(check);
-            console.Run();
-        }
-
         /// <summary>every test starts and leaves the default scan settings</summary>
         private static void RestoreDefaultScanSettings()
         {
@@ -225,16 +212,6 @@ namespace Security.Tests
             return (int)type + " " + (int)action + " " + param;
         }
 
-        private static Form MainForm()
-        {
-            return Application.OpenForms.Cast<Form>().First(f => f.Text == ConsoleName);
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
         /// <summary>adds a scan area through the area dialog, filled by fill, then closed with OK</summary>
         private static void AddArea(ScanDetailsProperties options, Action<AreaDefinitionBuilder> fill)
         {
@@ -244,61 +221,6 @@ namespace Security.Tests
                 Find<Button>(area, "btnOK").PerformClick();
             });
             Find<Button>(options, "buttonAdd").PerformClick();
-        }
-
-        /// <summary>
-        /// acts on a form once it is shown (modal dialogs block their caller); typeName narrows
-        /// the search to a form class the test cannot name (the message box)
-        /// </summary>
-        private static void WhenShown<T>(Action<T> action, string typeName = null) where T : Form
-        {
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            int seen = 0;
-            timer.Tick += delegate
-            {
-                T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && (typeName == null || f.GetType().Name == typeName));
-                // one more tick after it appears, so that its Shown handler has run
-                if (form == null || ++seen < 2)
-                    return;
-                timer.Stop();
-                timer.Dispose();
-                action(form);
-            };
-            timer.Start();
-        }
-
-        private class TestProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 1; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return ConsoleName; } }
-        }
-
-        private class TestConsole : FormApplication<TestProduct>
-        {
-        }
-
-        private class TestInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public TestInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                check(framework);
-                MainForm().BeginInvoke(new MethodInvoker(MainForm().Close));
-                return true;
-            }
         }
 
         #endregion

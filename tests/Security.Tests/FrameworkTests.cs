@@ -7,6 +7,7 @@ using LandetroAppFramework;
 using LandetroAppFramework.Interfaces;
 using LandetroAppFramework.UI;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -138,18 +139,6 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>
-        /// runs the framework the way Program does; the check runs as the application
-        /// initializer, then the main window is closed
-        /// </summary>
-        private static void RunConsole(Action<IFramework> check)
-        {
-            TestConsole console = new TestConsole();
-            console.MainFormSize = new System.Drawing.Size(800, 600);
-            console.ApplicationInitializer = new TestInitializer(check);
-            console.Run();
-        }
-
         private static WizardPage NewPage(string name, List<string> events)
         {
             WizardPage page = new WizardPage();
@@ -163,43 +152,6 @@ namespace Security.Tests
         private static void PressButton(Control parent, string name)
         {
             ((Button)parent.Controls.Find(name, true)[0]).PerformClick();
-        }
-
-        private class TestProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 1; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return "Framework test"; } }
-        }
-
-        private class TestConsole : FormApplication<TestProduct>
-        {
-        }
-
-        private class TestInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public TestInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                check(framework);
-                foreach (Form main in Application.OpenForms)
-                {
-                    if (main.Text == new TestProduct().ShortName)
-                        main.BeginInvoke(new MethodInvoker(main.Close));
-                }
-                return true;
-            }
         }
 
         private class TestPropertyPage : PropertyPageBase

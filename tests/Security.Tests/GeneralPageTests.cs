@@ -11,6 +11,7 @@ using LandetroAppFramework.Interfaces;
 using LandetroAppFramework.UI;
 using Nagware;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -22,8 +23,6 @@ namespace Security.Tests
     /// </summary>
     public class GeneralPageTests : IDisposable
     {
-        private const string ProductName = "General page test";
-
         public GeneralPageTests()
         {
             TestEnvironment.Ensure();
@@ -203,28 +202,6 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>
-        /// runs the console's host the way Program does; the check runs as the application
-        /// initializer, then the main window is closed
-        /// </summary>
-        private static void RunConsole(Action<IFramework> check)
-        {
-            TestConsole console = new TestConsole();
-            console.MainFormSize = new System.Drawing.Size(1024, 768);
-            console.ApplicationInitializer = new TestInitializer(check);
-            console.Run();
-        }
-
-        private static Form MainForm()
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                if (form.Text == ProductName)
-                    return form;
-            }
-            return null;
-        }
-
         /// <summary>the note of the main window's bottom bar, "" when hidden</summary>
         private static string BottomNote()
         {
@@ -240,32 +217,6 @@ namespace Security.Tests
         private static string ResourceText(string id)
         {
             return new System.Resources.ResourceManager("General.Properties.Resources", typeof(General.GeneralPage).Assembly).GetString(id);
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
-        /// <summary>acts on a modal dialog once it is shown</summary>
-        private static void WhenShown<T>(Action<T> act) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form is T && form.Visible)
-                    {
-                        timer.Stop();
-                        timer.Dispose();
-                        act((T)form);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
         }
 
         private static void SetUpdates(params string[] keysAndValues)
@@ -284,40 +235,6 @@ namespace Security.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             return port;
-        }
-
-        private class TestProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 100; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return ProductName; } }
-        }
-
-        private class TestConsole : FormApplication<TestProduct>
-        {
-        }
-
-        private class TestInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public TestInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                check(framework);
-                Form main = MainForm();
-                main.BeginInvoke(new MethodInvoker(main.Close));
-                return true;
-            }
         }
 
         #endregion

@@ -20,6 +20,7 @@ using LandetroAppFramework.Interfaces;
 using LandetroAppFramework.UI;
 using LogsBrowser;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -31,8 +32,6 @@ namespace Security.Tests
     /// </summary>
     public class LogsBrowserTests : IClassFixture<SqlServerFixture>
     {
-        private const string ProductName = "Logs browser test";
-
         private readonly SqlServerFixture sql;
         private readonly string database;
 
@@ -269,25 +268,6 @@ namespace Security.Tests
             });
         }
 
-        private static void RunConsole(Action<IFramework> check)
-        {
-            BrowserConsole console = new BrowserConsole();
-            console.MainFormSize = new System.Drawing.Size(1024, 768);
-            console.ApplicationInitializer = new BrowserInitializer(check);
-            try
-            {
-                console.Run();
-            }
-            finally
-            {
-                foreach (System.Windows.Forms.Timer timer in timers)
-                    timer.Dispose();
-                timers.Clear();
-            }
-        }
-
-        private static readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
-
         /// <summary>waits until the page has counted and loaded its events (the query tree is enabled again)</summary>
         private static void WaitForEvents(LogsBrowserPlugin page)
         {
@@ -362,121 +342,6 @@ namespace Security.Tests
             return filter.MoveToQuery(id) ? filter.GetQueryProperty("name") : null;
         }
 
-        private static T FindControl<T>() where T : Control
-        {
-            foreach (Form form in new List<Form>(OpenForms()))
-            {
-                T found = FindControl<T>(form);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private static T FindControl<T>(Control parent) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T)
-                    return (T)child;
-                T found = FindControl<T>(child);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
-        private static void Pump(Func<bool> done, int milliseconds)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        /// <summary>acts once on the modal form of a type when it is shown</summary>
-        private static void WhenShown<T>(Action<T> act) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timers.Add(timer);
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in OpenForms())
-                {
-                    if (form is T && form.Visible)
-                    {
-                        // stopped first: the act may open further modal forms
-                        timer.Stop();
-                        act((T)form);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-        }
-
-        /// <summary>answers every message box shown until the console closes, noting its text</summary>
-        private static void AnswerMessages(List<string> messages, DialogResult answer)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timers.Add(timer);
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in OpenForms())
-                {
-                    if (form.Visible && form.GetType().FullName.Contains("MessageBox"))
-                    {
-                        // Mono's message box draws its text, held in msgbox_text
-                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        string shown = text != null ? (string)text.GetValue(form) : form.Text;
-                        if (form.DialogResult == DialogResult.None)
-                        {
-                            messages.Add(shown);
-                            form.DialogResult = answer;
-                        }
-                    }
-                }
-            };
-            timer.Start();
-        }
-
-        private static List<Form> OpenForms()
-        {
-            List<Form> forms = new List<Form>();
-            foreach (Form form in Application.OpenForms)
-                forms.Add(form);
-            return forms;
-        }
-
-        private static T GetField<T>(object target, string name)
-        {
-            FieldInfo field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return (T)field.GetValue(target);
-        }
-
-        private static object Call(object target, string name, params object[] args)
-        {
-            MethodInfo method = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            try
-            {
-                return method.Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
-                throw;
-            }
-        }
-
         private static string Resource(string name)
         {
             return new ResourceManager("LogsBrowser.Properties.Resources", typeof(LogsBrowserPlugin).Assembly).GetString(name);
@@ -485,49 +350,6 @@ namespace Security.Tests
         private static string ActivityLogResource(string name)
         {
             return new ResourceManager("ActivityLog.Properties.Resources", typeof(ActivityLogPage).Assembly).GetString(name);
-        }
-
-        private class BrowserProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 100; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return ProductName; } }
-        }
-
-        private class BrowserConsole : FormApplication<BrowserProduct>
-        {
-        }
-
-        private class BrowserInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public BrowserInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                try
-                {
-                    check(framework);
-                }
-                finally
-                {
-                    foreach (Form main in OpenForms())
-                    {
-                        if (main.Text == ProductName)
-                            main.BeginInvoke(new MethodInvoker(main.Close));
-                    }
-                }
-                return true;
-            }
         }
 
         #endregion

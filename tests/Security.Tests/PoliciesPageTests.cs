@@ -13,6 +13,7 @@ using LandetroAppFramework;
 using LandetroAppFramework.Interfaces;
 using ProtectionPolicies;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -26,7 +27,6 @@ namespace Security.Tests
     /// </summary>
     public class PoliciesPageTests
     {
-        private const string ConsoleName = "Policies test";
         private const string DefaultPolicyGuid = "a5c1f9d2-3b4e-4f60-8d7a-1e2b3c4d5e6f";
         private const string DefaultPolicyName = "General control";
 
@@ -46,7 +46,7 @@ namespace Security.Tests
 
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
-                WhenDialog(delegate(CreateProtectionPolicy wizard)
+                WhenShown(delegate(CreateProtectionPolicy wizard)
                 {
                     name = GetField<TextBox>(wizard, "edProtectionName").Text;
                     CommonUtils.Wizard.Wizard steps = GetField<CommonUtils.Wizard.Wizard>(wizard, "wizard1");
@@ -80,7 +80,7 @@ namespace Security.Tests
 
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
-                WhenDialog(delegate(CreateProtectionPolicy wizard)
+                WhenShown(delegate(CreateProtectionPolicy wizard)
                 {
                     policiesWhileOpen = PolicyNames(new Policies()).Count;
                     Call(GetField<CommonUtils.Wizard.Wizard>(wizard, "wizard1"), "btnCancel_Click", null, EventArgs.Empty);
@@ -198,12 +198,12 @@ namespace Security.Tests
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
                 // add: a new device of the device database, through the browser's New device dialog
-                WhenDialog(delegate(BlackListProperty blackList)
+                WhenShown(delegate(BlackListProperty blackList)
                 {
-                    WhenDialog(delegate(DeviceBrowserWithSerials browser)
+                    WhenShown(delegate(DeviceBrowserWithSerials browser)
                     {
                         SelectedDevicesControl devices = GetField<SelectedDevicesControl>(browser, "selectedDevicesControl1");
-                        WhenDialog(delegate(NewDevice device)
+                        WhenShown(delegate(NewDevice device)
                         {
                             GetField<TextBox>(device, "tbDescription").Text = "Test stick";
                             GetField<TextBox>(device, "tbVendorId").Text = "VID_1234";
@@ -225,7 +225,7 @@ namespace Security.Tests
                 stored = BlackListed(new PolicySettings(DefaultPolicyGuid));
 
                 // remove it again
-                WhenDialog(delegate(BlackListProperty blackList)
+                WhenShown(delegate(BlackListProperty blackList)
                 {
                     ListView list = GetField<ListView>(blackList, "lvDevices");
                     list.SelectedIndices.Add(0);
@@ -250,9 +250,9 @@ namespace Security.Tests
 
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
-                WhenDialog(delegate(FileTypeFilterProperty filter)
+                WhenShown(delegate(FileTypeFilterProperty filter)
                 {
-                    WhenDialog(delegate(FileTypeUsers users)
+                    WhenShown(delegate(FileTypeUsers users)
                     {
                         GetField<Control>(users, "cbFileTypes").Text = "txt";
                         WhenPicker("alice");
@@ -265,7 +265,7 @@ namespace Security.Tests
                 });
                 Call(page, "SetFileTypes");
 
-                WhenDialog(delegate(FileTypeFilterProperty filter)
+                WhenShown(delegate(FileTypeFilterProperty filter)
                 {
                     rowsReadBack = GetField<ListView>(filter, "lvFileTypes").VirtualListSize;
                     GetField<Button>(filter, "btnCancel").PerformClick();
@@ -291,9 +291,9 @@ namespace Security.Tests
 
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
-                WhenDialog(delegate(ContentAwarenessProperty content)
+                WhenShown(delegate(ContentAwarenessProperty content)
                 {
-                    WhenDialog(delegate(ContentAwarenessTemplateCreation creation)
+                    WhenShown(delegate(ContentAwarenessTemplateCreation creation)
                     {
                         GetField<ComboBox>(creation, "cbUse").SelectedIndex = 0;
                         GetField<TextBox>(creation, "tbName").Text = "Card numbers";
@@ -307,7 +307,7 @@ namespace Security.Tests
                 Call(page, "SetContentAwareness");
 
                 ContentTemplates.Templates.Clear();
-                WhenDialog(delegate(ContentAwarenessProperty content)
+                WhenShown(delegate(ContentAwarenessProperty content)
                 {
                     DevExpress.XtraGrid.Views.Grid.GridView view = GetField<DevExpress.XtraGrid.Views.Grid.GridView>(content, "gvTemplates");
                     ContentTemplates.Template template = (ContentTemplates.Template)view.GetRow(0);
@@ -439,90 +439,23 @@ namespace Security.Tests
 
         private static void RunPage(Action<IFramework, ProtectionPoliciesPlugin> check)
         {
-            PageConsole console = new PageConsole();
-            console.MainFormSize = new Size(1000, 700);
-            Exception failure = null;
-            console.ApplicationInitializer = new PageInitializer(delegate(IFramework framework)
+            RunConsole(delegate(IFramework framework)
             {
-                try
-                {
-                    framework.SendRequest("test", "idPolicies", "select", true);
-                    ProtectionPoliciesPlugin page = FindPage();
-                    Assert.NotNull(page);
-                    Pump(() => false, 300);
-                    check(framework, page);
-                    // the page checks on a thread whether a redeployment is due each time it is
-                    // entered; it must find the page still open
-                    Pump(() => false, 1000);
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
+                framework.SendRequest("test", "idPolicies", "select", true);
+                ProtectionPoliciesPlugin page = FindControl<ProtectionPoliciesPlugin>();
+                Assert.NotNull(page);
+                Pump(() => false, 300);
+                check(framework, page);
+                // the page checks on a thread whether a redeployment is due each time it is
+                // entered; it must find the page still open
+                Pump(() => false, 1000);
             });
-            try
-            {
-                console.Run();
-            }
-            finally
-            {
-                foreach (System.Windows.Forms.Timer timer in timers)
-                    timer.Dispose();
-                timers.Clear();
-            }
-            if (failure != null)
-                throw new Exception("inside the console: " + failure.Message, failure);
-        }
-
-        private static readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
-
-        private static ProtectionPoliciesPlugin FindPage()
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                foreach (Control control in FindAll(form))
-                {
-                    if (control is ProtectionPoliciesPlugin)
-                        return (ProtectionPoliciesPlugin)control;
-                }
-            }
-            return null;
         }
 
         private static TreeView Tree(ProtectionPoliciesPlugin page)
         {
             Control panel = GetField<Control>(page, "navPnProtectionPolicies");
             return (TreeView)FindAll(panel).First(c => c is TreeView);
-        }
-
-        private static List<Control> FindAll(Control parent)
-        {
-            List<Control> all = new List<Control>();
-            foreach (Control child in parent.Controls)
-            {
-                all.Add(child);
-                all.AddRange(FindAll(child));
-            }
-            return all;
-        }
-
-        /// <summary>lets the UI thread run the Invokes of the page's threads until done holds</summary>
-        private static void Pump(Func<bool> done, int milliseconds)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        private static System.Windows.Forms.Timer NewTimer()
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timers.Add(timer);
-            return timer;
         }
 
         /// <summary>runs an action on the UI thread a little later, from the message loop</summary>
@@ -546,126 +479,19 @@ namespace Security.Tests
                 Later(() => NextUntilClosed(form, wizard));
         }
 
-        /// <summary>acts on the next shown form of a type, one tick after it appears</summary>
-        private static void WhenDialog<T>(Action<T> action) where T : Form
-        {
-            WhenForm(f => f is T, f => action((T)f));
-        }
-
-        private static void WhenForm(Func<Form, bool> match, Action<Form> action)
-        {
-            System.Windows.Forms.Timer timer = NewTimer();
-            int seen = 0;
-            timer.Tick += delegate
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && match(f));
-                if (form == null || ++seen < 2)
-                    return;
-                timer.Stop();
-                action(form);
-            };
-            timer.Start();
-        }
-
         /// <summary>answers the directory picker stand-in with the typed names</summary>
         private static void WhenPicker(string names)
         {
-            WhenForm(f => f.GetType().Name == "ObjectPickerDialog", delegate(Form picker)
+            WhenShown<Form>(delegate(Form picker)
             {
                 GetField<TextBox>(picker, "txtName").Text = names;
                 GetField<Button>(picker, "btnOK").PerformClick();
-            });
-        }
-
-        /// <summary>answers every message box shown until the console closes, noting its text</summary>
-        private static void AnswerMessages(List<string> messages, DialogResult answer)
-        {
-            System.Windows.Forms.Timer timer = NewTimer();
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (form.Visible && form.GetType().FullName.Contains("MessageBox"))
-                    {
-                        // Mono's message box draws its text, held in msgbox_text
-                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.DialogResult = answer;
-                    }
-                }
-            };
-            timer.Start();
+            }, "ObjectPickerDialog");
         }
 
         private static string Resource(string name)
         {
             return new ResourceManager("ProtectionPolicies.Properties.Resources", typeof(ProtectionPoliciesPlugin).Assembly).GetString(name);
-        }
-
-        private static T GetField<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        private static object Call(object target, string name, params object[] args)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                if (method != null)
-                {
-                    try
-                    {
-                        return method.Invoke(target, args);
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        throw new Exception(name + ": " + e.InnerException.Message, e.InnerException);
-                    }
-                }
-            }
-            throw new MissingMethodException(target.GetType().Name, name);
-        }
-
-        private class PageProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 1; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return ConsoleName; } }
-        }
-
-        private class PageConsole : FormApplication<PageProduct>
-        {
-        }
-
-        private class PageInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public PageInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                check(framework);
-                Form main = Application.OpenForms.Cast<Form>().First(f => f.Text == ConsoleName);
-                main.BeginInvoke(new MethodInvoker(main.Close));
-                return true;
-            }
         }
 
         #endregion

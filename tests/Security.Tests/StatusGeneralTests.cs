@@ -18,6 +18,7 @@ using StatusComm;
 using StatusGeneral;
 using StatusGeneral.Panels;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -31,7 +32,6 @@ namespace Security.Tests
     public class StatusGeneralTests : IDisposable
     {
         private const string PolicyGuid = "a5c1f9d2-3b4e-4f60-8d7a-1e2b3c4d5e6f";
-        private const string ProductName = "Status page test";
 
         private readonly string backup = Path.Combine(Path.GetTempPath(), "esec-status-backup-" + Guid.NewGuid().ToString("N"));
         private readonly ServiceProvider.ServiceProvider host = new ServiceProvider.ServiceProvider();
@@ -40,13 +40,12 @@ namespace Security.Tests
         public StatusGeneralTests()
         {
             TestEnvironment.Ensure();
+            TestEnvironment.ResetData();
             TestEnvironment.CopyFolder(TestEnvironment.DataDir, backup);
-            NewMonitorComm();
         }
 
         public void Dispose()
         {
-            NewMonitorComm();
             if (hostStarted)
                 host.StopSp();
             Directory.Delete(TestEnvironment.DataDir, true);
@@ -68,9 +67,9 @@ namespace Security.Tests
                 StatusMonitorComm.MonitorComm.StartCommunication();
                 framework.SendRequest("test", "idComputers", "select", false);
                 framework.SendRequest("test", "idMonitorDeployment", "Select", true);
-                DeploymentStatusPage deploymentPage = FindPage<DeploymentStatusPage>();
+                DeploymentStatusPage deploymentPage = FindControl<DeploymentStatusPage>();
                 ListView events = GetField<ListView>(deploymentPage, "listEvents");
-                Control computersPage = FindPage<Control>("Computers.ComputersPlugIn");
+                Control computersPage = FindControl<Control>("Computers.ComputersPlugIn");
                 WaitForConsoleRegistered();
 
                 host.SendData("DeploymentEvent", new DeploymentStatusArgs(DeploymentHistory.StatusType.InProgress,
@@ -124,7 +123,7 @@ namespace Security.Tests
             Assert.Equal(new double[] { 1, 0, 1 }, after);
         }
 
-        [Fact(Skip = "passes alone; after StatusPagesTests in the same run the statistics never reach the panel (state left behind, under investigation)")]
+        [Fact]
         public void StatisticsRowsShowInTheProtectionPanelAndClearingEmptiesIt()
         {
             using (SqlServerFixture sql = new SqlServerFixture())
@@ -258,15 +257,6 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>
-        /// the relay is one object per process, as in the console; each test's console gets a new
-        /// one, created on its own thread
-        /// </summary>
-        private static void NewMonitorComm()
-        {
-            typeof(StatusMonitorComm).GetField("monitorComm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        }
-
         private void StartHost()
         {
             host.StartSp(true);
@@ -354,138 +344,12 @@ namespace Security.Tests
         /// <summary>runs the console's host; the check runs once the start page, this dashboard, is loaded</summary>
         private static void RunConsole(Action<IFramework, GeneralStatusPage> check)
         {
-            TestConsole console = new TestConsole();
-            console.MainFormSize = new System.Drawing.Size(1024, 768);
-            console.ApplicationInitializer = new TestInitializer(delegate(IFramework framework)
+            ConsoleHost.RunConsole(delegate(IFramework framework)
             {
-                GeneralStatusPage page = FindPage<GeneralStatusPage>();
+                GeneralStatusPage page = FindControl<GeneralStatusPage>();
                 Assert.NotNull(page);
                 check(framework, page);
             });
-            console.Run();
-        }
-
-        /// <summary>a page of the main window, of a type (and a type name)</summary>
-        private static T FindPage<T>(string typeName = null) where T : Control
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                T found = FindControl<T>(form, typeName);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private static T FindControl<T>(Control parent, string typeName) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T && (typeName == null || child.GetType().FullName == typeName))
-                    return (T)child;
-                T found = FindControl<T>(child, typeName);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        /// <summary>handles the UI's messages until the condition holds or the time is up</summary>
-        private static void Pump(Func<bool> condition, int milliseconds)
-        {
-            DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!condition() && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
-        private static void WhenShown<T>(Action<T> act) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form is T && form.Visible)
-                    {
-                        timer.Stop();
-                        timer.Dispose();
-                        act((T)form);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-        }
-
-        private static T GetField<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        private static object Call(object target, string name, params object[] args)
-        {
-            MethodInfo method = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            try
-            {
-                return method.Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private class TestProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 1; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return ProductName; } }
-        }
-
-        private class TestConsole : FormApplication<TestProduct>
-        {
-        }
-
-        private class TestInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public TestInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                try
-                {
-                    check(framework);
-                }
-                finally
-                {
-                    foreach (Form form in Application.OpenForms)
-                    {
-                        if (form.Text == ProductName)
-                            form.BeginInvoke(new MethodInvoker(form.Close));
-                    }
-                }
-                return true;
-            }
         }
 
         #endregion

@@ -15,6 +15,7 @@ using LandetroAppFramework;
 using LandetroAppFramework.Interfaces;
 using StatusComm;
 using Xunit;
+using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
@@ -25,7 +26,6 @@ namespace Security.Tests
     public class StatusPagesTests : IDisposable
     {
         private const string PolicyGuid = "a5c1f9d2-3b4e-4f60-8d7a-1e2b3c4d5e6f";
-        private const string ProductName = "Status pages test";
 
         private readonly string backup = Path.Combine(Path.GetTempPath(), "esec-statuspages-backup-" + Guid.NewGuid().ToString("N"));
 
@@ -34,12 +34,10 @@ namespace Security.Tests
             TestEnvironment.Ensure();
             TestEnvironment.ResetData();
             TestEnvironment.CopyFolder(TestEnvironment.DataDir, backup);
-            NewMonitorComm();
         }
 
         public void Dispose()
         {
-            NewMonitorComm();
             Directory.Delete(TestEnvironment.DataDir, true);
             TestEnvironment.CopyFolder(backup, TestEnvironment.DataDir);
             Directory.Delete(backup, true);
@@ -62,7 +60,7 @@ namespace Security.Tests
             RunConsole(delegate(IFramework framework)
             {
                 framework.SendRequest("test", "idMonitorAgents", "Select", true);
-                Control page = FindPage<Control>("StatusAgents.AgentsStatusPage");
+                Control page = FindControl<Control>("StatusAgents.AgentsStatusPage");
                 ListView list = GetField<ListView>(GetField<Control>(page, "agentsStatusPanel"), "lvAgents");
                 Pump(() => list.VirtualListSize == 3, 20000);
                 for (int i = 0; i < list.VirtualListSize; i++)
@@ -90,7 +88,7 @@ namespace Security.Tests
             RunConsole(delegate(IFramework framework)
             {
                 framework.SendRequest("test", "idMonitorAgents", "Select", true);
-                Control page = FindPage<Control>("StatusAgents.AgentsStatusPage");
+                Control page = FindControl<Control>("StatusAgents.AgentsStatusPage");
                 Control panel = GetField<Control>(page, "agentsStatusPanel");
                 ListView list = GetField<ListView>(panel, "lvAgents");
                 Pump(() => list.VirtualListSize == 1, 20000);
@@ -135,7 +133,7 @@ namespace Security.Tests
             RunConsole(delegate(IFramework framework)
             {
                 framework.SendRequest("test", "idMonitorRiskAssessment", "select", true);
-                Control page = FindPage<Control>("StatusRiskAssessment.RiskAssessmentStatusPage");
+                Control page = FindControl<Control>("StatusRiskAssessment.RiskAssessmentStatusPage");
                 Control summary = GetField<Control>(page, "summaryStatusPanel");
                 Label scannedLabel = GetField<Label>(summary, "lblScannedEndpoints");
                 Pump(() => scannedLabel.Text == "3", 20000);
@@ -219,7 +217,7 @@ namespace Security.Tests
                 RunConsole(delegate(IFramework framework)
                 {
                     framework.SendRequest("test", "idMonitorStatistics", "Select", true);
-                    Control page = FindPage<Control>("StatusStatistics.StatisticsStatusPage");
+                    Control page = FindControl<Control>("StatusStatistics.StatisticsStatusPage");
                     Control ports = GetField<Control>(page, "portStatusPanel");
                     Control classes = GetField<Control>(page, "deviceClassesStatusPanel");
                     ComboBox computers = GetField<ComboBox>(page, "cbComputers");
@@ -277,12 +275,6 @@ namespace Security.Tests
             File.SetLastWriteTime(path, written);
         }
 
-        /// <summary>the relay is one object per process; each test's console gets a new one</summary>
-        private static void NewMonitorComm()
-        {
-            typeof(StatusMonitorComm).GetField("monitorComm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        }
-
         private static Computer AddComputer(string name, string policyGuid, bool pending, int deploymentType)
         {
             Computer computer = new Computer();
@@ -325,118 +317,6 @@ namespace Security.Tests
                 }
             }
             return totals;
-        }
-
-        /// <summary>runs the console's host; the check runs once its start page is loaded</summary>
-        private static void RunConsole(Action<IFramework> check)
-        {
-            TestConsole console = new TestConsole();
-            console.MainFormSize = new System.Drawing.Size(1024, 768);
-            console.ApplicationInitializer = new TestInitializer(check);
-            console.Run();
-        }
-
-        /// <summary>a page of the main window, by its type name</summary>
-        private static T FindPage<T>(string typeName) where T : Control
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                T found = FindControl<T>(form, typeName);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private static T FindControl<T>(Control parent, string typeName) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T && child.GetType().FullName == typeName)
-                    return (T)child;
-                T found = FindControl<T>(child, typeName);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        /// <summary>handles the UI's messages until the condition holds or the time is up</summary>
-        private static void Pump(Func<bool> condition, int milliseconds)
-        {
-            DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!condition() && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
-        private static T GetField<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        private static object Call(object target, string name, params object[] args)
-        {
-            MethodInfo method = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            try
-            {
-                return method.Invoke(target, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
-            }
-        }
-
-        private class TestProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 1; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return ProductName; } }
-        }
-
-        private class TestConsole : FormApplication<TestProduct>
-        {
-        }
-
-        private class TestInitializer : IAppInitializer
-        {
-            private readonly Action<IFramework> check;
-
-            public TestInitializer(Action<IFramework> check)
-            {
-                this.check = check;
-            }
-
-            public bool RunInitialization(IFramework framework)
-            {
-                try
-                {
-                    check(framework);
-                }
-                finally
-                {
-                    foreach (Form form in Application.OpenForms)
-                    {
-                        if (form.Text == ProductName)
-                            form.BeginInvoke(new MethodInvoker(form.Close));
-                    }
-                }
-                return true;
-            }
         }
 
         #endregion

@@ -25,14 +25,15 @@ namespace Security.Tests
                 "</Configuration></Settings>");
         }
 
-        /// <summary>copies a folder of default data with its sub-folders</summary>
+        /// <summary>copies a folder of data with its sub-folders, less the lock files a running thread may hold</summary>
         public static void CopyFolder(string from, string to)
         {
             Directory.CreateDirectory(to);
             if (!Directory.Exists(from))
                 return;
             foreach (string file in Directory.GetFiles(from))
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+                if (!file.EndsWith(".lock"))
+                    File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
             foreach (string folder in Directory.GetDirectories(from))
                 CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
         }
