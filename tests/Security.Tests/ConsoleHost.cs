@@ -55,8 +55,13 @@ namespace Security.Tests
                     timer.Dispose();
                 timers.Clear();
                 // the status relay is one object per process, as in the console; the next
-                // console gets a new one, created on its own thread
-                typeof(StatusMonitorComm).GetField("monitorComm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                // console gets a new one, created on its own thread. The closed one's timer would
+                // go on announcing it to the next service host started here.
+                FieldInfo monitorComm = typeof(StatusMonitorComm).GetField("monitorComm", BindingFlags.Static | BindingFlags.NonPublic);
+                object communication = monitorComm.GetValue(null) == null ? null : GetField<object>(monitorComm.GetValue(null), "communication");
+                if (communication != null)
+                    GetField<System.Timers.Timer>(communication, "myTimer").Dispose();
+                monitorComm.SetValue(null, null);
             }
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
