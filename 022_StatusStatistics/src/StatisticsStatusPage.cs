@@ -623,6 +623,7 @@ namespace StatusStatistics
         {
             timerLoad.Enabled = false;
             protectionStatusPanel.ShowChart();
+            deviceClassesStatusPanel.ShowChart();
         }
 
         private void cbComputers_SelectedIndexChanged(object sender, EventArgs e)

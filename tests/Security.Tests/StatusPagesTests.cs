@@ -213,6 +213,7 @@ namespace Security.Tests
                 }
                 double[] allPorts = null, allUsb = null, allStorage = null, allPrinters = null;
                 double[] onePorts = null, oneUsb = null, oneStorage = null, onePrinters = null;
+                bool classesShown = false;
 
                 RunConsole(delegate(IFramework framework)
                 {
@@ -221,7 +222,9 @@ namespace Security.Tests
                     Control ports = GetField<Control>(page, "portStatusPanel");
                     Control classes = GetField<Control>(page, "deviceClassesStatusPanel");
                     ComboBox computers = GetField<ComboBox>(page, "cbComputers");
-                    Pump(() => SeriesTotals(ports)[0] == 13 && computers.Items.Count == 3, 30000);
+                    Control classesChart = GetField<Control>(classes, "chartStatus");
+                    Pump(() => SeriesTotals(ports)[0] == 13 && computers.Items.Count == 3 && classesChart.Visible, 30000);
+                    classesShown = classesChart.Visible;
                     allPorts = SeriesTotals(ports);
                     allUsb = SeriesTotals(ports, "USB");
                     allStorage = SeriesTotals(classes, "Storage devices");
@@ -235,6 +238,7 @@ namespace Security.Tests
                     onePrinters = SeriesTotals(classes, "Printers");
                 });
 
+                Assert.True(classesShown);
                 // allowed, blocked
                 Assert.Equal(new double[] { 13, 9 }, allPorts);
                 Assert.Equal(new double[] { 8, 9 }, allUsb);
