@@ -78,42 +78,6 @@ namespace StatusStatistics.Properties {
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Allowed.
-        /// </summary>
-        internal static string SerieAllow {
-            get {
-                return ResourceManager.GetString("SerieAllow", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Blocked.
-        /// </summary>
-        internal static string SerieBlocked {
-            get {
-                return ResourceManager.GetString("SerieBlocked", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Clear all statistics.
-        /// </summary>
-        internal static string ClearAllStatistics {
-            get {
-                return ResourceManager.GetString("ClearAllStatistics", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to No device access recorded..
-        /// </summary>
-        internal static string NoStatistics {
-            get {
-                return ResourceManager.GetString("NoStatistics", resourceCulture);
-            }
-        }
-        
         internal static System.Drawing.Bitmap monitor32 {
             get {
                 object obj = ResourceManager.GetObject("monitor32", resourceCulture);
