@@ -211,7 +211,7 @@ namespace Security.Tests
                 SelectComputers(page, "pc-moved");
                 WhenDialog(delegate(Form dialog)
                 {
-                    ListBox groups = GetField<ListBox>(dialog, "lbGroups");
+                    ListBox groups = GetField<ListBox>(dialog, "lbEntries");
                     groups.SelectedIndex = groups.Items.IndexOf("Sales");
                     GetField<Button>(dialog, "btnOK").PerformClick();
                     return true;
@@ -234,7 +234,7 @@ namespace Security.Tests
                 SelectComputers(page, "pc-installed", "pc-without");
                 WhenDialog(delegate(Form dialog)
                 {
-                    GetField<ListBox>(dialog, "lbPolicies").SelectedIndex = 0;
+                    GetField<ListBox>(dialog, "lbEntries").SelectedIndex = 0;
                     GetField<Button>(dialog, "btnOK").PerformClick();
                     return true;
                 });
