@@ -164,6 +164,22 @@ namespace Security.Tests
             timer.Start();
         }
 
+        /// <summary>the sums of a panel's chart's two series (allowed, blocked), of one X label or of all</summary>
+        public static double[] SeriesTotals(Control panel, string label = null)
+        {
+            Dundas.Charting.WinControl.Chart chart = GetField<Dundas.Charting.WinControl.Chart>(panel, "chartStatus");
+            double[] totals = new double[2];
+            for (int s = 0; s < 2 && s < chart.Series.Count; s++)
+            {
+                for (int i = 0; i < chart.Series[s].Points.Count; i++)
+                {
+                    if (label == null || chart.Series[s].Points[i].AxisLabel == label)
+                        totals[s] += chart.Series[s].Points[i].YValues[0];
+                }
+            }
+            return totals;
+        }
+
         /// <summary>a field of an object, declared by its class or a base class</summary>
         public static T GetField<T>(object target, string name)
         {

@@ -141,9 +141,9 @@ namespace Security.Tests
         {
             CheckDatabase db = Create(NewName());
             sql.UseDatabase(db.DatabaseName);
-            InsertStatus(db.DatabaseName, "pc-a", DateTime.Now.AddHours(-2), 5, 1, 2, 1);
-            InsertStatus(db.DatabaseName, "pc-b", DateTime.Now.AddHours(-1), 3, 4, 0, 1);
-            InsertStatus(db.DatabaseName, "pc-b", DateTime.Now, 7, 7, 1, 0);
+            sql.InsertStatus(db.DatabaseName, "pc-a", DateTime.Now.AddHours(-2), 5, 1, 2, 1);
+            sql.InsertStatus(db.DatabaseName, "pc-b", DateTime.Now.AddHours(-1), 3, 4, 0, 1);
+            sql.InsertStatus(db.DatabaseName, "pc-b", DateTime.Now, 7, 7, 1, 0);
 
             // 018/020: the probe on a connection string built from the settings
             DatabaseSettings settings = new DatabaseSettings();
@@ -256,8 +256,8 @@ namespace Security.Tests
             InsertEvent(db.DatabaseName, 1, now.AddDays(-60), "pc-a", "anna", false);
             InsertEvent(db.DatabaseName, 2, now.AddDays(-40), "pc-a", "anna", false);
             InsertEvent(db.DatabaseName, 3, now.AddDays(-1), "pc-a", "anna", false);
-            InsertStatus(db.DatabaseName, "pc-a", now.AddDays(-50), 1, 1, 1, 1);
-            InsertStatus(db.DatabaseName, "pc-a", now, 1, 1, 1, 1);
+            sql.InsertStatus(db.DatabaseName, "pc-a", now.AddDays(-50), 1, 1, 1, 1);
+            sql.InsertStatus(db.DatabaseName, "pc-a", now, 1, 1, 1, 1);
 
             // the default settings keep 4 weeks
             Assert.Equal(returnCodes.Ok, new DbOperationsPlugin().RollOverEvents(true, null));
@@ -375,22 +375,6 @@ namespace Security.Tests
             using (SqlConnection connection = new SqlConnection(sql.ConnectionString(database)))
             using (SqlCommand command = Command(connection, text))
                 command.ExecuteNonQuery();
-        }
-
-        private void InsertStatus(string database, string computer, DateTime time, int allowed, int blocked, int categoryPort, int isCategory)
-        {
-            using (SqlConnection connection = new SqlConnection(sql.ConnectionString(database)))
-            using (SqlCommand command = Command(connection, "INSERT INTO STATUS (COMPUTER_NAME, MESSAGE_TIMESTAMP, ALLOWED_COUNT, BLOCKED_COUNT, CATEGORY_PORT_ID, ISCATEGORYID) " +
-                "VALUES (@computer, @time, @allowed, @blocked, @categoryPort, @isCategory)"))
-            {
-                command.Parameters.AddWithValue("@computer", computer);
-                command.Parameters.Add("@time", SqlDbType.DateTime).Value = time;
-                command.Parameters.AddWithValue("@allowed", allowed);
-                command.Parameters.AddWithValue("@blocked", blocked);
-                command.Parameters.AddWithValue("@categoryPort", categoryPort);
-                command.Parameters.AddWithValue("@isCategory", isCategory);
-                command.ExecuteNonQuery();
-            }
         }
 
         private void InsertEvent(string database, int id, DateTime time, string computer, string user, bool largeFile)

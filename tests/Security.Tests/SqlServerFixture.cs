@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -6,6 +8,9 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using ESECCrmi;
+using ESECDataProtocols;
+using ESECDbOperations;
+using Xunit;
 
 namespace Security.Tests
 {
@@ -82,6 +87,37 @@ namespace Security.Tests
             settings.SetProperty("User", User);
             settings.SetProperty("Pass", Password);
             settings.Commit();
+        }
+
+        /// <summary>creates a database with the product's schema, as the database page does, and points the settings at it</summary>
+        public void UseNewDatabase(string database)
+        {
+            UseDatabase(database);
+            MaintenanceDPBase dp = new MaintenanceDPBase();
+            dp.ServerName = Server;
+            dp.DatabaseName = database;
+            dp.UserName = User;
+            dp.Password = Password;
+            dp.AuthenticationType = AuthenticationType.SqlServer;
+            Assert.Equal(returnCodes.OK, new DatabaseManager().CreateDatabase(dp));
+        }
+
+        /// <summary>a row of the agents' access statistics</summary>
+        public void InsertStatus(string database, string computer, DateTime time, int allowed, int blocked, int categoryPort, int isCategory)
+        {
+            using (SqlConnection connection = new SqlConnection(ConnectionString(database)))
+            using (SqlCommand command = new SqlCommand("INSERT INTO STATUS (COMPUTER_NAME, MESSAGE_TIMESTAMP, ALLOWED_COUNT, BLOCKED_COUNT, CATEGORY_PORT_ID, ISCATEGORYID) " +
+                "VALUES (@computer, @time, @allowed, @blocked, @categoryPort, @isCategory)", connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("@computer", computer);
+                command.Parameters.Add("@time", SqlDbType.DateTime).Value = time;
+                command.Parameters.AddWithValue("@allowed", allowed);
+                command.Parameters.AddWithValue("@blocked", blocked);
+                command.Parameters.AddWithValue("@categoryPort", categoryPort);
+                command.Parameters.AddWithValue("@isCategory", isCategory);
+                command.ExecuteNonQuery();
+            }
         }
 
         /// <summary>the connection string the product builds for a database of the stand-in</summary>

@@ -129,23 +129,12 @@ namespace Security.Tests
             using (SqlServerFixture sql = new SqlServerFixture())
             {
                 string database = "StatusStatistics" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                sql.UseDatabase(database);
-                MaintenanceDPBase dp = new MaintenanceDPBase();
-                dp.ServerName = sql.Server;
-                dp.DatabaseName = database;
-                dp.UserName = SqlServerFixture.User;
-                dp.Password = SqlServerFixture.Password;
-                dp.AuthenticationType = AuthenticationType.SqlServer;
-                Assert.Equal(returnCodes.OK, new DatabaseManager().CreateDatabase(dp));
+                sql.UseNewDatabase(database);
                 // two device-category rows and one port row, which the time chart leaves out
                 DateTime now = DateTime.Now;
-                using (SqlConnection connection = new SqlConnection(sql.ConnectionString(database)))
-                {
-                    connection.Open();
-                    InsertStatus(connection, "pc-one", now, 3, 1, (int)DeviceCategories.StorageDevices, 0);
-                    InsertStatus(connection, "PC-two", now, 2, 4, (int)DeviceCategories.Printers, 0);
-                    InsertStatus(connection, "pc-one", now, 7, 7, (int)ConectivityPorts.USB, 1);
-                }
+                sql.InsertStatus(database, "pc-one", now, 3, 1, (int)DeviceCategories.StorageDevices, 0);
+                sql.InsertStatus(database, "PC-two", now, 2, 4, (int)DeviceCategories.Printers, 0);
+                sql.InsertStatus(database, "pc-one", now, 7, 7, (int)ConectivityPorts.USB, 1);
                 double[] loaded = null, cleared = null;
                 int storageAllowed = -1;
                 bool chartShown = false;
@@ -285,19 +274,6 @@ namespace Security.Tests
             return computer;
         }
 
-        private static void InsertStatus(SqlConnection connection, string computer, DateTime time, int allowed, int blocked, int categoryPort, int isCategoryId)
-        {
-            SqlCommand command = new SqlCommand("INSERT INTO STATUS (COMPUTER_NAME, MESSAGE_TIMESTAMP, ALLOWED_COUNT, BLOCKED_COUNT, CATEGORY_PORT_ID, ISCATEGORYID) " +
-                "VALUES (@name, @time, @allowed, @blocked, @id, @isCategory)", connection);
-            command.Parameters.AddWithValue("@name", computer);
-            command.Parameters.AddWithValue("@time", time);
-            command.Parameters.AddWithValue("@allowed", allowed);
-            command.Parameters.AddWithValue("@blocked", blocked);
-            command.Parameters.AddWithValue("@id", categoryPort);
-            command.Parameters.AddWithValue("@isCategory", isCategoryId);
-            command.ExecuteNonQuery();
-        }
-
         /// <summary>the entries about a computer in the computers page's activity list</summary>
         private static int ActivityMessages(Control computersPage, string computerName)
         {
@@ -318,22 +294,6 @@ namespace Security.Tests
             for (int i = 0; i < chart.Series[0].Points.Count && i < 3; i++)
                 counts[i] = chart.Series[0].Points[i].YValues[0];
             return counts;
-        }
-
-        /// <summary>the sums of the chart's two series (allowed, blocked), of one X label or of all</summary>
-        private static double[] SeriesTotals(Control panel, string label = null)
-        {
-            Dundas.Charting.WinControl.Chart chart = GetField<Dundas.Charting.WinControl.Chart>(panel, "chartStatus");
-            double[] totals = new double[2];
-            for (int s = 0; s < 2 && s < chart.Series.Count; s++)
-            {
-                for (int i = 0; i < chart.Series[s].Points.Count; i++)
-                {
-                    if (label == null || chart.Series[s].Points[i].AxisLabel == label)
-                        totals[s] += chart.Series[s].Points[i].YValues[0];
-                }
-            }
-            return totals;
         }
 
         private static string Text(string key)
