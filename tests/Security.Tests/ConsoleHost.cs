@@ -13,21 +13,22 @@ using StatusComm;
 namespace Security.Tests
 {
     /// <summary>
-    /// The console's host, run the way its Program runs it, and the UI helpers the tests of its
-    /// pages share: the check runs as the application initializer, then the main window is closed
-    /// once the pages' background workers have ended, so that none of them is left calling into
-    /// the next test's console.
+    /// The console's own host (002's ESECFramework with its ProductInformation, which finds the
+    /// test data folder through crmiini.xml beside the assemblies), run the way its Program runs
+    /// it, and the UI helpers the tests of its pages share: the check runs as the application
+    /// initializer, then the main window is closed once the pages' background workers have ended,
+    /// so that none of them is left calling into the next test's console.
     /// </summary>
     internal static class ConsoleHost
     {
-        public const string ProductName = "Console test";
+        private static readonly Type consoleType = typeof(ESEC.ProductInformation).Assembly.GetType("ESEC.ESECFramework");
 
         private static readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
 
         /// <summary>runs the console; a failure of the check is thrown once the console has closed</summary>
         public static void RunConsole(Action<IFramework> check)
         {
-            TestConsole console = new TestConsole();
+            FormApplication<ESEC.ProductInformation> console = (FormApplication<ESEC.ProductInformation>)Activator.CreateInstance(consoleType, true);
             console.MainFormSize = new System.Drawing.Size(1024, 768);
             Exception failure = null;
             List<BackgroundWorker> workers = new List<BackgroundWorker>();
@@ -51,25 +52,43 @@ namespace Security.Tests
             }
             finally
             {
-                foreach (System.Windows.Forms.Timer timer in timers)
-                    timer.Dispose();
-                timers.Clear();
-                // the status relay is one object per process, as in the console; the next
-                // console gets a new one, created on its own thread. The closed one's timer would
-                // go on announcing it to the next service host started here.
-                FieldInfo monitorComm = typeof(StatusMonitorComm).GetField("monitorComm", BindingFlags.Static | BindingFlags.NonPublic);
-                object communication = monitorComm.GetValue(null) == null ? null : GetField<object>(monitorComm.GetValue(null), "communication");
-                if (communication != null)
-                    GetField<System.Timers.Timer>(communication, "myTimer").Dispose();
-                monitorComm.SetValue(null, null);
+                EndConsole();
             }
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
+        /// <summary>
+        /// Runs the console's Main, as its executable starts; act runs on each tick of a timer of
+        /// the UI thread until Main returns.
+        /// </summary>
+        public static void RunMain(Action act)
+        {
+            System.Windows.Forms.Timer timer = NewTimer();
+            timer.Tick += delegate { act(); };
+            timer.Start();
+            try
+            {
+                consoleType.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            }
+            finally
+            {
+                EndConsole();
+            }
+        }
+
+        /// <summary>
+        /// Closes the main window once the background workers of its pages have ended.
+        /// </summary>
+        public static void CloseWhenIdle(Form main)
+        {
+            if (FindAll(main).SelectMany(Workers).All(w => !w.IsBusy))
+                main.Close();
+        }
+
         public static Form MainForm()
         {
-            return OpenForms().FirstOrDefault(f => f.Text == ProductName);
+            return OpenForms().FirstOrDefault(f => f.GetType().FullName == "LandetroAppFramework.MainForm");
         }
 
         public static List<Form> OpenForms()
@@ -214,6 +233,24 @@ namespace Security.Tests
             throw new MissingMethodException(target.GetType().Name, name);
         }
 
+        /// <summary>
+        /// Disposes the test's timers and the status relay of the closed console.
+        /// </summary>
+        private static void EndConsole()
+        {
+            foreach (System.Windows.Forms.Timer timer in timers)
+                timer.Dispose();
+            timers.Clear();
+            // the status relay is one object per process, as in the console; the next
+            // console gets a new one, created on its own thread. The closed one's timer would
+            // go on announcing it to the next service host started here.
+            FieldInfo monitorComm = typeof(StatusMonitorComm).GetField("monitorComm", BindingFlags.Static | BindingFlags.NonPublic);
+            object communication = monitorComm.GetValue(null) == null ? null : GetField<object>(monitorComm.GetValue(null), "communication");
+            if (communication != null)
+                GetField<System.Timers.Timer>(communication, "myTimer").Dispose();
+            monitorComm.SetValue(null, null);
+        }
+
         /// <summary>the background workers a control holds in its fields</summary>
         private static IEnumerable<BackgroundWorker> Workers(Control control)
         {
@@ -226,22 +263,6 @@ namespace Security.Tests
                         yield return worker;
                 }
             }
-        }
-
-        private class TestProduct : IProductInformation
-        {
-            public string AutocheckId { get { return "test"; } }
-            public int BuildNumber { get { return 100; } }
-            public string DataPath { get { return TestEnvironment.DataDir; } }
-            public string DownloadLocation { get { return ""; } }
-            public string HomePath { get { return TestEnvironment.BinDir; } }
-            public bool IsEvaluation { get { return true; } }
-            public string LanguageId { get { return "1033"; } }
-            public string ShortName { get { return ProductName; } }
-        }
-
-        private class TestConsole : FormApplication<TestProduct>
-        {
         }
 
         private class TestInitializer : IAppInitializer

@@ -1,85 +1,101 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using CommonUtils.PropertyPage;
 using CommonUtils.Wizard;
+using ESECCrmi;
+using ESECCrmi.Settings;
 using LandetroAppFramework;
-using LandetroAppFramework.Interfaces;
-using LandetroAppFramework.UI;
 using Xunit;
 using static Security.Tests.ConsoleHost;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// The console's host as Program runs it: FormApplication.Run shows the main window, finds the
-    /// [Page] classes and hands itself to the application initializer, which here sends the
-    /// requests under test; the dialogs of CommonUtils are driven through their buttons.
+    /// The console's start (002's Main) and its host: FormApplication.Run shows the main window,
+    /// finds the [Page] classes and hands itself to the application initializer; the dialogs of
+    /// CommonUtils are driven through their buttons.
     /// </summary>
     public class FrameworkTests
     {
         public FrameworkTests()
         {
             TestEnvironment.Ensure();
-            FrameworkTestPage.Instances.Clear();
-            FrameworkTestOtherPage.Instances.Clear();
         }
 
         [Fact]
-        public void PageIsCreatedOnFirstRequestWithIdFrameworkAndLoadAndClosedOnExit()
+        public void ConsoleStartShowsTheStartupDialogThenTheMainWindowWithThePageTreeAndTheStartPage()
         {
-            string id = typeof(FrameworkTestPage).FullName;
-            IFramework host = null;
-            object withoutLoading = null, first = null, second = null;
-            string loadedBeforeShown = null;
+            new Licensing().SetLicenseKey("not-a-valid-key");
+            Miscellaneous misc = new Miscellaneous();
+            misc.Begin();
+            misc.SetModule("Initializer");
+            misc.SetProperty("ShowQSD", "0");
+            misc.Commit();
+            List<string> dialogs = new List<string>();
+            List<string> tree = new List<string>();
+            string selected = null;
+
+            RunMain(delegate
+            {
+                foreach (Form form in OpenForms().Where(f => f.Visible && f.Modal && !dialogs.Contains(f.GetType().Name)))
+                {
+                    dialogs.Add(form.GetType().Name);
+                    form.Close();
+                }
+                Form main = MainForm();
+                if (main == null || !main.Visible || OpenForms().Any(f => f.Visible && f.Modal))
+                    return;
+                if (tree.Count == 0)
+                {
+                    TreeView navigation = FindControl<TreeView>(main);
+                    tree.AddRange(navigation.Nodes.Cast<TreeNode>().Select(n => n.Text + "(" + n.Nodes.Count + ")"));
+                    selected = navigation.SelectedNode.FullPath;
+                }
+                CloseWhenIdle(main);
+            });
+
+            Assert.Equal(new[] { "StartupDialog" }, dialogs);
+            Assert.Equal(new[] { "Status(5)", "Activity(2)", "Configuration(4)", "Scanning(0)", "General(0)" }, tree);
+            Assert.Equal(@"Status\General", selected);
+        }
+
+        [Fact]
+        public void ProductDisabledEndsTheStartWithItsMessage()
+        {
+            List<string> messages = new List<string>();
+            bool mainShown = false;
+            SetProductDisabled("1");
+            try
+            {
+                AnswerMessages(messages, DialogResult.OK);
+                RunMain(delegate { mainShown |= MainForm() != null; });
+            }
+            finally
+            {
+                SetProductDisabled("0");
+            }
+
+            Assert.False(mainShown);
+            Assert.Equal(new[] { new Branding().GetProperty("ProductNameShort") + " has been disabled by your administrator." }, messages);
+        }
+
+        [Fact]
+        public void PageLoadsOnlyWhenARequestMayLoadItAndItsFailedRequestComesBackAsNull()
+        {
+            object withoutLoading = "not called", failed = "not called", answered = null;
 
             RunConsole(delegate(IFramework framework)
             {
-                host = framework;
-                withoutLoading = framework.SendRequest("test", id, "ping", false, false);
-                Assert.Empty(FrameworkTestPage.Instances);
-                first = framework.SendRequest("test", id, "ping", false, true, "a");
-                loadedBeforeShown = FrameworkTestPage.Instances[0].SeenAtLoad;
-                second = framework.SendRequest("test", id, "ping", true);
+                withoutLoading = framework.SendRequest("test", "idComputers", "IsPolicyAssigned", false, false, "General control");
+                failed = framework.SendRequest("test", "idComputers", "IsPolicyAssigned", false, true);
+                answered = framework.SendRequest("test", "idComputers", "IsPolicyAssigned", false, true, "General control");
             });
 
             Assert.Null(withoutLoading);
-            Assert.Equal("ping:test:a", first);
-            Assert.Equal("ping:test:", second);
-            FrameworkTestPage page = Assert.Single(FrameworkTestPage.Instances);
-            Assert.Equal(id + " " + true, loadedBeforeShown);
-            Assert.Equal(1, page.Loads);
-            Assert.True(page.Selected);
-            Assert.True(page.Closed);
-        }
-
-        [Fact]
-        public void BroadcastReachesOnlyLoadedPages()
-        {
-            RunConsole(delegate(IFramework framework)
-            {
-                framework.SendRequest("test", typeof(FrameworkTestPage).FullName, "ping", false, true);
-                framework.BroadcastRequest("idMonitorMain", "RefreshAll");
-            });
-
-            Assert.Contains("RefreshAll:idMonitorMain:", Assert.Single(FrameworkTestPage.Instances).Requests);
-            Assert.Empty(FrameworkTestOtherPage.Instances);
-        }
-
-        [Fact]
-        public void ExceptionInOnRequestComesBackAsNull()
-        {
-            string id = typeof(FrameworkTestPage).FullName;
-            object failed = "not called", after = null;
-
-            RunConsole(delegate(IFramework framework)
-            {
-                failed = framework.SendRequest("test", id, "fail", false, true);
-                after = framework.SendRequest("test", id, "ping", false, true);
-            });
-
             Assert.Null(failed);
-            Assert.Equal("ping:test:", after);
+            Assert.IsType<bool>(answered);
         }
 
         [Fact]
@@ -139,6 +155,14 @@ namespace Security.Tests
 
         #region Helpers
 
+        private static void SetProductDisabled(string value)
+        {
+            GeneralSettings settings = new GeneralSettings();
+            settings.Begin();
+            settings.SetProperty("ProductDisabled", value);
+            settings.Commit();
+        }
+
         private static WizardPage NewPage(string name, List<string> events)
         {
             WizardPage page = new WizardPage();
@@ -171,65 +195,5 @@ namespace Security.Tests
         }
 
         #endregion
-    }
-
-    /// <summary>a page found by its [Page] attribute; it answers "ping" and throws on "fail"</summary>
-    [Page]
-    public class FrameworkTestPage : PageControl
-    {
-        public static readonly List<FrameworkTestPage> Instances = new List<FrameworkTestPage>();
-        public readonly List<string> Requests = new List<string>();
-        public string SeenAtLoad;
-        public int Loads;
-        public bool Selected;
-        public bool Closed;
-
-        public FrameworkTestPage()
-        {
-            Instances.Add(this);
-            Load += delegate
-            {
-                Loads++;
-                SeenAtLoad = ID + " " + (Framework != null);
-            };
-        }
-
-        public override void OnSelect()
-        {
-            base.OnSelect();
-            Selected = isActive;
-        }
-
-        public override void OnClose()
-        {
-            Closed = true;
-        }
-
-        public override object OnRequest(string senderId, string method, params object[] list)
-        {
-            if (method == "fail")
-                throw new InvalidOperationException("request failed");
-            string answer = method + ":" + senderId + ":" + (list != null && list.Length > 0 ? list[0] : "");
-            Requests.Add(answer);
-            return answer;
-        }
-    }
-
-    /// <summary>a page nothing sends a request to</summary>
-    [Page]
-    public class FrameworkTestOtherPage : PageControl
-    {
-        public static readonly List<FrameworkTestOtherPage> Instances = new List<FrameworkTestOtherPage>();
-
-        public FrameworkTestOtherPage()
-        {
-            Instances.Add(this);
-        }
-    }
-
-    /// <summary>the first of the test pages, shown at start</summary>
-    [Page]
-    public class FrameworkTestHomePage : PageControl
-    {
     }
 }

@@ -42,14 +42,7 @@ namespace Security.Tests
             File.Delete(new QueryFilter().FileName);
 
             database = "Logs" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            CheckDatabase dp = new CheckDatabase();
-            dp.ServerName = sql.Server;
-            dp.DatabaseName = database;
-            dp.UserName = SqlServerFixture.User;
-            dp.Password = SqlServerFixture.Password;
-            dp.AuthenticationType = AuthenticationType.AUTHENTICATION_SQL;
-            Assert.Equal(returnCodes.OK, new DatabaseManager().CreateDatabase(dp));
-            sql.UseDatabase(database);
+            sql.UseNewDatabase(database);
 
             Execute("INSERT INTO VENDORS (ID, NAME) VALUES (@id, @name)", "@id", 1, "@name", "Kingston");
             Execute("INSERT INTO PRODUCTS (ID, PRODUCT_ID, NAME, SERIAL, VENDOR_ID) VALUES (@id, @product, @name, @serial, @vendor)",

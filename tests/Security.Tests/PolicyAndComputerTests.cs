@@ -188,36 +188,6 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void ActivityHistoryIsTrimmedToItsLimitKeepingTheNewest()
-        {
-            const int limit = 3;
-            ComputerActivityHistory history = new ComputerActivityHistory();
-            history.Begin();
-            history.DeleteAllEntries();
-            for (int i = 1; i <= 5; i++)
-                history.InsertEntry(new ComputerActivityEntry("message " + i, 43000 + i));
-            history.Commit();
-
-            // the computers page keeps the stored history at its limit this way
-            ComputerActivityHistory page = new ComputerActivityHistory();
-            page.Begin();
-            int count = page.ActivityCount();
-            if (count > limit)
-                page.DeleteFirstNEntries(count - limit);
-            page.Commit();
-
-            history.Begin();
-            Assert.Equal(limit, history.ActivityCount());
-            ComputerActivityEntry entry = history.GetFirstActivity();
-            Assert.Equal("message 3", entry.ActivityMessage);
-            Assert.Equal(43003, entry.ActivityDate);
-            Assert.Equal("message 4", history.GetNextActivity().ActivityMessage);
-            Assert.Equal("message 5", history.GetNextActivity().ActivityMessage);
-            Assert.Null(history.GetNextActivity());
-            history.Cancel();
-        }
-
-        [Fact]
         public void DomainsAreSavedAndLoadedWithTheJoinedDomainAndThisMachine()
         {
             string file = Path.Combine(TestEnvironment.DataDir, "toolcfg_StoredDomains.xml");

@@ -66,7 +66,7 @@ namespace Security.Tests
         [Fact]
         public void HeartbeatOfAKnownComputerIsRecordedAndPassedToTheConsoles()
         {
-            string guid = AddComputer("known-pc", DefaultPolicy, false);
+            string guid = TestEnvironment.AddComputer("known-pc", DefaultPolicy, false).ComputerGuid;
             host.StartSp(true);
             ConnectConsole();
 
@@ -82,7 +82,7 @@ namespace Security.Tests
         [Fact]
         public void HeartbeatWithAnotherPolicyOrNameSchedulesAnUpdate()
         {
-            string guid = AddComputer("old-name", DefaultPolicy, false);
+            string guid = TestEnvironment.AddComputer("old-name", DefaultPolicy, false).ComputerGuid;
             host.StartSp(true);
             ConnectConsole();
 
@@ -118,7 +118,7 @@ namespace Security.Tests
         [Fact]
         public void InvalidLicenceReportFlagsTheComputer()
         {
-            string guid = AddComputer("unlicensed-pc", DefaultPolicy, false);
+            string guid = TestEnvironment.AddComputer("unlicensed-pc", DefaultPolicy, false).ComputerGuid;
             host.StartSp(true);
             ConnectConsole();
 
@@ -133,7 +133,7 @@ namespace Security.Tests
         [Fact]
         public void FinishedDeploymentIsRecordedInComputers()
         {
-            string guid = AddComputer("deployed-pc", DefaultPolicy, true);
+            string guid = TestEnvironment.AddComputer("deployed-pc", DefaultPolicy, true).ComputerGuid;
             host.StartSp(true);
 
             Computer deployed = (Computer)new Computers().GetComputerByGuid(guid).Clone();
@@ -164,9 +164,9 @@ namespace Security.Tests
             policy.SetNodeProperty("guid", wrongGuid);
             policy.Save();
 
-            string follower = AddComputer("follower-pc", wrongGuid.ToUpper(), false);
-            string other = AddComputer("other-pc", DefaultPolicy, false);
-            string none = AddComputer("no-policy-pc", "", false);
+            string follower = TestEnvironment.AddComputer("follower-pc", wrongGuid.ToUpper(), false).ComputerGuid;
+            string other = TestEnvironment.AddComputer("other-pc", DefaultPolicy, false).ComputerGuid;
+            string none = TestEnvironment.AddComputer("no-policy-pc", "", false).ComputerGuid;
 
             host.StartSp(true);
 
@@ -177,21 +177,6 @@ namespace Security.Tests
             Assert.Equal(repaired, computers.GetComputerByGuid(follower).PolicyGuid);
             Assert.Equal(DefaultPolicy, computers.GetComputerByGuid(other).PolicyGuid);
             Assert.Equal("", computers.GetComputerByGuid(none).PolicyGuid);
-        }
-
-        private static string AddComputer(string name, string policyGuid, bool pending)
-        {
-            Computer computer = new Computer();
-            computer.ComputerGuid = Guid.NewGuid().ToString();
-            computer.ComputerName = name;
-            computer.PolicyGuid = policyGuid;
-            computer.PendingDeployment = pending;
-            computer.ScheduleDeployment = pending ? DateTime.Now.ToOADate() : 0;
-            Computers computers = new Computers();
-            computers.Begin();
-            computers.AddComputer(computer);
-            computers.Commit();
-            return computer.ComputerGuid;
         }
 
         private static BeeperData Beep(string guid, string name, string policyGuid)

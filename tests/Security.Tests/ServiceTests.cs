@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -13,8 +11,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using ESECCrmi;
 using ESECCrmi.Settings;
-using ESECDataProtocols;
-using ESECDbOperations;
 using EsecService;
 using Xunit;
 
@@ -177,28 +173,8 @@ namespace Security.Tests
         /// <summary>a database of the stand-in named by the settings, holding one row of device statistics</summary>
         private void CreateDatabase(string database, int allowed, int blocked)
         {
-            CheckDatabase dp = new CheckDatabase();
-            dp.ServerName = sql.Server;
-            dp.DatabaseName = database;
-            dp.UserName = SqlServerFixture.User;
-            dp.Password = SqlServerFixture.Password;
-            dp.AuthenticationType = AuthenticationType.AUTHENTICATION_SQL;
-            Assert.Equal(returnCodes.OK, new DatabaseManager().CreateDatabase(dp));
-            sql.UseDatabase(database);
-
-            using (SqlConnection connection = new SqlConnection(sql.ConnectionString(database)))
-            using (SqlCommand command = new SqlCommand("INSERT INTO STATUS (COMPUTER_NAME, MESSAGE_TIMESTAMP, ALLOWED_COUNT, BLOCKED_COUNT, CATEGORY_PORT_ID, ISCATEGORYID) " +
-                "VALUES (@computer, @time, @allowed, @blocked, @categoryPort, @isCategory)", connection))
-            {
-                connection.Open();
-                command.Parameters.AddWithValue("@computer", "pc-a");
-                command.Parameters.Add("@time", SqlDbType.DateTime).Value = DateTime.Now;
-                command.Parameters.AddWithValue("@allowed", allowed);
-                command.Parameters.AddWithValue("@blocked", blocked);
-                command.Parameters.AddWithValue("@categoryPort", 2);
-                command.Parameters.AddWithValue("@isCategory", 1);
-                command.ExecuteNonQuery();
-            }
+            sql.UseNewDatabase(database);
+            sql.InsertStatus(database, "pc-a", DateTime.Now, allowed, blocked, 2, 1);
         }
 
         private static string Autocheck(string key)

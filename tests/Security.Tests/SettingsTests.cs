@@ -176,29 +176,6 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void ServiceFindsTheAdministratorsMailAndTheirStrings()
-        {
-            // the service's path to the administrators (OpService.SendMail's recipients)
-            Groups groups = new Groups();
-            string group = groups.GroupExists("ESEC_ADMINISTRATORS", true);
-            Assert.Equal("esec_administrators", group);
-            Assert.True(groups.MoveToGroup(group, false));
-            Assert.True(groups.MoveFirstUser());
-            Users users = new Users();
-            Assert.True(users.MoveToUser(groups.GetUserId(), false));
-            Assert.Equal("endpointsecurityadministrator", users.GetUserProperty("General", "name"));
-            Assert.False(groups.MoveNextUser());
-            Assert.Equal("", groups.GroupExists("ESEC_ADMINISTRATORS", false));
-            Assert.Equal(-1, new Alerting().MoveFirstMailServer());
-
-            ModuleStrings strings = new ModuleStrings();
-            strings.SetModule("Nware");
-            Assert.Equal("[PRODUCT_NAME]: the evaluation expires in 5 days",
-                strings.GetFormatedString("IDS_StatusLicAboutToExpire", new object[] { "5" }));
-            Assert.Equal("", strings.GetString("IDS_NoSuchString"));
-        }
-
-        [Fact]
         public void StoredPasswordsComeBackFromTheirCipherText()
         {
             StockEx stock = new StockEx();

@@ -57,7 +57,7 @@ namespace Security.Tests
         public void DeploymentEventsReachTheComputersAndDeploymentPagesOnce()
         {
             string name = "deployed-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Computer computer = AddComputer(name, PolicyGuid, false);
+            Computer computer = TestEnvironment.AddComputer(name, PolicyGuid, false);
             StartHost();
             int rows = -1, messages = -1;
 
@@ -95,8 +95,8 @@ namespace Security.Tests
         [Fact]
         public void AgentHeartbeatUpdatesTheOnlineCounts()
         {
-            Computer withAgent = AddComputer("beeping-pc", PolicyGuid, false);
-            AddComputer("no-agent-pc", "", false);
+            Computer withAgent = TestEnvironment.AddComputer("beeping-pc", PolicyGuid, false);
+            TestEnvironment.AddComputer("no-agent-pc", "", false);
             StartHost();
             double[] before = null, after = null;
 
@@ -257,21 +257,6 @@ namespace Security.Tests
         {
             object communication = GetField<object>(StatusMonitorComm.MonitorComm, "communication");
             Pump(() => GetField<bool>(communication, "uiStartSent"), 20000);
-        }
-
-        private static Computer AddComputer(string name, string policyGuid, bool pending)
-        {
-            Computer computer = new Computer();
-            computer.ComputerGuid = Guid.NewGuid().ToString();
-            computer.ComputerName = name;
-            computer.PolicyGuid = policyGuid;
-            computer.PendingDeployment = pending;
-            computer.ScheduleDeployment = pending ? DateTime.Now.ToOADate() : 0;
-            Computers computers = new Computers();
-            computers.Begin();
-            computers.AddComputer(computer);
-            computers.Commit();
-            return computer;
         }
 
         /// <summary>the entries about a computer in the computers page's activity list</summary>

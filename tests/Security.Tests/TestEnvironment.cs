@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using ESECCrmi;
 
 namespace Security.Tests
 {
@@ -42,6 +43,24 @@ namespace Security.Tests
         public static void ResetData()
         {
             CopyFolder(Path.Combine(BinDir, "Data"), DataDir);
+        }
+
+        /// <summary>
+        /// Adds a computer to the store, as the computers page does.
+        /// </summary>
+        public static Computer AddComputer(string name, string policyGuid, bool pending)
+        {
+            Computer computer = new Computer();
+            computer.ComputerGuid = Guid.NewGuid().ToString();
+            computer.ComputerName = name;
+            computer.PolicyGuid = policyGuid;
+            computer.PendingDeployment = pending;
+            computer.ScheduleDeployment = pending ? DateTime.Now.ToOADate() : 0;
+            Computers computers = new Computers();
+            computers.Begin();
+            computers.AddComputer(computer);
+            computers.Commit();
+            return computer;
         }
 
         /// <summary>touches the static constructor before a test uses the product's classes</summary>
