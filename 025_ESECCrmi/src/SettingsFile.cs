@@ -220,23 +220,16 @@ namespace ESECCrmi
         /// <summary>the first child element of a parent whose name matches, ignoring case</summary>
         protected static XmlElement FindChild(XmlNode parent, string name)
         {
-            if (parent == null || name == null)
+            if (name == null)
                 return null;
-            foreach (XmlNode node in parent.ChildNodes)
-                if (node is XmlElement && String.Equals(node.Name, name, StringComparison.OrdinalIgnoreCase))
-                    return (XmlElement)node;
-            return null;
+            List<XmlElement> children = StoreXml.Children(parent, name);
+            return children.Count == 0 ? null : children[0];
         }
 
         /// <summary>the next sibling element with the same name (ignoring case), null at the end</summary>
         protected static XmlElement FindNextSibling(XmlElement element)
         {
-            if (element == null)
-                return null;
-            for (XmlNode node = element.NextSibling; node != null; node = node.NextSibling)
-                if (node is XmlElement && String.Equals(node.Name, element.Name, StringComparison.OrdinalIgnoreCase))
-                    return (XmlElement)node;
-            return null;
+            return StoreXml.NextSibling(element);
         }
 
         /// <summary>the text of a child element of a parent (name ignoring case), "" when missing</summary>
