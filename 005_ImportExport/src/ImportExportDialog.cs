@@ -432,7 +432,7 @@ namespace ImportExport
 
             // Logging and alerting cannot be transferred unless the alerting options are also
             // selected.
-            if (loggingChecked == true && alertSettings != null && alertSettings.Checked == false)
+            if (loggingChecked == true && alertSettings.Checked == false)
             {
                 MsgBox.Show(this, String.Format(Properties.Resources.AlertingRequired, this.edLocation.Text),
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -602,7 +602,7 @@ namespace ImportExport
         {
             this.policyChoices = settingsManager.GetPolicyActions(this.settingsConverted, this.dataFolder);
 
-            GFILog.LogInfo("Choises count {0}", this.policyChoices == null ? 0 : this.policyChoices.Count);
+            GFILog.LogInfo("Choises count {0}", this.policyChoices.Count);
 
             // if computers or policies are selected
             if (((this.settingsFilters & SettingFilters.SELECT_ALL_CONTENT) == SettingFilters.SELECT_ALL_CONTENT) ||
@@ -667,7 +667,7 @@ namespace ImportExport
         {
             this.policyChoices = settingsManager.GetPolicyActions(this.settingsConverted, this.dataFolder);
 
-            GFILog.LogInfo("Choises count {0}", this.policyChoices == null ? 0 : this.policyChoices.Count);
+            GFILog.LogInfo("Choises count {0}", this.policyChoices.Count);
 
             // if exist policies to resolve
             if ( this.policyChoices != null && this.policyChoices.Count > 0)

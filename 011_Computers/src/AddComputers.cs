@@ -503,7 +503,7 @@ namespace Computers
             string strIp1 = strIp.Substring(startIndex, index - startIndex);
             if ((strIp1.Trim() == "" || !IsNumber(strIp1)))
             {
-                    return false;
+                return false;
             }
 
             startIndex = index + 1;

@@ -1487,11 +1487,12 @@ namespace Computers
             // Try to get the name of the local user account used by the service
             try
             {
-            this.serviceLogonUser = this.DetermineServiceLogonUser();
+                this.serviceLogonUser = this.DetermineServiceLogonUser();
             }
             catch (TypeLoadException ex) // advapi32 is absent off Windows: no service user shown
             {
-                GFILog.LogError("Cannot read the service logon user: {0}", ex.Message); this.serviceLogonUser = "";
+                GFILog.LogError("Cannot read the service logon user: {0}", ex.Message);
+                this.serviceLogonUser = "";
             }
             // Activate double buffering to avoid flickering
             this.lvMessages.DoubleBuffered = true;
@@ -3027,7 +3028,6 @@ namespace Computers
         private void actionLinkSetDescription_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
            ComputerRow compRow = GetComputerByIndex( this.lvComputers.SelectedIndices[0]);
-            if (compRow == null) return;
 
             SetDescription dlg = new SetDescription(compRow.Description );
             if (dlg.ShowDialog(this) == DialogResult.OK)
@@ -3433,7 +3433,7 @@ namespace Computers
                                 {
                                     GFILog.LogWarning("Computer at position {0} not found in CrmiComputers!", i);
                                 }
-                                if (curComputer != null && (curComputer.PolicyGuid == "" || curComputer.PolicyGuid == null))
+                                if (curComputer.PolicyGuid == "" || curComputer.PolicyGuid == null)
                                 {
                                     foundComputerWithoutPolicy = true;
                                 }
@@ -3715,10 +3715,6 @@ namespace Computers
                                 this.AddComputerMessageAndRefresh(ComputerActivityMessageType.ComputerDeletedWithoutUninstall, thisComputer.ComputerName, false);
                                 this.crmiActivities.InsertEntry(new ESECCrmi.ComputerActivityEntry(messageText, System.DateTime.Now.ToOADate()));
 
-                            }
-                            else if (computer == null)
-                            {
-                                GFILog.LogWarning("Computer Guid not found in CrmiComputers:{0} ", thisComputer.Guid);
                             }
                             else if (!computer.PendingDeployment)
                             {

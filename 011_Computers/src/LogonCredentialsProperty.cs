@@ -133,9 +133,9 @@ namespace Computers
                         {
                             computer.InheritLogonCredentials = (rbInherit.Checked ? "1" : "0");
                             if (rbSpecified.Checked)
-                            computer.LoginUserName = edUserName.Text;
+                                computer.LoginUserName = edUserName.Text;
                             if (rbSpecified.Checked && edPassword.Text != "<DummyPassword>")
-                            computer.LoginUserPassword = encryptedPassword;
+                                computer.LoginUserPassword = encryptedPassword;
                             crmiComputers.UpdateComputer(computer);
                             computerUpdated = true;
                         }
@@ -150,9 +150,9 @@ namespace Computers
                         {
                             computer.InheritLogonCredentials = (rbInherit.Checked ? "1" : "0");
                             if (rbSpecified.Checked)
-                            computer.LoginUserName = edUserName.Text;
+                                computer.LoginUserName = edUserName.Text;
                             if (rbSpecified.Checked && edPassword.Text != "<DummyPassword>")
-                            computer.LoginUserPassword = encryptedPassword;
+                                computer.LoginUserPassword = encryptedPassword;
                             crmiComputers.UpdateComputer(computer);
                             computerUpdated = true;
                         }

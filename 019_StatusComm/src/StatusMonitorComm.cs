@@ -213,7 +213,6 @@ namespace StatusComm
 				isServiceRunning = value;
 				// Raised on every set, even if the value did not change, and run through Invoke so
 				// handlers run on the UI thread.
-				if (this.IsHandleCreated)
 				this.Invoke(new StatusChangedDelegate(this.OnServiceStatus));
 			}
 		}
@@ -245,7 +244,6 @@ namespace StatusComm
 					this.framework.SendRequest("idStatusComm", "idBrowser", "DatabaseStatusChanged", false, false);
 					this.framework.SendRequest("idStatusComm", "idActivityLog", "DatabaseStatusChanged", false, false);
 				}
-				if (this.IsHandleCreated)
 				this.Invoke(new StatusChangedDelegate(this.OnDatabaseStatus));
 			}
 		}
@@ -272,7 +270,6 @@ namespace StatusComm
 				framework.SetSharedObject("IsDatabaseServerConfigured", value);
 				this.framework.SendRequest("idStatusComm", "idBrowser", "DatabaseStatusChanged", false, false);
 				this.framework.SendRequest("idStatusComm", "idActivityLog", "DatabaseStatusChanged", false, false);
-				if (this.IsHandleCreated)
 				this.Invoke(new StatusChangedDelegate(this.OnDatabaseStatus));
 			}
 		}
@@ -479,7 +476,7 @@ namespace StatusComm
 		{
 			GFILog.LogInfo("Resending initialization notification...");
 			if (this.communication != null)
-			this.communication.ResendUIStart();
+				this.communication.ResendUIStart();
 			GFILog.LogInfo("Notification sent.");
 		}
 
@@ -636,7 +633,7 @@ namespace StatusComm
 		{
 			GFILog.LogInfo(">>");
 			if (this.communication != null)
-			this.communication.SendUIEvent(eventName);
+				this.communication.SendUIEvent(eventName);
 			GFILog.LogInfo("<<");
 		}
 		#endregion
@@ -893,10 +890,10 @@ namespace StatusComm
 		/// </summary>
 		public void ClearStatistics() {
 			lock (computersStatistics) {
-			areStatisticsLoad = false;
-			computersStatistics.Clear();
-			allComputersStatistics = new ComputerStatisticsData(minDateTime, maxDateTime);
-			allComputersStatistics.ComputerName = string.Empty;
+				areStatisticsLoad = false;
+				computersStatistics.Clear();
+				allComputersStatistics = new ComputerStatisticsData(minDateTime, maxDateTime);
+				allComputersStatistics.ComputerName = string.Empty;
 			}
 		}
 

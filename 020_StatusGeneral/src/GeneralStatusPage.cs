@@ -1003,15 +1003,7 @@ namespace StatusGeneral
         private void LoadOnlineStatus(object obj)
         {
             LoadOnlineStatus();
-            try
-            {
-                Invoke(new RefreshStatusDelegate(EnableOnlineStatusTimer));
-            }
-            catch (Exception ex)
-            {
-                // the page was closed before the beeps were loaded
-                LANDETROLog.LogError("Error enabling the online status timer: " + ex.Message);
-            }
+            Invoke(new RefreshStatusDelegate(EnableOnlineStatusTimer));
         }
 
         void bgWorkerOnlineStatus_DoWork(object sender, DoWorkEventArgs e)

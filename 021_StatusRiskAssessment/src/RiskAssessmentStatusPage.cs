@@ -145,8 +145,6 @@ namespace StatusRiskAssessment
         public override object OnRequest(string senderId, string method, params object[] list)
         {
             // Process requests from the framework...
-            try
-            {
             if (method == "refreshConnection")
             {
                 StatusMonitorComm.MonitorComm.ResendUIStartMessage();
@@ -215,11 +213,6 @@ namespace StatusRiskAssessment
 
                                     this.selectedComputerStatusPanel.RefreshUI();
                                 }
-            }
-            catch (Exception ex)
-            {
-                LandetroLogging.LANDETROLog.LogError("Error in OnRequest: " + ex.Message);
-            }
 
             // Every request, handled here or not, is also passed on to the base page.
             return base.OnRequest(senderId, method, list);

@@ -1703,10 +1703,10 @@ namespace Initializer
                 uint userNameSize = (uint)userName.Capacity;
                 try
                 {
-                if (GetUserNameEx(((int)EXTENDED_NAME_FORMAT.NameSamCompatible), userName, ref userNameSize) != 0)
-                {
-                    lblCredentials.Text = userName.ToString();
-                }
+                    if (GetUserNameEx(((int)EXTENDED_NAME_FORMAT.NameSamCompatible), userName, ref userNameSize) != 0)
+                    {
+                        lblCredentials.Text = userName.ToString();
+                    }
                 }
                 catch (DllNotFoundException)
                 {

@@ -54,10 +54,10 @@ namespace DeviceScan
                 // size is counted in characters, so 1024 is the buffer limit.
                 try
                 {
-                if (GetUserNameEx(Convert.ToInt32(EXTENDED_NAME_FORMAT.NameSamCompatible), sb, ref length) != 0)
-                {
-                    this.linkCredentials.Text = sb.ToString();
-                }
+                    if (GetUserNameEx(Convert.ToInt32(EXTENDED_NAME_FORMAT.NameSamCompatible), sb, ref length) != 0)
+                    {
+                        this.linkCredentials.Text = sb.ToString();
+                    }
                 }
                 catch (DllNotFoundException)
                 {
