@@ -90,6 +90,7 @@ namespace ProtectionPolicies
             this.foundVendorIndex = -1;
             this.lastVendorFound = -1;
             this.InitializeComponent();
+            this.lvDevices.ItemCheck += new ItemCheckEventHandler(this.lvDevices_ItemCheck);
             this.DoubleBuffered = true;
             this.devices = new Devices();
             this.vendorsList = new List<VendorData>();
@@ -582,6 +583,18 @@ namespace ProtectionPolicies
                         this.ListViewDevicesChecked(sender, null);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Mono checks the box of a clicked row itself and raises no MouseClick for it; the click is passed on.
+        /// </summary>
+        private void lvDevices_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            if (Control.MouseButtons == MouseButtons.Left)
+            {
+                Point point = this.lvDevices.PointToClient(Control.MousePosition);
+                this.lvDevices_MouseClick(sender, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
             }
         }
 

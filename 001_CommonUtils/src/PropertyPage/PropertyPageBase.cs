@@ -164,6 +164,26 @@ namespace CommonUtils.PropertyPage
 
         #region Event Handlers
 
+        /// <summary>
+        /// Places the tab control and the buttons in the client size the derived dialog set.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            // Mono keeps anchored controls where they stood when a designer resumed its layout,
+            // and sizes the tab pages only when the tab control gets its handle.
+            Size size = ClientSize;
+            foreach (TabPage page in tabProperties.TabPages)
+                page.SuspendLayout();
+            tabProperties.SetBounds(8, 8, size.Width - 16, size.Height - 52);
+            IntPtr handle = tabProperties.Handle;
+            btnOK.Location = new Point(size.Width - 245, size.Height - 34);
+            btnCancel.Location = new Point(size.Width - 164, size.Height - 34);
+            btnApply.Location = new Point(size.Width - 83, size.Height - 34);
+            foreach (TabPage page in tabProperties.TabPages)
+                page.ResumeLayout(false);
+            base.OnHandleCreated(e);
+        }
+
         private void btnOK_Click(object sender, EventArgs e)
         {
             if (!Save())
