@@ -61,6 +61,8 @@ namespace CommonUtils.PropertyPage
             this.tabProperties.Size = new Size(404, 418);
             this.tabProperties.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.tabProperties.Name = "tabProperties";
+            // The derived dialogs name their pages' images by key, which Mono looks up in this list.
+            this.tabProperties.ImageList = new ImageList();
 
             this.btnOK.Text = "OK";
             this.btnOK.Name = "btnOK";
