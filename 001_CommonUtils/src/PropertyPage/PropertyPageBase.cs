@@ -167,10 +167,14 @@ namespace CommonUtils.PropertyPage
         #region Event Handlers
 
         /// <summary>
-        /// Places the tab control and the buttons in the client size the derived dialog set.
+        /// Places the tab control and the buttons in the client size the derived dialog set, and centres
+        /// a dialog shown without an owner on the screen.
         /// </summary>
         protected override void OnHandleCreated(EventArgs e)
         {
+            // Mono centres on the parent only a dialog shown with an owner.
+            if (Owner == null)
+                StartPosition = FormStartPosition.CenterScreen;
             // Mono keeps anchored controls where they stood when a designer resumed its layout,
             // and sizes the tab pages only when the tab control gets its handle.
             Size size = ClientSize;

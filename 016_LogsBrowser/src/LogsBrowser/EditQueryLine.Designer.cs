@@ -133,7 +133,7 @@ namespace LogsBrowser
             this.MinimizeBox = false;
             this.Name = "EditQueryLine";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Condition";
             this.Load += new System.EventHandler(this.EditQueryLine_Load);
             this.ResumeLayout(false);
