@@ -90,6 +90,9 @@ namespace ProtectionPolicies
             this.foundVendorIndex = -1;
             this.lastVendorFound = -1;
             this.InitializeComponent();
+            // Checking a row while it is drawn makes Mono draw it again, without end; the list draws
+            // its check boxes and the sort image of its header itself.
+            this.lvDevices.OwnerDraw = false;
             this.lvDevices.ItemCheck += new ItemCheckEventHandler(this.lvDevices_ItemCheck);
             this.DoubleBuffered = true;
             this.devices = new Devices();
