@@ -61,6 +61,8 @@ namespace CommonUtils.PropertyPage
             this.tabProperties.Size = new Size(404, 418);
             this.tabProperties.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.tabProperties.Name = "tabProperties";
+            // The derived dialogs name their pages' images by key, which Mono looks up in this list.
+            this.tabProperties.ImageList = new ImageList();
 
             this.btnOK.Text = "OK";
             this.btnOK.Name = "btnOK";
@@ -163,6 +165,30 @@ namespace CommonUtils.PropertyPage
         #endregion
 
         #region Event Handlers
+
+        /// <summary>
+        /// Places the tab control and the buttons in the client size the derived dialog set, and centres
+        /// a dialog shown without an owner on the screen.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            // Mono centres on the parent only a dialog shown with an owner.
+            if (Owner == null)
+                StartPosition = FormStartPosition.CenterScreen;
+            // Mono keeps anchored controls where they stood when a designer resumed its layout,
+            // and sizes the tab pages only when the tab control gets its handle.
+            Size size = ClientSize;
+            foreach (TabPage page in tabProperties.TabPages)
+                page.SuspendLayout();
+            tabProperties.SetBounds(8, 8, size.Width - 16, size.Height - 52);
+            IntPtr handle = tabProperties.Handle;
+            btnOK.Location = new Point(size.Width - 245, size.Height - 34);
+            btnCancel.Location = new Point(size.Width - 164, size.Height - 34);
+            btnApply.Location = new Point(size.Width - 83, size.Height - 34);
+            foreach (TabPage page in tabProperties.TabPages)
+                page.ResumeLayout(false);
+            base.OnHandleCreated(e);
+        }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
