@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using CommonUtils.PropertyPage;
 using CommonUtils;
-using optempaccess;
 
 namespace ProtectionPolicies
 {

@@ -45,7 +45,7 @@ namespace ProtectionPolicies
 		#region Helpers
 		private void LoadCredentials()
 		{
-			if (policySettings.SelectNode("LogonCredentials") != "") {
+			if (policySettings.SelectNode("LogonCredentials")) {
 				if (policySettings.GetNodeProperty("inherit") == "1") {
 					rbInherit.Checked = true;
 				}
@@ -63,7 +63,7 @@ namespace ProtectionPolicies
 
 		private void SaveCredentials()
 		{
-			if (policySettings.SelectNode("LogonCredentials") != "") {
+			if (policySettings.SelectNode("LogonCredentials")) {
 				if (rbInherit.Checked) {
 					policySettings.SetNodeProperty("inherit", "1");
 				}

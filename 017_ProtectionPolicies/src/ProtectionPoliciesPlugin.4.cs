@@ -421,11 +421,7 @@ namespace ProtectionPolicies
             DialogResult result = dlgFile.ShowDialog(this);
             if (result == DialogResult.OK)
             {
-#if DEPLOYMENT_PART
                 Deployment.AgentMSIUpdate.PrepareBuild(policies.GetProperty("policyGUID"), dlgFile.FileName);
-#else
-                LandetroLogging.LANDETROLog.LogError("The agent package cannot be built: the deployment part (007) is not in this build");
-#endif
             }
         }
 

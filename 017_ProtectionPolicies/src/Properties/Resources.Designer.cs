@@ -549,6 +549,15 @@ namespace ProtectionPolicies.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Enter a user name..
+        /// </summary>
+        internal static string CredentialsUserNameRequired {
+            get {
+                return ResourceManager.GetString("CredentialsUserNameRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap controlledPorts {
