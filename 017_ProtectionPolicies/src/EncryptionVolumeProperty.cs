@@ -44,7 +44,7 @@ namespace ProtectionPolicies
             tbConfirmPassword.Text = tbRecoveryPassword.Text;
             chkPasswordSecurity.Checked = settings.IsPasswordSecurityEnabled;
             nudMinimumLength.Maximum = MaximumAllowedPasswordLength;
-            nudMinimumLength.Value = Math.Max(0, Math.Min(MaximumAllowedPasswordLength, settings.MinimumPasswordLength));
+            nudMinimumLength.Value = Math.Max(MinimumAllowedPasswordLength, Math.Min(MaximumAllowedPasswordLength, settings.MinimumPasswordLength));
             nudMinimumLength.Enabled = chkPasswordSecurity.Checked;
         }
 

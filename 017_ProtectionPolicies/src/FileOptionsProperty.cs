@@ -129,7 +129,7 @@ namespace ProtectionPolicies
                 // Accepted nesting levels run from 0 to 40 inclusive.
                 if (!isIntegerValid || value < 0 || value > 40)
                 {
-                    CommonUtils.MsgBox.Show(Properties.Resources.FileOptionsMaximumArchiveNestingLevelAllowedRange, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    CommonUtils.MsgBox.Show(string.Format(Properties.Resources.FileOptionsMaximumArchiveNestingLevelAllowedRange, 40), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.tbMaximumNestingLevel.Focus();
                     return false;
                 }

@@ -57,6 +57,8 @@ namespace ProtectionPolicies
             set
             {
                 usersList = value;
+                sortedUsersList.Clear();
+                lvUsers.VirtualListSize = 0;
             }
         }
 

@@ -43,6 +43,14 @@ namespace ESECCrmi
 
             public string Value { get; set; }
 
+            /// <summary>
+            /// The name, as lists and combo boxes show the template.
+            /// </summary>
+            public override string ToString()
+            {
+                return Name;
+            }
+
             /// <summary>takes the values of an edited copy of this template</summary>
             public void Merge(Template template)
             {

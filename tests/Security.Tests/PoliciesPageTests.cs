@@ -285,6 +285,46 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void SecondFileTypeRuleStartsWithItsOwnUsers()
+        {
+            List<string> shown = new List<string>();
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenShown(delegate(FileTypeFilterProperty filter)
+                {
+                    // the filter reuses one users dialog for every Add
+                    foreach (string[] rule in new[] { new[] { "txt", "alice" }, new[] { "doc", "bob" } })
+                    {
+                        WhenShown(delegate(FileTypeUsers users)
+                        {
+                            ListView list = GetField<ListView>(users, "lvUsers");
+                            shown.Add(list.VirtualListSize.ToString());
+                            GetField<Control>(users, "cbFileTypes").Text = rule[0];
+                            WhenPicker(rule[1]);
+                            Call(users, "btnAdd_Click", null, EventArgs.Empty);
+                            shown.Add(list.Items[0].Text);
+                            GetField<Button>(users, "btnOk").PerformClick();
+                        });
+                        Call(filter, "btnAdd_Click", null, EventArgs.Empty);
+                    }
+                    ListView types = GetField<ListView>(filter, "lvFileTypes");
+                    shown.AddRange(Enumerable.Range(0, types.VirtualListSize).Select(i => types.Items[i].Text + " " + types.Items[i].SubItems[1].Text));
+                    GetField<Button>(filter, "btnOK").PerformClick();
+                });
+                Call(page, "SetFileTypes");
+            });
+
+            Assert.Equal(new[] { "0", "alice", "0", "bob", "doc bob", "txt alice" }, shown);
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.True(settings.SelectNode("FileFilter"));
+            List<string> rules = new List<string>();
+            for (bool found = settings.MoveFirstSubNode("File"); found; found = settings.MoveNextSubNode("File"))
+                rules.Add(settings.GetSubNodeProperty("type").Split('|')[0] + " " + settings.GetSubNodeProperty("users"));
+            Assert.Equal(new[] { "txt alice", "doc bob" }, rules);
+        }
+
+        [Fact]
         public void ContentTemplateIsSavedAndReadBack()
         {
             string readBack = null;
@@ -319,6 +359,58 @@ namespace Security.Tests
 
             Assert.Equal(@"Card numbers|Payment cards|RegularExpression|\d{4}-\d{4}-\d{4}-\d{4}", readBack);
             Assert.Contains("Card numbers", File.ReadAllText(Path.Combine(TestEnvironment.DataDir, "Templates.xml")));
+        }
+
+        #endregion
+
+        #region Alerting
+
+        [Fact]
+        public void AlertingOptionsAreSavedAndShownAgainAfterARestart()
+        {
+            string shown = null;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenShown(delegate(AlertingOptionProperty alerting)
+                {
+                    ListView messages = GetField<ListView>(alerting, "lvMessages");
+                    messages.SelectedIndices.Add(0);
+                    WhenShown(delegate(AlertUsers users)
+                    {
+                        // the administrator user, before the administrators group
+                        GetField<ListView>(users, "lvAvailableUsers").SelectedIndices.Add(0);
+                        Call(users, "btnAdd_Click", null, EventArgs.Empty);
+                        GetField<Button>(users, "btnOk").PerformClick();
+                    });
+                    Call(alerting, "btnConfigure_Click", null, EventArgs.Empty);
+                    messages.Items[0].Checked = true;
+                    GetField<TabControl>(alerting, "tabProperties").SelectedIndex = 1;
+                    GetField<ListView>(alerting, "lvEventTypes").Items[3].Checked = true;
+                    GetField<Button>(alerting, "btnOK").PerformClick();
+                });
+                Call(page, "SetAlertingOptions");
+            });
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenShown(delegate(AlertingOptionProperty alerting)
+                {
+                    ListViewItem email = GetField<ListView>(alerting, "lvMessages").Items[0];
+                    GetField<TabControl>(alerting, "tabProperties").SelectedIndex = 1;
+                    ListView types = GetField<ListView>(alerting, "lvEventTypes");
+                    shown = email.Checked + " " + email.SubItems[1].Text + " " +
+                        string.Concat(types.Items.Cast<ListViewItem>().Select(i => i.Checked ? "1" : "0"));
+                    GetField<Button>(alerting, "btnCancel").PerformClick();
+                });
+                Call(page, "SetAlertingOptions");
+            });
+
+            Assert.Equal("True endpointsecurityadministrator 111101", shown);
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.Equal("111101", Node(settings, "Alerting", "alertEventTypes"));
+            Assert.True(settings.MoveFirstSubNode("Alert"));
+            Assert.Equal("email 6f1d2c3b-4a5e-4b7c-9d8e-0f1a2b3c4d5e 1", settings.GetSubNodeProperty("type") + " " +
+                settings.GetSubNodeProperty("users") + " " + settings.GetSubNodeProperty("selected"));
         }
 
         #endregion

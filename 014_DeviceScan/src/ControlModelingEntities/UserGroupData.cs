@@ -32,9 +32,13 @@ namespace ControlModelingEntities
             set { sid = value; }
         }
 
+        /// <summary>
+        /// The name shown for the user or group: the user name when no description was set (the
+        /// picker gives none).
+        /// </summary>
         public string UserDescription
         {
-            get { return userDescription; }
+            get { return userDescription != "" ? userDescription : userName; }
             set { userDescription = value; }
         }
     }
