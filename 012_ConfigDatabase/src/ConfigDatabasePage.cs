@@ -222,7 +222,6 @@ namespace ConfigDatabase
             this.actionChangeDatabase.Dock = DockStyle.Top;
             this.actionChangeDatabase.Name = "actionChangeDatabase";
             this.actionChangeDatabase.Height = 24;
-            this.actionChangeDatabase.Padding = new Padding(8, 0, 0, 0);
             this.actionChangeDatabase.Text = "Change the database backend...";
             this.actionChangeDatabase.LinkClicked += new LinkLabelLinkClickedEventHandler(this.actionChangeDatabase_LinkClicked);
             // 

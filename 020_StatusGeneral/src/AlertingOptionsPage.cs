@@ -128,7 +128,6 @@ namespace StatusGeneral
             this.linkConfigure.Height = 24;
             this.linkConfigure.LinkColor = System.Drawing.Color.RoyalBlue;
             this.linkConfigure.Name = "linkConfigure";
-            this.linkConfigure.Padding = new Padding(8, 0, 0, 0);
             this.linkConfigure.Text = Resources.ConfigureAlerting;
             this.linkConfigure.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkConfigure_LinkClicked);
             // 

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DeploymentComm;
+using ESECCrmi;
 using LandetroAppFramework;
 using LandetroAppFramework.UI;
 using LandetroLogging;
@@ -59,12 +60,84 @@ namespace StatusGeneral
         {
             ListViewItem item = new ListViewItem(args.Timestamp.ToString());
             item.SubItems.Add(args.ComputerName);
-            item.SubItems.Add(args.DeploymentType.ToString());
-            item.SubItems.Add(args.Status.ToString());
-            item.SubItems.Add(args.Progress.ToString() + "%");
-            item.SubItems.Add(args.Message);
+            item.SubItems.Add(GetTypeText(args.DeploymentType));
+            item.SubItems.Add(GetStatusText(args.Status));
+            // a queued deployment reports no progress (-1)
+            item.SubItems.Add(args.Progress >= 0 ? args.Progress.ToString() + "%" : Resources.NA);
+            item.SubItems.Add(FormatMessage(args.Message));
             listEvents.Items.Add(item);
             item.EnsureVisible();
+        }
+
+        /// <summary>
+        /// Returns the text of a deployment type.
+        /// </summary>
+        private string GetTypeText(DeploymentHistory.DeploymentType type)
+        {
+            switch (type)
+            {
+                case DeploymentHistory.DeploymentType.Install:
+                    return Resources.DeploymentInstall;
+                case DeploymentHistory.DeploymentType.Uninstall:
+                    return Resources.DeploymentUninstall;
+                case DeploymentHistory.DeploymentType.Update:
+                    return Resources.DeploymentUpdate;
+                default:
+                    return Resources.NA;
+            }
+        }
+
+        /// <summary>
+        /// Returns the text of a deployment status.
+        /// </summary>
+        private string GetStatusText(DeploymentStatus status)
+        {
+            switch (status)
+            {
+                case DeploymentStatus.Queued:
+                    return Resources.DeploymentQueued;
+                case DeploymentStatus.Running:
+                    return Resources.DeploymentRunning;
+                case DeploymentStatus.Failed:
+                    return Resources.DeploymentFailed;
+                case DeploymentStatus.Successfull:
+                    return Resources.DeploymentSucceeded;
+                case DeploymentStatus.Canceled:
+                    return Resources.DeploymentCanceled;
+                case DeploymentStatus.Scheduled:
+                    return Resources.DeploymentScheduled;
+                default:
+                    return status.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Returns the text of a message of the deployment plug-in: a resource key followed by
+        /// '|'-separated arguments, as the agents page's debug logs dialog reads them.
+        /// </summary>
+        private string FormatMessage(string message)
+        {
+            string resultMessage = "";
+
+            string[] parameters = message.Split("|".ToCharArray());
+            if (parameters.Length == 1)
+            {
+                resultMessage = Resources.ResourceManager.GetString(parameters[0]);
+            }
+            else if (parameters.Length > 1)
+            {
+                object[] paramObject = new object[parameters.Length - 1];
+                for (int i = 1; i < parameters.Length; i++)
+                {
+                    paramObject[i - 1] = parameters[i];
+                }
+                resultMessage = String.Format(Resources.ResourceManager.GetString(parameters[0]) ?? parameters[0], paramObject);
+            }
+            // an unknown key, or the empty one of a step without a message, is shown as it came
+            if (resultMessage == null)
+                resultMessage = message;
+
+            return resultMessage;
         }
 
         private void DeploymentStatusPage_Load(object sender, EventArgs e)

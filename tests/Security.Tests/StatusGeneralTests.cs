@@ -73,7 +73,7 @@ namespace Security.Tests
                 WaitForConsoleRegistered();
 
                 host.SendData("DeploymentEvent", new DeploymentStatusArgs(DeploymentHistory.StatusType.InProgress,
-                    DeploymentStatus.Running, "Copying the agent", computer.ComputerGuid, name, 50,
+                    DeploymentStatus.Running, "StatusCopyFiles", computer.ComputerGuid, name, 50,
                     DeploymentHistory.DeploymentType.Install), true);
                 DeploymentResult result = new DeploymentResult();
                 result.type = DeploymentResultType.success;
@@ -86,6 +86,9 @@ namespace Security.Tests
                 rows = events.Items.Count;
                 messages = ActivityMessages(computersPage, name);
                 Assert.Equal(name, events.Items[0].SubItems[1].Text);
+                // the type, status and message keys are shown through the page's string table
+                Assert.Equal(new[] { "Install", "Running", "50%", "Copying the installation files..." },
+                    new[] { events.Items[0].SubItems[2].Text, events.Items[0].SubItems[3].Text, events.Items[0].SubItems[4].Text, events.Items[0].SubItems[5].Text });
             });
 
             Assert.Equal(1, rows);

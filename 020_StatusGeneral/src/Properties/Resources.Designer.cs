@@ -711,5 +711,86 @@ namespace StatusGeneral.Properties {
                 return ResourceManager.GetString("DeploymentMessage", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Queued.
+        /// </summary>
+        internal static string DeploymentQueued {
+            get {
+                return ResourceManager.GetString("DeploymentQueued", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Running.
+        /// </summary>
+        internal static string DeploymentRunning {
+            get {
+                return ResourceManager.GetString("DeploymentRunning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed.
+        /// </summary>
+        internal static string DeploymentFailed {
+            get {
+                return ResourceManager.GetString("DeploymentFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Completed.
+        /// </summary>
+        internal static string DeploymentSucceeded {
+            get {
+                return ResourceManager.GetString("DeploymentSucceeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Canceled.
+        /// </summary>
+        internal static string DeploymentCanceled {
+            get {
+                return ResourceManager.GetString("DeploymentCanceled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Scheduled.
+        /// </summary>
+        internal static string DeploymentScheduled {
+            get {
+                return ResourceManager.GetString("DeploymentScheduled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Install.
+        /// </summary>
+        internal static string DeploymentInstall {
+            get {
+                return ResourceManager.GetString("DeploymentInstall", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Uninstall.
+        /// </summary>
+        internal static string DeploymentUninstall {
+            get {
+                return ResourceManager.GetString("DeploymentUninstall", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Update.
+        /// </summary>
+        internal static string DeploymentUpdate {
+            get {
+                return ResourceManager.GetString("DeploymentUpdate", resourceCulture);
+            }
+        }
     }
 }

@@ -251,7 +251,7 @@ namespace LogsBrowser.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Server connection established.
+        ///   Looks up a localized string similar to Device connected.
         /// </summary>
         internal static string EventTypeConnected3000 {
             get {
@@ -260,7 +260,7 @@ namespace LogsBrowser.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Server connection terminated.
+        ///   Looks up a localized string similar to Device disconnected.
         /// </summary>
         internal static string EventTypeDisconnected3001 {
             get {
