@@ -1000,6 +1000,8 @@ namespace ImportExport
                 // A click on the state image toggles Checked; the code below keeps the children's
                 // and the parent's images in step with it.
                 hitTest.Node.Checked = !hitTest.Node.Checked;
+                // Mono does not turn Checked into the state image, so the node shows it here
+                hitTest.Node.StateImageIndex = hitTest.Node.Checked ? 1 : 0;
                 
                 // get the root/parent node
                 if (hitTest.Node.Parent == null)
