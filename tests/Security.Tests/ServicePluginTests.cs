@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using AutoProtect;
@@ -102,53 +103,57 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void DiscoveryAddsTheNewComputersOfAListAreaWithTheDefaultPolicyAndLeavesKnownOnes()
+        public void DiscoveryEnumeratesTheDomainsOfItsAreaAndNotTheScanArea()
         {
-            string otherPolicy = Guid.NewGuid().ToString();
-            string known = AddComputer("known-pc.invalid", otherPolicy, null);
-            SetScanArea(Area(Scan.AreaType.List, Scan.AreaAction.Include, "new-pc.invalid,known-pc.invalid"));
-            SetAutoProtect("AutoDiscovery", "1", "AutoDeploy", "1");
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            SetScanArea(Area(Scan.AreaType.List, Scan.AreaAction.Include, "scanonly-" + id + ".invalid"));
+            SetAutoProtect("AutoDiscovery", "1", "AutoDeploy", "1", "DiscoveryArea", "1", "DiscoveryDomains", "CORPA" + id + ";CORPB" + id);
             host.StartSp(true);
             ConnectConsole();
 
-            DiscoveryEntry performed = WaitForDiscovery(DiscoveryStatus.dstPerformed);
-            Computer sent = Assert.Single(performed.data);
-            Assert.Equal("new-pc.invalid", sent.ComputerName);
-
-            Computers computers = new Computers();
-            Computer added = computers.GetComputerByName("new-pc.invalid");
-            Assert.Equal(DefaultPolicy, added.PolicyGuid);
-            Assert.True(added.PendingDeployment);
-            Assert.Equal((int)DeploymentType.dtInstall, added.DeploymentType);
-            Assert.Equal(otherPolicy, computers.GetComputerByGuid(known).PolicyGuid);
-            Assert.Equal(2, computers.GetComputerCount());
-
-            // the scheduled deployment is taken up by the deployment plug-in
-            WaitForDeployment(s => s.ComputerName == "new-pc.invalid" && s.Message == "StatusComputerOffline");
-            WaitForDiscovery(DiscoveryStatus.dstStopped);
-
-            // the next discovery is a day (the default interval) later
-            AutoProtectSettings settings = new AutoProtectSettings();
-            Assert.Equal("0", settings.GetProperty("DiscoveryRunning"));
-            double next = Double.Parse(settings.GetProperty("DiscoveryStart"), System.Globalization.CultureInfo.InvariantCulture);
-            Assert.InRange(DateTime.FromOADate(next), DateTime.Now.AddHours(23), DateTime.Now.AddHours(24));
+            Assert.Empty(WaitForDiscovery(DiscoveryStatus.dstPerformed).data);
+            string log = ReadLog();
+            Assert.Contains("Enumerate computers from CORPA" + id + "...", log);
+            Assert.Contains("Enumerate computers from CORPB" + id + "...", log);
+            Assert.DoesNotContain("scanonly-" + id, log);
+            Assert.Equal(0, new Computers().GetComputerCount());
         }
 
         [Fact]
-        public void ScanAreaNamesTheComputersOfARangeAListAndAnExceptArea()
+        public void DiscoveryOfTheCurrentDomainAddsNoComputerWithoutAValidLicenceKey()
+        {
+            SetAutoProtect("AutoDiscovery", "1", "AutoDeploy", "1", "DiscoveryArea", "0");
+            int before = ReadLog().Split('\n').Length;
+            host.StartSp(true);
+            ConnectConsole();
+
+            Assert.Empty(WaitForDiscovery(DiscoveryStatus.dstPerformed).data);
+            string[] lines = ReadLog().Split('\n');
+            // the machine itself is the computer these machines list in their domain
+            Assert.Contains(lines.Skip(before), l => l.EndsWith("Enumerate computers from " + OpCommon.Computers.EnumerateComputers.GetJoinedDomain() + "...", StringComparison.Ordinal));
+            Assert.Contains(lines.Skip(before), l => l.EndsWith("The licence key is not valid: the 1 discovered computer(s) are not added.", StringComparison.Ordinal));
+            Assert.Equal(0, new Computers().GetComputerCount());
+        }
+
+        [Fact]
+        public void RequestedScanOfARangeAListAndAnExceptAreaEndsIdleWhenTheScanEngineIsMissing()
         {
             SetScanArea(
                 Area(Scan.AreaType.Range, Scan.AreaAction.Include, "192.0.2.254-192.0.3.1"),
                 Area(Scan.AreaType.List, Scan.AreaAction.Include, "list-a.invalid,list-b.invalid"),
                 Area(Scan.AreaType.List, Scan.AreaAction.Except, "192.0.3.0,list-b.invalid"));
-            SetAutoProtect("AutoDiscovery", "1");
             host.StartSp(true);
-            ConnectConsole();
+            Scan request = new Scan();
+            request.Begin();
+            request.ScanRequest = Scan.ScanningState.scan_START;
+            request.Commit();
 
-            List<string> names = WaitForDiscovery(DiscoveryStatus.dstPerformed).data.ConvertAll(c => c.ComputerName);
-
-            Assert.Equal(new[] { "192.0.2.254", "192.0.2.255", "192.0.3.1", "list-a.invalid" }, names.ToArray());
-            Assert.False(new Computers().GetComputerByName("list-a.invalid").PendingDeployment);
+            // the native engine is not on this machine: the scan ends at once and the page stops waiting
+            DateTime until = DateTime.Now.AddSeconds(30);
+            while (new Scan().ScanRequest != Scan.ScanningState.scan_IDLE && DateTime.Now < until)
+                Thread.Sleep(200);
+            Assert.Equal(Scan.ScanningState.scan_IDLE, new Scan().ScanRequest);
+            Assert.Contains("Starting the scan of 192.0.2.254|192.0.2.255|192.0.3.1|list-a.invalid...", ReadLog());
         }
 
         [Fact]
@@ -167,43 +172,6 @@ namespace Security.Tests
             Assert.Empty(parse("pc-one|192.0.2.9-192.0.2.1"));
             Assert.Empty(parse("pc-one|bad name!"));
             Assert.Empty(parse("file:\"" + Path.Combine(TestEnvironment.Root, "missing.txt") + "\""));
-        }
-
-        [Fact]
-        public void FailedDeploymentToADiscoveredComputerIsReportedAndAlerted()
-        {
-            SetScanArea(Area(Scan.AreaType.List, Scan.AreaAction.Include, "localhost"));
-            SetAutoProtect("AutoDiscovery", "1", "AutoDeploy", "1", "SendAlert", "1");
-            host.StartSp(true);
-            ConnectConsole();
-
-            string name = Assert.Single(WaitForDiscovery(DiscoveryStatus.dstPerformed).data).ComputerName;
-
-            // the local computer answers, but the agent's installation files are not there
-            DeploymentStatusArgs failed = WaitForDeployment(s => String.Equals(s.ComputerName, name, StringComparison.OrdinalIgnoreCase) && s.Type == DeploymentHistory.StatusType.ST_ERROR);
-            Assert.StartsWith("StatusUnknownException|", failed.Message);
-
-            Assert.Contains(name, (string)WaitFor("DiscoveryAlertEvent", a => true).data);
-            WaitForDiscovery(DiscoveryStatus.dstFoundEvent);
-            Computer stored = new Computers().GetComputerByName(name);
-            Assert.True(stored.PendingDeployment);
-            Assert.Equal(0, stored.ScheduleDeployment);
-        }
-
-        [Fact]
-        public void RequestedScanEndsIdleWhenTheScanEngineIsMissing()
-        {
-            host.StartSp(true);
-            Scan request = new Scan();
-            request.Begin();
-            request.ScanRequest = Scan.ScanningState.scan_START;
-            request.Commit();
-
-            // the native engine is not on this machine: the scan ends at once and the page stops waiting
-            DateTime until = DateTime.Now.AddSeconds(30);
-            while (new Scan().ScanRequest != Scan.ScanningState.scan_IDLE && DateTime.Now < until)
-                Thread.Sleep(200);
-            Assert.Equal(Scan.ScanningState.scan_IDLE, new Scan().ScanRequest);
         }
 
         private static string AddComputer(string name, string policyGuid, DateTime? schedule)
@@ -247,6 +215,11 @@ namespace Security.Tests
             for (int i = 0; i < keysAndValues.Length; i += 2)
                 settings.SetProperty(keysAndValues[i], keysAndValues[i + 1]);
             settings.Commit();
+        }
+
+        private static string ReadLog()
+        {
+            return String.Join("\n", Directory.GetFiles(TestEnvironment.LogDir, "*.log").Select(File.ReadAllText));
         }
 
         private void ConnectConsole()

@@ -129,6 +129,10 @@ namespace Security.Tests
             string scanned = null, successful = null, protectedCount = null, unprotected = null, devices = null;
             List<string> computerRows = new List<string>();
             string report = null;
+            // the service, as it starts, rejects any pending scan request
+            ServiceProvider.ServiceProvider service = new ServiceProvider.ServiceProvider();
+            service.StartSp(true);
+            service.StopSp();
 
             RunConsole(delegate(IFramework framework)
             {

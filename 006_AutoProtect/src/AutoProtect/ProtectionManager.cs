@@ -8,14 +8,17 @@ using LandetroLogging;
 using ESECCrmi;
 using ESECCrmi.Settings;
 using DeploymentComm;
+using General;
 
 namespace AutoProtect
 {
     /// <summary>
     /// The automatic protection, refreshed by the plug-in's timer:
     /// - the discovery: when AutoDiscovery is on and DiscoveryStart (OLE date) is due, the
-    ///   computers of the scan area are enumerated; the ones the computer store does not know are
-    ///   added with the default policy and, when AutoDeploy is on, their agent deployment is
+    ///   computers of the discovery area (DiscoveryArea: 0 the current domain, 1 the domains of
+    ///   DiscoveryDomains, 2 the entire network) are enumerated; when the licence allows it, the
+    ///   ones the computer store does not know are added with the default policy, up to the
+    ///   licence's computer count, and, when AutoDeploy is on, their agent deployment is
     ///   scheduled at once. The next discovery is due ScheduleInterval hours later. The consoles
     ///   follow it through the discovery status (started, the computers added, finished).
     /// - the deployments to the discovered computers: a success arrives as the deployment result;
@@ -206,10 +209,9 @@ namespace AutoProtect
             bool aborted = false;
             try
             {
-                // the computers of the scan area: the include areas add, the except areas remove
+                // the computers of the discovery area
                 List<DiscoveredComputer> found = new List<DiscoveredComputer>();
-                Scan scan = new Scan();
-                foreach (Scan.AreaDefinition area in scan.ScanArea)
+                foreach (Scan.AreaDefinition area in GetDiscoveryArea(settings))
                 {
                     if (stopSignaled)
                     {
@@ -254,8 +256,32 @@ namespace AutoProtect
         }
 
         /// <summary>
+        /// The discovery area of the settings, one area definition per domain.
+        /// </summary>
+        private List<Scan.AreaDefinition> GetDiscoveryArea(AutoProtectSettings settings)
+        {
+            List<Scan.AreaDefinition> area = new List<Scan.AreaDefinition>();
+            switch (settings.GetProperty("DiscoveryArea"))
+            {
+                case "1":
+                    foreach (string domain in settings.GetProperty("DiscoveryDomains").Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                        area.Add(new Scan.AreaDefinition() { type = Scan.AreaType.Domain, param = domain.Trim() });
+                    break;
+                case "2":
+                    area.Add(new Scan.AreaDefinition() { type = Scan.AreaType.Entire_Network });
+                    break;
+                default:
+                    area.Add(new Scan.AreaDefinition() { type = Scan.AreaType.Current_Domain });
+                    break;
+            }
+            return area;
+        }
+
+        /// <summary>
         /// Adds the computers the store does not know (by name or address) with the default
-        /// policy; with AutoDeploy their deployment is scheduled now.
+        /// policy, as the licence allows (an invalid key or an expired evaluation adds none, the
+        /// computers with a policy stay within the licence's count); with AutoDeploy their
+        /// deployment is scheduled now.
         /// </summary>
         /// <returns>copies of the added computers</returns>
         private List<Computer> AddDiscoveredComputers(List<DiscoveredComputer> found, AutoProtectSettings settings)
@@ -264,15 +290,39 @@ namespace AutoProtect
             string defaultPolicy = settings.GetProperty("DefaultPolicy");
             bool autoDeploy = settings.GetProperty("AutoDeploy") == "1";
 
+            LicenseValidator licenseValidator = new LicenseValidator(new Licensing().GetLicenseKey());
+            if (!licenseValidator.IsValid)
+            {
+                LANDETROLog.LogWarning("The licence key is not valid: the {0} discovered computer(s) are not added.", found.Count);
+                return added;
+            }
+            int maxComputers = -1;
+            if (!licenseValidator.IsUnlimited)
+            {
+                if (licenseValidator.IsEvaluation && licenseValidator.IsExpired)
+                {
+                    LANDETROLog.LogWarning("The evaluation period has expired: the {0} discovered computer(s) are not added.", found.Count);
+                    return added;
+                }
+                maxComputers = licenseValidator.ComputersAllowed;
+            }
+
             lock (crmiComputersLock)
             {
                 crmiComputers.Begin("AutoProtect.ProtectionManager.AddDiscoveredComputers");
                 try
                 {
+                    int computerCount = crmiComputers.GetComputerCountWithAssignedPolicies();
                     foreach (DiscoveredComputer discovered in found)
                     {
                         if (IsKnownComputer(discovered))
                             continue;
+
+                        if (maxComputers > -1 && defaultPolicy.Length > 0 && computerCount + added.Count >= maxComputers)
+                        {
+                            LANDETROLog.LogWarning("The licence allows {0} computers: the discovered computer {1} is not added.", maxComputers, discovered.name);
+                            continue;
+                        }
 
                         Computer computer = new Computer();
                         computer.ComputerGuid = new Utils().GenerateGUID();

@@ -82,11 +82,11 @@ namespace ESECCrmi.Settings
             /// <summary>no scan running</summary>
             scan_IDLE = 0,
 
-            /// <summary>the request was refused (the service rejects pending requests when it starts)</summary>
-            Rejected,
+            /// <summary>the request was refused (the service rejects pending requests when it starts): no scan runs, as idle</summary>
+            Rejected = scan_IDLE,
 
             /// <summary>a scan was requested (the device scan page's StartScan) and waits for the service</summary>
-            scan_START
+            scan_START = 2
         }
 
         /// <summary>one area of the scan: its kind, whether it is scanned or excepted, and its parameter (domain, IP range, computer list)</summary>
