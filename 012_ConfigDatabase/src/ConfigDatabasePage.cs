@@ -11,7 +11,8 @@ namespace ConfigDatabase
     /// <summary>
     /// The database backend page (idConfigDatabase): shows the configured database and changes
     /// it. Answers "ConfigureDatabase" (the status pages' link: the settings dialog, then the
-    /// change-database dialog; the settings are saved when the database is ready),
+    /// change-database dialog; the settings are saved when the database is ready and the pages
+    /// are told with "refreshConnection" and "DatabaseSettingsChanged"),
     /// "DatabaseBackendDialog" [DatabaseSettings, bool notInstalled] (the Quick Start: the
     /// settings dialog on the wizard's settings, returns its DialogResult) and
     /// "ConfigureDatabaseFromQuickStart" [DatabaseSettings, bool notInstalled, Form owner] (the
@@ -91,6 +92,8 @@ namespace ConfigDatabase
                 settings.Commit();
             }
             ShowSettings();
+            Framework.BroadcastRequest(ID, "refreshConnection");
+            Framework.BroadcastRequest(ID, "DatabaseSettingsChanged");
             return true;
         }
 

@@ -190,6 +190,9 @@ namespace LandetroAppFramework
             mainForm.NavigationTree.AfterSelect += new TreeViewEventHandler(navigationTree_AfterSelect);
 
             BuildNavigation();
+            // the wizards, which the general status page runs
+            mainForm.AddToolsMenuItem("&Quick Start Wizard...", delegate { SendRequest("framework", "idMonitorGeneral", "select", false, true, "initWizard"); });
+            mainForm.AddToolsMenuItem("&Import/Export Wizard...", delegate { SendRequest("framework", "idMonitorGeneral", "select", false, true, "importExportWizard"); });
 
             mainForm.Show();
             Application.DoEvents();

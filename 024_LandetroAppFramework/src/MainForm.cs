@@ -9,13 +9,15 @@ using System.Windows.Forms;
 namespace LandetroAppFramework
 {
     /// <summary>
-    /// the main window: the navigation tree on the left, the host of the current page on the
-    /// right, the bottom note bar and the status bar
+    /// the main window: the menu, the navigation tree on the left, the host of the current page
+    /// on the right, the bottom note bar and the status bar
     /// </summary>
     internal class MainForm : Form
     {
         #region Private Members
 
+        private MenuStrip mainMenu;
+        private ToolStripMenuItem toolsMenu;
         private TreeView navigationTree;
         private Splitter navigationSplitter;
         private Panel pageHost;
@@ -74,13 +76,19 @@ namespace LandetroAppFramework
             statusStrip = new StatusStrip();
             statusStrip.Items.AddRange(new ToolStripItem[] { statusLabel, statusProgress });
 
-            // docked from the last one added to the first one: status strip, note bar, tree,
-            // splitter, then the page host fills the rest
+            toolsMenu = new ToolStripMenuItem("&Tools");
+            mainMenu = new MenuStrip();
+            mainMenu.Items.Add(toolsMenu);
+
+            // docked from the last one added to the first one: menu, status strip, note bar,
+            // tree, splitter, then the page host fills the rest
             this.Controls.Add(pageHost);
             this.Controls.Add(navigationSplitter);
             this.Controls.Add(navigationTree);
             this.Controls.Add(bottomNoteBar);
             this.Controls.Add(statusStrip);
+            this.Controls.Add(mainMenu);
+            this.MainMenuStrip = mainMenu;
 
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Name = "MainForm";
@@ -108,6 +116,14 @@ namespace LandetroAppFramework
         #endregion
 
         #region Public Methods
+
+        /// <summary>
+        /// Adds an entry to the Tools menu.
+        /// </summary>
+        public void AddToolsMenuItem(string text, EventHandler onClick)
+        {
+            toolsMenu.DropDownItems.Add(text, null, onClick);
+        }
 
         /// <summary>
         /// shows a note in the bottom bar; an empty message hides the bar

@@ -82,6 +82,42 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ToolsMenuOpensTheGeneralStatusPagesWizardsAndTheirOkRefreshesThePages()
+        {
+            List<string> shown = new List<string>();
+            string selected = null;
+            bool loadedBefore = true, loadedAfter = false;
+
+            RunConsole(delegate(IFramework framework)
+            {
+                ToolStripItemCollection tools = ((ToolStripMenuItem)MainForm().MainMenuStrip.Items[0]).DropDownItems;
+                loadedBefore = FindControl<Control>("General.GeneralPage") != null;
+                WhenShown<Initializer.QuickStart>(delegate(Initializer.QuickStart wizard)
+                {
+                    shown.Add(wizard.Text);
+                    wizard.DialogResult = DialogResult.OK;
+                });
+                tools[0].PerformClick();
+                // automatic discovery is off: the computers page follows
+                selected = GetField<TreeView>(MainForm(), "navigationTree").SelectedNode.FullPath;
+
+                WhenShown<ImportExport.ImportExportDialog>(delegate(ImportExport.ImportExportDialog wizard)
+                {
+                    shown.Add(wizard.Text);
+                    wizard.DialogResult = DialogResult.OK;
+                });
+                tools[1].PerformClick();
+                // the general page is asked to refresh all, loaded for it
+                loadedAfter = FindControl<Control>("General.GeneralPage") != null;
+            });
+
+            Assert.Equal(new[] { "Quick start", "Import export" }, shown);
+            Assert.Equal(@"Configuration\Computers", selected);
+            Assert.False(loadedBefore);
+            Assert.True(loadedAfter);
+        }
+
+        [Fact]
         public void PageLoadsOnlyWhenARequestMayLoadItAndItsFailedRequestComesBackAsNull()
         {
             object withoutLoading = "not called", failed = "not called", answered = null;

@@ -248,6 +248,39 @@ namespace Security.Tests
             Assert.Equal(new[] { string.Format(ActivityLogResource("InvalidPasswordShortDescription"), "anna", "DataTraveler", "pc-a"), connected }, after);
         }
 
+        [Fact]
+        public void ChangingTheDatabaseOnItsPageShowsTheNewDatabaseOnTheGeneralStatusPageAndInTheBrowser()
+        {
+            InsertEvent(1, DateTime.Now.AddMinutes(-5), 3000, "pc-a", "anna", null, null, "Kingston DataTraveler", 1, 3);
+            string other = "Other" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            List<int> before = null, after = null;
+            string general = null;
+            List<string> messages = new List<string>();
+
+            RunBrowser(delegate(IFramework framework, LogsBrowserPlugin page)
+            {
+                WaitForEvents(page);
+                before = Ids(page);
+                framework.SendRequest("test", "idConfigDatabase", "select", true);
+                WhenShown<ConfigDatabase.ChangeDBProperty>(delegate(ConfigDatabase.ChangeDBProperty dialog)
+                {
+                    dialog.Database = other;
+                    Find<Button>(dialog, "btnOK").PerformClick();
+                });
+                AnswerMessages(messages, DialogResult.OK);
+                Call(FindControl<ConfigDatabase.ConfigDatabasePage>(), "actionChangeDatabase_LinkClicked", null, null);
+                general = GetField<StatusGeneral.Panels.DatabaseStatusPanel>(FindControl<StatusGeneral.GeneralStatusPage>(), "databaseStatusPanel").DatabaseName;
+
+                framework.SendRequest("test", "idBrowser", "select", true);
+                WaitForEvents(page);
+                after = Ids(page);
+            });
+
+            Assert.Equal(new[] { 1 }, before);
+            Assert.Equal(other, general);
+            Assert.Empty(after);
+        }
+
         #region Helpers: the console
 
         private static void RunBrowser(Action<IFramework, LogsBrowserPlugin> check)

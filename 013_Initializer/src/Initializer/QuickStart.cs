@@ -1376,6 +1376,8 @@ namespace Initializer
                 if (ok)
                 {
                     memDatabaseSettings.Save();
+                    framework.BroadcastRequest("initializer", "refreshConnection");
+                    framework.BroadcastRequest("initializer", "DatabaseSettingsChanged");
                     worker.ReportProgress(-1, Initializer.Properties.Resources.Done);
                 }
                 else

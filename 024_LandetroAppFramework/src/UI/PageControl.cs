@@ -156,11 +156,13 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// called when another page is shown instead of this one
+        /// called when another page is shown instead of this one; the page's Leave event follows,
+        /// as the focus leaves a page that is hidden (the pages that had not held the focus too)
         /// </summary>
         public virtual void OnLeave()
         {
             isActive = false;
+            OnLeave(System.EventArgs.Empty);
         }
 
         /// <summary>
