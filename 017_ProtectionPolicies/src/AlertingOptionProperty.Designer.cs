@@ -51,7 +51,6 @@ namespace ProtectionPolicies
             // tabProperties
             // 
             resources.ApplyResources(this.tabProperties, "tabProperties");
-            this.tabProperties.ImageList = this.ilMessages;
             this.tabProperties.Controls.Add(this.tabPageGeneral);
             this.tabProperties.Controls.Add(this.tabPageFilter);
             this.tabProperties.SelectedIndexChanged += new System.EventHandler(this.tabProperties_SelectedIndexChanged);
