@@ -90,7 +90,7 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void SilentRunInstallsTheProductsUpdatesAndRefusesABadChecksum()
+        public void SilentRunDownloadsAndInstallsThreeUpdatesAndRefusesABadChecksum()
         {
             PublishUpdates(true);
 
@@ -99,14 +99,15 @@ namespace Security.Tests
 
             Assert.False(shown);
             Assert.Equal(1, exitCode);
-            Assert.Equal("-install", File.ReadAllText(Path.Combine(downloads, "good", "installed.txt")));
+            foreach (string package in new[] { "good", "second", "third" })
+                Assert.Equal("-install", File.ReadAllText(Path.Combine(downloads, package, "installed.txt")));
             Assert.False(File.Exists(Path.Combine(downloads, "bad", "installed.txt")));
             Assert.False(File.Exists(Path.Combine(downloads, "other.zip")));
 
             XmlDocument history = new XmlDocument();
             history.Load(Path.Combine(TestEnvironment.DataDir, "updateHistory.xml"));
             XmlNodeList installed = history.SelectNodes("//Update");
-            Assert.Equal(1, installed.Count);
+            Assert.Equal(3, installed.Count);
             Assert.Equal("Good update", ((XmlElement)installed[0]).GetAttribute("name"));
             Assert.Equal("101", ((XmlElement)installed[0]).GetAttribute("patchNumber"));
 
@@ -144,6 +145,39 @@ namespace Security.Tests
             Assert.False(File.Exists(Path.Combine(TestEnvironment.DataDir, "updateHistory.xml")));
         }
 
+        [Fact]
+        public void SelfUpdateWhoseBatchCannotStartIsReportedAsFailed()
+        {
+            PublishSelfUpdate();
+
+            bool shown;
+            int exitCode = RunUpdateTool(new Options { NoUI = true }, false, out shown);
+
+            // The batch is no executable here: its start fails, the update is reported and the run ends.
+            Assert.Equal(1, exitCode);
+            Assert.False(File.Exists(Path.Combine(downloads, "resume.dat")));
+            Assert.Equal("0", new Updates().GetProperty("NotifyUI"));
+            Assert.Contains("Updater update The update failed.", Log());
+        }
+
+        [Fact]
+        public void SilentSelfUpdateRestartsSilentlyThroughTheBatchInTheUpdatersFolder()
+        {
+            PublishSelfUpdate();
+            string batch = Path.Combine(downloads, "update.bat");
+            File.WriteAllText(batch, "");
+            Process.Start("chmod", "+x \"" + batch + "\"").WaitForExit();
+
+            bool shown;
+            int exitCode = RunUpdateTool(new Options { NoUI = true }, false, out shown);
+
+            Assert.False(shown);
+            Assert.Equal(0, exitCode);
+            Assert.True(File.Exists(Path.Combine(downloads, "resume.dat")));
+            Assert.Contains("CALL \"update.exe\" --resume --noui", File.ReadAllText(batch));
+            Assert.Contains("Restarting the updater through " + batch + " in " + TestEnvironment.BinDir + ".", Log());
+        }
+
         #region Helpers
 
         private void WaitForServer()
@@ -174,25 +208,43 @@ namespace Security.Tests
         {
             string folder = Path.Combine(served, "updates");
             string good = MakePackage(folder, "good.zip");
+            string second = MakePackage(folder, "second.zip");
+            string third = MakePackage(folder, "third.zip");
             MakePackage(folder, "bad.zip");
             string other = MakePackage(folder, "other.zip");
             string xml =
                 "<ProductUpdates>" +
                 "<Product name=\"" + Product + "\">" +
-                UpdateNode("Good update", "101", "good.zip", good) +
-                (withBadChecksum ? UpdateNode("Bad update", "102", "bad.zip", "0000000000000000000000000000000000000000") : "") +
+                UpdateNode("Good update", "101", "good.zip", good, 0) +
+                (withBadChecksum ? UpdateNode("Bad update", "102", "bad.zip", "0000000000000000000000000000000000000000", 0) : "") +
+                UpdateNode("Second update", "103", "second.zip", second, 0) +
+                UpdateNode("Third update", "104", "third.zip", third, 0) +
                 "</Product>" +
-                "<Product name=\"SEC5.0\">" + UpdateNode("Other update", "201", "other.zip", other) + "</Product>" +
+                "<Product name=\"SEC5.0\">" + UpdateNode("Other update", "201", "other.zip", other, 0) + "</Product>" +
                 "</ProductUpdates>";
             File.WriteAllText(Path.Combine(folder, "esecupdateinfo.xml"), xml);
         }
 
-        private static string UpdateNode(string name, string patch, string file, string checksum)
+        private static string Log()
+        {
+            return string.Join("\n", Array.ConvertAll(Directory.GetFiles(TestEnvironment.LogDir, "*.log"), File.ReadAllText));
+        }
+
+        /// <summary>esecupdateinfo.xml with one package that replaces the updater (RestartType 8)</summary>
+        private void PublishSelfUpdate()
+        {
+            string folder = Path.Combine(served, "updates");
+            string checksum = MakePackage(folder, "updater.zip");
+            File.WriteAllText(Path.Combine(folder, "esecupdateinfo.xml"), "<ProductUpdates><Product name=\"" + Product + "\">" +
+                UpdateNode("Updater update", "105", "updater.zip", checksum, 8) + "</Product></ProductUpdates>");
+        }
+
+        private static string UpdateNode(string name, string patch, string file, string checksum, int restartType)
         {
             return "<Update name=\"" + name + "\" patchNumber=\"" + patch + "\">" +
                    "<UpdateFileName>" + file + "</UpdateFileName><UpdateDate>12/01/2010</UpdateDate>" +
                    "<UpdateDescription>" + name + "</UpdateDescription><UpdateSize>12</UpdateSize>" +
-                   "<RestartType>0</RestartType><Checksum>" + checksum + "</Checksum></Update>";
+                   "<RestartType>" + restartType + "</RestartType><Checksum>" + checksum + "</Checksum></Update>";
         }
 
         /// <summary>a zip holding setup.exe, which records its arguments beside itself; returns its SHA1</summary>

@@ -37,6 +37,7 @@ namespace UpdateTool
         private const string ResumeFileName = "resume.dat";
         private const string BatchFileName = "update.bat";
         private const string ResumeArgument = "--resume";
+        private const string NoUIArgument = "--noui";
         /// <summary>
         /// How long a service may take to stop or start.
         /// </summary>
@@ -82,6 +83,10 @@ namespace UpdateTool
             this.Text = Resources.ToolTitle;
             this.pictureLogo.Image = Resources.valvanix;
             this.consoleClosedForUpdate = new Updates().GetProperty("NotifyUI") == "2";
+            if (consoleClosedForUpdate)
+            {
+                stoppedModules = (int)RestartTypes.Application;
+            }
         }
 
         #region Start
@@ -146,10 +151,16 @@ namespace UpdateTool
         }
 
         /// <summary>
-        /// Ends a silent run; the window stays open for the user otherwise.
+        /// Ends a silent run; the window stays open for the user otherwise. A run that ends without
+        /// installing starts again what it stopped and resets NotifyUI, as InstallCompleted does.
         /// </summary>
         private void Finish()
         {
+            if (stoppedModules != 0)
+            {
+                SetUpdateFlags("NotifyUI", "0");
+                StartModules();
+            }
             if (options.NoUI)
             {
                 Close();
@@ -174,6 +185,7 @@ namespace UpdateTool
         private void CheckCompleted(OperationStatus status)
         {
             SetBusy(false, string.Empty);
+            lblStatus.Text = string.Empty;
             if (status.Succeeded && status.Updates.Count > 0)
             {
                 SetUpdateFlags("CheckInProgress", "0", "LastCheck", DateTime.Now.ToString(CultureInfo.InvariantCulture), "NewUpdates", "1");
@@ -186,7 +198,8 @@ namespace UpdateTool
             if (!status.Succeeded)
             {
                 ExitCode = 1;
-                ShowMessage(GetFailureText(status), Resources.Error, MessageBoxIcon.Error);
+                lblStatus.Text = GetFailureText(status);
+                ShowMessage(lblStatus.Text, Resources.Error, MessageBoxIcon.Error);
                 Finish();
                 return;
             }
@@ -397,9 +410,12 @@ namespace UpdateTool
         {
             string starter = FindInstaller(target);
             string batch = Path.Combine(folder, BatchFileName);
+            string updater = typeof(MainForm).Assembly.Location;
+            Update update = info.Updates[info.ResumeIndex];
             try
             {
-                BatchBuilder.CreateBatch(batch, typeof(MainForm).Assembly.Location, ResumeArgument, starter);
+                // A silent run stays silent when the batch starts the updater again.
+                BatchBuilder.CreateBatch(batch, updater, options.NoUI ? ResumeArgument + " " + NoUIArgument : ResumeArgument, starter);
                 info.ResumeIndex++;
                 info.StoppedModules = stoppedModules;
                 SaveResumeInfo(info);
@@ -407,7 +423,9 @@ namespace UpdateTool
                 using (Process process = new Process())
                 {
                     process.StartInfo.FileName = batch;
-                    process.StartInfo.WorkingDirectory = folder;
+                    // The batch names the updater by its file name only: it runs in the updater's folder.
+                    process.StartInfo.WorkingDirectory = Path.GetDirectoryName(updater);
+                    LANDETROLog.LogInfo("Restarting the updater through {0} in {1}.", batch, process.StartInfo.WorkingDirectory);
                     process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     process.Start();
                 }
@@ -419,8 +437,9 @@ namespace UpdateTool
             {
                 LANDETROLog.LogError("Failed to restart the updater: {0}", exception.Message);
                 DeleteResumeInfo();
-                ShowStopMessage(StopTarget.Updater, StopServiceStatus.StopFailed, Path.GetFileName(typeof(MainForm).Assembly.Location), MessageBoxButtons.OK);
-                InstallCompleted(new List<Update>(), new List<Update>(info.Updates.GetRange(info.ResumeIndex, 1)));
+                ShowStopMessage(StopTarget.Updater, StopServiceStatus.StopFailed, Path.GetFileName(updater), MessageBoxButtons.OK);
+                update.UpdateErrors = exception.Message;
+                InstallCompleted(new List<Update>(), new List<Update> { update });
             }
         }
 

@@ -247,6 +247,10 @@ namespace UpdateTool
                                                         ex.GetType().Name, ex.Message));
                         status.Exception.Add(ex);
                     }
+                    finally
+                    {
+                        responseStream.Close();
+                    }
                 }
                 else
                 {
@@ -254,6 +258,7 @@ namespace UpdateTool
                     status.Reason.Add(string.Format(CultureInfo.CurrentCulture, "HTTP {0} - {1}", response.StatusCode,
                                                     response.StatusDescription));
                 }
+                response.Close();
             }
             catch (Exception ex)
             {
