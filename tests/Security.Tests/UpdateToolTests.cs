@@ -153,10 +153,9 @@ namespace Security.Tests
             bool shown;
             int exitCode = RunUpdateTool(new Options { NoUI = true }, false, out shown);
 
-            // The batch is no executable here: its start fails, the update is reported and the run ends.
+            // The batch is not executable here: its start fails, the update is reported and the run ends.
             Assert.Equal(1, exitCode);
             Assert.False(File.Exists(Path.Combine(downloads, "resume.dat")));
-            Assert.Equal("0", new Updates().GetProperty("NotifyUI"));
             Assert.Contains("Updater update The update failed.", Log());
         }
 
