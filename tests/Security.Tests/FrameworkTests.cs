@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CommonUtils.PropertyPage;
 using CommonUtils.Wizard;
@@ -151,6 +152,32 @@ namespace Security.Tests
                 Assert.Null(cancelled.Saved);
                 Assert.Equal(DialogResult.Cancel, cancelled.DialogResult);
             }
+        }
+
+        [Fact]
+        public void PropertyDialogsHaveTheirTabsAndButtonsInsideTheirWindow()
+        {
+            List<string> dialogs = new List<string>(), outside = new List<string>();
+            foreach (Type type in new[] { "Computers", "DeviceScan", "LogsBrowser", "ProtectionPolicies", "ConfigDatabase" }
+                .SelectMany(name => Assembly.Load(name).GetTypes()).Where(t => t.IsSubclassOf(typeof(PropertyPageBase))))
+            {
+                ConstructorInfo constructor = type.GetConstructors()[0];
+                using (Form dialog = (Form)constructor.Invoke(new object[constructor.GetParameters().Length]))
+                {
+                    // the handle lays the dialog out in the client size its resources set
+                    Assert.NotEqual(IntPtr.Zero, dialog.Handle);
+                    dialogs.Add(type.Name);
+                    foreach (string name in new[] { "tabProperties", "btnOK", "btnCancel", "btnApply" })
+                    {
+                        if (!dialog.ClientRectangle.Contains(dialog.Controls.Find(name, false)[0].Bounds))
+                            outside.Add(type.Name + "." + name);
+                    }
+                }
+            }
+
+            Assert.Contains("BlackListProperty", dialogs);
+            Assert.Contains("AreaDefinitionBuilder", dialogs);
+            Assert.Empty(outside);
         }
 
         #region Helpers
