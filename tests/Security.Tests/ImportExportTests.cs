@@ -86,6 +86,35 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AClickOnACheckBoxOfTheSettingsTreeShowsItsStateAndItsParents()
+        {
+            int[] images = null;
+            ImportExportDialog dialog = NewDialog(TestEnvironment.DataDir, null);
+            Pump(dialog, delegate
+            {
+                Next(dialog);
+                Field<TextBox>(dialog, "edLocation").Text = Path.Combine(TestEnvironment.Root, "tree.zip");
+                Next(dialog);
+                WaitFor(dialog, () => Field<Wizard>(dialog, "wizard").Page.Name == "pageSelectSettings");
+                TreeView tree = Field<TreeView>(dialog, "tvExport");
+                TreeNode parent = tree.Nodes[1];
+                parent.Expand();
+                TreeNode node = parent.Nodes[0];
+                // the point left of the node's text that the tree reports as its check box
+                int x = node.Bounds.Left - 1;
+                while (x > 0 && tree.HitTest(x, node.Bounds.Top + 2).Location != TreeViewHitTestLocations.StateImage)
+                    x--;
+                typeof(ImportExportDialog).GetMethod("tvExport_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(dialog, new object[] { tree, new MouseEventArgs(MouseButtons.Left, 1, x, node.Bounds.Top + 2, 0) });
+                images = new[] { node.StateImageIndex, parent.StateImageIndex };
+                dialog.Close();
+            });
+
+            // unchecked, and the parent partly checked
+            Assert.Equal(new[] { 0, 2 }, images);
+        }
+
+        [Fact]
         public void AnImportFromAFolderWithoutSettingsReportsTheFailure()
         {
             string empty = Path.Combine(TestEnvironment.Root, "empty-" + Guid.NewGuid().ToString("N"));
