@@ -112,7 +112,7 @@ namespace Security.Tests
                 loadedAfter = FindControl<Control>("General.GeneralPage") != null;
             });
 
-            Assert.Equal(new[] { "Quick start", "Import export" }, shown);
+            Assert.Equal(new[] { "Quick Start", "Import and Export" }, shown);
             Assert.Equal(@"Configuration\Computers", selected);
             Assert.False(loadedBefore);
             Assert.True(loadedAfter);
