@@ -24,6 +24,6 @@ namespace DeploymentComm
         DS_Skipped = Canceled,
 
         /// <summary>installed; the computer completes it when it restarts</summary>
-        SuccessAfterReboot
+        SuccessAfterReboot = Scheduled + 1
     }
 }
