@@ -137,7 +137,7 @@ namespace Security.Tests
                 sql.InsertStatus(database, "pc-one", now, 7, 7, (int)ConectivityPorts.USB, 1);
                 double[] loaded = null, cleared = null;
                 int storageAllowed = -1;
-                bool chartShown = false;
+                bool chartShown = false, chartInside = false;
 
                 RunConsole(delegate(IFramework framework, GeneralStatusPage page)
                 {
@@ -147,6 +147,8 @@ namespace Security.Tests
                     Pump(() => SeriesTotals(protection)[0] == 5 && chart.Visible, 30000);
                     loaded = SeriesTotals(protection);
                     chartShown = chart.Visible;
+                    // the axis and the day's bars are drawn inside the panel
+                    chartInside = chart.Parent.ClientRectangle.Contains(chart.Bounds);
                     storageAllowed = (int)SeriesTotals(deviceClasses, "Storage devices")[0];
 
                     GetField<ToolStripMenuItem>(protection, "clearAllStatisticsToolStripMenuItem").PerformClick();
@@ -156,6 +158,7 @@ namespace Security.Tests
 
                 Assert.Equal(new double[] { 5, 5 }, loaded);
                 Assert.True(chartShown);
+                Assert.True(chartInside);
                 Assert.Equal(3, storageAllowed);
                 Assert.Equal(new double[] { 0, 0 }, cleared);
             }

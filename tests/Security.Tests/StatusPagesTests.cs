@@ -202,6 +202,7 @@ namespace Security.Tests
                 sql.InsertStatus(database, "pc-two", now, 5, 0, (int)ConectivityPorts.Bluetooth, 1);
                 double[] allPorts = null, allUsb = null, allStorage = null, allPrinters = null;
                 double[] onePorts = null, oneUsb = null, oneStorage = null, onePrinters = null;
+                double[] allTimes = null, oneTimes = null;
                 bool classesShown = false;
 
                 RunConsole(delegate(IFramework framework)
@@ -210,6 +211,7 @@ namespace Security.Tests
                     Control page = FindControl<Control>("StatusStatistics.StatisticsStatusPage");
                     Control ports = GetField<Control>(page, "portStatusPanel");
                     Control classes = GetField<Control>(page, "deviceClassesStatusPanel");
+                    Control times = GetField<Control>(page, "protectionStatusPanel");
                     ComboBox computers = GetField<ComboBox>(page, "cbComputers");
                     Control classesChart = GetField<Control>(classes, "chartStatus");
                     Pump(() => SeriesTotals(ports)[0] == 13 && computers.Items.Count == 3 && classesChart.Visible, 30000);
@@ -218,6 +220,7 @@ namespace Security.Tests
                     allUsb = SeriesTotals(ports, "USB");
                     allStorage = SeriesTotals(classes, "Storage devices");
                     allPrinters = SeriesTotals(classes, "Printers");
+                    allTimes = SeriesTotals(times);
 
                     computers.SelectedItem = "pc-one";
                     Pump(() => SeriesTotals(ports)[0] == 7, 10000);
@@ -225,6 +228,7 @@ namespace Security.Tests
                     oneUsb = SeriesTotals(ports, "USB");
                     oneStorage = SeriesTotals(classes, "Storage devices");
                     onePrinters = SeriesTotals(classes, "Printers");
+                    oneTimes = SeriesTotals(times);
                 });
 
                 Assert.True(classesShown);
@@ -237,6 +241,9 @@ namespace Security.Tests
                 Assert.Equal(new double[] { 7, 7 }, oneUsb);
                 Assert.Equal(new double[] { 3, 1 }, oneStorage);
                 Assert.Equal(new double[] { 0, 0 }, onePrinters);
+                // the per-time chart counts the device-category rows
+                Assert.Equal(new double[] { 5, 5 }, allTimes);
+                Assert.Equal(new double[] { 3, 1 }, oneTimes);
             }
         }
 
