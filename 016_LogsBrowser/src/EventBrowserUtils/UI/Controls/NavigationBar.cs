@@ -17,6 +17,8 @@ namespace EventBrowserUtils.UI.Controls
 		public NavigationBar()
 		{
 			InitializeComponent();
+			// Mono sizes a tool strip's text box by its text alone: the page box keeps a width of its own.
+			edPage.Control.MinimumSize = new System.Drawing.Size(40, 0);
 
 			PageSize	= 50;
 			Position	= 0;
