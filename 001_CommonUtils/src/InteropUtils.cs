@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace CommonUtils
 {
     /// <summary>
-    /// Shell and system helpers
+    /// Shell and system helpers.
     /// </summary>
     public static class InteropUtils
     {
@@ -22,16 +22,16 @@ namespace CommonUtils
         /// <summary>
         /// Returns the icon of a file type; a generic icon when the type has none. Never null.
         /// </summary>
-        /// <param name="ext">file extension with its dot, or empty</param>
+        /// <param name="ext">File extension with its dot, or empty.</param>
         public static Icon GetIconForExtension(string ext)
         {
             return (Icon)SystemIcons.Application.Clone();
         }
 
         /// <summary>
-        /// Plays the system beep
+        /// Plays the system beep.
         /// </summary>
-        /// <param name="type">sound type, 0 for the default beep</param>
+        /// <param name="type">Sound type, 0 for the default beep.</param>
         public static bool MessageBeep(uint type)
         {
             try

@@ -3,12 +3,12 @@ using System.Windows.Forms;
 namespace CommonUtils
 {
     /// <summary>
-    /// Sort arrows in the column headers of list views
+    /// Sort arrows in the column headers of list views.
     /// </summary>
     public class ListViewUtils
     {
         /// <summary>
-        /// Gives the list view the image list holding the sort arrows, when it has none
+        /// Gives the list view the image list holding the sort arrows, when it has none.
         /// </summary>
         public static void Initialize(ListView lv, ImageList sortImages)
         {
@@ -17,7 +17,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// Removes the sort arrow of every column
+        /// Removes the sort arrow of every column.
         /// </summary>
         public static void ClearHeaderImages(ListView lv)
         {
@@ -26,7 +26,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// Shows the up or down arrow, at imageIndex in the list's images, in the column header
+        /// Shows the up or down arrow, at imageIndex in the list's images, in the column header.
         /// </summary>
         public static void SetHeaderImage(ColumnHeader column, int imageIndex)
         {

@@ -4,12 +4,12 @@ using System.Windows.Forms;
 namespace CommonUtils
 {
     /// <summary>
-    /// Message boxes with the product name as caption
+    /// Message boxes with the product name as caption.
     /// </summary>
     public static class MsgBox
     {
         /// <summary>
-        /// Shows a message box
+        /// Shows a message box.
         /// </summary>
         public static DialogResult Show(string text, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
@@ -17,7 +17,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// Shows a message box in front of the owner window
+        /// Shows a message box in front of the owner window.
         /// </summary>
         public static DialogResult Show(IWin32Window owner, string text, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
@@ -25,7 +25,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// The short product name from the branding, or the application's name
+        /// The short product name from the branding, or the application's name.
         /// </summary>
         private static string Caption
         {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace CommonUtils
 {
     /// <summary>
-    /// Panels laid on top of each other, of which only the one at PanelIndex is shown
+    /// Panels laid on top of each other, of which only the one at PanelIndex is shown.
     /// </summary>
     public class OverlappedControl : UserControl
     {
@@ -18,7 +18,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// The panels
+        /// The panels.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public List<Panel> Panels
@@ -27,7 +27,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// Index in Panels of the panel shown, -1 for none
+        /// Index in Panels of the panel shown, -1 for none.
         /// </summary>
         [DefaultValue(-1)]
         public int PanelIndex

@@ -5,22 +5,22 @@ using System.Windows.Forms;
 namespace CommonUtils
 {
     /// <summary>
-    /// Asks for the text of a cell
+    /// Asks for the text of a cell.
     /// </summary>
     public delegate void QueryItemTextHandler(int item, int subItem, out string text);
 
     /// <summary>
-    /// Asks for the image (or state image) index of a cell
+    /// Asks for the image (or state image) index of a cell.
     /// </summary>
     public delegate void QueryItemImageHandler(int item, int subItem, out int imageIndex);
 
     /// <summary>
-    /// Asks for the indentation of a row
+    /// Asks for the indentation of a row.
     /// </summary>
     public delegate void QueryItemIndentHandler(int item, out int itemIndent);
 
     /// <summary>
-    /// Asks for the colours of a cell
+    /// Asks for the colours of a cell.
     /// </summary>
     public delegate void QueryItemColorHandler(int item, int subItem, out Color textColor, out Color textBackground);
 
@@ -52,7 +52,7 @@ namespace CommonUtils
         #region Properties
 
         /// <summary>
-        /// Draws the list through a buffer
+        /// Draws the list through a buffer.
         /// </summary>
         public new bool DoubleBuffered
         {
@@ -65,7 +65,7 @@ namespace CommonUtils
         #region Public Methods
 
         /// <summary>
-        /// Selects or deselects a row
+        /// Selects or deselects a row.
         /// </summary>
         public void SelectItem(int index, bool select)
         {
@@ -73,7 +73,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// Selects or deselects a row, and gives it the focus
+        /// Selects or deselects a row, and gives it the focus.
         /// </summary>
         public void SelectItem(int index, bool select, bool focus)
         {
@@ -95,7 +95,7 @@ namespace CommonUtils
         }
 
         /// <summary>
-        /// Returns the first selected row after start, or -1; start -1 begins at the top
+        /// Returns the first selected row after start, or -1; start -1 begins at the top.
         /// </summary>
         public int GetNextSelectedItem(int start)
         {
@@ -128,7 +128,7 @@ namespace CommonUtils
         #region Private Methods
 
         /// <summary>
-        /// Builds the row from the QueryItem events
+        /// Builds the row from the QueryItem events.
         /// </summary>
         private ListViewItem CreateItem(int item)
         {

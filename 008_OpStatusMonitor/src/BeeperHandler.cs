@@ -50,7 +50,9 @@ namespace OpStatusMonitor
 
         internal delegate void delegateUIMessageSend(string protocol, object data);
 
-        /// <summary>raised with "AddComputerEvent" or "UpdateComputerEvent" and a copy of the computer</summary>
+        /// <summary>
+        /// Raised with "AddComputerEvent" or "UpdateComputerEvent" and a copy of the computer.
+        /// </summary>
         internal event delegateUIMessageSend eventUIMessageSend;
 
         #endregion
@@ -65,12 +67,14 @@ namespace OpStatusMonitor
         private Beeping crmiBeeping;
 
         /// <summary>
-        /// the server's settings checksums each computer was last found in step with; a computer
-        /// leaves it when it is deployed, so that its next beep starts from the settings it got
+        /// The server's settings checksums each computer was last found in step with; a computer
+        /// leaves it when it is deployed, so that its next beep starts from the settings it got.
         /// </summary>
         private Dictionary<string, PartialMainData> beeps = new Dictionary<string, PartialMainData>(StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>the computers whose invalid licence is already notified</summary>
+        /// <summary>
+        /// The computers whose invalid licence is already notified.
+        /// </summary>
         private List<string> invalidLicenseNotifications = new List<string>();
 
         private static UInt32[] crcTable;
@@ -239,7 +243,9 @@ namespace OpStatusMonitor
                 SendUIMessage(protocol, notified);
         }
 
-        /// <summary>an agent reports an invalid licence: the computer is flagged once and the consoles told</summary>
+        /// <summary>
+        /// An agent reports an invalid licence: the computer is flagged once and the consoles told.
+        /// </summary>
         internal void AddInvalidLicenseNotification(string guid)
         {
             Computer notified = null;
@@ -267,7 +273,9 @@ namespace OpStatusMonitor
             SendUIMessage("UpdateComputerEvent", notified);
         }
 
-        /// <summary>a computer was deployed: its beep records and notifications start again</summary>
+        /// <summary>
+        /// A computer was deployed: its beep records and notifications start again.
+        /// </summary>
         internal void RemoveComputerFromBeeps(string guid)
         {
             lock (crmiComputersLock)
@@ -287,7 +295,9 @@ namespace OpStatusMonitor
                 eventUIMessageSend(protocol, data);
         }
 
-        /// <summary>asks 007 for an update of the computer's agent, due now</summary>
+        /// <summary>
+        /// Asks 007 for an update of the computer's agent, due now.
+        /// </summary>
         private static void ScheduleUpdate(Computer computer)
         {
             computer.PendingDeployment = true;
@@ -295,7 +305,9 @@ namespace OpStatusMonitor
             computer.ScheduleDeployment = DateTime.Now.ToOADate();
         }
 
-        /// <summary>the checksums of the settings files the agents get besides their policy</summary>
+        /// <summary>
+        /// The checksums of the settings files the agents get besides their policy.
+        /// </summary>
         private static PartialMainData GetMainData()
         {
             PartialMainData mainData = new PartialMainData();
@@ -306,8 +318,8 @@ namespace OpStatusMonitor
         }
 
         /// <summary>
-        /// true when the agent's policy checksum (the CRC-32 of the policy file, decimal) matches the
-        /// server's file, or when there is nothing to compare
+        /// True when the agent's policy checksum (the CRC-32 of the policy file, decimal) matches the
+        /// server's file, or when there is nothing to compare.
         /// </summary>
         private static bool PolicyCrcOk(string policyGuid, string policyCheckSum, bool compare)
         {
@@ -321,7 +333,9 @@ namespace OpStatusMonitor
             return (guid ?? "").Replace("-", "").ToLower();
         }
 
-        /// <summary>the CRC-32 of a file, 0 when it does not exist</summary>
+        /// <summary>
+        /// The CRC-32 of a file, 0 when it does not exist.
+        /// </summary>
         private static UInt32 FileCrc(string fileName)
         {
             if (!File.Exists(fileName))

@@ -19,13 +19,13 @@ namespace ActivityLog
         #region Constants
 
         /// <summary>
-        /// The number of events listed
+        /// The number of events listed.
         /// </summary>
         private const int latestEventsCount = 100;
 
         /// <summary>
         /// The latest events, newest first: the paging query of the logs browser (its joins and
-        /// fields, which the event descriptions read), first page, no filter
+        /// fields, which the event descriptions read), first page, no filter.
         /// </summary>
         private const string latestEventsString =
             " exec Paging_Cursor @Tables = 'AGENT_LOGS " +
@@ -60,7 +60,7 @@ namespace ActivityLog
         #region Loading of events
 
         /// <summary>
-        /// Lists the latest events; the list stays empty when the database cannot be read
+        /// Lists the latest events; the list stays empty when the database cannot be read.
         /// </summary>
         private void LoadEvents()
         {

@@ -31,8 +31,8 @@ namespace Computers
 
         #region Constructor
 
-        /// <param name="settings">the settings shown and changed</param>
-        /// <param name="currentStatus">the discovery state the page keeps from the service's events</param>
+        /// <param name="settings">The settings shown and changed.</param>
+        /// <param name="currentStatus">The discovery state the page keeps from the service's events.</param>
         public AutoDiscovery(AutoProtectSettings settings, ref DiscoveryStatusHelper currentStatus)
         {
             InitializeComponent();

@@ -71,17 +71,23 @@ namespace Computers
         public string SheduledFor { get { return sheduledFor; } set { sheduledFor = value; } }
         public DateTime SheduledForNumeric { get { return sheduledForNumeric; } set { sheduledForNumeric = value; } }
 
-        /// <summary>OLE date of the last deployment, 0 when the agent was never deployed</summary>
+        /// <summary>
+        /// OLE date of the last deployment, 0 when the agent was never deployed.
+        /// </summary>
         public double LastUpdate { get { return lastUpdate; } set { lastUpdate = value; } }
         public ComputerState State { get { return state; } set { state = value; } }
 
-        /// <summary>true while the computer waits for its agent's uninstall</summary>
+        /// <summary>
+        /// True while the computer waits for its agent's uninstall.
+        /// </summary>
         public bool Deleted { get { return deleted; } set { deleted = value; } }
         public string Description { get { return description; } set { description = value; } }
         public string Group { get { return group; } set { group = value; } }
         public string LoginUser { get { return loginUser; } set { loginUser = value; } }
 
-        /// <summary>the policy's name, "" when the computer has none</summary>
+        /// <summary>
+        /// The policy's name, "" when the computer has none.
+        /// </summary>
         public string Policy { get { return policy; } set { policy = value; } }
 
         #endregion

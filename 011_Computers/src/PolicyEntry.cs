@@ -1,7 +1,7 @@
 namespace Computers
 {
     /// <summary>
-    /// A protection policy as the add-computers wizard lists it
+    /// A protection policy as the add-computers wizard lists it.
     /// </summary>
     class PolicyEntry
     {

@@ -10,7 +10,7 @@ namespace Computers
     {
         #region Constructor
 
-        /// <param name="description">the computer's current description</param>
+        /// <param name="description">The computer's current description.</param>
         public SetDescription(string description)
         {
             InitializeComponent();

@@ -64,7 +64,9 @@ namespace ConfigDatabase
             set { edPassword.Text = value; }
         }
 
-        /// <summary>false: the server is given (the SQL Server that the Quick Start installs)</summary>
+        /// <summary>
+        /// False: the server is given (the SQL Server that the Quick Start installs).
+        /// </summary>
         public bool ServerEditable
         {
             get { return !edServer.ReadOnly; }

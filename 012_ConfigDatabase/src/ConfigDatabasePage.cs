@@ -74,7 +74,7 @@ namespace ConfigDatabase
         /// Asks for the database, then checks, creates or updates it and its backup; the settings
         /// name the new database once it is ready.
         /// </summary>
-        /// <returns>true when the database was changed</returns>
+        /// <returns>True when the database was changed.</returns>
         public bool ConfigureDatabase()
         {
             DatabaseSettings settings = new DatabaseSettings();
@@ -155,8 +155,8 @@ namespace ConfigDatabase
         /// <summary>
         /// Runs the change-database dialog on the database the settings dialog names.
         /// </summary>
-        /// <param name="database">the database made ready: the name given, or the free name the
-        /// user accepted instead</param>
+        /// <param name="database">The database made ready: the name given, or the free name the
+        /// user accepted instead.</param>
         private static bool ChangeDatabase(ChangeDBProperty dialog, IWin32Window owner, out string database)
         {
             ESECDataProtocols.CheckDatabase checkDatabase = new ESECDataProtocols.CheckDatabase();

@@ -1,7 +1,7 @@
 namespace ConfigDatabase
 {
     /// <summary>
-    /// the operation on a database whose failure the change-database dialog reports
+    /// The operation on a database whose failure the change-database dialog reports.
     /// </summary>
     public enum DBOperationType
     {

@@ -26,7 +26,7 @@ namespace ProtectionPolicies
         #region Properties
 
         /// <summary>
-        /// True when OK changed the settings
+        /// True when OK changed the settings.
         /// </summary>
         public bool ContentWasChanged { get; private set; }
 

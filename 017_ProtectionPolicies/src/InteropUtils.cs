@@ -10,7 +10,7 @@ namespace ProtectionPolicies
     internal static class InteropUtils
     {
         /// <summary>
-        /// Gives the list view the explorer hover look
+        /// Gives the list view the explorer hover look.
         /// </summary>
         public static void CreateHoverSelectionForListView(ListView lv)
         {
@@ -18,16 +18,16 @@ namespace ProtectionPolicies
         }
 
         /// <summary>
-        /// Returns the icon of a file type (never null)
+        /// Returns the icon of a file type (never null).
         /// </summary>
-        /// <param name="ext">file extension with its dot, or empty</param>
+        /// <param name="ext">File extension with its dot, or empty.</param>
         public static Icon GetIconForExtension(string ext)
         {
             return CommonUtils.InteropUtils.GetIconForExtension(ext);
         }
 
         /// <summary>
-        /// Plays the system beep
+        /// Plays the system beep.
         /// </summary>
         public static bool MessageBeep(uint type)
         {

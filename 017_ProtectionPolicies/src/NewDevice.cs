@@ -16,7 +16,7 @@ namespace ProtectionPolicies
         #region Fields
 
         /// <summary>
-        /// Value of the hardware id field while it is not known
+        /// Value of the hardware id field while it is not known.
         /// </summary>
         private const string UnknownHardwareId = "Unknown";
 
@@ -25,12 +25,12 @@ namespace ProtectionPolicies
         #region Properties
 
         /// <summary>
-        /// The device database, used to refuse a hardware id it already holds
+        /// The device database, used to refuse a hardware id it already holds.
         /// </summary>
         public Devices Devices { get; set; }
 
         /// <summary>
-        /// Category chosen, in the order of ResourceStructures.DeviceCategories
+        /// Category chosen, in the order of ResourceStructures.DeviceCategories.
         /// </summary>
         public int SelectedDeviceCategory { get; private set; }
 

@@ -20,7 +20,7 @@ namespace ProtectionPolicies
         #region Fields
 
         /// <summary>
-        /// Kind of an entry in the list of devices and ports
+        /// Kind of an entry in the list of devices and ports.
         /// </summary>
         private class PermissionObject
         {
@@ -45,22 +45,22 @@ namespace ProtectionPolicies
         public PolicySettings PolicySettings { get; set; }
 
         /// <summary>
-        /// Users and groups preselected in the users view
+        /// Users and groups preselected in the users view.
         /// </summary>
         public List<UserData> UsersExternalList { get; set; }
 
         /// <summary>
-        /// Devices preselected in the devices view
+        /// Devices preselected in the devices view.
         /// </summary>
         public List<DeviceData> DevicesExternalList { get; set; }
 
         /// <summary>
-        /// Device categories preselected in the devices view
+        /// Device categories preselected in the devices view.
         /// </summary>
         public List<ResourceStructures.DeviceCategories> CategoriesExternalList { get; set; }
 
         /// <summary>
-        /// Ports preselected in the devices view
+        /// Ports preselected in the devices view.
         /// </summary>
         public List<ResourceStructures.DevicePorts> PortsExternalList { get; set; }
 
@@ -339,7 +339,7 @@ namespace ProtectionPolicies
         }
 
         /// <summary>
-        /// The priority after the highest one of the current user's permissions
+        /// The priority after the highest one of the current user's permissions.
         /// </summary>
         private int NextPriority()
         {

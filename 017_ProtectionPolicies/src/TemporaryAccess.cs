@@ -20,7 +20,7 @@ namespace ProtectionPolicies
         #region Fields
 
         /// <summary>
-        /// Kind and number of a checked entry
+        /// Kind and number of a checked entry.
         /// </summary>
         private class AccessObject
         {
@@ -127,7 +127,7 @@ namespace ProtectionPolicies
         #region Private methods
 
         /// <summary>
-        /// The computer name a request code carries, or null when the code is not one
+        /// The computer name a request code carries, or null when the code is not one.
         /// </summary>
         private static string DecodeRequestCode(string requestCode)
         {
@@ -142,8 +142,8 @@ namespace ProtectionPolicies
         }
 
         /// <summary>
-        /// categories-ports-days-signature, the signature being the first 8 bytes (hex) of the
-        /// HMAC-SHA256 of "computer|categories|ports|days" keyed with the policy guid
+        /// Categories-ports-days-signature, the signature being the first 8 bytes (hex) of the
+        /// HMAC-SHA256 of "computer|categories|ports|days" keyed with the policy guid.
         /// </summary>
         private static string CreateUnlockCode(string computerName, string categories, string ports, int days, string policyGuid)
         {

@@ -10,28 +10,28 @@ namespace StatusGeneral
     /// <summary>
     /// The alerting options: the mail server the service sends its mails through (server, port,
     /// sender, logon) and the mail addresses of the administrators it sends them to (the members of
-    /// the esec_administrators group, or the built-in administrator when the group has none)
+    /// the esec_administrators group, or the built-in administrator when the group has none).
     /// </summary>
     public class AlertingOptionsDialog : Form
     {
         #region Constants
         /// <summary>
-        /// The group whose members get the administrators' mails
+        /// The group whose members get the administrators' mails.
         /// </summary>
         private const string AdministratorsGroup = "esec_administrators";
         /// <summary>
-        /// The administrator that gets them when the group has no member
+        /// The administrator that gets them when the group has no member.
         /// </summary>
         private const string Administrator = "endpointsecurityadministrator";
         /// <summary>
-        /// The SMTP port used when none is set
+        /// The SMTP port used when none is set.
         /// </summary>
         private const int DefaultPort = 25;
         #endregion
 
         #region Constructor
         /// <summary>
-        /// Class constructor
+        /// Class constructor.
         /// </summary>
         public AlertingOptionsDialog()
         {
@@ -42,7 +42,7 @@ namespace StatusGeneral
 
         #region Private methods
         /// <summary>
-        /// Reads the first mail server and the administrators' addresses
+        /// Reads the first mail server and the administrators' addresses.
         /// </summary>
         private void LoadSettings()
         {
@@ -93,7 +93,7 @@ namespace StatusGeneral
 
         /// <summary>
         /// Writes the mail server (none when the server name is empty) and the administrators'
-        /// addresses
+        /// addresses.
         /// </summary>
         private void SaveSettings()
         {

@@ -53,7 +53,7 @@ namespace StatusGeneral
         #region Private Methods
         /// <summary>
         /// Opens the alerting options; when they are saved the summary is reloaded and the pages
-        /// that show the alerting status are told
+        /// that show the alerting status are told.
         /// </summary>
         private DialogResult ShowProperties()
         {
@@ -71,7 +71,7 @@ namespace StatusGeneral
         }
 
         /// <summary>
-        /// Shows the first mail server and its sender, or that alerting is not configured
+        /// Shows the first mail server and its sender, or that alerting is not configured.
         /// </summary>
         private void LoadSummary()
         {

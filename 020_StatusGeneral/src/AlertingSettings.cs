@@ -7,12 +7,12 @@ namespace StatusGeneral
     /// <summary>
     /// The alerting mail server as the alerting options page writes it: the first &lt;MailServer&gt;
     /// element of toolcfg_alerting.xml, which the service reads for its mails (ServerName, Port,
-    /// SenderEmail, SenderDisplayName, LogonRequired, Username, Password)
+    /// SenderEmail, SenderDisplayName, LogonRequired, Username, Password).
     /// </summary>
     internal class AlertingSettings : Alerting
     {
         /// <summary>
-        /// Sets a property of the first mail server, which is created when there is none
+        /// Sets a property of the first mail server, which is created when there is none.
         /// </summary>
         public void SetMailServerProperty(string key, string value)
         {
@@ -32,7 +32,7 @@ namespace StatusGeneral
         }
 
         /// <summary>
-        /// Removes every mail server: alerting is then not configured
+        /// Removes every mail server: alerting is then not configured.
         /// </summary>
         public void RemoveMailServers()
         {
@@ -46,12 +46,12 @@ namespace StatusGeneral
 
     /// <summary>
     /// The console operators as the alerting options page writes them: the mail addresses the
-    /// service sends the administrators' mails to (General/mail of a user)
+    /// service sends the administrators' mails to (General/mail of a user).
     /// </summary>
     internal class AlertingUsers : Users
     {
         /// <summary>
-        /// Sets the mail addresses (separated by ';') of the user with an id
+        /// Sets the mail addresses (separated by ';') of the user with an id.
         /// </summary>
         public void SetUserMail(string userId, string mail)
         {

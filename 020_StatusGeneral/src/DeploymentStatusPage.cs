@@ -54,7 +54,7 @@ namespace StatusGeneral
         }
 
         /// <summary>
-        /// Adds a row for a deployment status event
+        /// Adds a row for a deployment status event.
         /// </summary>
         private void AddEvent(DeploymentStatusArgs args)
         {

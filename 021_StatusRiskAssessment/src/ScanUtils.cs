@@ -10,7 +10,7 @@ namespace StatusRiskAssessment
     public static class ScanUtils
     {
         /// <summary>
-        /// A scan result file is named after the time its scan ended: ScanResult_yyyyMMdd_HHmmss.xml
+        /// A scan result file is named after the time its scan ended: ScanResult_yyyyMMdd_HHmmss.xml.
         /// </summary>
         public const string ScanResultFileNameFormat = "'ScanResult_'yyyyMMdd'_'HHmmss'.xml'";
 
@@ -18,7 +18,7 @@ namespace StatusRiskAssessment
         /// True when the file (a name or a path) is named as a scan result file. Any other file
         /// of the folder is not a scan result.
         /// </summary>
-        /// <param name="filePath">name or path of the file</param>
+        /// <param name="filePath">Name or path of the file.</param>
         public static bool IsValidScanResultFileName(string filePath)
         {
             if (string.IsNullOrEmpty(filePath))

@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System;
 using LandetroLogging;
-
-#endregion
 
 namespace GfiLogging
 {
     /// <summary>
-    /// older name of LANDETROLogType
+    /// Older name of LANDETROLogType.
     /// </summary>
     public enum GFILogType
     {
@@ -19,7 +15,7 @@ namespace GfiLogging
     }
 
     /// <summary>
-    /// older name of the log: forwards to LANDETROLog
+    /// Older name of the log: forwards to LANDETROLog.
     /// </summary>
     public static class GFILog
     {

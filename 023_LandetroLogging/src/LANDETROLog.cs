@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -8,12 +6,10 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 
-#endregion
-
 namespace LandetroLogging
 {
     /// <summary>
-    /// kinds of log entries
+    /// Kinds of log entries.
     /// </summary>
     public enum LANDETROLogType
     {
@@ -25,8 +21,8 @@ namespace LandetroLogging
     }
 
     /// <summary>
-    /// process wide log: one file per process in the LogDir named by crmiini.xml
-    /// (or Logs beside the executable), thread safe, never throws
+    /// Process wide log: one file per process in the LogDir named by crmiini.xml
+    /// (or Logs beside the executable), thread safe, never throws.
     /// </summary>
     public static class LANDETROLog
     {
@@ -122,7 +118,7 @@ namespace LandetroLogging
         }
 
         /// <summary>
-        /// LogDir of crmiini.xml beside the executables, else Logs beside them, else "" (Trace)
+        /// LogDir of crmiini.xml beside the executables, else Logs beside them, else "" (Trace).
         /// </summary>
         private static string GetLogFile()
         {

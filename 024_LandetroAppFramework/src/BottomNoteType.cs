@@ -1,7 +1,7 @@
 namespace LandetroAppFramework
 {
     /// <summary>
-    /// kinds of notes shown in the bottom note bar
+    /// Kinds of notes shown in the bottom note bar.
     /// </summary>
     public enum BottomNoteType
     {

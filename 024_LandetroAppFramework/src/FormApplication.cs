@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -14,14 +12,12 @@ using LandetroAppFramework.Services;
 using LandetroAppFramework.UI;
 using LandetroLogging;
 
-#endregion
-
 namespace LandetroAppFramework
 {
     /// <summary>
-    /// the host of a Windows Forms application made of pages: the main window with the
+    /// The host of a Windows Forms application made of pages: the main window with the
     /// navigation tree, page discovery and loading, requests between the pages, shared objects,
-    /// the status bar, the bottom note bar and the host services
+    /// the status bar, the bottom note bar and the host services.
     /// </summary>
     /// <typeparam name="T">the product information</typeparam>
     public class FormApplication<T> : IFramework where T : IProductInformation, new()
@@ -73,7 +69,7 @@ namespace LandetroAppFramework
         #region Properties
 
         /// <summary>
-        /// true when the user is an administrator (root on Unix)
+        /// True when the user is an administrator (root on Unix).
         /// </summary>
         public bool HasAdminPrivileges
         {
@@ -117,7 +113,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// true to ask the General page to check for newer builds once the application started
+        /// True to ask the General page to check for newer builds once the application started.
         /// </summary>
         public bool CheckForNewerBuilds
         {
@@ -126,7 +122,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// the host's resources: the splash image and the navigation icons
+        /// The host's resources: the splash image and the navigation icons.
         /// </summary>
         public ResourceManager ResourceManager
         {
@@ -162,8 +158,8 @@ namespace LandetroAppFramework
         #region Run
 
         /// <summary>
-        /// shows the splash screen and the main window, runs the application initializer and
-        /// blocks until the main window closes
+        /// Shows the splash screen and the main window, runs the application initializer and
+        /// blocks until the main window closes.
         /// </summary>
         /// <exception cref="FailedToInitializeException">the initializer refused the start</exception>
         public void Run()
@@ -232,7 +228,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// hides the splash screen
+        /// Hides the splash screen.
         /// </summary>
         public void HideSplashScreen()
         {
@@ -362,7 +358,7 @@ namespace LandetroAppFramework
         #region Pages
 
         /// <summary>
-        /// finds the pages and fills the navigation tree
+        /// Finds the pages and fills the navigation tree.
         /// </summary>
         private void BuildNavigation()
         {
@@ -397,7 +393,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// the folder of the executable, where the plug-in assemblies are
+        /// The folder of the executable, where the plug-in assemblies are.
         /// </summary>
         private static string GetInstallFolder()
         {
@@ -439,8 +435,8 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// creates the page, gives it its id and the framework, puts it in the page host and
-        /// runs its Load
+        /// Creates the page, gives it its id and the framework, puts it in the page host and
+        /// runs its Load.
         /// </summary>
         private PageControl LoadPage(PageInfo info)
         {
@@ -501,7 +497,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// shows a page, loading it first if needed; a group shows its first page
+        /// Shows a page, loading it first if needed; a group shows its first page.
         /// </summary>
         private void SelectPage(PageInfo info)
         {

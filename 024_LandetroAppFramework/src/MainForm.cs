@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework
 {
     /// <summary>
-    /// the main window: the menu, the navigation tree on the left, the host of the current page
-    /// on the right, the bottom note bar and the status bar
+    /// The main window: the menu, the navigation tree on the left, the host of the current page
+    /// on the right, the bottom note bar and the status bar.
     /// </summary>
     internal class MainForm : Form
     {
@@ -126,7 +122,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// shows a note in the bottom bar; an empty message hides the bar
+        /// Shows a note in the bottom bar; an empty message hides the bar.
         /// </summary>
         public void ShowBottomNote(string message, BottomNoteType type, EventHandler onClick)
         {
@@ -145,7 +141,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// the note shown in the bottom bar, "" when the bar is hidden
+        /// The note shown in the bottom bar, "" when the bar is hidden.
         /// </summary>
         public string BottomNote
         {
@@ -153,7 +149,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// sets the status bar text and progress
+        /// Sets the status bar text and progress.
         /// </summary>
         public void SetStatus(string text, int progress, bool showProgress)
         {
@@ -164,7 +160,7 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// the status bar text
+        /// The status bar text.
         /// </summary>
         public string StatusText
         {

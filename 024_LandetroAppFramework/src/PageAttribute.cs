@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace LandetroAppFramework
 {
     /// <summary>
-    /// marks a PageControl class as a page of the application; the framework finds the marked
+    /// Marks a PageControl class as a page of the application; the framework finds the marked
     /// classes in the plug-in assemblies and gives them their ids, captions and places in the
-    /// navigation tree
+    /// navigation tree.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = false)]
     public sealed class PageAttribute : Attribute

@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,12 +5,10 @@ using System.Reflection;
 using LandetroAppFramework.UI;
 using LandetroLogging;
 
-#endregion
-
 namespace LandetroAppFramework
 {
     /// <summary>
-    /// one node of the navigation tree: a group or a page
+    /// One node of the navigation tree: a group or a page.
     /// </summary>
     internal class PageInfo
     {
@@ -23,12 +19,12 @@ namespace LandetroAppFramework
         public string TypeName;
 
         /// <summary>
-        /// the page class found in the plug-in assemblies, null for a group
+        /// The page class found in the plug-in assemblies, null for a group.
         /// </summary>
         public Type Type;
 
         /// <summary>
-        /// the page, once loaded
+        /// The page, once loaded.
         /// </summary>
         public PageControl Page;
 
@@ -50,16 +46,16 @@ namespace LandetroAppFramework
     }
 
     /// <summary>
-    /// the pages of the application: [Page] carries no data, so ids, captions, icons and places
+    /// The pages of the application: [Page] carries no data, so ids, captions, icons and places
     /// in the navigation tree come from this table; the page classes are found in the plug-in
-    /// assemblies of the install folder
+    /// assemblies of the install folder.
     /// </summary>
     internal static class PageTable
     {
         #region Constants
 
         /// <summary>
-        /// the page shown at start
+        /// The page shown at start.
         /// </summary>
         public const string StartPageId = "idMonitorGeneral";
 
@@ -68,8 +64,8 @@ namespace LandetroAppFramework
         #region Public Methods
 
         /// <summary>
-        /// the default navigation tree, in display order: id, parent id, caption, icon resource
-        /// name, page class (null for a group)
+        /// The default navigation tree, in display order: id, parent id, caption, icon resource
+        /// name, page class (null for a group).
         /// </summary>
         public static List<PageInfo> CreateDefaultTable()
         {
@@ -94,9 +90,9 @@ namespace LandetroAppFramework
         }
 
         /// <summary>
-        /// finds the [Page] classes in the given assemblies and in the *.dll files of the folder,
+        /// Finds the [Page] classes in the given assemblies and in the *.dll files of the folder,
         /// fills the classes of the table and appends the classes the table does not name,
-        /// under their full type names; entries without a class are removed
+        /// under their full type names; entries without a class are removed.
         /// </summary>
         public static void Discover(List<PageInfo> table, string folder, IEnumerable<Assembly> ownAssemblies)
         {
@@ -156,7 +152,7 @@ namespace LandetroAppFramework
         #region Private Methods
 
         /// <summary>
-        /// loads the assemblies of the folder that reference the framework
+        /// Loads the assemblies of the folder that reference the framework.
         /// </summary>
         private static List<Assembly> LoadPlugins(string folder)
         {

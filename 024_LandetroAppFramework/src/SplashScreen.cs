@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System.Drawing;
 using System.Windows.Forms;
-
-#endregion
 
 namespace LandetroAppFramework
 {
     /// <summary>
-    /// borderless, centred, top-most window shown while the application starts
+    /// Borderless, centred, top-most window shown while the application starts.
     /// </summary>
     public class SplashScreen : Form
     {
@@ -35,7 +31,7 @@ namespace LandetroAppFramework
         #region Properties
 
         /// <summary>
-        /// the picture of the splash screen; the window takes its size
+        /// The picture of the splash screen; the window takes its size.
         /// </summary>
         public Image Image
         {

@@ -1,10 +1,6 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -32,14 +28,18 @@ namespace ESECCrmi
 
         #region Public Methods
 
-        /// <summary>the last beep of a computer (OLE date as en-US text), "" when unknown</summary>
+        /// <summary>
+        /// The last beep of a computer (OLE date as en-US text), "" when unknown.
+        /// </summary>
         public string GetBeep(string computerGuid)
         {
             return StoreXml.GetAttribute(FindComputer(computerGuid), "beep");
         }
 
-        /// <summary>stores the last beep of a computer</summary>
-        /// <returns>true when it is stored (the computer guid is not empty)</returns>
+        /// <summary>
+        /// Stores the last beep of a computer.
+        /// </summary>
+        /// <returns>True when it is stored (the computer guid is not empty).</returns>
         public bool SetBeep(string computerGuid, string oleDate)
         {
             if (String.IsNullOrEmpty(computerGuid))
@@ -55,7 +55,7 @@ namespace ESECCrmi
             return true;
         }
 
-        /// <returns>the guid of the first computer, "" when there is none</returns>
+        /// <returns>The guid of the first computer, "" when there is none.</returns>
         public string MoveFirstComputerNode()
         {
             List<XmlElement> computers = StoreXml.Children(document.DocumentElement, ComputerTag);
@@ -63,7 +63,7 @@ namespace ESECCrmi
             return StoreXml.GetAttribute(current, "guid");
         }
 
-        /// <returns>the guid of the next computer, "" at the end</returns>
+        /// <returns>The guid of the next computer, "" at the end.</returns>
         public string MoveNextComputerNode()
         {
             current = StoreXml.NextSibling(current);

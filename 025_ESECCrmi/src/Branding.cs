@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System;
 using System.IO;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
-    /// product constants (ProductNameShort, ProductNameLong, ProductNameExtraShort, ProductMajorVer,
-    /// ProductMinorVer, ServiceName): branding.xml beside crmiini.xml, read only
+    /// Product constants (ProductNameShort, ProductNameLong, ProductNameExtraShort, ProductMajorVer,
+    /// ProductMinorVer, ServiceName): branding.xml beside crmiini.xml, read only.
     /// </summary>
     public class Branding : SettingsFile
     {

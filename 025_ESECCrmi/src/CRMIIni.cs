@@ -1,25 +1,25 @@
-#region Using Directives
-
 using System;
 using System.IO;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
-    /// the installation "ini": crmiini.xml beside the executables (DataDir, LogDir, Path, Build,
-    /// AgentBuild, LanguageID, RegistryPath); folders are given back absolute, ending with a separator
+    /// The installation "ini": crmiini.xml beside the executables (DataDir, LogDir, Path, Build,
+    /// AgentBuild, LanguageID, RegistryPath); folders are given back absolute, ending with a separator.
     /// </summary>
     public class CRMIIni : SettingsFile
     {
-        /// <summary>folder of the executables (and of crmiini.xml)</summary>
+        /// <summary>
+        /// Folder of the executables (and of crmiini.xml).
+        /// </summary>
         public static string HomePath
         {
             get { return Path.GetDirectoryName(typeof(CRMIIni).Assembly.Location) + Path.DirectorySeparatorChar; }
         }
 
-        /// <summary>the data folder crmiini.xml names</summary>
+        /// <summary>
+        /// The data folder crmiini.xml names.
+        /// </summary>
         public static string DataDir
         {
             get { return new CRMIIni().GetProperty("DataDir"); }
@@ -29,7 +29,9 @@ namespace ESECCrmi
         {
         }
 
-        /// <summary>the value of a key; the folders DataDir, LogDir and Path resolved against the install folder</summary>
+        /// <summary>
+        /// The value of a key; the folders DataDir, LogDir and Path resolved against the install folder.
+        /// </summary>
         public new string GetProperty(string key)
         {
             string value = base.GetProperty(key);

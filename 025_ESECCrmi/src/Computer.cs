@@ -1,8 +1,4 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -35,7 +31,9 @@ namespace ESECCrmi
 
         #region Properties
 
-        /// <summary>the computer's key in the store</summary>
+        /// <summary>
+        /// The computer's key in the store.
+        /// </summary>
         public string ComputerGuid
         {
             get { return computerGuid; }
@@ -48,56 +46,72 @@ namespace ESECCrmi
             set { computerName = value; }
         }
 
-        /// <summary>the description the operator gave the computer</summary>
+        /// <summary>
+        /// The description the operator gave the computer.
+        /// </summary>
         public string Alias
         {
             get { return alias; }
             set { alias = value; }
         }
 
-        /// <summary>guid of the protection policy, "" when none is assigned</summary>
+        /// <summary>
+        /// Guid of the protection policy, "" when none is assigned.
+        /// </summary>
         public string PolicyGuid
         {
             get { return policyGuid; }
             set { policyGuid = value; }
         }
 
-        /// <summary>guid of the computer group, "" when the computer is in no group</summary>
+        /// <summary>
+        /// Guid of the computer group, "" when the computer is in no group.
+        /// </summary>
         public string GroupGuid
         {
             get { return groupGuid; }
             set { groupGuid = value; }
         }
 
-        /// <summary>a <see cref="ESECCrmi.DeploymentType"/> value: what the next deployment does</summary>
+        /// <summary>
+        /// A <see cref="ESECCrmi.DeploymentType"/> value: what the next deployment does.
+        /// </summary>
         public int DeploymentType
         {
             get { return deploymentType; }
             set { deploymentType = value; }
         }
 
-        /// <summary>the agent has to be (re)deployed</summary>
+        /// <summary>
+        /// The agent has to be (re)deployed.
+        /// </summary>
         public bool PendingDeployment
         {
             get { return pendingDeployment; }
             set { pendingDeployment = value; }
         }
 
-        /// <summary>OLE date of the scheduled deployment, 0 when none is scheduled</summary>
+        /// <summary>
+        /// OLE date of the scheduled deployment, 0 when none is scheduled.
+        /// </summary>
         public double ScheduleDeployment
         {
             get { return scheduleDeployment; }
             set { scheduleDeployment = value; }
         }
 
-        /// <summary>OLE date of the last successful deployment</summary>
+        /// <summary>
+        /// OLE date of the last successful deployment.
+        /// </summary>
         public double LastDeployment
         {
             get { return lastDeployment; }
             set { lastDeployment = value; }
         }
 
-        /// <summary>"1" when the deployment uses the logon credentials of the policy</summary>
+        /// <summary>
+        /// "1" when the deployment uses the logon credentials of the policy.
+        /// </summary>
         public string InheritLogonCredentials
         {
             get { return inheritLogonCredentials; }
@@ -110,21 +124,27 @@ namespace ESECCrmi
             set { loginUserName = value; }
         }
 
-        /// <summary>the password, as the StockEx cipher text</summary>
+        /// <summary>
+        /// The password, as the StockEx cipher text.
+        /// </summary>
         public string LoginUserPassword
         {
             get { return loginUserPassword; }
             set { loginUserPassword = value; }
         }
 
-        /// <summary>free data the deployment keeps with the computer</summary>
+        /// <summary>
+        /// Free data the deployment keeps with the computer.
+        /// </summary>
         public string ExtraData
         {
             get { return extraData; }
             set { extraData = value; }
         }
 
-        /// <summary>"1" when the agent reported an invalid licence</summary>
+        /// <summary>
+        /// "1" when the agent reported an invalid licence.
+        /// </summary>
         public string InvalidLicense
         {
             get { return invalidLicense; }
@@ -135,7 +155,9 @@ namespace ESECCrmi
 
         #region ICloneable Members
 
-        /// <summary>a copy that shares nothing with this computer</summary>
+        /// <summary>
+        /// A copy that shares nothing with this computer.
+        /// </summary>
         public object Clone()
         {
             return MemberwiseClone();
@@ -145,7 +167,9 @@ namespace ESECCrmi
 
         #region Internal Methods
 
-        /// <summary>copies every value of another computer into this one</summary>
+        /// <summary>
+        /// Copies every value of another computer into this one.
+        /// </summary>
         internal void CopyFrom(Computer other)
         {
             computerGuid = other.computerGuid;

@@ -1,10 +1,6 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -32,7 +28,9 @@ namespace ESECCrmi
 
         #region Public Methods
 
-        /// <summary>appends an entry (the newest)</summary>
+        /// <summary>
+        /// Appends an entry (the newest).
+        /// </summary>
         public void InsertEntry(ComputerActivityEntry entry)
         {
             if (entry == null)
@@ -48,7 +46,9 @@ namespace ESECCrmi
             return Entries().Count;
         }
 
-        /// <summary>removes the oldest entries</summary>
+        /// <summary>
+        /// Removes the oldest entries.
+        /// </summary>
         public void DeleteFirstNEntries(int count)
         {
             List<XmlElement> entries = Entries();
@@ -65,7 +65,7 @@ namespace ESECCrmi
             DeleteFirstNEntries(ActivityCount());
         }
 
-        /// <returns>the oldest entry, null when there is none</returns>
+        /// <returns>The oldest entry, null when there is none.</returns>
         public ComputerActivityEntry GetFirstActivity()
         {
             List<XmlElement> entries = Entries();
@@ -73,7 +73,7 @@ namespace ESECCrmi
             return Read(current);
         }
 
-        /// <returns>the next entry, null at the end</returns>
+        /// <returns>The next entry, null at the end.</returns>
         public ComputerActivityEntry GetNextActivity()
         {
             current = StoreXml.NextSibling(current);
@@ -114,7 +114,9 @@ namespace ESECCrmi
         #endregion
     }
 
-    /// <summary>one message of the computers' activity history</summary>
+    /// <summary>
+    /// One message of the computers' activity history.
+    /// </summary>
     [Serializable]
     public class ComputerActivityEntry
     {
@@ -125,8 +127,8 @@ namespace ESECCrmi
             ActivityMessage = String.Empty;
         }
 
-        /// <param name="message">the message</param>
-        /// <param name="activityDate">OLE date of the activity</param>
+        /// <param name="message">The message.</param>
+        /// <param name="activityDate">OLE date of the activity.</param>
         public ComputerActivityEntry(string message, double activityDate)
         {
             ActivityMessage = message;
@@ -137,7 +139,9 @@ namespace ESECCrmi
 
         #region Properties
 
-        /// <summary>OLE date of the activity</summary>
+        /// <summary>
+        /// OLE date of the activity.
+        /// </summary>
         public double ActivityDate { get; set; }
 
         public string ActivityMessage { get; set; }

@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
     /// The computer groups (computerGroups.xml): one Group element per group with the keys
-    /// groupGUID and groupName; a computer names its group by Computer.GroupGuid
+    /// groupGUID and groupName; a computer names its group by Computer.GroupGuid.
     /// </summary>
     public class ComputerGroups : SettingsFile
     {
@@ -47,7 +43,9 @@ namespace ESECCrmi
             return current != null;
         }
 
-        /// <summary>moves to the group with a name (ignoring case)</summary>
+        /// <summary>
+        /// Moves to the group with a name (ignoring case).
+        /// </summary>
         public bool MoveToGroup(string groupName)
         {
             XmlElement group = FindGroup(groupName);
@@ -57,20 +55,26 @@ namespace ESECCrmi
             return true;
         }
 
-        /// <summary>a key of the current group, "" when missing</summary>
+        /// <summary>
+        /// A key of the current group, "" when missing.
+        /// </summary>
         public new string GetProperty(string key)
         {
             return StoreXml.GetAttribute(current, key);
         }
 
-        /// <summary>sets a key of the current group</summary>
+        /// <summary>
+        /// Sets a key of the current group.
+        /// </summary>
         public new void SetProperty(string key, string value)
         {
             StoreXml.SetAttribute(current, key, value);
         }
 
-        /// <summary>adds a group with a new guid; it becomes the current group</summary>
-        /// <returns>the new group's guid</returns>
+        /// <summary>
+        /// Adds a group with a new guid; it becomes the current group.
+        /// </summary>
+        /// <returns>The new group's guid.</returns>
         public string AddGroup(string groupName)
         {
             XmlElement group = document.CreateElement(GroupTag);
@@ -81,7 +85,9 @@ namespace ESECCrmi
             return group.GetAttribute(GuidKey);
         }
 
-        /// <summary>removes the group with a name</summary>
+        /// <summary>
+        /// Removes the group with a name.
+        /// </summary>
         public void RemoveGroup(string groupName)
         {
             XmlElement group = FindGroup(groupName);

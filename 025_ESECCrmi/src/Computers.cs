@@ -1,10 +1,6 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -31,7 +27,7 @@ namespace ESECCrmi
         {
         }
 
-        /// <param name="callerTag">the caller's name (a debug label)</param>
+        /// <param name="callerTag">The caller's name (a debug label).</param>
         public Computers(string callerTag) : base(StoreFileName)
         {
         }
@@ -40,8 +36,10 @@ namespace ESECCrmi
 
         #region Public Methods
 
-        /// <summary>adds a computer; its guid must be set and unused</summary>
-        /// <returns>the computer's index, or -1 when it cannot be added</returns>
+        /// <summary>
+        /// Adds a computer; its guid must be set and unused.
+        /// </summary>
+        /// <returns>The computer's index, or -1 when it cannot be added.</returns>
         public int AddComputer(Computer computer)
         {
             if (computer == null || String.IsNullOrEmpty(computer.ComputerGuid) || GetComputerByGuid(computer.ComputerGuid) != null)
@@ -50,19 +48,25 @@ namespace ESECCrmi
             return computers.Count - 1;
         }
 
-        /// <summary>true when a computer of that name (ignoring case) is stored</summary>
+        /// <summary>
+        /// True when a computer of that name (ignoring case) is stored.
+        /// </summary>
         public bool ComputerNameExists(string name)
         {
             return GetComputerByName(name) != null;
         }
 
-        /// <summary>the computer at an index, null past the end</summary>
+        /// <summary>
+        /// The computer at an index, null past the end.
+        /// </summary>
         public Computer GetComputerAt(int index)
         {
             return index >= 0 && index < computers.Count ? computers[index] : null;
         }
 
-        /// <summary>the computer with a guid, null if absent</summary>
+        /// <summary>
+        /// The computer with a guid, null if absent.
+        /// </summary>
         public Computer GetComputerByGuid(string computerGuid)
         {
             if (String.IsNullOrEmpty(computerGuid))
@@ -70,7 +74,9 @@ namespace ESECCrmi
             return computers.Find(c => String.Equals(c.ComputerGuid, computerGuid, StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>the computer with a name (ignoring case), null if absent</summary>
+        /// <summary>
+        /// The computer with a name (ignoring case), null if absent.
+        /// </summary>
         public Computer GetComputerByName(string name)
         {
             if (String.IsNullOrEmpty(name))
@@ -83,21 +89,25 @@ namespace ESECCrmi
             return computers.Count;
         }
 
-        /// <summary>the number of computers that have a policy (the licensed seats in use)</summary>
+        /// <summary>
+        /// The number of computers that have a policy (the licensed seats in use).
+        /// </summary>
         public int GetComputerCountWithAssignedPolicies()
         {
             return computers.FindAll(c => !String.IsNullOrEmpty(c.PolicyGuid)).Count;
         }
 
-        /// <summary>starts walking the computers; a non-empty filter keeps those of that policy guid</summary>
-        /// <returns>the first computer, null when there is none</returns>
+        /// <summary>
+        /// Starts walking the computers; a non-empty filter keeps those of that policy guid.
+        /// </summary>
+        /// <returns>The first computer, null when there is none.</returns>
         public Computer GetFirstComputer(string filter)
         {
             iterator = -1;
             return GetNextComputer(filter);
         }
 
-        /// <returns>the next computer, null at the end</returns>
+        /// <returns>The next computer, null at the end.</returns>
         public Computer GetNextComputer(string filter)
         {
             while (++iterator < computers.Count)
@@ -109,7 +119,9 @@ namespace ESECCrmi
             return null;
         }
 
-        /// <summary>removes the computer with a guid</summary>
+        /// <summary>
+        /// Removes the computer with a guid.
+        /// </summary>
         public void RemoveComputer(string computerGuid)
         {
             Computer computer = GetComputerByGuid(computerGuid);
@@ -117,7 +129,9 @@ namespace ESECCrmi
                 computers.Remove(computer);
         }
 
-        /// <summary>stores the values of a computer (a copy, or one received from the other process) under its guid</summary>
+        /// <summary>
+        /// Stores the values of a computer (a copy, or one received from the other process) under its guid.
+        /// </summary>
         public void UpdateComputer(Computer computer)
         {
             if (computer == null)
@@ -127,7 +141,9 @@ namespace ESECCrmi
                 stored.CopyFrom(computer);
         }
 
-        /// <summary>writes the computers to the file</summary>
+        /// <summary>
+        /// Writes the computers to the file.
+        /// </summary>
         public override void Save()
         {
             XmlElement root = document.DocumentElement;
@@ -138,7 +154,9 @@ namespace ESECCrmi
             base.Save();
         }
 
-        /// <summary>re-reads the computers from the file</summary>
+        /// <summary>
+        /// Re-reads the computers from the file.
+        /// </summary>
         public override void Reload()
         {
             base.Reload();

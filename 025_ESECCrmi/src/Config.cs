@@ -1,37 +1,41 @@
-#region Using Directives
-
 using System;
 using System.IO;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
-    /// folders and files of the product beside the settings: the content-awareness dictionaries,
-    /// the scan reports and the scan configuration read by the scan agent deployment
+    /// Folders and files of the product beside the settings: the content-awareness dictionaries,
+    /// the scan reports and the scan configuration read by the scan agent deployment.
     /// </summary>
     public static class Config
     {
-        /// <summary>the content-awareness dictionaries (DataDir/Dictionaries/; made by the callers when missing)</summary>
+        /// <summary>
+        /// The content-awareness dictionaries (DataDir/Dictionaries/; made by the callers when missing).
+        /// </summary>
         public static string DictionariesFolder
         {
             get { return Path.Combine(CRMIIni.DataDir, "Dictionaries") + Path.DirectorySeparatorChar; }
         }
 
-        /// <summary>the report templates and generated reports (Reports/ beside crmiini.xml, holding report.xsl)</summary>
+        /// <summary>
+        /// The report templates and generated reports (Reports/ beside crmiini.xml, holding report.xsl).
+        /// </summary>
         public static string ReportsFolder
         {
             get { return Path.Combine(CRMIIni.HomePath, "Reports") + Path.DirectorySeparatorChar; }
         }
 
-        /// <summary>the device scan results (DataDir/DeviceScan/)</summary>
+        /// <summary>
+        /// The device scan results (DataDir/DeviceScan/).
+        /// </summary>
         public static string DeviceScanReportFolder
         {
             get { return Path.Combine(CRMIIni.DataDir, "DeviceScan") + Path.DirectorySeparatorChar; }
         }
 
-        /// <summary>the scan configuration (root ESECConfiguration with SelectedPorts, SelectedDeviceCategories), written by Settings.Scan</summary>
+        /// <summary>
+        /// The scan configuration (root ESECConfiguration with SelectedPorts, SelectedDeviceCategories), written by Settings.Scan.
+        /// </summary>
         public static string ScanXml
         {
             get { return SettingsFile.ResolvePath(Path.Combine(CRMIIni.DataDir, Settings.Scan.ScanFileName)); }

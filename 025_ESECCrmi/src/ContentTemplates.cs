@@ -1,13 +1,9 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 
 using LandetroLogging;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -20,16 +16,24 @@ namespace ESECCrmi
     {
         #region Nested Types
 
-        /// <summary>how a template's Value matches content</summary>
+        /// <summary>
+        /// How a template's Value matches content.
+        /// </summary>
         public enum TemplateType
         {
-            /// <summary>Value is a regular expression</summary>
+            /// <summary>
+            /// Value is a regular expression.
+            /// </summary>
             RegularExpression,
-            /// <summary>Value names a dictionary file in Config.DictionariesFolder</summary>
+            /// <summary>
+            /// Value names a dictionary file in Config.DictionariesFolder.
+            /// </summary>
             Dictionary
         }
 
-        /// <summary>a content template</summary>
+        /// <summary>
+        /// A content template.
+        /// </summary>
         [Serializable]
         public class Template
         {
@@ -51,7 +55,9 @@ namespace ESECCrmi
                 return Name;
             }
 
-            /// <summary>takes the values of an edited copy of this template</summary>
+            /// <summary>
+            /// Takes the values of an edited copy of this template.
+            /// </summary>
             public void Merge(Template template)
             {
                 if (template == null || ReferenceEquals(template, this))
@@ -75,7 +81,9 @@ namespace ESECCrmi
 
         #region Properties
 
-        /// <summary>the templates of the library</summary>
+        /// <summary>
+        /// The templates of the library.
+        /// </summary>
         public static List<Template> Templates
         {
             get { return templates; }
@@ -85,7 +93,9 @@ namespace ESECCrmi
 
         #region Public Methods
 
-        /// <summary>reads the library into Templates</summary>
+        /// <summary>
+        /// Reads the library into Templates.
+        /// </summary>
         public static void Load()
         {
             lock (templates)
@@ -120,7 +130,9 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>writes Templates to the library</summary>
+        /// <summary>
+        /// Writes Templates to the library.
+        /// </summary>
         public static void Save()
         {
             lock (templates)

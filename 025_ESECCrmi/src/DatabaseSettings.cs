@@ -1,9 +1,9 @@
 namespace ESECCrmi
 {
     /// <summary>
-    /// the database connection and maintenance settings (toolcfg_dbconfig.xml, section Database):
+    /// The database connection and maintenance settings (toolcfg_dbconfig.xml, section Database):
     /// Server, Database, User, Pass (an empty User means Windows authentication), MaintenanceType,
-    /// MaintenanceIntervalValue, MaintenanceIntervalUnits, RollOverIntervalValue, RollOverIntervalUnits
+    /// MaintenanceIntervalValue, MaintenanceIntervalUnits, RollOverIntervalValue, RollOverIntervalUnits.
     /// </summary>
     public class DatabaseSettings : SettingsFile
     {

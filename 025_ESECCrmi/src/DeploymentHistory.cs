@@ -1,78 +1,94 @@
-#region Using Directives
-
 using System;
 using System.Globalization;
 using System.Xml;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// the agent deployment history: the kinds of deployment and status messages exchanged between
+    /// The agent deployment history: the kinds of deployment and status messages exchanged between
     /// the deployment plug-in, the service and the consoles, and the stored history of the finished
-    /// steps (deploymentHistory.xml in the data folder)
+    /// steps (deploymentHistory.xml in the data folder).
     /// </summary>
     public static class DeploymentHistory
     {
         #region Nested Types
 
         /// <summary>
-        /// the kind of a deployment; equal to the int values of ESECCrmi.DeploymentType kept in
+        /// The kind of a deployment; equal to the int values of ESECCrmi.DeploymentType kept in
         /// Computer.DeploymentType. The parts use three spellings of each value.
         /// </summary>
         public enum DeploymentType
         {
-            /// <summary>no deployment known</summary>
+            /// <summary>
+            /// No deployment known.
+            /// </summary>
             Unknown = -1,
 
-            /// <summary>install the agent</summary>
+            /// <summary>
+            /// Install the agent.
+            /// </summary>
             DT_INSTALL = 0,
             Install = DT_INSTALL,
             AddAgent = DT_INSTALL,
 
-            /// <summary>uninstall the agent</summary>
+            /// <summary>
+            /// Uninstall the agent.
+            /// </summary>
             DT_UNISTALL = 1,
             Uninstall = DT_UNISTALL,
             RemoveAgent = DT_UNISTALL,
 
-            /// <summary>update the agent (its policy and settings)</summary>
+            /// <summary>
+            /// Update the agent (its policy and settings).
+            /// </summary>
             DT_UPDATE = 2,
             Update = DT_UPDATE,
             UpdateAgent = DT_UPDATE
         }
 
         /// <summary>
-        /// the kind of a status message; InProgress messages are the informative ones, which are
-        /// not stored in the history
+        /// The kind of a status message; InProgress messages are the informative ones, which are
+        /// not stored in the history.
         /// </summary>
         public enum StatusType
         {
             ST_NONE = 0,
 
-            /// <summary>a step in progress</summary>
+            /// <summary>
+            /// A step in progress.
+            /// </summary>
             ST_INFORMATIVE = 1,
             InProgress = ST_INFORMATIVE,
 
             ST_WARNING = 2,
 
-            /// <summary>the deployment failed</summary>
+            /// <summary>
+            /// The deployment failed.
+            /// </summary>
             ST_ERROR = 3,
             Error = ST_ERROR,
 
-            /// <summary>queued, waiting for a free deployment thread</summary>
+            /// <summary>
+            /// Queued, waiting for a free deployment thread.
+            /// </summary>
             Waiting = 4,
 
-            /// <summary>a step or the whole deployment completed</summary>
+            /// <summary>
+            /// A step or the whole deployment completed.
+            /// </summary>
             Completed = 5
         }
 
-        /// <summary>one stored step of a deployment</summary>
+        /// <summary>
+        /// One stored step of a deployment.
+        /// </summary>
         public class DeploymentEntry
         {
             public string Computer { get; set; }
 
-            /// <summary>OLE date of the step</summary>
+            /// <summary>
+            /// OLE date of the step.
+            /// </summary>
             public double DeploymentDate { get; set; }
 
             public string DeploymentMessage { get; set; }
@@ -82,14 +98,18 @@ namespace ESECCrmi
             public StatusType StatusType { get; set; }
         }
 
-        /// <summary>the stored history: one &lt;Deployment&gt; element per entry</summary>
+        /// <summary>
+        /// The stored history: one &lt;Deployment&gt; element per entry.
+        /// </summary>
         public class Deployment : SettingsFile
         {
             public Deployment() : base("deploymentHistory.xml")
             {
             }
 
-            /// <summary>appends an entry and writes the file under the cross-process lock</summary>
+            /// <summary>
+            /// Appends an entry and writes the file under the cross-process lock.
+            /// </summary>
             public void InsertEntry(DeploymentEntry entry)
             {
                 Begin();

@@ -2,7 +2,7 @@ namespace ESECCrmi
 {
     /// <summary>
     /// What the next deployment does to a computer (Computer.DeploymentType, stored as int); the
-    /// numbers equal those of DeploymentHistory.DeploymentType
+    /// numbers equal those of DeploymentHistory.DeploymentType.
     /// </summary>
     public enum DeploymentType
     {

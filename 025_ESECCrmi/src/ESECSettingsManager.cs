@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,8 +5,6 @@ using System.Text;
 using System.Xml;
 
 using LandetroLogging;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -26,7 +22,9 @@ namespace ESECCrmi
     {
         #region Constants
 
-        /// <summary>the database settings file</summary>
+        /// <summary>
+        /// The database settings file.
+        /// </summary>
         public const string DBCONFIG_XML = "toolcfg_dbconfig.xml";
 
         private const string PoliciesXml = "toolcfg_policies.xml";
@@ -40,7 +38,9 @@ namespace ESECCrmi
         private const string VersionKey = "version";
         private const string NameKey = "name";
 
-        /// <summary>the groups that select the protection policies</summary>
+        /// <summary>
+        /// The groups that select the protection policies.
+        /// </summary>
         private const SettingFilters PolicyGroups = SettingFilters.DESCR_POLICIES |
             SettingFilters.DESCR_SECURITYSETTING |
             SettingFilters.DESCR_FILECONTROL |
@@ -48,7 +48,9 @@ namespace ESECCrmi
 
         private const SettingFilters VersionFlags = SettingFilters.FILTER_VERSION_INFO | SettingFilters.FILTER_ADVANVERSION_INFO;
 
-        /// <summary>the settings files of the data folder (besides the policies) and their groups</summary>
+        /// <summary>
+        /// The settings files of the data folder (besides the policies) and their groups.
+        /// </summary>
         private static readonly KeyValuePair<string, SettingFilters>[] SettingsFiles =
         {
             new KeyValuePair<string, SettingFilters>("computers.xml", SettingFilters.DESCR_COMPUTERS),
@@ -72,11 +74,15 @@ namespace ESECCrmi
             new KeyValuePair<string, SettingFilters>("toolcfg_licensing.xml", SettingFilters.DESCR_LICENSE)
         };
 
-        /// <summary>the top-level policy nodes of file control; logging and alerting are Logger and Alerting, the rest are security settings</summary>
+        /// <summary>
+        /// The top-level policy nodes of file control; logging and alerting are Logger and Alerting, the rest are security settings.
+        /// </summary>
         private static readonly string[] FileControlNodes = { "FileOptions", "FileFilter", "FileUsers", "ContentBlocking", "ContentBlockingUsers" };
         private static readonly string[] AlertEventLogNodes = { "Logger", "Alerting" };
 
-        /// <summary>attributes that identify a child node when policies are merged</summary>
+        /// <summary>
+        /// Attributes that identify a child node when policies are merged.
+        /// </summary>
         private static readonly string[] KeyAttributes = { "sid", "id", "guid", "serial", "name" };
 
         #endregion
@@ -89,8 +95,10 @@ namespace ESECCrmi
 
         #region Load
 
-        /// <summary>reads the settings files of a data folder</summary>
-        /// <returns>the settings, or null when the folder cannot be read</returns>
+        /// <summary>
+        /// Reads the settings files of a data folder.
+        /// </summary>
+        /// <returns>The settings, or null when the folder cannot be read.</returns>
         public ESECSettingsBase LoadSettingsFromDataFolder(string dataFolder)
         {
             try
@@ -126,8 +134,10 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>reads an export file</summary>
-        /// <returns>the settings, or null when the file is not an export file of a known version</returns>
+        /// <summary>
+        /// Reads an export file.
+        /// </summary>
+        /// <returns>The settings, or null when the file is not an export file of a known version.</returns>
         public ESECSettingsBase LoadSettingsFromFile(string fileName)
         {
             try
@@ -158,8 +168,10 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>brings settings to the current version (6.0.0 is the only one)</summary>
-        /// <returns>the settings, or null for an unknown version</returns>
+        /// <summary>
+        /// Brings settings to the current version (6.0.0 is the only one).
+        /// </summary>
+        /// <returns>The settings, or null for an unknown version.</returns>
         public ESECSettingsBase ConvertSettings(ESECSettingsBase settings)
         {
             ESECSettings_600 settings600 = settings as ESECSettings_600;
@@ -168,9 +180,11 @@ namespace ESECCrmi
             return settings600;
         }
 
-        /// <summary>the groups the settings hold</summary>
-        /// <returns>the groups with the version flags, SELECT_ALL_CONTENT when all are there,
-        /// FILTER_NOCONTENT_INFO when none is, FILTER_ERROR_AFTERLOADING without settings</returns>
+        /// <summary>
+        /// The groups the settings hold.
+        /// </summary>
+        /// <returns>The groups with the version flags, SELECT_ALL_CONTENT when all are there,
+        /// FILTER_NOCONTENT_INFO when none is, FILTER_ERROR_AFTERLOADING without settings.</returns>
         public SettingFilters GetAvailableSettings(ESECSettingsBase settings)
         {
             ESECSettings_600 settings600 = settings as ESECSettings_600;
@@ -205,7 +219,9 @@ namespace ESECCrmi
 
         #region Save
 
-        /// <summary>writes the selected settings files into an export file</summary>
+        /// <summary>
+        /// Writes the selected settings files into an export file.
+        /// </summary>
         public bool SaveSettingsToFile(string fileName, ESECSettingsBase settings, SettingFilters filters)
         {
             ESECSettings_600 settings600 = settings as ESECSettings_600;
@@ -252,8 +268,10 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>writes the selected settings into a data folder</summary>
-        /// <param name="errorDetails">what was left out because of the licence</param>
+        /// <summary>
+        /// Writes the selected settings into a data folder.
+        /// </summary>
+        /// <param name="errorDetails">What was left out because of the licence.</param>
         public bool SaveSettingsToDataFolder(string dataFolder, ESECSettingsBase settings, SettingFilters filters, out ErrorDetails errorDetails)
         {
             errorDetails = new ErrorDetails();
@@ -293,7 +311,9 @@ namespace ESECCrmi
 
         #region Policy Conflicts
 
-        /// <summary>the imported policies whose names exist already in the data folder</summary>
+        /// <summary>
+        /// The imported policies whose names exist already in the data folder.
+        /// </summary>
         public List<PolicyChoices> GetPolicyActions(ESECSettingsBase settings, string dataFolder)
         {
             List<PolicyChoices> choices = new List<PolicyChoices>();
@@ -312,7 +332,9 @@ namespace ESECCrmi
             return choices;
         }
 
-        /// <summary>what the next import does with each conflicting policy</summary>
+        /// <summary>
+        /// What the next import does with each conflicting policy.
+        /// </summary>
         public void SetPolicyActions(List<PolicyChoices> policyChoices)
         {
             this.policyActions = policyChoices ?? new List<PolicyChoices>();
@@ -322,7 +344,9 @@ namespace ESECCrmi
 
         #region Private Methods
 
-        /// <summary>adds the new policies and overwrites, keeps or merges the existing ones</summary>
+        /// <summary>
+        /// Adds the new policies and overwrites, keeps or merges the existing ones.
+        /// </summary>
         private void ImportPolicies(string dataFolder, ESECSettings_600 settings, SettingFilters filters, Dictionary<string, string> policyGuids)
         {
             XMLFileInfo importedList = FindFile(settings, PoliciesXml);
@@ -395,7 +419,9 @@ namespace ESECCrmi
             WriteXml(existing, DataFile(dataFolder, PoliciesXml));
         }
 
-        /// <summary>adds the children of an imported node that the existing node lacks; the existing ones and its attributes stay</summary>
+        /// <summary>
+        /// Adds the children of an imported node that the existing node lacks; the existing ones and its attributes stay.
+        /// </summary>
         private static void MergeNode(XmlElement existing, XmlElement imported)
         {
             List<string> keys = new List<string>();
@@ -408,7 +434,9 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>what identifies a child node: its name and its first key attribute, else its whole XML</summary>
+        /// <summary>
+        /// What identifies a child node: its name and its first key attribute, else its whole XML.
+        /// </summary>
         private static string NodeKey(XmlElement node)
         {
             foreach (string attribute in KeyAttributes)
@@ -419,14 +447,18 @@ namespace ESECCrmi
             return node.OuterXml;
         }
 
-        /// <summary>the action chosen for a conflicting policy; kept when none was given</summary>
+        /// <summary>
+        /// The action chosen for a conflicting policy; kept when none was given.
+        /// </summary>
         private Action PolicyAction(string policyName)
         {
             PolicyChoices choice = policyActions.Find(c => String.Equals(c.PolicyName, policyName, StringComparison.OrdinalIgnoreCase));
             return choice == null ? Action.ACTION_KEEPEXISTING : choice.Action;
         }
 
-        /// <summary>points the references to imported policies (computers, default policy) at their guids in the data folder</summary>
+        /// <summary>
+        /// Points the references to imported policies (computers, default policy) at their guids in the data folder.
+        /// </summary>
         private static void ReplacePolicyGuids(XmlElement element, Dictionary<string, string> policyGuids)
         {
             if (policyGuids.Count == 0)
@@ -523,7 +555,9 @@ namespace ESECCrmi
             return children;
         }
 
-        /// <summary>a sub-folder whose name matches ignoring case, null when there is none</summary>
+        /// <summary>
+        /// A sub-folder whose name matches ignoring case, null when there is none.
+        /// </summary>
         private static string FindFolder(string folder, string name)
         {
             foreach (string subFolder in Directory.GetDirectories(folder))
@@ -534,7 +568,9 @@ namespace ESECCrmi
             return null;
         }
 
-        /// <summary>the full path of a file of a data folder (an existing file whose name matches ignoring case)</summary>
+        /// <summary>
+        /// The full path of a file of a data folder (an existing file whose name matches ignoring case).
+        /// </summary>
         private static string DataFile(string dataFolder, string relativeName)
         {
             string path = dataFolder;
@@ -544,7 +580,9 @@ namespace ESECCrmi
             return SettingsFile.ResolvePath(Path.Combine(path, parts[parts.Length - 1]));
         }
 
-        /// <summary>a file of a data folder, or an empty document with the root when there is none</summary>
+        /// <summary>
+        /// A file of a data folder, or an empty document with the root when there is none.
+        /// </summary>
         private static XmlDocument LoadDataFile(string dataFolder, string relativeName, string rootName)
         {
             XmlDocument document = new XmlDocument();
@@ -556,7 +594,9 @@ namespace ESECCrmi
             return document;
         }
 
-        /// <summary>the XML of a settings file (read and checked)</summary>
+        /// <summary>
+        /// The XML of a settings file (read and checked).
+        /// </summary>
         private static string ReadXml(string file)
         {
             XmlDocument document = new XmlDocument();
@@ -571,7 +611,9 @@ namespace ESECCrmi
             return document;
         }
 
-        /// <summary>writes a document in place, indented, creating its folder</summary>
+        /// <summary>
+        /// Writes a document in place, indented, creating its folder.
+        /// </summary>
         private static void WriteXml(XmlDocument document, string file)
         {
             string folder = Path.GetDirectoryName(file);

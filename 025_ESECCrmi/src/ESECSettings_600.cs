@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System.Collections.Generic;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
-    /// the settings of version 6.0.0: the settings files of a data folder, by their name relative
-    /// to it
+    /// The settings of version 6.0.0: the settings files of a data folder, by their name relative
+    /// to it.
     /// </summary>
     public class ESECSettings_600 : ESECSettingsBase
     {
@@ -21,7 +17,9 @@ namespace ESECCrmi
             get { return VERSION; }
         }
 
-        /// <summary>the settings files</summary>
+        /// <summary>
+        /// The settings files.
+        /// </summary>
         public List<XMLFileInfo> XmlFiles
         {
             get { return xmlFiles; }

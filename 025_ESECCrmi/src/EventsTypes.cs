@@ -1,6 +1,8 @@
 namespace ESECCrmi
 {
-    /// <summary>the agent log message types (AGENT_LOGS.MESSAGE_TYPE, string ids IDS_Event&lt;value&gt;)</summary>
+    /// <summary>
+    /// The agent log message types (AGENT_LOGS.MESSAGE_TYPE, string ids IDS_Event&lt;value&gt;).
+    /// </summary>
     public enum EventsTypes
     {
         AgentServiceStart = 1000,
@@ -18,8 +20,8 @@ namespace ESECCrmi
     }
 
     /// <summary>
-    /// the rows of the policy's logging options list (one character each in Logger@logEventTypes),
-    /// in the order of the list's items
+    /// The rows of the policy's logging options list (one character each in Logger@logEventTypes),
+    /// in the order of the list's items.
     /// </summary>
     public enum EventTypesCheckedFilterListIndexes
     {

@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System;
 using System.IO;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
-    /// help file names and topic ids (HelpFile, GSGHelpFile, ComputersTopicId, LogsBrowserTopicId,
-    /// ProtectionPoliciesTopicId, QSTopicId): helptopics.xml beside crmiini.xml, read only
+    /// Help file names and topic ids (HelpFile, GSGHelpFile, ComputersTopicId, LogsBrowserTopicId,
+    /// ProtectionPoliciesTopicId, QSTopicId): helptopics.xml beside crmiini.xml, read only.
     /// </summary>
     public class HelpTopics : SettingsFile
     {

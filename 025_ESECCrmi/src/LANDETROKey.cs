@@ -1,35 +1,37 @@
-#region Using Directives
-
 using System;
 using System.Net;
 
 using LandetroLogging;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// the call of the vendor's licence-key service, made by the service once a day: the
+    /// The call of the vendor's licence-key service, made by the service once a day: the
     /// installation id, the product, its version and the stored licence key go to the address in
     /// Miscellaneous[Autocheck] KeyServiceLink; nothing is read back. A call that fails is logged
-    /// and never throws (the service's manager thread catches nothing else)
+    /// and never throws (the service's manager thread catches nothing else).
     /// </summary>
     public static class LANDETROKey
     {
         #region Private Members
 
-        /// <summary>{0} the service address, then installation id, product, major version, licence key</summary>
+        /// <summary>
+        /// {0} the service address, then installation id, product, major version, licence key.
+        /// </summary>
         private const string KeyServiceQuery = "{0}?iid={1}&pid={2}&vid={3}&key={4}";
 
-        /// <summary>milliseconds a call may take</summary>
+        /// <summary>
+        /// Milliseconds a call may take.
+        /// </summary>
         private const int CallTimeout = 30000;
 
         #endregion
 
         #region Public Methods
 
-        /// <summary>calls the licence-key service once</summary>
+        /// <summary>
+        /// Calls the licence-key service once.
+        /// </summary>
         public static void CallLandetroKey()
         {
             try

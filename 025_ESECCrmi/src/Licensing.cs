@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
-    /// the licence-key store (toolcfg_licensing.xml): the stored key and the freeware mode the
-    /// service derives from it; the key is validated elsewhere (General.LicenseValidator)
+    /// The licence-key store (toolcfg_licensing.xml): the stored key and the freeware mode the
+    /// service derives from it; the key is validated elsewhere (General.LicenseValidator).
     /// </summary>
     public class Licensing : SettingsFile
     {
@@ -16,13 +12,17 @@ namespace ESECCrmi
         {
         }
 
-        /// <summary>the stored licence key, "" when none</summary>
+        /// <summary>
+        /// The stored licence key, "" when none.
+        /// </summary>
         public string GetLicenseKey()
         {
             return GetProperty("LicenseKey");
         }
 
-        /// <summary>stores a licence key as entered (the file is rewritten in place, so its watchers see it)</summary>
+        /// <summary>
+        /// Stores a licence key as entered (the file is rewritten in place, so its watchers see it).
+        /// </summary>
         public void SetLicenseKey(string licenseKey)
         {
             Begin();
@@ -30,13 +30,17 @@ namespace ESECCrmi
             Commit();
         }
 
-        /// <summary>true when the stored freeware flag is "1"</summary>
+        /// <summary>
+        /// True when the stored freeware flag is "1".
+        /// </summary>
         public bool GetFreewareMode()
         {
             return GetProperty("FreewareMode") == "1";
         }
 
-        /// <summary>stores the freeware flag (the file is rewritten in place, so its watchers see it)</summary>
+        /// <summary>
+        /// Stores the freeware flag (the file is rewritten in place, so its watchers see it).
+        /// </summary>
         public void SetFreewareMode(bool freewareMode)
         {
             Begin();

@@ -1,17 +1,13 @@
-#region Using Directives
-
 using System;
 using System.Globalization;
 using System.IO;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// localised string tables: strings/&lt;LanguageID&gt;/&lt;module&gt;.xml beside crmiini.xml, one
+    /// Localised string tables: strings/&lt;LanguageID&gt;/&lt;module&gt;.xml beside crmiini.xml, one
     /// Configuration section named after the module holding the IDS_… texts; a language without a
-    /// table falls back to 1033 (English)
+    /// table falls back to 1033 (English).
     /// </summary>
     public class ModuleStrings
     {
@@ -25,7 +21,9 @@ namespace ESECCrmi
 
         #region Public Methods
 
-        /// <summary>selects the module whose strings are read</summary>
+        /// <summary>
+        /// Selects the module whose strings are read.
+        /// </summary>
         public void SetModule(string module)
         {
             string languageID = new CRMIIni().GetProperty("LanguageID");
@@ -35,13 +33,17 @@ namespace ESECCrmi
             table = new StringTable(fileName, module);
         }
 
-        /// <summary>the text of a string id of the current module, "" when missing</summary>
+        /// <summary>
+        /// The text of a string id of the current module, "" when missing.
+        /// </summary>
         public string GetString(string id)
         {
             return table == null ? String.Empty : table.GetText(id);
         }
 
-        /// <summary>the text of a string id with its {n} placeholders filled with the arguments</summary>
+        /// <summary>
+        /// The text of a string id with its {n} placeholders filled with the arguments.
+        /// </summary>
         public string GetFormatedString(string id, params object[] args)
         {
             return String.Format(CultureInfo.CurrentCulture, GetString(id), args);
@@ -60,7 +62,9 @@ namespace ESECCrmi
 
         #region Nested Types
 
-        /// <summary>one string table file</summary>
+        /// <summary>
+        /// One string table file.
+        /// </summary>
         private class StringTable : SettingsFile
         {
             public StringTable(string fileName, string module) : base(fileName, module)

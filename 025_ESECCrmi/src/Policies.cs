@@ -1,11 +1,7 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -51,7 +47,9 @@ namespace ESECCrmi
             return current != null;
         }
 
-        /// <summary>moves to the policy with a name (ignoring case)</summary>
+        /// <summary>
+        /// Moves to the policy with a name (ignoring case).
+        /// </summary>
         public bool MoveToPolicy(string policyName)
         {
             XmlElement policy = FindPolicy(NameKey, policyName);
@@ -61,19 +59,25 @@ namespace ESECCrmi
             return true;
         }
 
-        /// <summary>a key of the current policy, "" when missing</summary>
+        /// <summary>
+        /// A key of the current policy, "" when missing.
+        /// </summary>
         public new string GetProperty(string key)
         {
             return StoreXml.GetAttribute(current, key);
         }
 
-        /// <summary>sets a key of the current policy</summary>
+        /// <summary>
+        /// Sets a key of the current policy.
+        /// </summary>
         public new void SetProperty(string key, string value)
         {
             StoreXml.SetAttribute(current, key, value);
         }
 
-        /// <summary>adds a policy with a new guid; it becomes the current policy</summary>
+        /// <summary>
+        /// Adds a policy with a new guid; it becomes the current policy.
+        /// </summary>
         public void AddPolicy(string policyName)
         {
             XmlElement policy = document.CreateElement(PolicyTag);
@@ -83,7 +87,9 @@ namespace ESECCrmi
             current = policy;
         }
 
-        /// <summary>removes the policy with a name; its settings file goes when the list is written</summary>
+        /// <summary>
+        /// Removes the policy with a name; its settings file goes when the list is written.
+        /// </summary>
         public void RemovePolicy(string policyName)
         {
             XmlElement policy = FindPolicy(NameKey, policyName);
@@ -95,19 +101,25 @@ namespace ESECCrmi
                 current = null;
         }
 
-        /// <summary>the name of the policy with a guid, "" when there is none</summary>
+        /// <summary>
+        /// The name of the policy with a guid, "" when there is none.
+        /// </summary>
         public string PolicyIdExists(string policyGuid)
         {
             return StoreXml.GetAttribute(FindPolicy(GuidKey, policyGuid), NameKey);
         }
 
-        /// <summary>the guid of the policy with a name (ignoring case), "" when the name is free</summary>
+        /// <summary>
+        /// The guid of the policy with a name (ignoring case), "" when the name is free.
+        /// </summary>
         public string PolicyNameExists(string policyName)
         {
             return StoreXml.GetAttribute(FindPolicy(NameKey, policyName), GuidKey);
         }
 
-        /// <summary>writes the list and deletes the settings files of the removed policies</summary>
+        /// <summary>
+        /// Writes the list and deletes the settings files of the removed policies.
+        /// </summary>
         public override void Save()
         {
             base.Save();

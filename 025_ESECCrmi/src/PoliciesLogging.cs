@@ -1,18 +1,14 @@
-#region Using Directives
-
 using System;
 using System.Globalization;
 using System.IO;
 
 using LandetroLogging;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
     /// The audit of policy changes: each AddLog appends a line (time, policy, operator, text) to
-    /// policies.log in the log folder
+    /// policies.log in the log folder.
     /// </summary>
     public class PoliciesLogging
     {
@@ -26,14 +22,18 @@ namespace ESECCrmi
 
         #region Properties
 
-        /// <summary>the policy the next lines are about</summary>
+        /// <summary>
+        /// The policy the next lines are about.
+        /// </summary>
         public string PolicyId { get; set; }
 
         #endregion
 
         #region Public Methods
 
-        /// <summary>appends a line about the current policy</summary>
+        /// <summary>
+        /// Appends a line about the current policy.
+        /// </summary>
         public void AddLog(string text)
         {
             string line = String.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1}\t{2}\t{3}",

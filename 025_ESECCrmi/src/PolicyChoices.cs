@@ -1,12 +1,10 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace ESECCrmi
 {
-    /// <summary>what an import does with a policy that already exists</summary>
+    /// <summary>
+    /// What an import does with a policy that already exists.
+    /// </summary>
     public enum Action
     {
         ACTION_OVERWRITE,
@@ -14,7 +12,9 @@ namespace ESECCrmi
         ACTION_MERGE
     }
 
-    /// <summary>an imported policy whose name clashes with an existing one, and the action chosen for it</summary>
+    /// <summary>
+    /// An imported policy whose name clashes with an existing one, and the action chosen for it.
+    /// </summary>
     [Serializable]
     public class PolicyChoices
     {

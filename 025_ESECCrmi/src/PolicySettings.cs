@@ -1,13 +1,9 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 
 using ESECCrmi.DeviceData;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -31,7 +27,9 @@ namespace ESECCrmi
         private const string DeviceTag = "Device";
         private const string VolumeEncryptionPath = "EncryptionSupport/VolumeEncryption";
 
-        /// <summary>the top-level nodes of a new policy</summary>
+        /// <summary>
+        /// The top-level nodes of a new policy.
+        /// </summary>
         private static readonly string[] PolicyNodes =
         {
             "ControlledDeviceCategories", "ControlledPorts", "Logger", "Alerting", "LogonCredentials",
@@ -52,7 +50,7 @@ namespace ESECCrmi
 
         #region Constructors
 
-        /// <param name="policyGuid">the guid of the policy (Policies' policyGUID)</param>
+        /// <param name="policyGuid">The guid of the policy (Policies' policyGUID).</param>
         public PolicySettings(string policyGuid) : base(PolicyFile(policyGuid))
         {
             this.policyGuid = policyGuid;
@@ -64,8 +62,10 @@ namespace ESECCrmi
 
         #region Node Cursor
 
-        /// <summary>selects a node by its '/'-separated path below the root ("" = the root)</summary>
-        /// <returns>false when the node does not exist</returns>
+        /// <summary>
+        /// Selects a node by its '/'-separated path below the root ("" = the root).
+        /// </summary>
+        /// <returns>False when the node does not exist.</returns>
         public bool SelectNode(string path)
         {
             subNode = null;
@@ -73,7 +73,9 @@ namespace ESECCrmi
             return node != null;
         }
 
-        /// <summary>an attribute of the selected node, "" when missing</summary>
+        /// <summary>
+        /// An attribute of the selected node, "" when missing.
+        /// </summary>
         public string GetNodeProperty(string name)
         {
             return StoreXml.GetAttribute(node, name);
@@ -84,7 +86,9 @@ namespace ESECCrmi
             StoreXml.SetAttribute(node, name, value);
         }
 
-        /// <summary>moves to the first child of a path below the selected node (e.g. "User", "Users/User")</summary>
+        /// <summary>
+        /// Moves to the first child of a path below the selected node (e.g. "User", "Users/User").
+        /// </summary>
         public bool MoveFirstSubNode(string path)
         {
             subNode = null;
@@ -98,14 +102,18 @@ namespace ESECCrmi
             return subNode != null;
         }
 
-        /// <summary>moves to the next sibling of the current sub-node</summary>
+        /// <summary>
+        /// Moves to the next sibling of the current sub-node.
+        /// </summary>
         public bool MoveNextSubNode(string path)
         {
             subNode = StoreXml.NextSibling(subNode);
             return subNode != null;
         }
 
-        /// <summary>an attribute of the current sub-node, "" when missing</summary>
+        /// <summary>
+        /// An attribute of the current sub-node, "" when missing.
+        /// </summary>
         public string GetSubNodeProperty(string name)
         {
             return StoreXml.GetAttribute(subNode, name);
@@ -122,8 +130,8 @@ namespace ESECCrmi
         }
 
         /// <summary>
-        /// appends a child to the node at a path below the root, creating the path; the new child
-        /// becomes the current sub-node
+        /// Appends a child to the node at a path below the root, creating the path; the new child
+        /// becomes the current sub-node.
         /// </summary>
         public bool AddSubNode(string parentPath, string childName)
         {
@@ -134,7 +142,9 @@ namespace ESECCrmi
             return true;
         }
 
-        /// <summary>removes the current sub-node; its next sibling becomes the current one</summary>
+        /// <summary>
+        /// Removes the current sub-node; its next sibling becomes the current one.
+        /// </summary>
         public void RemoveSubNode()
         {
             if (subNode == null)
@@ -144,7 +154,9 @@ namespace ESECCrmi
             subNode = next;
         }
 
-        /// <summary>the number of children of a name (or path) below the selected node</summary>
+        /// <summary>
+        /// The number of children of a name (or path) below the selected node.
+        /// </summary>
         public int ChildSubNodesCount(string path)
         {
             if (node == null)
@@ -171,7 +183,9 @@ namespace ESECCrmi
             return user != null;
         }
 
-        /// <summary>moves to the user at an index of the users list</summary>
+        /// <summary>
+        /// Moves to the user at an index of the users list.
+        /// </summary>
         public bool MoveToUser(int index)
         {
             List<XmlElement> users = UserElements();
@@ -181,7 +195,9 @@ namespace ESECCrmi
             return true;
         }
 
-        /// <summary>the index of a user by name (ignoring case), -1 when absent</summary>
+        /// <summary>
+        /// The index of a user by name (ignoring case), -1 when absent.
+        /// </summary>
         public int GetUserIndex(string name)
         {
             List<XmlElement> users = UserElements();
@@ -191,8 +207,10 @@ namespace ESECCrmi
             return -1;
         }
 
-        /// <summary>adds a user, who becomes the current user</summary>
-        /// <returns>false when the user is already in the policy</returns>
+        /// <summary>
+        /// Adds a user, who becomes the current user.
+        /// </summary>
+        /// <returns>False when the user is already in the policy.</returns>
         public bool AddNewUser(string name)
         {
             if (GetUserIndex(name) >= 0)
@@ -204,7 +222,9 @@ namespace ESECCrmi
             return true;
         }
 
-        /// <summary>removes a user with his device categories, ports and devices</summary>
+        /// <summary>
+        /// Removes a user with his device categories, ports and devices.
+        /// </summary>
         public void RemoveUser(string name)
         {
             int index = GetUserIndex(name);
@@ -253,7 +273,9 @@ namespace ESECCrmi
             return userDeviceCategory != null;
         }
 
-        /// <summary>adds a device category (by id) to the current user; it becomes the current category</summary>
+        /// <summary>
+        /// Adds a device category (by id) to the current user; it becomes the current category.
+        /// </summary>
         public void AddNewUserDeviceCategory(string id)
         {
             if (user == null)
@@ -267,7 +289,9 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>removes a device category (by id) from the current user</summary>
+        /// <summary>
+        /// Removes a device category (by id) from the current user.
+        /// </summary>
         public void RemoveUserDeviceCategory(string id)
         {
             XmlElement element = FindById(user, DeviceCategoryTag, id);
@@ -315,7 +339,9 @@ namespace ESECCrmi
             return userPort != null;
         }
 
-        /// <summary>adds a port (by id) to the current user; it becomes the current port</summary>
+        /// <summary>
+        /// Adds a port (by id) to the current user; it becomes the current port.
+        /// </summary>
         public void AddNewUserPort(string id)
         {
             if (user == null)
@@ -329,7 +355,9 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>removes a port (by id) from the current user</summary>
+        /// <summary>
+        /// Removes a port (by id) from the current user.
+        /// </summary>
         public void RemoveUserPort(string id)
         {
             XmlElement element = FindById(user, PortTag, id);
@@ -359,21 +387,23 @@ namespace ESECCrmi
 
         #region User Devices
 
-        /// <returns>the first device of the current user, null when there is none</returns>
+        /// <returns>The first device of the current user, null when there is none.</returns>
         public PolicySettingsDeviceEntry GetFirstUserDevice()
         {
             userDeviceIndex = 0;
             return GetUserDevice(userDeviceIndex);
         }
 
-        /// <returns>the next device of the current user, null at the end</returns>
+        /// <returns>The next device of the current user, null at the end.</returns>
         public PolicySettingsDeviceEntry GetNextUserDevice()
         {
             userDeviceIndex++;
             return GetUserDevice(userDeviceIndex);
         }
 
-        /// <summary>the device at an index of the current user's devices, null when out of range</summary>
+        /// <summary>
+        /// The device at an index of the current user's devices, null when out of range.
+        /// </summary>
         public PolicySettingsDeviceEntry GetUserDevice(int index)
         {
             XmlElement element = At(StoreXml.Children(user, DeviceTag), index);
@@ -394,7 +424,9 @@ namespace ESECCrmi
             return entry;
         }
 
-        /// <summary>writes a device read with GetUserDevice back to the current user</summary>
+        /// <summary>
+        /// Writes a device read with GetUserDevice back to the current user.
+        /// </summary>
         public void UpdateUserDevice(PolicySettingsDeviceEntry entry)
         {
             if (entry == null)
@@ -418,7 +450,9 @@ namespace ESECCrmi
             StoreXml.SetAttribute(element, "priority", entry.Priority.ToString());
         }
 
-        /// <summary>adds a device to the current user (a device with the same guid and serials is replaced)</summary>
+        /// <summary>
+        /// Adds a device to the current user (a device with the same guid and serials is replaced).
+        /// </summary>
         public void AddNewUserDevice(PolicySettingsDeviceEntry entry)
         {
             if (user == null || entry == null)
@@ -436,7 +470,9 @@ namespace ESECCrmi
             UpdateUserDevice(entry);
         }
 
-        /// <summary>removes a device (by its guid) from the current user</summary>
+        /// <summary>
+        /// Removes a device (by its guid) from the current user.
+        /// </summary>
         public void RemoveUserDevice(string deviceGuid)
         {
             XmlElement element = FindById(user, DeviceTag, deviceGuid);
@@ -453,9 +489,11 @@ namespace ESECCrmi
 
         #region Volume Encryption
 
-        /// <summary>the volume encryption settings of the policy</summary>
-        /// <param name="createIfMissing">give default settings when the policy holds none</param>
-        /// <returns>the settings, or null when the policy holds none and createIfMissing is false</returns>
+        /// <summary>
+        /// The volume encryption settings of the policy.
+        /// </summary>
+        /// <param name="createIfMissing">Give default settings when the policy holds none.</param>
+        /// <returns>The settings, or null when the policy holds none and createIfMissing is false.</returns>
         public PolicySettingsVolumeEncryptionSettings GetVolumeEncryptionSettings(bool createIfMissing)
         {
             XmlElement element = FindPath(document.DocumentElement, VolumeEncryptionPath, false);
@@ -496,7 +534,9 @@ namespace ESECCrmi
 
         #region Public Methods
 
-        /// <summary>replaces the settings of this policy by those of another policy (keeping this policy's guid)</summary>
+        /// <summary>
+        /// Replaces the settings of this policy by those of another policy (keeping this policy's guid).
+        /// </summary>
         public void CopyPolicySettings(string sourcePolicyGuid)
         {
             XmlElement source = new PolicySettings(sourcePolicyGuid).document.DocumentElement;
@@ -511,7 +551,9 @@ namespace ESECCrmi
             ResetCursors();
         }
 
-        /// <summary>re-reads the policy file</summary>
+        /// <summary>
+        /// Re-reads the policy file.
+        /// </summary>
         public override void Reload()
         {
             base.Reload();
@@ -538,7 +580,9 @@ namespace ESECCrmi
             return Path.Combine("Policies", (policyGuid ?? String.Empty).Replace("-", "") + ".xml");
         }
 
-        /// <summary>the document of a policy not stored yet: its guid and the empty top-level nodes</summary>
+        /// <summary>
+        /// The document of a policy not stored yet: its guid and the empty top-level nodes.
+        /// </summary>
         private void NewPolicyDocument()
         {
             XmlElement root = document.DocumentElement;
@@ -569,7 +613,9 @@ namespace ESECCrmi
             return StoreXml.Children(FindPath(document.DocumentElement, UsersPath, false), UserTag);
         }
 
-        /// <summary>the element at a '/'-separated path below a start element; "" is the start itself</summary>
+        /// <summary>
+        /// The element at a '/'-separated path below a start element; "" is the start itself.
+        /// </summary>
         private XmlElement FindPath(XmlElement start, string path, bool create)
         {
             XmlElement current = start;

@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
     /// The volume encryption settings of a policy (EncryptionSupport/VolumeEncryption): whether
-    /// removable volumes are encrypted, the password rule, the recovery key and the users it names
+    /// removable volumes are encrypted, the password rule, the recovery key and the users it names.
     /// </summary>
     [Serializable]
     public class PolicySettingsVolumeEncryptionSettings
@@ -28,10 +24,14 @@ namespace ESECCrmi
 
         public int MinimumPasswordLength { get; set; }
 
-        /// <summary>the recovery key, "" until one is set</summary>
+        /// <summary>
+        /// The recovery key, "" until one is set.
+        /// </summary>
         public string RecoveryKey { get; set; }
 
-        /// <summary>the users of the encrypted volumes</summary>
+        /// <summary>
+        /// The users of the encrypted volumes.
+        /// </summary>
         public List<PolicySettingsVolumeEncryptionSettingsUser> Users
         {
             get { return users; }
@@ -49,7 +49,9 @@ namespace ESECCrmi
         #endregion
     }
 
-    /// <summary>a user named in the volume encryption settings</summary>
+    /// <summary>
+    /// A user named in the volume encryption settings.
+    /// </summary>
     [Serializable]
     public class PolicySettingsVolumeEncryptionSettingsUser
     {

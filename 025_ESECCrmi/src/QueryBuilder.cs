@@ -1,10 +1,6 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -52,7 +48,9 @@ namespace ESECCrmi
             return field != null;
         }
 
-        /// <summary>moves to the first operator of the current field</summary>
+        /// <summary>
+        /// Moves to the first operator of the current field.
+        /// </summary>
         public bool MoveFirstOperator()
         {
             fieldOperator = First(field, "Operator");
@@ -67,7 +65,9 @@ namespace ESECCrmi
             return fieldOperator != null;
         }
 
-        /// <summary>moves to the first value of the current operator</summary>
+        /// <summary>
+        /// Moves to the first value of the current operator.
+        /// </summary>
         public bool MoveFirstValue()
         {
             value = First(fieldOperator, "Value");

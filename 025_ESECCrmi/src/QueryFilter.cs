@@ -1,10 +1,6 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
@@ -53,7 +49,9 @@ namespace ESECCrmi
             return query != null;
         }
 
-        /// <summary>moves to the query with an id</summary>
+        /// <summary>
+        /// Moves to the query with an id.
+        /// </summary>
         public bool MoveToQuery(string id)
         {
             XmlElement found = FindChild(document.DocumentElement, QueryTag, IdKey, id);
@@ -64,7 +62,9 @@ namespace ESECCrmi
             return true;
         }
 
-        /// <summary>adds a query with an id; it becomes the current query</summary>
+        /// <summary>
+        /// Adds a query with an id; it becomes the current query.
+        /// </summary>
         public void AddQuery(string id)
         {
             query = document.CreateElement(QueryTag);
@@ -86,7 +86,9 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>a key of the current query, "" when missing</summary>
+        /// <summary>
+        /// A key of the current query, "" when missing.
+        /// </summary>
         public string GetQueryProperty(string key)
         {
             return StoreXml.GetAttribute(query, key);
@@ -114,7 +116,9 @@ namespace ESECCrmi
             return line != null;
         }
 
-        /// <summary>adds a line with a position to the current query; it becomes the current line</summary>
+        /// <summary>
+        /// Adds a line with a position to the current query; it becomes the current line.
+        /// </summary>
         public void AddLine(string position)
         {
             if (query == null)
@@ -134,7 +138,9 @@ namespace ESECCrmi
                 line = null;
         }
 
-        /// <summary>a key of the current line, "" when missing</summary>
+        /// <summary>
+        /// A key of the current line, "" when missing.
+        /// </summary>
         public string GetLineProperty(string key)
         {
             return StoreXml.GetAttribute(line, key);
@@ -165,7 +171,9 @@ namespace ESECCrmi
 
         #region Private Methods
 
-        /// <summary>the child element with a tag whose attribute has a value</summary>
+        /// <summary>
+        /// The child element with a tag whose attribute has a value.
+        /// </summary>
         private static XmlElement FindChild(XmlNode parent, string tag, string key, string value)
         {
             return StoreXml.Children(parent, tag).Find(

@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
     /// The device categories of each risk level (toolcfg_riskCriterias.xml, also given to the scan
-    /// agents): comma-separated category numbers, 0-based as the protection policies number them
+    /// agents): comma-separated category numbers, 0-based as the protection policies number them.
     /// </summary>
     public class RiskCriterias : SettingsFile
     {

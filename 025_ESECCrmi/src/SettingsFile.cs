@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,13 +6,11 @@ using System.Xml;
 
 using LandetroLogging;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// one settings file: &lt;Settings&gt;&lt;Configuration section="..."&gt;&lt;Key&gt;value&lt;/Key&gt;...
-    /// in the data folder (or an absolute path); Begin/Commit/Cancel lock the file across processes
+    /// One settings file: &lt;Settings&gt;&lt;Configuration section="..."&gt;&lt;Key&gt;value&lt;/Key&gt;...
+    /// in the data folder (or an absolute path); Begin/Commit/Cancel lock the file across processes.
     /// </summary>
     public abstract class SettingsFile
     {
@@ -26,7 +22,9 @@ namespace ESECCrmi
         protected string section;
         private FileStream lockStream;
 
-        /// <summary>the lock files held by this process</summary>
+        /// <summary>
+        /// The lock files held by this process.
+        /// </summary>
         private static readonly HashSet<string> heldLocks = new HashSet<string>();
 
         #endregion
@@ -37,8 +35,8 @@ namespace ESECCrmi
         {
         }
 
-        /// <param name="fileName">a name in the data folder, or an absolute path</param>
-        /// <param name="section">the Configuration section Get/SetProperty work on</param>
+        /// <param name="fileName">A name in the data folder, or an absolute path.</param>
+        /// <param name="section">The Configuration section Get/SetProperty work on.</param>
         protected SettingsFile(string fileName, string section)
         {
             FileName = ResolvePath(Path.IsPathRooted(fileName) ? fileName : Path.Combine(CRMIIni.DataDir, fileName));
@@ -50,34 +48,44 @@ namespace ESECCrmi
 
         #region Properties
 
-        /// <summary>full path of the file</summary>
+        /// <summary>
+        /// Full path of the file.
+        /// </summary>
         public string FileName { get; private set; }
 
         #endregion
 
         #region Public Methods
 
-        /// <summary>selects the section the properties are read from and written to</summary>
+        /// <summary>
+        /// Selects the section the properties are read from and written to.
+        /// </summary>
         public void SetModule(string section)
         {
             this.section = section;
         }
 
-        /// <summary>the value of a key of the current section, "" when missing</summary>
+        /// <summary>
+        /// The value of a key of the current section, "" when missing.
+        /// </summary>
         public string GetProperty(string key)
         {
             XmlElement node = FindKey(key);
             return node == null ? String.Empty : node.InnerText;
         }
 
-        /// <summary>an attribute of a key of the current section, "" when missing</summary>
+        /// <summary>
+        /// An attribute of a key of the current section, "" when missing.
+        /// </summary>
         public string GetProperty(string key, string attribute)
         {
             XmlElement node = FindKey(key);
             return node == null ? String.Empty : node.GetAttribute(attribute);
         }
 
-        /// <summary>the text of a key (multi-line texts)</summary>
+        /// <summary>
+        /// The text of a key (multi-line texts).
+        /// </summary>
         public string GetText(string key)
         {
             return GetProperty(key);
@@ -99,7 +107,9 @@ namespace ESECCrmi
             return FindKey(key) != null;
         }
 
-        /// <summary>starts a transaction: locks the file across processes and reloads it</summary>
+        /// <summary>
+        /// Starts a transaction: locks the file across processes and reloads it.
+        /// </summary>
         public void Begin()
         {
             Begin(GetType().Name);
@@ -112,7 +122,9 @@ namespace ESECCrmi
             Reload();
         }
 
-        /// <summary>writes the document and ends the transaction</summary>
+        /// <summary>
+        /// Writes the document and ends the transaction.
+        /// </summary>
         public void Commit()
         {
             try
@@ -125,14 +137,18 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>drops the changes and ends the transaction</summary>
+        /// <summary>
+        /// Drops the changes and ends the transaction.
+        /// </summary>
         public void Cancel()
         {
             ReleaseLock();
             Reload();
         }
 
-        /// <summary>writes the document in place (so that file watchers see a change)</summary>
+        /// <summary>
+        /// Writes the document in place (so that file watchers see a change).
+        /// </summary>
         public virtual void Save()
         {
             string folder = Path.GetDirectoryName(FileName);
@@ -156,7 +172,9 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>re-reads the file; a missing or unreadable file gives an empty document</summary>
+        /// <summary>
+        /// Re-reads the file; a missing or unreadable file gives an empty document.
+        /// </summary>
         public virtual void Reload()
         {
             XmlDocument doc = new XmlDocument();
@@ -190,13 +208,17 @@ namespace ESECCrmi
 
         #region Protected Methods
 
-        /// <summary>name of the root element of a new document</summary>
+        /// <summary>
+        /// Name of the root element of a new document.
+        /// </summary>
         protected virtual string RootName
         {
             get { return "Settings"; }
         }
 
-        /// <summary>the Configuration element of the current section (the root when there is no section)</summary>
+        /// <summary>
+        /// The Configuration element of the current section (the root when there is no section).
+        /// </summary>
         protected XmlElement GetSection(bool create)
         {
             XmlElement root = document.DocumentElement;
@@ -217,7 +239,9 @@ namespace ESECCrmi
             return created;
         }
 
-        /// <summary>the first child element of a parent whose name matches, ignoring case</summary>
+        /// <summary>
+        /// The first child element of a parent whose name matches, ignoring case.
+        /// </summary>
         protected static XmlElement FindChild(XmlNode parent, string name)
         {
             if (name == null)
@@ -226,13 +250,17 @@ namespace ESECCrmi
             return children.Count == 0 ? null : children[0];
         }
 
-        /// <summary>the next sibling element with the same name (ignoring case), null at the end</summary>
+        /// <summary>
+        /// The next sibling element with the same name (ignoring case), null at the end.
+        /// </summary>
         protected static XmlElement FindNextSibling(XmlElement element)
         {
             return StoreXml.NextSibling(element);
         }
 
-        /// <summary>the text of a child element of a parent (name ignoring case), "" when missing</summary>
+        /// <summary>
+        /// The text of a child element of a parent (name ignoring case), "" when missing.
+        /// </summary>
         protected static string GetChildText(XmlNode parent, string name)
         {
             XmlElement child = FindChild(parent, name);
@@ -248,7 +276,9 @@ namespace ESECCrmi
             return FindChild(GetSection(false), key);
         }
 
-        /// <summary>the existing file whose name matches ignoring case, else the path as given</summary>
+        /// <summary>
+        /// The existing file whose name matches ignoring case, else the path as given.
+        /// </summary>
         internal static string ResolvePath(string path)
         {
             try
@@ -268,9 +298,9 @@ namespace ESECCrmi
         }
 
         /// <summary>
-        /// takes the lock of a file: first among the threads of this process (the lock files held
+        /// Takes the lock of a file: first among the threads of this process (the lock files held
         /// here), then among processes with a record lock on &lt;file&gt;.lock (a sharing mode alone
-        /// does not reach other processes under Mono); after the time-out the caller goes on without it
+        /// does not reach other processes under Mono); after the time-out the caller goes on without it.
         /// </summary>
         private static FileStream AcquireLock(string fileName, string callerTag)
         {

@@ -1,17 +1,13 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi
 {
     /// <summary>
     /// The dashboards' layouts (toolcfg_statusMonitor.xml, read-only): for each status page id a
     /// Page of Columns (id, sizeType as a SizeType number, width), each holding its Panels (id,
-    /// height, columnSpan, collapsed "1"/"0", dependencies as comma-separated panel ids)
+    /// height, columnSpan, collapsed "1"/"0", dependencies as comma-separated panel ids).
     /// </summary>
     public class StatusMonitor : SettingsFile
     {
@@ -33,7 +29,9 @@ namespace ESECCrmi
 
         #region Public Methods
 
-        /// <summary>selects the layout of a status page (e.g. "idMonitorGeneral")</summary>
+        /// <summary>
+        /// Selects the layout of a status page (e.g. "idMonitorGeneral").
+        /// </summary>
         public void SelectPage(string pageId)
         {
             page = StoreXml.Children(document.DocumentElement, "Page").Find(
@@ -57,7 +55,9 @@ namespace ESECCrmi
             return column != null;
         }
 
-        /// <summary>moves to the first panel of the current column</summary>
+        /// <summary>
+        /// Moves to the first panel of the current column.
+        /// </summary>
         public bool MoveFirstPanel()
         {
             List<XmlElement> panels = StoreXml.Children(column, "Panel");

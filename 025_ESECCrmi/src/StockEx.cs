@@ -1,24 +1,22 @@
-#region Using Directives
-
 using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// password-derived symmetric encryption of the stored logon passwords: the key is derived
+    /// Password-derived symmetric encryption of the stored logon passwords: the key is derived
     /// from the pass phrase and salt (hash algorithm, iterations, key size in bits), AES/Rijndael in
-    /// CBC mode with the given 16-character initialisation vector, the cipher text in Base64
+    /// CBC mode with the given 16-character initialisation vector, the cipher text in Base64.
     /// </summary>
     public class StockEx
     {
         #region Public Methods
 
-        /// <summary>encrypts a text</summary>
+        /// <summary>
+        /// Encrypts a text.
+        /// </summary>
         public string SetData(string plainText, string passPhrase, string saltValue, string hashAlgorithm,
             int passwordIterations, string initVector, int keySize)
         {
@@ -37,7 +35,9 @@ namespace ESECCrmi
             }
         }
 
-        /// <summary>decrypts a text made by SetData with the same parameters</summary>
+        /// <summary>
+        /// Decrypts a text made by SetData with the same parameters.
+        /// </summary>
         public string GetData(string cipherText, string passPhrase, string saltValue, string hashAlgorithm,
             int passwordIterations, string initVector, int keySize)
         {

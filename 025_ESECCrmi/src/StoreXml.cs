@@ -1,34 +1,36 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// attribute and child-element helpers of the cursor-style stores (computers, policies, history):
-    /// names match ignoring case, values are culture-invariant text
+    /// Attribute and child-element helpers of the cursor-style stores (computers, policies, history):
+    /// names match ignoring case, values are culture-invariant text.
     /// </summary>
     internal static class StoreXml
     {
-        /// <summary>the value of an attribute whose name matches ignoring case, "" when missing</summary>
+        /// <summary>
+        /// The value of an attribute whose name matches ignoring case, "" when missing.
+        /// </summary>
         public static string GetAttribute(XmlElement element, string name)
         {
             XmlAttribute attribute = FindAttribute(element, name);
             return attribute == null ? String.Empty : attribute.Value;
         }
 
-        /// <summary>true when the element has the attribute (name ignoring case)</summary>
+        /// <summary>
+        /// True when the element has the attribute (name ignoring case).
+        /// </summary>
         public static bool HasAttribute(XmlElement element, string name)
         {
             return FindAttribute(element, name) != null;
         }
 
-        /// <summary>sets an attribute, keeping the spelling of an existing one</summary>
+        /// <summary>
+        /// Sets an attribute, keeping the spelling of an existing one.
+        /// </summary>
         public static void SetAttribute(XmlElement element, string name, string value)
         {
             if (element == null)
@@ -40,7 +42,9 @@ namespace ESECCrmi
                 element.SetAttribute(name, value ?? String.Empty);
         }
 
-        /// <summary>the child elements of a parent with a name (ignoring case)</summary>
+        /// <summary>
+        /// The child elements of a parent with a name (ignoring case).
+        /// </summary>
         public static List<XmlElement> Children(XmlNode parent, string name)
         {
             List<XmlElement> children = new List<XmlElement>();
@@ -52,7 +56,9 @@ namespace ESECCrmi
             return children;
         }
 
-        /// <summary>the next sibling element with the same name, null at the end</summary>
+        /// <summary>
+        /// The next sibling element with the same name, null at the end.
+        /// </summary>
         public static XmlElement NextSibling(XmlElement element)
         {
             if (element == null)

@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System;
 using System.Globalization;
 using System.Xml;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// the installed updates (updateHistory.xml in the data folder): one &lt;Update&gt; element per
-    /// update, dates as culture-invariant OLE dates
+    /// The installed updates (updateHistory.xml in the data folder): one &lt;Update&gt; element per
+    /// update, dates as culture-invariant OLE dates.
     /// </summary>
     public class UpdateHistory : SettingsFile
     {
@@ -18,7 +14,9 @@ namespace ESECCrmi
         {
         }
 
-        /// <summary>adds an update to the history; written by Save</summary>
+        /// <summary>
+        /// Adds an update to the history; written by Save.
+        /// </summary>
         public void AddUpdateToHistory(UpdateHistoryEntry entry)
         {
             XmlElement update = document.CreateElement("Update");

@@ -1,12 +1,10 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace ESECCrmi
 {
-    /// <summary>one installed update, as the update tool records it in the update history</summary>
+    /// <summary>
+    /// One installed update, as the update tool records it in the update history.
+    /// </summary>
     public class UpdateHistoryEntry
     {
         #region Properties
@@ -21,7 +19,9 @@ namespace ESECCrmi
 
         public DateTime DateInstalled { get; set; }
 
-        /// <summary>whether the console has told the user about it</summary>
+        /// <summary>
+        /// Whether the console has told the user about it.
+        /// </summary>
         public bool Notified { get; set; }
 
         #endregion

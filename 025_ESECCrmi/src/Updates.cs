@@ -1,8 +1,8 @@
 namespace ESECCrmi
 {
     /// <summary>
-    /// the update settings and flags shared by the console, the service and the update tool
-    /// (toolcfg_updates.xml, section Updates; rewritten in place, so its watchers see each change)
+    /// The update settings and flags shared by the console, the service and the update tool
+    /// (toolcfg_updates.xml, section Updates; rewritten in place, so its watchers see each change).
     /// </summary>
     public class Updates : SettingsFile
     {

@@ -1,30 +1,28 @@
-#region Using Directives
-
 using System;
 using System.Globalization;
 using System.Text;
 
-#endregion
-
 namespace ESECCrmi
 {
     /// <summary>
-    /// small helpers of the settings layer: new ids, the scrambled passwords of the settings files
-    /// and the culture-invariant numbers the settings hold
+    /// Small helpers of the settings layer: new ids, the scrambled passwords of the settings files
+    /// and the culture-invariant numbers the settings hold.
     /// </summary>
     public class Utils
     {
         #region Public Methods
 
-        /// <summary>a new id for a computer, a query or a device</summary>
+        /// <summary>
+        /// A new id for a computer, a query or a device.
+        /// </summary>
         public string GenerateGUID()
         {
             return Guid.NewGuid().ToString();
         }
 
         /// <summary>
-        /// reads a password stored scrambled with a key (the mail server's PasswordE, the agent
-        /// password of the advanced settings): Base64 of the UTF-8 text XOR-ed with the key's bytes
+        /// Reads a password stored scrambled with a key (the mail server's PasswordE, the agent
+        /// password of the advanced settings): Base64 of the UTF-8 text XOR-ed with the key's bytes.
         /// </summary>
         public string DecryptStr(string key, string cipher)
         {
@@ -37,7 +35,9 @@ namespace ESECCrmi
             return Encoding.UTF8.GetString(data);
         }
 
-        /// <summary>a number stored as culture-invariant text (OLE dates, heart-beats); 0 when it is no number</summary>
+        /// <summary>
+        /// A number stored as culture-invariant text (OLE dates, heart-beats); 0 when it is no number.
+        /// </summary>
         public static double SafeConvertToDouble(string value)
         {
             double result;
@@ -49,10 +49,14 @@ namespace ESECCrmi
         #endregion
     }
 
-    /// <summary>the helpers of Utils that the callers also write as extension methods</summary>
+    /// <summary>
+    /// The helpers of Utils that the callers also write as extension methods.
+    /// </summary>
     public static class UtilsExtensions
     {
-        /// <summary>value.SafeConvertToDouble(): the same as Utils.SafeConvertToDouble(value)</summary>
+        /// <summary>
+        /// Value.SafeConvertToDouble(): the same as Utils.SafeConvertToDouble(value).
+        /// </summary>
         public static double SafeConvertToDouble(this string value)
         {
             return Utils.SafeConvertToDouble(value);

@@ -1,8 +1,8 @@
 namespace ESECCrmi
 {
     /// <summary>
-    /// one settings file of <see cref="ESECSettings_600"/>: its name relative to the data folder
-    /// ('/' between folders) and its XML text
+    /// One settings file of <see cref="ESECSettings_600"/>: its name relative to the data folder
+    /// ('/' between folders) and its XML text.
     /// </summary>
     public class XMLFileInfo
     {

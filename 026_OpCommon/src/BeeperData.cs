@@ -1,12 +1,10 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace OpCommon
 {
-    /// <summary>an agent's heart-beat (protocol "BeeperEvent")</summary>
+    /// <summary>
+    /// An agent's heart-beat (protocol "BeeperEvent").
+    /// </summary>
     [Serializable]
     public class BeeperData
     {
@@ -14,13 +12,19 @@ namespace OpCommon
 
         public string ComputerName { get; set; }
 
-        /// <summary>guid of the policy the agent runs</summary>
+        /// <summary>
+        /// Guid of the policy the agent runs.
+        /// </summary>
         public string PolicyGUID { get; set; }
 
-        /// <summary>checksum of the policy file the agent runs</summary>
+        /// <summary>
+        /// Checksum of the policy file the agent runs.
+        /// </summary>
         public string PolicyCheckSum { get; set; }
 
-        /// <summary>OLE date at which the beep arrived</summary>
+        /// <summary>
+        /// OLE date at which the beep arrived.
+        /// </summary>
         public double LastUpdateTime { get; set; }
     }
 }

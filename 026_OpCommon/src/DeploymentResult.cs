@@ -1,12 +1,10 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace OpCommon
 {
-    /// <summary>what a successful deployment did (the capitalised and the lower-case spellings are the same values)</summary>
+    /// <summary>
+    /// What a successful deployment did (the capitalised and the lower-case spellings are the same values).
+    /// </summary>
     [Serializable]
     public enum DeploymentResultType
     {
@@ -18,13 +16,17 @@ namespace OpCommon
         update = Update
     }
 
-    /// <summary>a successful deployment (protocol "DeploymentSuccessEvent")</summary>
+    /// <summary>
+    /// A successful deployment (protocol "DeploymentSuccessEvent").
+    /// </summary>
     [Serializable]
     public class DeploymentResult
     {
         public DeploymentResultType type;
 
-        /// <summary>the deployed computer</summary>
+        /// <summary>
+        /// The deployed computer.
+        /// </summary>
         public ESECCrmi.Computer data;
     }
 }

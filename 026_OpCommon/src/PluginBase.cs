@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
-
-#endregion
 
 namespace OpCommon
 {
     /// <summary>
-    /// the base of the service plug-ins: keeps the host given to Initialize and sends the plug-in's
+    /// The base of the service plug-ins: keeps the host given to Initialize and sends the plug-in's
     /// data through it. The derived plug-ins override PluginName, Initialize, ProcessData and
     /// Uninitialize and call the base members first.
     /// </summary>
@@ -24,7 +20,9 @@ namespace OpCommon
 
         public abstract string PluginName { get; }
 
-        /// <summary>keeps the host; the derived plug-in adds its protocol names</summary>
+        /// <summary>
+        /// Keeps the host; the derived plug-in adds its protocol names.
+        /// </summary>
         public virtual bool Initialize(IServiceProvider serviceProvider, List<string> usedProtocols)
         {
             this.serviceProvider = serviceProvider;
@@ -36,7 +34,9 @@ namespace OpCommon
             return null;
         }
 
-        /// <summary>lets go of the host: what the plug-in sends afterwards goes nowhere</summary>
+        /// <summary>
+        /// Lets go of the host: what the plug-in sends afterwards goes nowhere.
+        /// </summary>
         public virtual void Uninitialize()
         {
             serviceProvider = null;
@@ -46,20 +46,24 @@ namespace OpCommon
 
         #region Public Methods
 
-        /// <summary>sends a protocol without data through the host</summary>
+        /// <summary>
+        /// Sends a protocol without data through the host.
+        /// </summary>
         public object SendData(string protocolName)
         {
             return SendData(protocolName, null, false);
         }
 
-        /// <summary>sends data through the host to the plug-ins that handle the protocol name</summary>
-        /// <returns>their answer, null when there is none</returns>
+        /// <summary>
+        /// Sends data through the host to the plug-ins that handle the protocol name.
+        /// </summary>
+        /// <returns>Their answer, null when there is none.</returns>
         public object SendData(string protocolName, object data)
         {
             return SendData(protocolName, data, false);
         }
 
-        /// <param name="noWait">true: the host hands the data over on another thread and returns at once</param>
+        /// <param name="noWait">True: the host hands the data over on another thread and returns at once.</param>
         public object SendData(string protocolName, object data, bool noWait)
         {
             IServiceProvider provider = serviceProvider;

@@ -1,13 +1,9 @@
-#region Using Directives
-
 using System;
 using System.Data;
 using System.Data.SqlClient;
 using ESECCrmi;
 using ESECDataProtocols;
 using LandetroLogging;
-
-#endregion
 
 namespace ESECDbOperations
 {
@@ -21,16 +17,24 @@ namespace ESECDbOperations
     {
         #region Constants
 
-        /// <summary>SQL Server: cannot open the database requested by the login (it does not exist)</summary>
+        /// <summary>
+        /// SQL Server: cannot open the database requested by the login (it does not exist).
+        /// </summary>
         private const int ErrorUnknownDatabase = 4060;
 
-        /// <summary>SQL Server: the database already exists</summary>
+        /// <summary>
+        /// SQL Server: the database already exists.
+        /// </summary>
         private const int ErrorDatabaseExists = 1801;
 
-        /// <summary>SQL Server: invalid object name (a table that does not exist)</summary>
+        /// <summary>
+        /// SQL Server: invalid object name (a table that does not exist).
+        /// </summary>
         private const int ErrorUnknownObject = 208;
 
-        /// <summary>the database every server has, where databases are created</summary>
+        /// <summary>
+        /// The database every server has, where databases are created.
+        /// </summary>
         private const string MasterDatabase = "master";
 
         #endregion
@@ -40,8 +44,8 @@ namespace ESECDbOperations
         /// <summary>
         /// Checks that the database exists and is one of this product's, and reads its version.
         /// </summary>
-        /// <param name="checkStructure">true: a database of the current version must also hold every table</param>
-        /// <param name="version">the schema version ("4.2" is current)</param>
+        /// <param name="checkStructure">True: a database of the current version must also hold every table.</param>
+        /// <param name="version">The schema version ("4.2" is current).</param>
         /// <returns>OK with the version, DatabaseDoesNotExist, DifferentStructureDiscontinued (no version
         /// or tables missing), FailedToConnect or DatabaseNotConfigured</returns>
         public returnCodes CheckDatabase(MaintenanceDPBase dp, bool checkStructure, ref string version)
@@ -104,7 +108,7 @@ namespace ESECDbOperations
         /// Creates the database named in DatabaseName with the current schema (an existing database
         /// of that name gets the tables it lacks).
         /// </summary>
-        /// <returns>OK, FailedToConnect or FailedToCreate</returns>
+        /// <returns>OK, FailedToConnect or FailedToCreate.</returns>
         public returnCodes CreateDatabase(MaintenanceDPBase dp)
         {
             if (!IsConfigured(dp))
@@ -140,7 +144,7 @@ namespace ESECDbOperations
         /// Brings a database of an older version to the current schema: the tables it lacks and the
         /// current version.
         /// </summary>
-        /// <returns>OK, DatabaseDoesNotExist, FailedToConnect or FailedToCreate</returns>
+        /// <returns>OK, DatabaseDoesNotExist, FailedToConnect or FailedToCreate.</returns>
         public returnCodes UpdateDatabase(MaintenanceDPBase dp)
         {
             if (!IsConfigured(dp))
@@ -153,7 +157,7 @@ namespace ESECDbOperations
         /// <summary>
         /// Runs a query of the product.
         /// </summary>
-        /// <param name="table">the rows; a new table when null, left null on failure</param>
+        /// <param name="table">The rows; a new table when null, left null on failure.</param>
         /// <returns>OK, NotAbleToGetADatabaseSettings (no server or database), NoConnection, or
         /// DB_UNKNOWN_ERROR when the server refused the query</returns>
         public returnCodes ExecuteSelectQuery(MaintenanceDPBase dp, string sql, ref DataTable table)
@@ -179,7 +183,7 @@ namespace ESECDbOperations
         #region Internal Methods
 
         /// <summary>
-        /// the product's connection string: SSPI without a user, otherwise SQL Server authentication
+        /// The product's connection string: SSPI without a user, otherwise SQL Server authentication.
         /// </summary>
         internal static string GetConnectionString(string server, string database, string user, string password, bool sqlAuthentication)
         {
@@ -201,7 +205,7 @@ namespace ESECDbOperations
         }
 
         /// <summary>
-        /// opens a connection: OK, DatabaseDoesNotExist (the server answers 4060) or FailedToConnect
+        /// Opens a connection: OK, DatabaseDoesNotExist (the server answers 4060) or FailedToConnect.
         /// </summary>
         internal static returnCodes Open(SqlConnection connection)
         {
@@ -230,7 +234,7 @@ namespace ESECDbOperations
         }
 
         /// <summary>
-        /// fills a table (a new one when null) with the rows of a query; null when the query fails
+        /// Fills a table (a new one when null) with the rows of a query; null when the query fails.
         /// </summary>
         internal static DataTable Fill(SqlConnection connection, string sql, DataTable table)
         {
@@ -249,7 +253,7 @@ namespace ESECDbOperations
         }
 
         /// <summary>
-        /// a database name as a bracketed identifier
+        /// A database name as a bracketed identifier.
         /// </summary>
         internal static string QuoteName(string name)
         {
@@ -257,7 +261,7 @@ namespace ESECDbOperations
         }
 
         /// <summary>
-        /// the first error's text (the client repeats the lines in Message)
+        /// The first error's text (the client repeats the lines in Message).
         /// </summary>
         internal static string FirstError(SqlException ex)
         {
@@ -269,8 +273,8 @@ namespace ESECDbOperations
         #region Private Methods
 
         /// <summary>
-        /// creates the tables the database lacks (the lookup tables with their rows) and records the
-        /// current version
+        /// Creates the tables the database lacks (the lookup tables with their rows) and records the
+        /// current version.
         /// </summary>
         private static returnCodes CreateSchema(MaintenanceDPBase dp)
         {
@@ -314,7 +318,9 @@ namespace ESECDbOperations
             return returnCodes.OK;
         }
 
-        /// <summary>the schema version, null when the database has none</summary>
+        /// <summary>
+        /// The schema version, null when the database has none.
+        /// </summary>
         private static string ReadVersion(SqlConnection connection)
         {
             try
@@ -354,7 +360,9 @@ namespace ESECDbOperations
                 command.ExecuteNonQuery();
         }
 
-        /// <summary>inserts the names with the IDs 1, 2, ...</summary>
+        /// <summary>
+        /// Inserts the names with the IDs 1, 2, ...
+        /// </summary>
         private static void InsertNames(SqlConnection connection, string sql, string[] names)
         {
             for (int i = 0; i < names.Length; i++)

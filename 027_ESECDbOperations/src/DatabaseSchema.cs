@@ -1,13 +1,9 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace ESECDbOperations
 {
     /// <summary>
-    /// the tables that the product's SQL reads (status pages, statistics, log browser), with SQL
+    /// The tables that the product's SQL reads (status pages, statistics, log browser), with SQL
     /// Server type names, the lookup rows of categories and ports, and the schema version. The log
     /// browser's Paging_Cursor pages over these tables.
     /// </summary>
@@ -15,29 +11,41 @@ namespace ESECDbOperations
     {
         #region Constants
 
-        /// <summary>the version of the schema below ("4.2" is current for the change-database dialog)</summary>
+        /// <summary>
+        /// The version of the schema below ("4.2" is current for the change-database dialog).
+        /// </summary>
         public const string CurrentVersion = "4.2";
 
-        /// <summary>the one-row table holding the schema version</summary>
+        /// <summary>
+        /// The one-row table holding the schema version.
+        /// </summary>
         public const string VersionTable = "DB_VERSION";
 
-        /// <summary>the tables of the events that the roll-over moves to the backup database</summary>
+        /// <summary>
+        /// The tables of the events that the roll-over moves to the backup database.
+        /// </summary>
         public const string EventsTable = "AGENT_LOGS";
         public const string StatusTable = "STATUS";
 
-        /// <summary>the columns of AGENT_LOGS, in the order of its CREATE TABLE</summary>
+        /// <summary>
+        /// The columns of AGENT_LOGS, in the order of its CREATE TABLE.
+        /// </summary>
         public const string EventsColumns = "ID, MESSAGE_TIMESTAMP, MESSAGE_TYPE, COMPUTER_NAME, USERNAME, DEVICE_PATH, " +
             "REQUESTED_ACCESS, APPLICATION_NAME, PROCESS_ID, DEVICE_CLASS, DEVICE_DESCR, CONN_PORT, PRODUCT_ID, CLASS_NAME, " +
             "ESEC_CATEGORY_ID, REAL_FILE_TYPE, CONTENT_MATCH, LARGE_FILE";
 
-        /// <summary>the columns of STATUS</summary>
+        /// <summary>
+        /// The columns of STATUS.
+        /// </summary>
         public const string StatusColumns = "COMPUTER_NAME, MESSAGE_TIMESTAMP, ALLOWED_COUNT, BLOCKED_COUNT, CATEGORY_PORT_ID, ISCATEGORYID";
 
         #endregion
 
         #region Tables
 
-        /// <summary>table name and its CREATE TABLE statement</summary>
+        /// <summary>
+        /// Table name and its CREATE TABLE statement.
+        /// </summary>
         public static readonly string[,] Tables =
         {
             { VersionTable, "CREATE TABLE DB_VERSION (VERSION NVARCHAR(16) NOT NULL)" },
@@ -56,14 +64,18 @@ namespace ESECDbOperations
             { "ESEC_CONN_PORTS", "CREATE TABLE ESEC_CONN_PORTS (ID INT NOT NULL PRIMARY KEY, PORT_NAME NVARCHAR(255) NULL)" }
         };
 
-        /// <summary>the device categories, ID 1-based (the log browser maps ID - 1 to its categories)</summary>
+        /// <summary>
+        /// The device categories, ID 1-based (the log browser maps ID - 1 to its categories).
+        /// </summary>
         public static readonly string[] Categories =
         {
             "Floppy disks", "CDs / DVDs", "Storage devices", "Printers", "PDAs", "Network adapters",
             "Modems", "Imaging devices", "Human interface devices", "Other devices"
         };
 
-        /// <summary>the connectivity ports, ID 1-based like the status statistics' ports</summary>
+        /// <summary>
+        /// The connectivity ports, ID 1-based like the status statistics' ports.
+        /// </summary>
         public static readonly string[] Ports =
         {
             "USB", "FireWire", "PCMCIA", "Bluetooth", "Serial & parallel", "Infrared", "Secure Digital (SD)", "Internal"

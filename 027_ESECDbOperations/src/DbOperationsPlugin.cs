@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,8 +8,6 @@ using ESECCrmi;
 using ESECDataProtocols;
 using LandetroLogging;
 using OpCommon;
-
-#endregion
 
 namespace ESECDbOperations
 {
@@ -29,10 +25,14 @@ namespace ESECDbOperations
 
         private const string Name = "OpDbOperations";
 
-        /// <summary>the MaintenanceType that rolls old events over to the backup database</summary>
+        /// <summary>
+        /// The MaintenanceType that rolls old events over to the backup database.
+        /// </summary>
         private const int MaintenanceRollOver = 3;
 
-        /// <summary>how often the plug-in looks whether the maintenance is due</summary>
+        /// <summary>
+        /// How often the plug-in looks whether the maintenance is due.
+        /// </summary>
         private static readonly TimeSpan MaintenanceCheckPeriod = TimeSpan.FromHours(1);
 
         #endregion
@@ -83,7 +83,7 @@ namespace ESECDbOperations
         /// <summary>
         /// Runs a query of the product on the configured database.
         /// </summary>
-        /// <param name="table">receives the rows (a new table when null); null on failure</param>
+        /// <param name="table">Receives the rows (a new table when null); null on failure.</param>
         /// <returns>Ok, DatabaseNotConfigured (no server or database), FailedToConnect, or
         /// DB_UNKNOWN_ERROR when the server refused the query</returns>
         public returnCodes ExecuteSelectQuery(string sql, ref DataTable table)
@@ -120,11 +120,11 @@ namespace ESECDbOperations
         /// Moves the events (AGENT_LOGS) and the statistics (STATUS) older than the cut-off from the
         /// configured database to its backup database &lt;Database&gt;Bkp.
         /// </summary>
-        /// <param name="createBackup">true: a missing backup database is created first</param>
-        /// <param name="cutOff">a DateTime; null: now less the roll-over interval of the settings
-        /// (RollOverIntervalValue, RollOverIntervalUnits 0 days, 1 weeks, 2 months)</param>
+        /// <param name="createBackup">True: a missing backup database is created first.</param>
+        /// <param name="cutOff">A DateTime; null: now less the roll-over interval of the settings
+        /// (RollOverIntervalValue, RollOverIntervalUnits 0 days, 1 weeks, 2 months).</param>
         /// <returns>Ok, DatabaseNotConfigured, DatabaseDoesNotExist (no backup), FailedToConnect,
-        /// FailedToCreate or DB_UNKNOWN_ERROR</returns>
+        /// FailedToCreate or DB_UNKNOWN_ERROR.</returns>
         public returnCodes RollOverEvents(bool createBackup, object cutOff)
         {
             DatabaseSettings settings = new DatabaseSettings();
@@ -188,7 +188,9 @@ namespace ESECDbOperations
 
         #region Private Methods
 
-        /// <summary>the database the settings name, with their login</summary>
+        /// <summary>
+        /// The database the settings name, with their login.
+        /// </summary>
         private static MaintenanceDPBase GetConfiguredDatabase()
         {
             return GetConfiguredDatabase(new DatabaseSettings());
@@ -205,7 +207,9 @@ namespace ESECDbOperations
             return dp;
         }
 
-        /// <summary>copies the rows older than the cut-off to the backup database, then deletes them</summary>
+        /// <summary>
+        /// Copies the rows older than the cut-off to the backup database, then deletes them.
+        /// </summary>
         private static int MoveRows(SqlConnection connection, string backupDatabase, string table, string columns, DateTime cutOff)
         {
             string copy = string.Format("INSERT INTO {0}.dbo.{1} ({2}) SELECT {2} FROM {1} WHERE MESSAGE_TIMESTAMP < @cutOff",
@@ -222,7 +226,9 @@ namespace ESECDbOperations
             }
         }
 
-        /// <summary>a value and its units (0 days, 1 weeks, 2 months); zero when not set</summary>
+        /// <summary>
+        /// A value and its units (0 days, 1 weeks, 2 months); zero when not set.
+        /// </summary>
         private static TimeSpan GetInterval(string value, string units)
         {
             int count;
@@ -240,8 +246,8 @@ namespace ESECDbOperations
         }
 
         /// <summary>
-        /// the maintenance: a connected console rolls the events over ("Rollover" answers true),
-        /// else the service does
+        /// The maintenance: a connected console rolls the events over ("Rollover" answers true),
+        /// else the service does.
         /// </summary>
         private void OnMaintenanceTimer(object state)
         {

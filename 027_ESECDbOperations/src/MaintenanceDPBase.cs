@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System;
 using ESECCrmi;
-
-#endregion
 
 namespace ESECDataProtocols
 {
     /// <summary>
-    /// describes one database for the database operations: the server, the database, how to log in
+    /// Describes one database for the database operations: the server, the database, how to log in
     /// and the maintenance settings (DatabaseSettings MaintenanceType, MaintenanceIntervalValue,
-    /// MaintenanceIntervalUnits)
+    /// MaintenanceIntervalUnits).
     /// </summary>
     public class MaintenanceDPBase
     {
@@ -29,7 +25,9 @@ namespace ESECDataProtocols
 
         #region Properties
 
-        /// <summary>the server: host, host,port or host\instance</summary>
+        /// <summary>
+        /// The server: host, host,port or host\instance.
+        /// </summary>
         public string ServerName
         {
             get { return serverName; }
@@ -42,7 +40,9 @@ namespace ESECDataProtocols
             set { databaseName = value ?? String.Empty; }
         }
 
-        /// <summary>the login of SQL Server authentication</summary>
+        /// <summary>
+        /// The login of SQL Server authentication.
+        /// </summary>
         public string UserName
         {
             get { return userName; }
@@ -55,7 +55,9 @@ namespace ESECDataProtocols
             set { password = value ?? String.Empty; }
         }
 
-        /// <summary>Windows (integrated) or SQL Server authentication with UserName and Password</summary>
+        /// <summary>
+        /// Windows (integrated) or SQL Server authentication with UserName and Password.
+        /// </summary>
         public AuthenticationType AuthenticationType
         {
             get { return authenticationType; }

@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,8 +6,6 @@ using System.Threading;
 
 using LandetroLogging;
 using OpCommon;
-
-#endregion
 
 namespace ServiceProvider
 {
@@ -25,21 +21,31 @@ namespace ServiceProvider
     {
         #region Private Members
 
-        /// <summary>the service plug-ins the install folder should hold</summary>
+        /// <summary>
+        /// The service plug-ins the install folder should hold.
+        /// </summary>
         private static readonly string[] ServicePlugins = { "OpAutoProtect", "OpDeployment", "OpStatusMonitor" };
 
         private readonly object syncRoot = new object();
 
-        /// <summary>the plug-ins in the order they were started</summary>
+        /// <summary>
+        /// The plug-ins in the order they were started.
+        /// </summary>
         private List<IPlugin> plugins = new List<IPlugin>();
 
-        /// <summary>for each protocol name the plug-ins that handle it</summary>
+        /// <summary>
+        /// For each protocol name the plug-ins that handle it.
+        /// </summary>
         private Dictionary<string, List<IPlugin>> protocols = new Dictionary<string, List<IPlugin>>();
 
-        /// <summary>the objects the plug-ins share, by name</summary>
+        /// <summary>
+        /// The objects the plug-ins share, by name.
+        /// </summary>
         private Dictionary<string, object> sharedObjects = new Dictionary<string, object>();
 
-        /// <summary>the data sent without waiting, handed over in order by one pool thread at a time</summary>
+        /// <summary>
+        /// The data sent without waiting, handed over in order by one pool thread at a time.
+        /// </summary>
         private Queue<KeyValuePair<string, object>> pendingData = new Queue<KeyValuePair<string, object>>();
         private bool dispatching;
 
@@ -47,8 +53,10 @@ namespace ServiceProvider
 
         #region Public Methods
 
-        /// <summary>starts the host</summary>
-        /// <param name="loadPlugins">true: the plug-ins of the install folder are loaded and initialized</param>
+        /// <summary>
+        /// Starts the host.
+        /// </summary>
+        /// <param name="loadPlugins">True: the plug-ins of the install folder are loaded and initialized.</param>
         public void StartSp(bool loadPlugins)
         {
             LANDETROLog.LogInfo(">> Start the service provider.");
@@ -71,7 +79,9 @@ namespace ServiceProvider
             LANDETROLog.LogInfo("<< Service provider started with {0} plug-in(s).", plugins.Count);
         }
 
-        /// <summary>uninitializes the plug-ins (the last started first) and forgets the shared objects</summary>
+        /// <summary>
+        /// Uninitializes the plug-ins (the last started first) and forgets the shared objects.
+        /// </summary>
         public void StopSp()
         {
             LANDETROLog.LogInfo(">> Stop the service provider.");
@@ -111,8 +121,10 @@ namespace ServiceProvider
             LANDETROLog.LogInfo("<< Service provider stopped.");
         }
 
-        /// <summary>hands data to the plug-ins that handle the protocol name (or to the shared-object store)</summary>
-        /// <returns>the answer of the last plug-in that gave one, null when none did or with noWait</returns>
+        /// <summary>
+        /// Hands data to the plug-ins that handle the protocol name (or to the shared-object store).
+        /// </summary>
+        /// <returns>The answer of the last plug-in that gave one, null when none did or with noWait.</returns>
         public object SendData(string protocolName, object data, bool noWait)
         {
             switch (protocolName)
@@ -154,7 +166,9 @@ namespace ServiceProvider
 
         #region Private Methods
 
-        /// <summary>starts the plug-ins of one assembly of the install folder</summary>
+        /// <summary>
+        /// Starts the plug-ins of one assembly of the install folder.
+        /// </summary>
         private void LoadPlugins(string file)
         {
             Assembly assembly;
@@ -219,7 +233,9 @@ namespace ServiceProvider
             }
         }
 
-        /// <summary>hands data to the plug-ins that registered the protocol name</summary>
+        /// <summary>
+        /// Hands data to the plug-ins that registered the protocol name.
+        /// </summary>
         private object Dispatch(string protocolName, object data)
         {
             List<IPlugin> handlers;
@@ -250,7 +266,9 @@ namespace ServiceProvider
             return result;
         }
 
-        /// <summary>hands over the data sent without waiting, in the order it was sent</summary>
+        /// <summary>
+        /// Hands over the data sent without waiting, in the order it was sent.
+        /// </summary>
         private void DispatchPendingData(object state)
         {
             while (true)

@@ -413,8 +413,8 @@ namespace Security.Tests
         #region Helpers
 
         /// <summary>
-        /// runs the console's host with the page selected, as the tree does, and the check once its
-        /// computers are listed
+        /// Runs the console's host with the page selected, as the tree does, and the check once its
+        /// computers are listed.
         /// </summary>
         private static void RunPage(Action<IFramework, ComputersPlugIn> check)
         {
@@ -439,7 +439,9 @@ namespace Security.Tests
             throw new InvalidOperationException("the group tree is missing");
         }
 
-        /// <summary>selects a group's node and waits for its computers</summary>
+        /// <summary>
+        /// Selects a group's node and waits for its computers.
+        /// </summary>
         private static void SelectGroup(ComputersPlugIn page, string groupGuid)
         {
             TreeView tree = Tree(page);
@@ -451,7 +453,9 @@ namespace Security.Tests
             WaitForList(page);
         }
 
-        /// <summary>waits until the reload thread has listed the store's computers of the group</summary>
+        /// <summary>
+        /// Waits until the reload thread has listed the store's computers of the group.
+        /// </summary>
         private static void WaitForList(ComputersPlugIn page)
         {
             Thread reload = null;
@@ -481,7 +485,9 @@ namespace Security.Tests
             WaitForList(page);
         }
 
-        /// <summary>handles the next modal form for which handle returns true</summary>
+        /// <summary>
+        /// Handles the next modal form for which handle returns true.
+        /// </summary>
         private static void WhenDialog(Func<Form, bool> handle)
         {
             System.Windows.Forms.Timer timer = NewTimer();

@@ -25,7 +25,9 @@ namespace Security.Tests
 
         private static readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
 
-        /// <summary>runs the console; a failure of the check is thrown once the console has closed</summary>
+        /// <summary>
+        /// Runs the console; a failure of the check is thrown once the console has closed.
+        /// </summary>
         public static void RunConsole(Action<IFramework> check)
         {
             FormApplication<ESEC.ProductInformation> console = (FormApplication<ESEC.ProductInformation>)Activator.CreateInstance(consoleType, true);
@@ -96,7 +98,9 @@ namespace Security.Tests
             return Application.OpenForms.Cast<Form>().ToList();
         }
 
-        /// <summary>a control of the open forms, of a type (and a type name)</summary>
+        /// <summary>
+        /// A control of the open forms, of a type (and a type name).
+        /// </summary>
         public static T FindControl<T>(string typeName = null) where T : Control
         {
             return OpenForms().Select(f => FindControl<T>(f, typeName)).FirstOrDefault(c => c != null);
@@ -123,7 +127,9 @@ namespace Security.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
-        /// <summary>lets the UI thread run the Invokes of the pages' threads until done holds or the time is up</summary>
+        /// <summary>
+        /// Lets the UI thread run the Invokes of the pages' threads until done holds or the time is up.
+        /// </summary>
         public static void Pump(Func<bool> done, int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
@@ -134,7 +140,9 @@ namespace Security.Tests
             }
         }
 
-        /// <summary>a timer of the UI thread, disposed when the console closes</summary>
+        /// <summary>
+        /// A timer of the UI thread, disposed when the console closes.
+        /// </summary>
         public static System.Windows.Forms.Timer NewTimer()
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
@@ -144,8 +152,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// acts once on the form of a type (and a type name, for forms the test cannot name) one
-        /// tick after it is shown, so that its Shown handler has run; modal forms block their caller
+        /// Acts once on the form of a type (and a type name, for forms the test cannot name) one
+        /// tick after it is shown, so that its Shown handler has run; modal forms block their caller.
         /// </summary>
         public static void WhenShown<T>(Action<T> act, string typeName = null) where T : Form
         {
@@ -163,7 +171,9 @@ namespace Security.Tests
             timer.Start();
         }
 
-        /// <summary>answers every message box shown until the console closes, noting its text</summary>
+        /// <summary>
+        /// Answers every message box shown until the console closes, noting its text.
+        /// </summary>
         public static void AnswerMessages(List<string> messages, DialogResult answer)
         {
             System.Windows.Forms.Timer timer = NewTimer();
@@ -183,7 +193,9 @@ namespace Security.Tests
             timer.Start();
         }
 
-        /// <summary>the sums of a panel's chart's two series (allowed, blocked), of one X label or of all</summary>
+        /// <summary>
+        /// The sums of a panel's chart's two series (allowed, blocked), of one X label or of all.
+        /// </summary>
         public static double[] SeriesTotals(Control panel, string label = null)
         {
             Dundas.Charting.WinControl.Chart chart = GetField<Dundas.Charting.WinControl.Chart>(panel, "chartStatus");
@@ -199,7 +211,9 @@ namespace Security.Tests
             return totals;
         }
 
-        /// <summary>a field of an object, declared by its class or a base class</summary>
+        /// <summary>
+        /// A field of an object, declared by its class or a base class.
+        /// </summary>
         public static T GetField<T>(object target, string name)
         {
             for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -211,7 +225,9 @@ namespace Security.Tests
             throw new MissingFieldException(target.GetType().Name, name);
         }
 
-        /// <summary>calls a method of an object (by its name and number of arguments), throwing what it throws</summary>
+        /// <summary>
+        /// Calls a method of an object (by its name and number of arguments), throwing what it throws.
+        /// </summary>
         public static object Call(object target, string name, params object[] args)
         {
             for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -251,7 +267,9 @@ namespace Security.Tests
             monitorComm.SetValue(null, null);
         }
 
-        /// <summary>the background workers a control holds in its fields</summary>
+        /// <summary>
+        /// The background workers a control holds in its fields.
+        /// </summary>
         private static IEnumerable<BackgroundWorker> Workers(Control control)
         {
             for (Type type = control.GetType(); type != typeof(Control); type = type.BaseType)

@@ -199,20 +199,26 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>every test starts and leaves the default scan settings</summary>
+        /// <summary>
+        /// Every test starts and leaves the default scan settings.
+        /// </summary>
         private static void RestoreDefaultScanSettings()
         {
             File.Copy(Path.Combine(TestEnvironment.BinDir, "Data", "toolcfg_scanConfiguration.xml"),
                 Path.Combine(TestEnvironment.DataDir, "toolcfg_scanConfiguration.xml"), true);
         }
 
-        /// <summary>an area as stored: type and action by value (their names have aliases), and the parameter</summary>
+        /// <summary>
+        /// An area as stored: type and action by value (their names have aliases), and the parameter.
+        /// </summary>
         private static string Area(Scan.AreaType type, Scan.AreaAction action, string param)
         {
             return (int)type + " " + (int)action + " " + param;
         }
 
-        /// <summary>adds a scan area through the area dialog, filled by fill, then closed with OK</summary>
+        /// <summary>
+        /// Adds a scan area through the area dialog, filled by fill, then closed with OK.
+        /// </summary>
         private static void AddArea(ScanDetailsProperties options, Action<AreaDefinitionBuilder> fill)
         {
             WhenShown<AreaDefinitionBuilder>(delegate(AreaDefinitionBuilder area)

@@ -28,7 +28,9 @@ namespace Security.Tests
             TestEnvironment.Ensure();
         }
 
-        /// <summary>puts back the settings files the tests change</summary>
+        /// <summary>
+        /// Puts back the settings files the tests change.
+        /// </summary>
         public void Dispose()
         {
             foreach (string file in new[] { "toolcfg_licensing.xml", "toolcfg_updates.xml", "toolcfg_miscellaneous.xml" })
@@ -202,7 +204,9 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>the note of the main window's bottom bar, "" when hidden</summary>
+        /// <summary>
+        /// The note of the main window's bottom bar, "" when hidden.
+        /// </summary>
         private static string BottomNote()
         {
             Form main = MainForm();

@@ -23,7 +23,9 @@ namespace Security.Tests
         private const string PolicyGuid = "a5c1f9d2-3b4e-4f60-8d7a-1e2b3c4d5e6f";
         private const string PolicyFile = "Policies/a5c1f9d23b4e4f608d7a1e2b3c4d5e6f.xml";
 
-        /// <summary>texts of the message boxes closed while the wizard ran</summary>
+        /// <summary>
+        /// Texts of the message boxes closed while the wizard ran.
+        /// </summary>
         private readonly List<string> messages = new List<string>();
 
         private readonly SqlServerFixture sql;
@@ -183,8 +185,8 @@ namespace Security.Tests
         #region Helpers
 
         /// <summary>
-        /// runs the wizard: the start page's choice, the location, the tree nodes to clear, then the
-        /// work; a conflict is answered with the named button, message boxes are closed
+        /// Runs the wizard: the start page's choice, the location, the tree nodes to clear, then the
+        /// work; a conflict is answered with the named button, message boxes are closed.
         /// </summary>
         private ImportExportDialog Run(string dataFolder, string choice, string location, string answer, params string[] uncheck)
         {
@@ -227,7 +229,9 @@ namespace Security.Tests
             return dialog;
         }
 
-        /// <summary>shows the dialog, runs the steps inside its loop and waits until it closes</summary>
+        /// <summary>
+        /// Shows the dialog, runs the steps inside its loop and waits until it closes.
+        /// </summary>
         private void Pump(ImportExportDialog dialog, MethodInvoker steps, string answer = null)
         {
             Timer closer = new Timer();
@@ -251,7 +255,9 @@ namespace Security.Tests
             }
         }
 
-        /// <summary>answers the conflict dialog; records and closes message boxes</summary>
+        /// <summary>
+        /// Answers the conflict dialog; records and closes message boxes.
+        /// </summary>
         private void CloseOtherForms(Form dialog, string answer)
         {
             foreach (Form form in ToArray(Application.OpenForms))
@@ -274,7 +280,9 @@ namespace Security.Tests
             }
         }
 
-        /// <summary>a copy of the open forms (closing one changes the collection)</summary>
+        /// <summary>
+        /// A copy of the open forms (closing one changes the collection).
+        /// </summary>
         private static Form[] ToArray(FormCollection forms)
         {
             Form[] array = new Form[forms.Count];
@@ -309,7 +317,9 @@ namespace Security.Tests
             return (string)resources.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null);
         }
 
-        /// <summary>a new data folder: a copy of the default data, or empty</summary>
+        /// <summary>
+        /// A new data folder: a copy of the default data, or empty.
+        /// </summary>
         private static string NewDataFolder(bool withDefaults)
         {
             string folder = Path.Combine(TestEnvironment.Root, "data-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
@@ -328,7 +338,9 @@ namespace Security.Tests
             policy.Save(Path.Combine(dataFolder, PolicyFile));
         }
 
-        /// <summary>gives the default policy of a data folder another guid</summary>
+        /// <summary>
+        /// Gives the default policy of a data folder another guid.
+        /// </summary>
         private static void MovePolicy(string dataFolder, string guid)
         {
             XmlDocument policies = new XmlDocument();

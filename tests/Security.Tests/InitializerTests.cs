@@ -288,7 +288,9 @@ namespace Security.Tests
             return form.GetType().Name == "MessageBoxForm";
         }
 
-        /// <summary>the text of a message box (Mono keeps it in a field of its message box form)</summary>
+        /// <summary>
+        /// The text of a message box (Mono keeps it in a field of its message box form).
+        /// </summary>
         private static string MessageText(Form form)
         {
             FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -309,8 +311,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// acts once on each dialog that opens while it lives, from a timer of the UI thread (so
-        /// also inside the modal loops of ShowDialog)
+        /// Acts once on each dialog that opens while it lives, from a timer of the UI thread (so
+        /// also inside the modal loops of ShowDialog).
         /// </summary>
         private sealed class ModalDriver : IDisposable
         {
@@ -350,7 +352,9 @@ namespace Security.Tests
             }
         }
 
-        /// <summary>the host: records "recipient:method" of each request</summary>
+        /// <summary>
+        /// The host: records "recipient:method" of each request.
+        /// </summary>
         private class RecordingFramework : IFramework
         {
             public readonly List<string> Requests = new List<string>();

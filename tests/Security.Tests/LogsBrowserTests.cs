@@ -294,7 +294,9 @@ namespace Security.Tests
             });
         }
 
-        /// <summary>waits until the page has counted and loaded its events (the query tree is enabled again)</summary>
+        /// <summary>
+        /// Waits until the page has counted and loaded its events (the query tree is enabled again).
+        /// </summary>
         private static void WaitForEvents(LogsBrowserPlugin page)
         {
             TreeNavigationPanel tree = GetField<TreeNavigationPanel>(page, "treeNavQueries");
@@ -302,7 +304,9 @@ namespace Security.Tests
             Assert.True(tree.Enabled, "the events did not load");
         }
 
-        /// <summary>the details shown for the event at an index of the list</summary>
+        /// <summary>
+        /// The details shown for the event at an index of the list.
+        /// </summary>
         private static string Details(LogsBrowserPlugin page, int index)
         {
             VirtualListView list = GetField<VirtualListView>(page, "lvEvents");
@@ -312,7 +316,9 @@ namespace Security.Tests
             return GetField<TextBox>(page, "edDetailedEvent").Text;
         }
 
-        /// <summary>types a name into the label edit of a tree node and ends the edit</summary>
+        /// <summary>
+        /// Types a name into the label edit of a tree node and ends the edit.
+        /// </summary>
         private static void EndLabelEdit(TreeNode node, string name)
         {
             Assert.True(node.IsEditing);
@@ -320,7 +326,9 @@ namespace Security.Tests
             node.EndEdit(false);
         }
 
-        /// <summary>adds a condition through the builder's condition dialog</summary>
+        /// <summary>
+        /// Adds a condition through the builder's condition dialog.
+        /// </summary>
         private static void AddCondition(QueryBuilderProperty builder, string field, string op, string text, DateTime date)
         {
             WhenShown<EditQueryLine>(delegate(EditQueryLine dialog)
@@ -404,7 +412,9 @@ namespace Security.Tests
                 "@port", port, "@product", 1, "@class", "USB", "@category", category, "@large", path != null);
         }
 
-        /// <summary>inserts read-denied events (id, time, computer), a hundred rows a statement</summary>
+        /// <summary>
+        /// Inserts read-denied events (id, time, computer), a hundred rows a statement.
+        /// </summary>
         private void InsertEvents(List<object[]> events)
         {
             using (SqlConnection connection = new SqlConnection(sql.ConnectionString(database)))

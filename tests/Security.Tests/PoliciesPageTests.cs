@@ -441,7 +441,9 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>the default policy list, policy, device database and template library</summary>
+        /// <summary>
+        /// The default policy list, policy, device database and template library.
+        /// </summary>
         private static void RestoreDefaultData()
         {
             string from = Path.Combine(TestEnvironment.BinDir, "Data");
@@ -476,7 +478,9 @@ namespace Security.Tests
             return settings.GetNodeProperty(attribute);
         }
 
-        /// <summary>id:read/write of the first user's device categories</summary>
+        /// <summary>
+        /// Id:read/write of the first user's device categories.
+        /// </summary>
         private static List<string> CategoryAccess(PolicySettings settings)
         {
             Assert.True(settings.MoveToUser(0));
@@ -486,7 +490,9 @@ namespace Security.Tests
             return access;
         }
 
-        /// <summary>description, category, vendor and product of the black-listed devices</summary>
+        /// <summary>
+        /// Description, category, vendor and product of the black-listed devices.
+        /// </summary>
         private static List<string> BlackListed(PolicySettings settings)
         {
             List<string> devices = new List<string>();
@@ -500,7 +506,9 @@ namespace Security.Tests
             return devices;
         }
 
-        /// <summary>shows the permissions of the default policy, as its Security node does, once loaded</summary>
+        /// <summary>
+        /// Shows the permissions of the default policy, as its Security node does, once loaded.
+        /// </summary>
         private static SandGrid OpenSecurity(ProtectionPoliciesPlugin page, int rows = 1)
         {
             Call(page, "LoadSecurity", DefaultPolicyName);
@@ -517,7 +525,9 @@ namespace Security.Tests
             Pump(() => false, 300);
         }
 
-        /// <summary>left click in the middle of a column of a row, as the grid reports it</summary>
+        /// <summary>
+        /// Left click in the middle of a column of a row, as the grid reports it.
+        /// </summary>
         private static void ClickCell(ProtectionPoliciesPlugin page, SandGrid grid, GridRow row, int column)
         {
             int x = 0;
@@ -550,7 +560,9 @@ namespace Security.Tests
             return (TreeView)FindAll(panel).First(c => c is TreeView);
         }
 
-        /// <summary>runs an action on the UI thread a little later, from the message loop</summary>
+        /// <summary>
+        /// Runs an action on the UI thread a little later, from the message loop.
+        /// </summary>
         private static void Later(System.Action action)
         {
             System.Windows.Forms.Timer timer = NewTimer();
@@ -563,7 +575,9 @@ namespace Security.Tests
             timer.Start();
         }
 
-        /// <summary>clicks a wizard's Next, one page per tick, until its form closes</summary>
+        /// <summary>
+        /// Clicks a wizard's Next, one page per tick, until its form closes.
+        /// </summary>
         private static void NextUntilClosed(Form form, CommonUtils.Wizard.Wizard wizard)
         {
             wizard.btnNext.PerformClick();
@@ -571,7 +585,9 @@ namespace Security.Tests
                 Later(() => NextUntilClosed(form, wizard));
         }
 
-        /// <summary>answers the directory picker stand-in with the typed names</summary>
+        /// <summary>
+        /// Answers the directory picker stand-in with the typed names.
+        /// </summary>
         private static void WhenPicker(string names)
         {
             WhenShown<Form>(delegate(Form picker)

@@ -189,7 +189,9 @@ namespace Security.Tests
             return beep;
         }
 
-        /// <summary>a console as 019 starts it: it announces itself to the status monitor over IPC</summary>
+        /// <summary>
+        /// A console as 019 starts it: it announces itself to the status monitor over IPC.
+        /// </summary>
         private void ConnectConsole()
         {
             console = new UIStatusMonitorComm();

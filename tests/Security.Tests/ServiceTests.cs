@@ -138,7 +138,9 @@ namespace Security.Tests
 
         #region Helpers
 
-        /// <summary>OpService with OnStart and OnStop called as ServiceBase.Run calls them</summary>
+        /// <summary>
+        /// OpService with OnStart and OnStop called as ServiceBase.Run calls them.
+        /// </summary>
         private class TestService : OpService
         {
             public void Start()
@@ -152,7 +154,9 @@ namespace Security.Tests
             }
         }
 
-        /// <summary>the administrator (member of esec_administrators) and a user outside the group, with their mail</summary>
+        /// <summary>
+        /// The administrator (member of esec_administrators) and a user outside the group, with their mail.
+        /// </summary>
         private static void SetUsers()
         {
             File.WriteAllText(Path.Combine(TestEnvironment.DataDir, "toolcfg_users.xml"),
@@ -170,7 +174,9 @@ namespace Security.Tests
                 "<LogonRequired>0</LogonRequired></MailServer></Settings>");
         }
 
-        /// <summary>a database of the stand-in named by the settings, holding one row of device statistics</summary>
+        /// <summary>
+        /// A database of the stand-in named by the settings, holding one row of device statistics.
+        /// </summary>
         private void CreateDatabase(string database, int allowed, int blocked)
         {
             sql.UseNewDatabase(database);
@@ -202,8 +208,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// a mail server on 127.0.0.1 that accepts every message: the recipients and the decoded
-        /// text of the messages it got
+        /// A mail server on 127.0.0.1 that accepts every message: the recipients and the decoded
+        /// text of the messages it got.
         /// </summary>
         private sealed class SmtpListener : IDisposable
         {
@@ -282,7 +288,9 @@ namespace Security.Tests
                 }
             }
 
-            /// <summary>the headers and the body of a message, the body decoded from its transfer encoding</summary>
+            /// <summary>
+            /// The headers and the body of a message, the body decoded from its transfer encoding.
+            /// </summary>
             private static string Decode(string message)
             {
                 int split = message.IndexOf("\r\n\r\n", StringComparison.Ordinal);

@@ -30,10 +30,14 @@ namespace Security.Tests
 
         public int Port { get; private set; }
 
-        /// <summary>the Server setting that names the stand-in: 127.0.0.1,port</summary>
+        /// <summary>
+        /// The Server setting that names the stand-in: 127.0.0.1,port.
+        /// </summary>
         public string Server { get { return "127.0.0.1," + Port; } }
 
-        /// <summary>the folder of the stand-in's database files (name.db)</summary>
+        /// <summary>
+        /// The folder of the stand-in's database files (name.db).
+        /// </summary>
         public string DataFolder { get; private set; }
 
         public SqlServerFixture()
@@ -77,7 +81,9 @@ namespace Security.Tests
             savedSettings = File.Exists(settingsFile) ? File.ReadAllText(settingsFile) : null;
         }
 
-        /// <summary>points DatabaseSettings (Server, Database, User, Pass) at a database of the stand-in</summary>
+        /// <summary>
+        /// Points DatabaseSettings (Server, Database, User, Pass) at a database of the stand-in.
+        /// </summary>
         public void UseDatabase(string database)
         {
             DatabaseSettings settings = new DatabaseSettings();
@@ -89,7 +95,9 @@ namespace Security.Tests
             settings.Commit();
         }
 
-        /// <summary>creates a database with the product's schema, as the database page does, and points the settings at it</summary>
+        /// <summary>
+        /// Creates a database with the product's schema, as the database page does, and points the settings at it.
+        /// </summary>
         public void UseNewDatabase(string database)
         {
             UseDatabase(database);
@@ -102,7 +110,9 @@ namespace Security.Tests
             Assert.Equal(returnCodes.OK, new DatabaseManager().CreateDatabase(dp));
         }
 
-        /// <summary>a row of the agents' access statistics</summary>
+        /// <summary>
+        /// A row of the agents' access statistics.
+        /// </summary>
         public void InsertStatus(string database, string computer, DateTime time, int allowed, int blocked, int categoryPort, int isCategory)
         {
             using (SqlConnection connection = new SqlConnection(ConnectionString(database)))
@@ -120,7 +130,9 @@ namespace Security.Tests
             }
         }
 
-        /// <summary>the connection string the product builds for a database of the stand-in</summary>
+        /// <summary>
+        /// The connection string the product builds for a database of the stand-in.
+        /// </summary>
         public string ConnectionString(string database)
         {
             return string.Format("Data Source={0};Initial Catalog={1};Persist Security Info=True;User ID={2};Password={3};Connection Timeout=5",

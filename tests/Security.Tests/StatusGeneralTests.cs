@@ -258,14 +258,18 @@ namespace Security.Tests
             hostStarted = true;
         }
 
-        /// <summary>waits until the console's relay has announced itself to the status monitor</summary>
+        /// <summary>
+        /// Waits until the console's relay has announced itself to the status monitor.
+        /// </summary>
         private static void WaitForConsoleRegistered()
         {
             object communication = GetField<object>(StatusMonitorComm.MonitorComm, "communication");
             Pump(() => GetField<bool>(communication, "uiStartSent"), 20000);
         }
 
-        /// <summary>the entries about a computer in the computers page's activity list</summary>
+        /// <summary>
+        /// The entries about a computer in the computers page's activity list.
+        /// </summary>
         private static int ActivityMessages(Control computersPage, string computerName)
         {
             int count = 0;
@@ -277,7 +281,9 @@ namespace Security.Tests
             return count;
         }
 
-        /// <summary>the pie of the online panel: online, offline, without an agent</summary>
+        /// <summary>
+        /// The pie of the online panel: online, offline, without an agent.
+        /// </summary>
         private static double[] OnlineCounts(OnlineStatusPanel panel)
         {
             Dundas.Charting.WinControl.Chart chart = GetField<Dundas.Charting.WinControl.Chart>(panel, "chartStatus");
@@ -292,7 +298,9 @@ namespace Security.Tests
             return new ResourceManager("StatusGeneral.Properties.Resources", typeof(GeneralStatusPage).Assembly).GetString(key);
         }
 
-        /// <summary>runs the console's host; the check runs once the start page, this dashboard, is loaded</summary>
+        /// <summary>
+        /// Runs the console's host; the check runs once the start page, this dashboard, is loaded.
+        /// </summary>
         private static void RunConsole(Action<IFramework, GeneralStatusPage> check)
         {
             ConsoleHost.RunConsole(delegate(IFramework framework)

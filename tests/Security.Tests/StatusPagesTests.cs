@@ -254,8 +254,8 @@ namespace Security.Tests
         #region Helpers
 
         /// <summary>
-        /// a scan result of three computers: one scanned and unprotected with three devices, one
-        /// scanned and protected with one device, one not scanned
+        /// A scan result of three computers: one scanned and unprotected with three devices, one
+        /// scanned and protected with one device, one not scanned.
         /// </summary>
         private static void WriteScanResult(string path, int riskLevel, DateTime written)
         {

@@ -26,7 +26,9 @@ namespace Security.Tests
                 "</Configuration></Settings>");
         }
 
-        /// <summary>copies a folder of data with its sub-folders, less the lock files a running thread may hold</summary>
+        /// <summary>
+        /// Copies a folder of data with its sub-folders, less the lock files a running thread may hold.
+        /// </summary>
         public static void CopyFolder(string from, string to)
         {
             Directory.CreateDirectory(to);
@@ -39,7 +41,9 @@ namespace Security.Tests
                 CopyFolder(folder, Path.Combine(to, Path.GetFileName(folder)));
         }
 
-        /// <summary>puts the default data back, for tests that start from it whatever others left behind</summary>
+        /// <summary>
+        /// Puts the default data back, for tests that start from it whatever others left behind.
+        /// </summary>
         public static void ResetData()
         {
             CopyFolder(Path.Combine(BinDir, "Data"), DataDir);
@@ -63,7 +67,9 @@ namespace Security.Tests
             return computer;
         }
 
-        /// <summary>touches the static constructor before a test uses the product's classes</summary>
+        /// <summary>
+        /// Touches the static constructor before a test uses the product's classes.
+        /// </summary>
         public static void Ensure() { }
     }
 }

@@ -200,8 +200,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// esecupdateinfo.xml with a good and (optionally) a badly checksummed package of this
-        /// product's version, and one of another product's version
+        /// Esecupdateinfo.xml with a good and (optionally) a badly checksummed package of this
+        /// product's version, and one of another product's version.
         /// </summary>
         private void PublishUpdates(bool withBadChecksum)
         {
@@ -229,7 +229,9 @@ namespace Security.Tests
             return string.Join("\n", Array.ConvertAll(Directory.GetFiles(TestEnvironment.LogDir, "*.log"), File.ReadAllText));
         }
 
-        /// <summary>esecupdateinfo.xml with one package that replaces the updater (RestartType 8)</summary>
+        /// <summary>
+        /// Esecupdateinfo.xml with one package that replaces the updater (RestartType 8).
+        /// </summary>
         private void PublishSelfUpdate()
         {
             string folder = Path.Combine(served, "updates");
@@ -246,7 +248,9 @@ namespace Security.Tests
                    "<RestartType>" + restartType + "</RestartType><Checksum>" + checksum + "</Checksum></Update>";
         }
 
-        /// <summary>a zip holding setup.exe, which records its arguments beside itself; returns its SHA1</summary>
+        /// <summary>
+        /// A zip holding setup.exe, which records its arguments beside itself; returns its SHA1.
+        /// </summary>
         private static string MakePackage(string folder, string name)
         {
             string path = Path.Combine(folder, name);
@@ -280,8 +284,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// runs the update tool's window in an application domain configured like update.exe, with
-        /// its debug URL pointing at the stand-in's esecupdateinfo.xml
+        /// Runs the update tool's window in an application domain configured like update.exe, with
+        /// its debug URL pointing at the stand-in's esecupdateinfo.xml.
         /// </summary>
         private int RunUpdateTool(Options options, bool invalidLicence, out bool shown)
         {
@@ -311,7 +315,9 @@ namespace Security.Tests
         #endregion
     }
 
-    /// <summary>runs MainForm as update.exe's Main does, in the domain it is created in</summary>
+    /// <summary>
+    /// Runs MainForm as update.exe's Main does, in the domain it is created in.
+    /// </summary>
     public class UpdateToolRunner : MarshalByRefObject
     {
         public int Run(bool noUI, bool autoCheck, bool invalidLicence, out bool shown)

@@ -48,7 +48,9 @@ namespace CreateGroups
 
         #region Nested types
 
-        /// <summary>one group to create: its name, its policy and the access it grants</summary>
+        /// <summary>
+        /// One group to create: its name, its policy and the access it grants.
+        /// </summary>
         private class GroupEntry
         {
             public string Name;
@@ -91,14 +93,18 @@ namespace CreateGroups
 
         #region Public properties
 
-        /// <summary>names of the policies the groups are made for</summary>
+        /// <summary>
+        /// Names of the policies the groups are made for.
+        /// </summary>
         public string[] DefaultPolicies
         {
             get { return defaultPolicies; }
             set { defaultPolicies = value ?? new string[0]; }
         }
 
-        /// <summary>the policy list the policies' GUIDs are looked up in</summary>
+        /// <summary>
+        /// The policy list the policies' GUIDs are looked up in.
+        /// </summary>
         public Policies Policies
         {
             get { return policies; }
@@ -115,7 +121,9 @@ namespace CreateGroups
 
         #region Public methods
 
-        /// <summary>builds the list of groups of the default policies, all selected</summary>
+        /// <summary>
+        /// Builds the list of groups of the default policies, all selected.
+        /// </summary>
         public void LoadUserGroups()
         {
             groups.Clear();
@@ -142,10 +150,10 @@ namespace CreateGroups
         }
 
         /// <summary>
-        /// creates the selected groups as local Windows groups and adds each created group to its
-        /// policy's permissions
+        /// Creates the selected groups as local Windows groups and adds each created group to its
+        /// policy's permissions.
         /// </summary>
-        /// <returns>false when a group could not be created or added</returns>
+        /// <returns>False when a group could not be created or added.</returns>
         public bool GenerateGroups()
         {
             bool ok = true;
@@ -179,7 +187,9 @@ namespace CreateGroups
 
         #region Private methods
 
-        /// <summary>the policy name without the characters Windows group names cannot hold</summary>
+        /// <summary>
+        /// The policy name without the characters Windows group names cannot hold.
+        /// </summary>
         private static string GroupName(string policyName)
         {
             foreach (char c in "\"/\\[]:|<>+=;,?*@")
@@ -187,7 +197,7 @@ namespace CreateGroups
             return policyName;
         }
 
-        /// <returns>the account name (computer\group) of the created or existing group</returns>
+        /// <returns>The account name (computer\group) of the created or existing group.</returns>
         private static string CreateLocalGroup(GroupEntry group)
         {
             LOCALGROUP_INFO_1 info = new LOCALGROUP_INFO_1();
@@ -200,7 +210,9 @@ namespace CreateGroups
             return Environment.MachineName + "\\" + group.Name;
         }
 
-        /// <summary>grants the group read (and write) access to every controlled device category of its policy</summary>
+        /// <summary>
+        /// Grants the group read (and write) access to every controlled device category of its policy.
+        /// </summary>
         private static void AddToPolicy(GroupEntry group, string account, string sid)
         {
             PolicySettings policySettings = new PolicySettings(group.PolicyGuid);

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace CommonUtils.HeaderPanel
 {
     /// <summary>
-    /// A header strip at the top of a page, showing its Text
+    /// A header strip at the top of a page, showing its Text.
     /// </summary>
     public class HeaderPanel : UserControl
     {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace CommonUtils.PropertyPage
 {
     /// <summary>
-    /// A note on a property page: an image beside the Text
+    /// A note on a property page: an image beside the Text.
     /// </summary>
     public class NoteControl : UserControl
     {

@@ -15,14 +15,14 @@ namespace CommonUtils.PropertyPage
         #region Delegates and Events
 
         /// <summary>
-        /// Saves the data of the dialog
+        /// Saves the data of the dialog.
         /// </summary>
-        /// <param name="isNew">true when the dialog edits a new object</param>
-        /// <param name="sender">the dialog</param>
+        /// <param name="isNew">True when the dialog edits a new object.</param>
+        /// <param name="sender">The dialog.</param>
         public delegate void SaveDataDelegate(bool isNew, PropertyPageBase sender);
 
         /// <summary>
-        /// Checks the data of the dialog; false keeps the dialog open
+        /// Checks the data of the dialog; false keeps the dialog open.
         /// </summary>
         public delegate bool ValidateDataDelegate();
 
@@ -106,7 +106,7 @@ namespace CommonUtils.PropertyPage
         #region Properties
 
         /// <summary>
-        /// true when the data was changed and not saved yet; enables Apply
+        /// True when the data was changed and not saved yet; enables Apply.
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -121,10 +121,10 @@ namespace CommonUtils.PropertyPage
         #region Public Methods
 
         /// <summary>
-        /// Prepares the dialog
+        /// Prepares the dialog.
         /// </summary>
-        /// <param name="isNew">true when the dialog edits a new object; passed to SaveData</param>
-        /// <param name="data">data of the dialog</param>
+        /// <param name="isNew">True when the dialog edits a new object; passed to SaveData.</param>
+        /// <param name="data">Data of the dialog.</param>
         public void Initialize(bool isNew, object data)
         {
             this.isNew = isNew;
@@ -135,7 +135,7 @@ namespace CommonUtils.PropertyPage
         #region Private Methods
 
         /// <summary>
-        /// Asks every ValidateData handler; true when all accept the data
+        /// Asks every ValidateData handler; true when all accept the data.
         /// </summary>
         private bool ValidateAll()
         {
@@ -151,7 +151,7 @@ namespace CommonUtils.PropertyPage
         }
 
         /// <summary>
-        /// Validates and saves; false when the data was refused
+        /// Validates and saves; false when the data was refused.
         /// </summary>
         private bool Save()
         {

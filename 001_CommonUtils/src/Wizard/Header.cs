@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace CommonUtils.Wizard
 {
     /// <summary>
-    /// Header of a wizard page: a title, a description and an image on the right
+    /// Header of a wizard page: a title, a description and an image on the right.
     /// </summary>
     public class Header : UserControl
     {
@@ -49,7 +49,7 @@ namespace CommonUtils.Wizard
     }
 
     /// <summary>
-    /// Draws the headers of the wizard
+    /// Draws the headers of the wizard.
     /// </summary>
     internal static class WizardPainter
     {

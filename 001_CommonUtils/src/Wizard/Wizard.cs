@@ -20,7 +20,7 @@ namespace CommonUtils.Wizard
         #region Public Members
 
         /// <summary>
-        /// The Next button, also the Finish button on the last page
+        /// The Next button, also the Finish button on the last page.
         /// </summary>
         public Button btnNext;
 
@@ -110,7 +110,7 @@ namespace CommonUtils.Wizard
         #region Properties
 
         /// <summary>
-        /// The pages, in the order Next goes through them
+        /// The pages, in the order Next goes through them.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public List<WizardPage> Pages
@@ -119,7 +119,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// The page shown
+        /// The page shown.
         /// </summary>
         [Browsable(false)]
         public WizardPage Page
@@ -165,7 +165,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Enables Finish, which is the Next button on the last page and on a finish page
+        /// Enables Finish, which is the Next button on the last page and on a finish page.
         /// </summary>
         [DefaultValue(true)]
         public bool FinishEnabled
@@ -180,7 +180,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Text shown under the page's title in extended mode
+        /// Text shown under the page's title in extended mode.
         /// </summary>
         [DefaultValue("")]
         public string Description
@@ -194,7 +194,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Image shown above the titles of the pages in extended mode
+        /// Image shown above the titles of the pages in extended mode.
         /// </summary>
         public Image Image
         {
@@ -207,7 +207,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// true to show the titles of the pages on the left and a header above the page
+        /// True to show the titles of the pages on the left and a header above the page.
         /// </summary>
         [DefaultValue(false)]
         public bool IsExtendedMode
@@ -222,7 +222,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Width of the panel of titles
+        /// Width of the panel of titles.
         /// </summary>
         public int NavigationPanelWidth
         {
@@ -231,7 +231,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Colour of the title of the page shown
+        /// Colour of the title of the page shown.
         /// </summary>
         public Color SelectedTitleColor
         {
@@ -244,7 +244,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// The panel of titles
+        /// The panel of titles.
         /// </summary>
         [Browsable(false)]
         public WizardNavigationPanel NavigationPanel
@@ -257,7 +257,7 @@ namespace CommonUtils.Wizard
         #region Public Methods
 
         /// <summary>
-        /// Goes forward to the page and raises its ShowFromNext
+        /// Goes forward to the page and raises its ShowFromNext.
         /// </summary>
         public void NextTo(WizardPage page)
         {
@@ -269,7 +269,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Goes back to the page and raises its ShowFromBack
+        /// Goes back to the page and raises its ShowFromBack.
         /// </summary>
         public void BackTo(WizardPage page)
         {
@@ -285,7 +285,7 @@ namespace CommonUtils.Wizard
         #region Internal Methods
 
         /// <summary>
-        /// Sets the buttons for the page shown
+        /// Sets the buttons for the page shown.
         /// </summary>
         internal void UpdateButtons()
         {
@@ -300,7 +300,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Goes to the page whose title was clicked
+        /// Goes to the page whose title was clicked.
         /// </summary>
         internal void SelectPageFromTitle(WizardPage page)
         {
@@ -321,7 +321,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// The pages listed in the panel of titles
+        /// The pages listed in the panel of titles.
         /// </summary>
         internal List<WizardPage> GetTitledPages()
         {
@@ -338,7 +338,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// The first enabled page after the page, or null
+        /// The first enabled page after the page, or null.
         /// </summary>
         private WizardPage GetNextPage(WizardPage page)
         {
@@ -372,7 +372,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Shows the current page above the others, filling the space left by the bars
+        /// Shows the current page above the others, filling the space left by the bars.
         /// </summary>
         private void SyncPages()
         {
@@ -508,7 +508,7 @@ namespace CommonUtils.Wizard
 
         /// <summary>
         /// The header above the page in extended mode: the page's title and the wizard's
-        /// description
+        /// description.
         /// </summary>
         private class WizardHeader : Control
         {
@@ -535,7 +535,7 @@ namespace CommonUtils.Wizard
     }
 
     /// <summary>
-    /// The panel listing the titles of the wizard's pages in extended mode
+    /// The panel listing the titles of the wizard's pages in extended mode.
     /// </summary>
     public class WizardNavigationPanel : Control
     {
@@ -555,7 +555,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Lists the titles of the enabled pages again
+        /// Lists the titles of the enabled pages again.
         /// </summary>
         public void RefreshPages()
         {
@@ -564,7 +564,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Marks the title of the page as the selected one
+        /// Marks the title of the page as the selected one.
         /// </summary>
         public void SelectTitle(WizardPage page)
         {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace CommonUtils.Wizard
 {
     /// <summary>
-    /// A page of a wizard; its Text is its title
+    /// A page of a wizard; its Text is its title.
     /// </summary>
     public class WizardPage : Panel
     {
@@ -14,22 +14,22 @@ namespace CommonUtils.Wizard
         private bool canClickTitle = true;
 
         /// <summary>
-        /// Raised when the page is shown by Next
+        /// Raised when the page is shown by Next.
         /// </summary>
         public event EventHandler ShowFromNext;
 
         /// <summary>
-        /// Raised when the page is shown by Back
+        /// Raised when the page is shown by Back.
         /// </summary>
         public event EventHandler ShowFromBack;
 
         /// <summary>
-        /// Raised when Next leaves the page; the handler may change the page to go to
+        /// Raised when Next leaves the page; the handler may change the page to go to.
         /// </summary>
         public event PageEventHandler CloseFromNext;
 
         /// <summary>
-        /// Raised before Next leaves the page; cancel keeps the wizard on the page
+        /// Raised before Next leaves the page; cancel keeps the wizard on the page.
         /// </summary>
         public event CancelEventHandler ValidatingContent;
 
@@ -39,7 +39,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// The wizard of the page
+        /// The wizard of the page.
         /// </summary>
         [Browsable(false)]
         public Wizard Wizard
@@ -49,7 +49,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Next finishes the wizard on this page
+        /// Next finishes the wizard on this page.
         /// </summary>
         [DefaultValue(false)]
         public bool IsFinishPage
@@ -64,7 +64,7 @@ namespace CommonUtils.Wizard
         }
 
         /// <summary>
-        /// Clicking the page's title in the navigation panel goes to the page
+        /// Clicking the page's title in the navigation panel goes to the page.
         /// </summary>
         [DefaultValue(true)]
         public bool CanClickTitle

@@ -74,7 +74,7 @@ namespace UpdateTool
         /// Initializes a new instance of the <see cref="MainForm"/> class.
         /// </summary>
         /// <param name="options">The command line options.</param>
-        /// <param name="invalidLicence">true when the licence is not valid.</param>
+        /// <param name="invalidLicence">True when the licence is not valid.</param>
         public MainForm(Options options, bool invalidLicence)
         {
             InitializeComponent();

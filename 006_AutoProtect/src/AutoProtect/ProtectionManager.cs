@@ -283,7 +283,7 @@ namespace AutoProtect
         /// computers with a policy stay within the licence's count); with AutoDeploy their
         /// deployment is scheduled now.
         /// </summary>
-        /// <returns>copies of the added computers</returns>
+        /// <returns>Copies of the added computers.</returns>
         private List<Computer> AddDiscoveredComputers(List<DiscoveredComputer> found, AutoProtectSettings settings)
         {
             List<Computer> added = new List<Computer>();

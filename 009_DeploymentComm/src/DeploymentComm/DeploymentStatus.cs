@@ -23,7 +23,9 @@ namespace DeploymentComm
         Success = Successfull,
         DS_Skipped = Canceled,
 
-        /// <summary>installed; the computer completes it when it restarts</summary>
+        /// <summary>
+        /// Installed; the computer completes it when it restarts.
+        /// </summary>
         SuccessAfterReboot = Scheduled + 1
     }
 }

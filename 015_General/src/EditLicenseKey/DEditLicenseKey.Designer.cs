@@ -10,7 +10,7 @@ namespace EditLicenseKey
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
-		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+		/// <param name="disposing">True if managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose( bool disposing )
 		{
 			if ( disposing && ( components != null ) )

@@ -15,7 +15,7 @@ namespace EditLicenseKey
 		#region Constructors / Destructors
 
 		/// <summary>
-		/// computersCount is the number of computers with a policy assigned, shown so that the user
+		/// ComputersCount is the number of computers with a policy assigned, shown so that the user
 		/// can compare it with the computers the new key allows; -1 when it could not be read.
 		/// </summary>
 		public DEditLicenseKey( int computersCount )

@@ -48,7 +48,7 @@ namespace Nagware
         }
 
         /// <summary>
-        /// Link of the resellers page
+        /// Link of the resellers page.
         /// </summary>
         public static string GetResellerPageUrl()
         {
@@ -60,7 +60,7 @@ namespace Nagware
         }
 
         /// <summary>
-        /// Link of the buy page, or of the page that extends the evaluation
+        /// Link of the buy page, or of the page that extends the evaluation.
         /// </summary>
         public static string GetBuyPageUrl(bool isExtend)
         {
@@ -106,7 +106,7 @@ namespace Nagware
 
         /// <summary>
         /// Fills a link with the buy page address, the page name, the installation id, the product,
-        /// language and version, followed by the extra values
+        /// language and version, followed by the extra values.
         /// </summary>
         private static string FormatLink(string format, string page, params string[] extra)
         {

@@ -21,7 +21,7 @@ namespace LogsBrowser
 
         /// <summary>
         /// The value editor shown: edValue, cbValue or dtValue (a Visible test fails before the
-        /// dialog is shown)
+        /// dialog is shown).
         /// </summary>
         private Control valueEditor;
 
@@ -41,7 +41,7 @@ namespace LogsBrowser
         #region Properties
 
         /// <summary>
-        /// The fields of the catalogue
+        /// The fields of the catalogue.
         /// </summary>
         public List<QueryField> Fields
         {
@@ -50,7 +50,7 @@ namespace LogsBrowser
         }
 
         /// <summary>
-        /// The index in Fields of each field description
+        /// The index in Fields of each field description.
         /// </summary>
         public Dictionary<string, int> FieldsDictionary
         {
@@ -92,7 +92,7 @@ namespace LogsBrowser
         }
 
         /// <summary>
-        /// Shows the value editor that fits the field and operator
+        /// Shows the value editor that fits the field and operator.
         /// </summary>
         private void ShowValueEditor()
         {
@@ -126,7 +126,7 @@ namespace LogsBrowser
 
         /// <summary>
         /// OK is enabled when the value fits the field: typed text must not be empty, and a number
-        /// field takes a number
+        /// field takes a number.
         /// </summary>
         private void UpdateOK()
         {

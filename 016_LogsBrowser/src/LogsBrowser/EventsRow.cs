@@ -4,7 +4,7 @@ namespace LogsBrowser
 {
     /// <summary>
     /// One event of the agents' log (a row of AGENT_LOGS with its device, product and vendor), as
-    /// the events list shows it
+    /// the events list shows it.
     /// </summary>
     internal class EventsRow
     {

@@ -8,17 +8,17 @@ namespace StatusGeneral.Panels
 {
     /// <summary>
     /// Device Classes Status Panel class: device accesses allowed and blocked per device category;
-    /// the chart waits for ShowChart
+    /// the chart waits for ShowChart.
     /// </summary>
     public class DeviceClassesStatusPanel : StatisticsChartPanel
     {
         #region ViewStatistics Event
         /// <summary>
-        /// Link clicked delegate method
+        /// Link clicked delegate method.
         /// </summary>
         private EventHandler viewStatistics;
         /// <summary>
-        /// Link clicked event handler
+        /// Link clicked event handler.
         /// </summary>
         public event EventHandler ViewStatistics
         {
@@ -29,7 +29,7 @@ namespace StatusGeneral.Panels
 
         #region Constructor
         /// <summary>
-        /// Class constructor
+        /// Class constructor.
         /// </summary>
         public DeviceClassesStatusPanel()
         {
@@ -53,7 +53,7 @@ namespace StatusGeneral.Panels
 
         #region link buttons methods
         /// <summary>
-        /// Method that handles the LinkClicked event of the linkViewStatistics control
+        /// Method that handles the LinkClicked event of the linkViewStatistics control.
         /// </summary>
         private void linkViewStatistics_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {

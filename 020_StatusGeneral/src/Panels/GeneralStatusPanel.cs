@@ -10,28 +10,28 @@ namespace StatusGeneral.Panels
 {
     /// <summary>
     /// General Status Panel class: the counters of the dashboard (agents installed, agents not up
-    /// to date, scheduled deployments, device accesses allowed and blocked)
+    /// to date, scheduled deployments, device accesses allowed and blocked).
     /// </summary>
     public class GeneralStatusPanel : DashboardPanel
     {
         #region Fields
         /// <summary>
-        /// Counter values by name, set from any thread and shown by RefreshData
+        /// Counter values by name, set from any thread and shown by RefreshData.
         /// </summary>
         private Dictionary<string, int> properties = new Dictionary<string, int>();
         /// <summary>
-        /// Device accesses allowed in the statistics
+        /// Device accesses allowed in the statistics.
         /// </summary>
         private int accessesAllowed;
         /// <summary>
-        /// Device accesses blocked in the statistics
+        /// Device accesses blocked in the statistics.
         /// </summary>
         private int accessesBlocked;
         #endregion
 
         #region Constructor
         /// <summary>
-        /// Class constructor
+        /// Class constructor.
         /// </summary>
         public GeneralStatusPanel()
         {
@@ -42,10 +42,10 @@ namespace StatusGeneral.Panels
         #region Public methods
         /// <summary>
         /// Stores a counter ("AgentsInstalled", "AgentsNotUpdated", "Scheduled"); it is shown by
-        /// the next RefreshData
+        /// the next RefreshData.
         /// </summary>
-        /// <param name="name">counter name</param>
-        /// <param name="value">counter value</param>
+        /// <param name="name">Counter name.</param>
+        /// <param name="value">Counter value.</param>
         public void SetProperty(string name, int value)
         {
             lock (properties)
@@ -55,7 +55,7 @@ namespace StatusGeneral.Panels
         }
 
         /// <summary>
-        /// Shows the stored counters
+        /// Shows the stored counters.
         /// </summary>
         public void RefreshData()
         {
@@ -66,9 +66,9 @@ namespace StatusGeneral.Panels
 
         /// <summary>
         /// Shows the device accesses allowed and blocked in the statistics, summed over the
-        /// device categories
+        /// device categories.
         /// </summary>
-        /// <param name="computerStatistics">Statistics instance to load the values</param>
+        /// <param name="computerStatistics">Statistics instance to load the values.</param>
         public void SetStatisticsValues(ComputerStatisticsData computerStatistics)
         {
             int allowed = 0;
@@ -90,7 +90,7 @@ namespace StatusGeneral.Panels
 
         #region Private methods
         /// <summary>
-        /// A stored counter as text, NA when it was never set
+        /// A stored counter as text, NA when it was never set.
         /// </summary>
         private string GetProperty(string name)
         {
@@ -117,7 +117,7 @@ namespace StatusGeneral.Panels
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        /// <param name="disposing">True if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -128,7 +128,7 @@ namespace StatusGeneral.Panels
         }
 
         /// <summary>
-        /// Builds the panel: one row per counter, its caption and its value
+        /// Builds the panel: one row per counter, its caption and its value.
         /// </summary>
         private void InitializeComponent()
         {
@@ -173,7 +173,7 @@ namespace StatusGeneral.Panels
         }
 
         /// <summary>
-        /// Adds a counter row: its caption and its value label
+        /// Adds a counter row: its caption and its value label.
         /// </summary>
         private void AddRow(string caption, Label value, string name)
         {

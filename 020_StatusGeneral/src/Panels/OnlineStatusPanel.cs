@@ -9,17 +9,17 @@ namespace StatusGeneral.Panels
 {
     /// <summary>
     /// Online Status Panel class: a pie of the computers whose agent is online, offline, or that
-    /// have no agent
+    /// have no agent.
     /// </summary>
     public class OnlineStatusPanel : DashboardPanel
     {
         #region ViewAgentsStatus Event
         /// <summary>
-        /// Link clicked delegate method
+        /// Link clicked delegate method.
         /// </summary>
         private EventHandler viewAgentsStatus;
         /// <summary>
-        /// Link clicked event handler
+        /// Link clicked event handler.
         /// </summary>
         public event EventHandler ViewAgentsStatus
         {
@@ -30,21 +30,21 @@ namespace StatusGeneral.Panels
 
         #region Fields
         /// <summary>
-        /// Lock of the counts, which a worker thread sets
+        /// Lock of the counts, which a worker thread sets.
         /// </summary>
         private object countsLock = new object();
         private int countOnline;
         private int countOffline;
         private int countNoAgent;
         /// <summary>
-        /// Flag to indicate if the chart must be shown
+        /// Flag to indicate if the chart must be shown.
         /// </summary>
         private bool showChart = false;
         #endregion
 
         #region Constructor
         /// <summary>
-        /// Class constructor
+        /// Class constructor.
         /// </summary>
         public OnlineStatusPanel()
         {
@@ -55,11 +55,11 @@ namespace StatusGeneral.Panels
         #region Public methods
         /// <summary>
         /// Stores the counts of a new online status calculation and shows them on the UI thread;
-        /// may be called from a worker thread
+        /// may be called from a worker thread.
         /// </summary>
-        /// <param name="online">computers whose agent beeped lately</param>
-        /// <param name="offline">computers whose agent did not</param>
-        /// <param name="noAgent">computers without an agent</param>
+        /// <param name="online">Computers whose agent beeped lately.</param>
+        /// <param name="offline">Computers whose agent did not.</param>
+        /// <param name="noAgent">Computers without an agent.</param>
         public void AddStatus(int online, int offline, int noAgent)
         {
             lock (countsLock)
@@ -75,7 +75,7 @@ namespace StatusGeneral.Panels
         }
 
         /// <summary>
-        /// Shows the chart once the page has loaded
+        /// Shows the chart once the page has loaded.
         /// </summary>
         public void ShowChart()
         {
@@ -84,7 +84,7 @@ namespace StatusGeneral.Panels
         }
 
         /// <summary>
-        /// Brings the chart, the link and the empty-state label up to date with the last counts
+        /// Brings the chart, the link and the empty-state label up to date with the last counts.
         /// </summary>
         public void UpdateEnableStatus()
         {
@@ -95,7 +95,7 @@ namespace StatusGeneral.Panels
         #region Private methods
         /// <summary>
         /// Fills the pie with the last counts; with no computer at all the chart and the link are
-        /// hidden and the empty-state label is shown
+        /// hidden and the empty-state label is shown.
         /// </summary>
         private void RefreshData()
         {
@@ -121,7 +121,7 @@ namespace StatusGeneral.Panels
 
         #region link buttons methods
         /// <summary>
-        /// Method that handles the LinkClicked event of the linkViewAgents control
+        /// Method that handles the LinkClicked event of the linkViewAgents control.
         /// </summary>
         private void linkViewAgents_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -144,7 +144,7 @@ namespace StatusGeneral.Panels
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        /// <param name="disposing">True if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

@@ -12,17 +12,17 @@ namespace StatusGeneral.Panels
 {
     /// <summary>
     /// Statistics Chart Panel class: device accesses allowed and blocked, stacked per item (device
-    /// category, connectivity port); the chart waits for ShowChart where a panel asks for that
+    /// category, connectivity port); the chart waits for ShowChart where a panel asks for that.
     /// </summary>
     public abstract class StatisticsChartPanel : DashboardPanel
     {
         #region ClearStatistics Event
         /// <summary>
-        /// Clear statistics delegate method
+        /// Clear statistics delegate method.
         /// </summary>
         private EventHandler clearStatistics;
         /// <summary>
-        /// Clear statistics event handler
+        /// Clear statistics event handler.
         /// </summary>
         public event EventHandler ClearStatistics
         {
@@ -33,18 +33,18 @@ namespace StatusGeneral.Panels
 
         #region Fields
         /// <summary>
-        /// Flag to indicate if the chart must be shown; cleared by a panel that waits for ShowChart
+        /// Flag to indicate if the chart must be shown; cleared by a panel that waits for ShowChart.
         /// </summary>
         protected bool showChart = true;
         /// <summary>
-        /// True when the last values hold at least one access
+        /// True when the last values hold at least one access.
         /// </summary>
         private bool hasValues = false;
         #endregion
 
         #region Constructor
         /// <summary>
-        /// Class constructor
+        /// Class constructor.
         /// </summary>
         protected StatisticsChartPanel()
         {
@@ -55,7 +55,7 @@ namespace StatusGeneral.Panels
 
         #region Public methods
         /// <summary>
-        /// Shows the chart once the page has loaded
+        /// Shows the chart once the page has loaded.
         /// </summary>
         public void ShowChart()
         {
@@ -64,9 +64,9 @@ namespace StatusGeneral.Panels
         }
 
         /// <summary>
-        /// Sets the allowed and blocked accesses of every item; may be called from a worker thread
+        /// Sets the allowed and blocked accesses of every item; may be called from a worker thread.
         /// </summary>
-        /// <param name="computerStatistics">Statistics instance to load the values</param>
+        /// <param name="computerStatistics">Statistics instance to load the values.</param>
         public void SetValues(ComputerStatisticsData computerStatistics)
         {
             if (this.InvokeRequired)
@@ -82,13 +82,13 @@ namespace StatusGeneral.Panels
 
         #region Private methods
         /// <summary>
-        /// The name and the statistics of every item, in the chart's order
+        /// The name and the statistics of every item, in the chart's order.
         /// </summary>
-        /// <param name="computerStatistics">Statistics instance to read, null for none</param>
+        /// <param name="computerStatistics">Statistics instance to read, null for none.</param>
         protected abstract IEnumerable<KeyValuePair<string, StatisticData>> GetValues(ComputerStatisticsData computerStatistics);
 
         /// <summary>
-        /// One allowed and one blocked series, stacked per item
+        /// One allowed and one blocked series, stacked per item.
         /// </summary>
         private void LoadSeries()
         {
@@ -121,7 +121,7 @@ namespace StatusGeneral.Panels
         }
 
         /// <summary>
-        /// Shows the chart when there are values, the empty-state label otherwise
+        /// Shows the chart when there are values, the empty-state label otherwise.
         /// </summary>
         private void UpdateStatus()
         {
@@ -135,7 +135,7 @@ namespace StatusGeneral.Panels
 
         #region Menu methods
         /// <summary>
-        /// Called when the Clear All Statistics menu item is pressed
+        /// Called when the Clear All Statistics menu item is pressed.
         /// </summary>
         private void clearAllStatisticsToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -148,7 +148,7 @@ namespace StatusGeneral.Panels
 
         #region Delegates
         /// <summary>
-        /// Delegate used to set the statistics values in the UI thread
+        /// Delegate used to set the statistics values in the UI thread.
         /// </summary>
         private delegate void RefreshStatusDelegate(ComputerStatisticsData computerStatistics);
         #endregion
@@ -166,7 +166,7 @@ namespace StatusGeneral.Panels
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        /// <param name="disposing">True if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

@@ -7,13 +7,13 @@ using StatusStatistics.Properties;
 namespace StatusStatistics.Panels
 {
     /// <summary>
-    /// Ports Status Panel class: device accesses allowed and blocked per connectivity port
+    /// Ports Status Panel class: device accesses allowed and blocked per connectivity port.
     /// </summary>
     public class PortsStatusPanel : StatisticsChartPanel
     {
         #region Constructor
         /// <summary>
-        /// Class constructor
+        /// Class constructor.
         /// </summary>
         public PortsStatusPanel()
         {

@@ -1,13 +1,9 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace LandetroAppFramework.Exceptions
 {
     /// <summary>
-    /// thrown out of FormApplication.Run when the application initializer refuses the start
+    /// Thrown out of FormApplication.Run when the application initializer refuses the start.
     /// </summary>
     [Serializable]
     public class FailedToInitializeException : Exception

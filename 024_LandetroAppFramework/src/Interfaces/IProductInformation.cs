@@ -1,47 +1,47 @@
 namespace LandetroAppFramework.Interfaces
 {
     /// <summary>
-    /// information about the product hosted by the framework
+    /// Information about the product hosted by the framework.
     /// </summary>
     public interface IProductInformation
     {
         /// <summary>
-        /// product autocheck id
+        /// Product autocheck id.
         /// </summary>
         string AutocheckId { get; }
 
         /// <summary>
-        /// product build number
+        /// Product build number.
         /// </summary>
         int BuildNumber { get; }
 
         /// <summary>
-        /// folder of the data files
+        /// Folder of the data files.
         /// </summary>
         string DataPath { get; }
 
         /// <summary>
-        /// folder for downloaded builds and packages
+        /// Folder for downloaded builds and packages.
         /// </summary>
         string DownloadLocation { get; }
 
         /// <summary>
-        /// product home path
+        /// Product home path.
         /// </summary>
         string HomePath { get; }
 
         /// <summary>
-        /// product is in evaluation period
+        /// Product is in evaluation period.
         /// </summary>
         bool IsEvaluation { get; }
 
         /// <summary>
-        /// language id
+        /// Language id.
         /// </summary>
         string LanguageId { get; }
 
         /// <summary>
-        /// short product name, the title of the main window
+        /// Short product name, the title of the main window.
         /// </summary>
         string ShortName { get; }
     }

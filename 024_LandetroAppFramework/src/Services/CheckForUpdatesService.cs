@@ -1,8 +1,8 @@
 namespace LandetroAppFramework.Services
 {
     /// <summary>
-    /// the host's check-for-updates service; the framework registers one instance, which the
-    /// pages hand to their update views
+    /// The host's check-for-updates service; the framework registers one instance, which the
+    /// pages hand to their update views.
     /// </summary>
     public class CheckForUpdatesService
     {

@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
-
-#endregion
 
 namespace LandetroAppFramework.Services
 {
     /// <summary>
-    /// the services the host offers to the pages, one instance per type
+    /// The services the host offers to the pages, one instance per type.
     /// </summary>
     public class ServicesManager
     {
@@ -21,7 +17,7 @@ namespace LandetroAppFramework.Services
         #region Public Methods
 
         /// <summary>
-        /// registers a service
+        /// Registers a service.
         /// </summary>
         public void AddService(Type serviceType, object service)
         {
@@ -32,7 +28,7 @@ namespace LandetroAppFramework.Services
         }
 
         /// <summary>
-        /// returns the service registered for the type, or null
+        /// Returns the service registered for the type, or null.
         /// </summary>
         public object GetService(Type serviceType)
         {

@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System.ComponentModel;
 using System.Windows.Forms;
-
-#endregion
 
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// a link of an actions navigation panel
+    /// A link of an actions navigation panel.
     /// </summary>
     public class ActionLinkLabel : LinkLabel
     {
@@ -30,7 +26,7 @@ namespace LandetroAppFramework.UI
         #region Properties
 
         /// <summary>
-        /// true to leave a space above the link, starting a new group of links
+        /// True to leave a space above the link, starting a new group of links.
         /// </summary>
         [DefaultValue(false)]
         public bool StartsGroup

@@ -1,17 +1,13 @@
-#region Using Directives
-
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// the links of an actions navigation panel; a link added is shown in the panel
+    /// The links of an actions navigation panel; a link added is shown in the panel.
     /// </summary>
     public class ActionLinkLabelCollection : Collection<ActionLinkLabel>
     {
@@ -49,8 +45,8 @@ namespace LandetroAppFramework.UI
     }
 
     /// <summary>
-    /// a navigation panel: a title above a list of action links; docked at the top, its height
-    /// follows the visible links
+    /// A navigation panel: a title above a list of action links; docked at the top, its height
+    /// follows the visible links.
     /// </summary>
     public class ActionsNavigationPanel : UserControl
     {
@@ -85,7 +81,7 @@ namespace LandetroAppFramework.UI
         #region Properties
 
         /// <summary>
-        /// the title shown above the links
+        /// The title shown above the links.
         /// </summary>
         [DefaultValue("")]
         public string Title
@@ -99,7 +95,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the links, shown in this order
+        /// The links, shown in this order.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public ActionLinkLabelCollection ActionsList
@@ -108,7 +104,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// height of the title band
+        /// Height of the title band.
         /// </summary>
         protected virtual int TitleHeight
         {
@@ -120,7 +116,7 @@ namespace LandetroAppFramework.UI
         #region Public Methods
 
         /// <summary>
-        /// lays the visible links out again
+        /// Lays the visible links out again.
         /// </summary>
         public void RefreshList()
         {
@@ -198,7 +194,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// draws the title in its band
+        /// Draws the title in its band.
         /// </summary>
         protected virtual void DrawTitle(Graphics graphics, Rectangle band)
         {

@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// the borders a BorderedPanel can draw
+    /// The borders a BorderedPanel can draw.
     /// </summary>
     public enum BorderType
     {
@@ -19,7 +15,7 @@ namespace LandetroAppFramework.UI
     }
 
     /// <summary>
-    /// a panel with a one-pixel border, light grey or red
+    /// A panel with a one-pixel border, light grey or red.
     /// </summary>
     public class BorderedPanel : Panel
     {

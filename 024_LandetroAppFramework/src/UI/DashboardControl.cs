@@ -1,17 +1,13 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// a dashboard: columns sized like table layout columns, each holding dashboard panels
-    /// stacked in the order they are added; a panel may span several columns
+    /// A dashboard: columns sized like table layout columns, each holding dashboard panels
+    /// stacked in the order they are added; a panel may span several columns.
     /// </summary>
     public class DashboardControl : UserControl
     {
@@ -58,12 +54,12 @@ namespace LandetroAppFramework.UI
         #region Public Methods
 
         /// <summary>
-        /// adds a column; a column id already added is ignored
+        /// Adds a column; a column id already added is ignored.
         /// </summary>
-        /// <param name="id">column id</param>
+        /// <param name="id">Column id.</param>
         /// <param name="sizeType">Absolute: width in pixels; Percent: share of the width left by
         /// the absolute columns; AutoSize: an equal share of it</param>
-        /// <param name="width">pixels or percent</param>
+        /// <param name="width">Pixels or percent.</param>
         public void AddColumn(string id, SizeType sizeType, int width)
         {
             if (columns.Exists(delegate(DashboardColumn c) { return c.Id == id; }))
@@ -78,12 +74,12 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// adds a panel below the panels already in the column; a panel already added is ignored
+        /// Adds a panel below the panels already in the column; a panel already added is ignored.
         /// </summary>
-        /// <param name="columnId">column id; an unknown id puts the panel in the first column</param>
-        /// <param name="panel">the panel</param>
-        /// <param name="height">height in pixels, 0 for the panel's own height</param>
-        /// <param name="columnSpan">number of columns the panel spans, at least 1</param>
+        /// <param name="columnId">Column id; an unknown id puts the panel in the first column.</param>
+        /// <param name="panel">The panel.</param>
+        /// <param name="height">Height in pixels, 0 for the panel's own height.</param>
+        /// <param name="columnSpan">Number of columns the panel spans, at least 1.</param>
         public void AddPanel(string columnId, DashboardPanel panel, int height, int columnSpan)
         {
             if (panel == null || items.Exists(delegate(DashboardItem i) { return i.Panel == panel; }))

@@ -1,25 +1,21 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// a panel of a dashboard: a caption strip (the panel's Text, with a button that collapses
-    /// and expands the panel) above the client area pnlClient
+    /// A panel of a dashboard: a caption strip (the panel's Text, with a button that collapses
+    /// and expands the panel) above the client area pnlClient.
     /// </summary>
     public class DashboardPanel : UserControl
     {
         #region Protected Members
 
         /// <summary>
-        /// the client area
+        /// The client area.
         /// </summary>
         protected Panel pnlClient;
 
@@ -72,7 +68,7 @@ namespace LandetroAppFramework.UI
         #region Properties
 
         /// <summary>
-        /// false shows only the caption
+        /// False shows only the caption.
         /// </summary>
         [DefaultValue(true)]
         public bool Expanded
@@ -91,7 +87,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the panels this panel depends on
+        /// The panels this panel depends on.
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -101,7 +97,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// height of the panel when collapsed
+        /// Height of the panel when collapsed.
         /// </summary>
         internal int CaptionHeight
         {
@@ -113,7 +109,7 @@ namespace LandetroAppFramework.UI
         #region Protected Methods
 
         /// <summary>
-        /// hides the caption strip
+        /// Hides the caption strip.
         /// </summary>
         protected void HideToolStrip()
         {

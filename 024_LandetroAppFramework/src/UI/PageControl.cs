@@ -1,45 +1,41 @@
-#region Using Directives
-
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// base of the pages: a navigation column on the left (navigationControl, with
+    /// Base of the pages: a navigation column on the left (navigationControl, with
     /// panelPlaceHolder at its top), a splitter and the content area (panelPageContent); the
     /// framework gives the page its id and the framework before Load, and calls OnSelect,
-    /// OnLeave, OnRequest and OnClose
+    /// OnLeave, OnRequest and OnClose.
     /// </summary>
     public class PageControl : UserControl
     {
         #region Protected Members
 
         /// <summary>
-        /// true while the page is the one shown
+        /// True while the page is the one shown.
         /// </summary>
         protected internal bool isActive;
 
         /// <summary>
-        /// the navigation column on the left
+        /// The navigation column on the left.
         /// </summary>
         protected Panel navigationControl;
 
         /// <summary>
-        /// the top part of the navigation column
+        /// The top part of the navigation column.
         /// </summary>
         protected Panel panelPlaceHolder;
 
         /// <summary>
-        /// the splitter between the navigation column and the content area
+        /// The splitter between the navigation column and the content area.
         /// </summary>
         protected Splitter splitter;
 
         /// <summary>
-        /// the content area on the right
+        /// The content area on the right.
         /// </summary>
         protected Panel panelPageContent;
 
@@ -97,7 +93,7 @@ namespace LandetroAppFramework.UI
         #region Properties
 
         /// <summary>
-        /// the host; set by the framework before Load
+        /// The host; set by the framework before Load.
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -108,7 +104,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the page id, used as recipient of requests
+        /// The page id, used as recipient of requests.
         /// </summary>
         public string ID
         {
@@ -117,7 +113,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the caption of the page in the navigation tree
+        /// The caption of the page in the navigation tree.
         /// </summary>
         public string Caption
         {
@@ -126,7 +122,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the icon of the page in the navigation tree
+        /// The icon of the page in the navigation tree.
         /// </summary>
         public Icon Icon
         {
@@ -135,7 +131,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// width of the navigation column
+        /// Width of the navigation column.
         /// </summary>
         public int SplitterPosition
         {
@@ -148,7 +144,7 @@ namespace LandetroAppFramework.UI
         #region Virtual Methods
 
         /// <summary>
-        /// called when the page is shown
+        /// Called when the page is shown.
         /// </summary>
         public virtual void OnSelect()
         {
@@ -156,8 +152,8 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// called when another page is shown instead of this one; the page's Leave event follows,
-        /// as the focus leaves a page that is hidden (the pages that had not held the focus too)
+        /// Called when another page is shown instead of this one; the page's Leave event follows,
+        /// as the focus leaves a page that is hidden (the pages that had not held the focus too).
         /// </summary>
         public virtual void OnLeave()
         {
@@ -166,19 +162,19 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// called when the application closes
+        /// Called when the application closes.
         /// </summary>
         public virtual void OnClose()
         {
         }
 
         /// <summary>
-        /// answers a request from another page or from the framework
+        /// Answers a request from another page or from the framework.
         /// </summary>
-        /// <param name="senderId">id of the sender</param>
-        /// <param name="method">request name</param>
-        /// <param name="list">request arguments, may be null</param>
-        /// <returns>the answer to the request</returns>
+        /// <param name="senderId">Id of the sender.</param>
+        /// <param name="method">Request name.</param>
+        /// <param name="list">Request arguments, may be null.</param>
+        /// <returns>The answer to the request.</returns>
         public virtual object OnRequest(string senderId, string method, params object[] list)
         {
             return null;

@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// the header of a page: an image, a title and a description; docked at the top
+    /// The header of a page: an image, a title and a description; docked at the top.
     /// </summary>
     public class PageHeader : UserControl
     {
@@ -71,7 +67,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the image on the left of the header
+        /// The image on the left of the header.
         /// </summary>
         public Image ImageMain
         {

@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// the title bar of a task pad; docked at the top
+    /// The title bar of a task pad; docked at the top.
     /// </summary>
     public class TaskPadHeader : UserControl
     {

@@ -1,27 +1,23 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// an item of a task pad: an image, a title (the Text) and a flow of links, each named by
-    /// a link id
+    /// An item of a task pad: an image, a title (the Text) and a flow of links, each named by
+    /// a link id.
     /// </summary>
     public class TaskPadItemEx : UserControl
     {
         #region Delegates and Events
 
         /// <summary>
-        /// a link of the item was clicked
+        /// A link of the item was clicked.
         /// </summary>
-        /// <param name="linkId">id of the link</param>
+        /// <param name="linkId">Id of the link.</param>
         public delegate void LinkClickedDelegate(string linkId);
 
         public event LinkClickedDelegate LinkClicked;
@@ -107,7 +103,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the image on the left of the item
+        /// The image on the left of the item.
         /// </summary>
         public Image ImageMain
         {
@@ -116,7 +112,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// true to highlight the item under the mouse
+        /// True to highlight the item under the mouse.
         /// </summary>
         [DefaultValue(false)]
         public bool HotTrack
@@ -126,7 +122,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the width the links may take before they wrap, 0 for the item's width
+        /// The width the links may take before they wrap, 0 for the item's width.
         /// </summary>
         [DefaultValue(0)]
         public int MaximumLinksWidth
@@ -140,10 +136,10 @@ namespace LandetroAppFramework.UI
         #region Public Methods
 
         /// <summary>
-        /// adds a link
+        /// Adds a link.
         /// </summary>
-        /// <param name="linkId">id passed to LinkClicked</param>
-        /// <param name="text">text of the link</param>
+        /// <param name="linkId">Id passed to LinkClicked.</param>
+        /// <param name="text">Text of the link.</param>
         public void AddLink(string linkId, string text)
         {
             LinkLabel link = new LinkLabel();
@@ -165,7 +161,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// enables or disables a link
+        /// Enables or disables a link.
         /// </summary>
         public void EnableLink(string linkId, bool enabled)
         {

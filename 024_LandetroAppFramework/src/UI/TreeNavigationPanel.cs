@@ -1,18 +1,14 @@
-#region Using Directives
-
 using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace LandetroAppFramework.UI
 {
     /// <summary>
-    /// a navigation panel: a title above a tree; docked at the top, its height follows the
-    /// content unless the owner sizes it through AutoResize
+    /// A navigation panel: a title above a tree; docked at the top, its height follows the
+    /// content unless the owner sizes it through AutoResize.
     /// </summary>
     public class TreeNavigationPanel : UserControl
     {
@@ -74,7 +70,7 @@ namespace LandetroAppFramework.UI
         #region Properties
 
         /// <summary>
-        /// the title shown above the tree
+        /// The title shown above the tree.
         /// </summary>
         [DefaultValue("")]
         public string Title
@@ -142,7 +138,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// the context menu of the tree
+        /// The context menu of the tree.
         /// </summary>
         public ContextMenuStrip TreeContextMenu
         {
@@ -155,7 +151,7 @@ namespace LandetroAppFramework.UI
         #region Public Methods
 
         /// <summary>
-        /// fits the height to the content, between the given bounds
+        /// Fits the height to the content, between the given bounds.
         /// </summary>
         public void AutoResize(int minHeight, int maxHeight)
         {
@@ -168,7 +164,7 @@ namespace LandetroAppFramework.UI
         #region Private Methods
 
         /// <summary>
-        /// height of the title and of the visible nodes
+        /// Height of the title and of the visible nodes.
         /// </summary>
         private int GetContentHeight()
         {
@@ -215,7 +211,7 @@ namespace LandetroAppFramework.UI
         }
 
         /// <summary>
-        /// fits the height to the content unless the owner sizes the panel
+        /// Fits the height to the content unless the owner sizes the panel.
         /// </summary>
         private void FitHeight()
         {

@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System.Drawing;
 using System.Windows.Forms;
 using LandetroAppFramework.UI;
 
-#endregion
-
 namespace LandetroAppFramework.UI_Controls
 {
     /// <summary>
-    /// an actions navigation panel with an image before its title
+    /// An actions navigation panel with an image before its title.
     /// </summary>
     public class ActionsNavigationPanelEx : ActionsNavigationPanel
     {
@@ -22,7 +18,7 @@ namespace LandetroAppFramework.UI_Controls
         #region Properties
 
         /// <summary>
-        /// the image shown before the title
+        /// The image shown before the title.
         /// </summary>
         public Image Image
         {

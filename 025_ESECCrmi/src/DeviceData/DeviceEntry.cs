@@ -1,37 +1,45 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace ESECCrmi.DeviceData
 {
-    /// <summary>a device of the device catalogue (the black and white lists pick from it)</summary>
+    /// <summary>
+    /// A device of the device catalogue (the black and white lists pick from it).
+    /// </summary>
     [Serializable]
     public class DeviceEntry
     {
-        /// <summary>the device's guid</summary>
+        /// <summary>
+        /// The device's guid.
+        /// </summary>
         public string DeviceId { get; set; }
 
         public string VendorId { get; set; }
 
-        /// <summary>the product id</summary>
+        /// <summary>
+        /// The product id.
+        /// </summary>
         public string OriginalDeviceId { get; set; }
 
         public string HardwareId { get; set; }
 
         public string DeviceDescr { get; set; }
 
-        /// <summary>the device category (0-based, as the protection policies number them)</summary>
+        /// <summary>
+        /// The device category (0-based, as the protection policies number them).
+        /// </summary>
         public int DeviceCategory { get; set; }
 
-        /// <summary>';'-separated serial numbers</summary>
+        /// <summary>
+        /// ';'-separated serial numbers.
+        /// </summary>
         public string Serial { get; set; }
 
         public string DevicePorts { get; set; }
     }
 
-    /// <summary>a vendor of the device catalogue</summary>
+    /// <summary>
+    /// A vendor of the device catalogue.
+    /// </summary>
     [Serializable]
     public class VendorEntry
     {

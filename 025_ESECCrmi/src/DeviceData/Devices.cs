@@ -1,10 +1,6 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi.DeviceData
 {
@@ -36,7 +32,7 @@ namespace ESECCrmi.DeviceData
 
         #region Vendors
 
-        /// <returns>the first vendor, null when there is none</returns>
+        /// <returns>The first vendor, null when there is none.</returns>
         public VendorEntry GetFirstVendor()
         {
             List<XmlElement> vendors = StoreXml.Children(document.DocumentElement, VendorTag);
@@ -44,26 +40,32 @@ namespace ESECCrmi.DeviceData
             return ReadVendor(currentVendor);
         }
 
-        /// <returns>the next vendor, null at the end</returns>
+        /// <returns>The next vendor, null at the end.</returns>
         public VendorEntry GetNextVendor()
         {
             currentVendor = StoreXml.NextSibling(currentVendor);
             return ReadVendor(currentVendor);
         }
 
-        /// <summary>the vendor with an id, null when unknown</summary>
+        /// <summary>
+        /// The vendor with an id, null when unknown.
+        /// </summary>
         public VendorEntry GetVendor(string vendorId)
         {
             return ReadVendor(StoreXml.Children(document.DocumentElement, VendorTag).Find(v => SameId(v, vendorId)));
         }
 
-        /// <summary>true when the catalogue holds a device of the vendor</summary>
+        /// <summary>
+        /// True when the catalogue holds a device of the vendor.
+        /// </summary>
         public bool HasDevices(string vendorId)
         {
             return DeviceElements().Exists(d => String.Equals(StoreXml.GetAttribute(d, "vendorID"), vendorId, StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>selects the vendor whose devices the device cursor walks ("" = all vendors)</summary>
+        /// <summary>
+        /// Selects the vendor whose devices the device cursor walks ("" = all vendors).
+        /// </summary>
         public void SelectVendor(string vendorId)
         {
             selectedVendor = vendorId ?? String.Empty;
@@ -74,14 +76,14 @@ namespace ESECCrmi.DeviceData
 
         #region Devices
 
-        /// <returns>the first device of the selected vendor, null when there is none</returns>
+        /// <returns>The first device of the selected vendor, null when there is none.</returns>
         public DeviceEntry GetFirstDevice()
         {
             currentDevice = NextOfVendor(DeviceElements(), 0);
             return ReadDevice(currentDevice);
         }
 
-        /// <returns>the next device of the selected vendor, null at the end</returns>
+        /// <returns>The next device of the selected vendor, null at the end.</returns>
         public DeviceEntry GetNextDevice()
         {
             if (currentDevice == null)
@@ -91,13 +93,17 @@ namespace ESECCrmi.DeviceData
             return ReadDevice(currentDevice);
         }
 
-        /// <summary>the device with a guid, null when unknown</summary>
+        /// <summary>
+        /// The device with a guid, null when unknown.
+        /// </summary>
         public DeviceEntry GetDevice(string deviceId)
         {
             return ReadDevice(DeviceElements().Find(d => SameId(d, deviceId)));
         }
 
-        /// <summary>adds a device to the catalogue</summary>
+        /// <summary>
+        /// Adds a device to the catalogue.
+        /// </summary>
         public void AddNewDevice(DeviceEntry device)
         {
             if (device == null)
@@ -114,7 +120,9 @@ namespace ESECCrmi.DeviceData
             document.DocumentElement.AppendChild(element);
         }
 
-        /// <summary>removes the device with a guid</summary>
+        /// <summary>
+        /// Removes the device with a guid.
+        /// </summary>
         public void DeleteDevice(string deviceId)
         {
             XmlElement element = DeviceElements().Find(d => SameId(d, deviceId));

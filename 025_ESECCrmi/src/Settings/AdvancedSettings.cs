@@ -1,8 +1,8 @@
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// advanced deployment settings (toolcfg_advancedSettings.xml, deployed to the agents):
-    /// deploymentThreads, deploymentTimeout, manualIPConfig, mainIP, enableAgentSec, agentPassword
+    /// Advanced deployment settings (toolcfg_advancedSettings.xml, deployed to the agents):
+    /// deploymentThreads, deploymentTimeout, manualIPConfig, mainIP, enableAgentSec, agentPassword.
     /// </summary>
     public class AdvancedSettings : SettingsFile
     {

@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// the alerting mail servers (toolcfg_alerting.xml): one &lt;MailServer&gt; element each with
+    /// The alerting mail servers (toolcfg_alerting.xml): one &lt;MailServer&gt; element each with
     /// ServerName, Port, SenderEmail, SenderDisplayName, LogonRequired, Username, Password, PasswordE;
-    /// the cursor gives the position of the current server, -1 when there is none
+    /// the cursor gives the position of the current server, -1 when there is none.
     /// </summary>
     public class Alerting : SettingsFile
     {
@@ -27,7 +23,9 @@ namespace ESECCrmi.Settings
 
         #region Public Methods
 
-        /// <summary>selects the first mail server: its position (0), or -1 when there is none</summary>
+        /// <summary>
+        /// Selects the first mail server: its position (0), or -1 when there is none.
+        /// </summary>
         public long MoveFirstMailServer()
         {
             currentServer = FindChild(document.DocumentElement, "MailServer");
@@ -35,7 +33,9 @@ namespace ESECCrmi.Settings
             return currentIndex;
         }
 
-        /// <summary>selects the next mail server: its position, or -1 at the end</summary>
+        /// <summary>
+        /// Selects the next mail server: its position, or -1 at the end.
+        /// </summary>
         public long MoveNextMailServer()
         {
             currentServer = FindNextSibling(currentServer);
@@ -43,7 +43,9 @@ namespace ESECCrmi.Settings
             return currentIndex;
         }
 
-        /// <summary>a property of the current mail server, "" when missing</summary>
+        /// <summary>
+        /// A property of the current mail server, "" when missing.
+        /// </summary>
         public string GetMailServerProperty(string key)
         {
             return GetChildText(currentServer, key);

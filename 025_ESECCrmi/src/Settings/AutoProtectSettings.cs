@@ -1,9 +1,9 @@
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// automatic discovery and protection (toolcfg_autoProtect.xml): AutoDiscovery, AutoDeploy,
+    /// Automatic discovery and protection (toolcfg_autoProtect.xml): AutoDiscovery, AutoDeploy,
     /// DefaultPolicy, DiscoveryArea, DiscoveryDomains, DiscoveryParam1..4, DiscoveryStart,
-    /// DiscoveryRunning, ScheduleInterval, InheritLogon, LogonUser, LogonPassword, SendAlert
+    /// DiscoveryRunning, ScheduleInterval, InheritLogon, LogonUser, LogonPassword, SendAlert.
     /// </summary>
     public class AutoProtectSettings : SettingsFile
     {

@@ -1,8 +1,8 @@
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// the texts shown to users (toolcfg_customMessages.xml, deployed to the agents):
-    /// ProductDisabledMessage, RebootMessage (attribute show="1" asks for the reboot)
+    /// The texts shown to users (toolcfg_customMessages.xml, deployed to the agents):
+    /// ProductDisabledMessage, RebootMessage (attribute show="1" asks for the reboot).
     /// </summary>
     public class CustomMessages : SettingsFile
     {

@@ -1,16 +1,12 @@
-#region Using Directives
-
 using System;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// the groups of console operators (toolcfg_groups.xml): one &lt;Group&gt; element each with its
+    /// The groups of console operators (toolcfg_groups.xml): one &lt;Group&gt; element each with its
     /// id, name and one &lt;User&gt; element per member holding the member's user id; one cursor selects
-    /// the group, another its member
+    /// the group, another its member.
     /// </summary>
     public class Groups : SettingsFile
     {
@@ -39,7 +35,9 @@ namespace ESECCrmi.Settings
             return currentGroup != null;
         }
 
-        /// <summary>selects the group with a name or id</summary>
+        /// <summary>
+        /// Selects the group with a name or id.
+        /// </summary>
         public bool MoveToGroup(string group, bool ignoreCase)
         {
             StringComparison comparison = ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
@@ -55,7 +53,9 @@ namespace ESECCrmi.Settings
             return false;
         }
 
-        /// <summary>the stored name of the group with a name, "" when there is none</summary>
+        /// <summary>
+        /// The stored name of the group with a name, "" when there is none.
+        /// </summary>
         public string GroupExists(string groupName, bool ignoreCase)
         {
             StringComparison comparison = ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
@@ -68,13 +68,17 @@ namespace ESECCrmi.Settings
             return String.Empty;
         }
 
-        /// <summary>a property of the current group (id, name), "" when missing</summary>
+        /// <summary>
+        /// A property of the current group (id, name), "" when missing.
+        /// </summary>
         public string GetGroupProperty(string key)
         {
             return GetChildText(currentGroup, key);
         }
 
-        /// <summary>selects the first member of the current group</summary>
+        /// <summary>
+        /// Selects the first member of the current group.
+        /// </summary>
         public bool MoveFirstUser()
         {
             currentUser = FindChild(currentGroup, "User");
@@ -87,7 +91,9 @@ namespace ESECCrmi.Settings
             return currentUser != null;
         }
 
-        /// <summary>the user id of the current member, "" when none</summary>
+        /// <summary>
+        /// The user id of the current member, "" when none.
+        /// </summary>
         public string GetUserId()
         {
             return currentUser == null ? String.Empty : currentUser.InnerText;

@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// the file types the file filters offer (toolcfg_knownFileTypes.xml): one &lt;FileType&gt; element
-    /// each with id (the extension) and types (its extensions, separated by commas or spaces)
+    /// The file types the file filters offer (toolcfg_knownFileTypes.xml): one &lt;FileType&gt; element
+    /// each with id (the extension) and types (its extensions, separated by commas or spaces).
     /// </summary>
     public class KnownFileTypes : SettingsFile
     {
@@ -45,7 +41,9 @@ namespace ESECCrmi.Settings
             return currentFileType != null;
         }
 
-        /// <summary>a property of the current file type (id, types), "" when missing</summary>
+        /// <summary>
+        /// A property of the current file type (id, types), "" when missing.
+        /// </summary>
         public string GetFileTypeProperty(string key)
         {
             return GetChildText(currentFileType, key);

@@ -1,8 +1,8 @@
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// settings of several modules in one file (toolcfg_miscellaneous.xml), one section per module,
-    /// selected with SetModule: UpdateTool, Autocheck, Initializer, Main, Service, SQL
+    /// Settings of several modules in one file (toolcfg_miscellaneous.xml), one section per module,
+    /// selected with SetModule: UpdateTool, Autocheck, Initializer, Main, Service, SQL.
     /// </summary>
     public class Miscellaneous : SettingsFile
     {

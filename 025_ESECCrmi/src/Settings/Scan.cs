@@ -1,17 +1,13 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Xml;
 
-#endregion
-
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// the device scan job (toolcfg_scanConfiguration.xml, root ESECConfiguration, also read by the
+    /// The device scan job (toolcfg_scanConfiguration.xml, root ESECConfiguration, also read by the
     /// scan agent deployment through Config.ScanXml): the credentials, the scan area, the selected
     /// device categories and ports ("1"/"0" per entry, in the order of the callers' enums) and the
     /// state of the scan request. The values are read on Begin (and when created) and written on Commit.
@@ -27,8 +23,8 @@ namespace ESECCrmi.Settings
         #region Nested Types
 
         /// <summary>
-        /// the kind of a scan area; the parts spell the five kinds differently (the values follow
-        /// the order of the area dialog's list)
+        /// The kind of a scan area; the parts spell the five kinds differently (the values follow
+        /// the order of the area dialog's list).
         /// </summary>
         public enum AreaType
         {
@@ -63,7 +59,9 @@ namespace ESECCrmi.Settings
             Workgroup = 6
         }
 
-        /// <summary>whether an area is scanned or excepted</summary>
+        /// <summary>
+        /// Whether an area is scanned or excepted.
+        /// </summary>
         public enum AreaAction
         {
             Include = 0,
@@ -76,20 +74,30 @@ namespace ESECCrmi.Settings
             Remove = Except
         }
 
-        /// <summary>the state of the scan request</summary>
+        /// <summary>
+        /// The state of the scan request.
+        /// </summary>
         public enum ScanningState
         {
-            /// <summary>no scan running</summary>
+            /// <summary>
+            /// No scan running.
+            /// </summary>
             scan_IDLE = 0,
 
-            /// <summary>the request was refused (the service rejects pending requests when it starts): no scan runs, as idle</summary>
+            /// <summary>
+            /// The request was refused (the service rejects pending requests when it starts): no scan runs, as idle.
+            /// </summary>
             Rejected = scan_IDLE,
 
-            /// <summary>a scan was requested (the device scan page's StartScan) and waits for the service</summary>
+            /// <summary>
+            /// A scan was requested (the device scan page's StartScan) and waits for the service.
+            /// </summary>
             scan_START = 2
         }
 
-        /// <summary>one area of the scan: its kind, whether it is scanned or excepted, and its parameter (domain, IP range, computer list)</summary>
+        /// <summary>
+        /// One area of the scan: its kind, whether it is scanned or excepted, and its parameter (domain, IP range, computer list).
+        /// </summary>
         public class AreaDefinition
         {
             public AreaType type { get; set; }
@@ -119,13 +127,19 @@ namespace ESECCrmi.Settings
 
         public List<AreaDefinition> ScanArea { get; set; }
 
-        /// <summary>the selected device categories, one entry per category</summary>
+        /// <summary>
+        /// The selected device categories, one entry per category.
+        /// </summary>
         public List<bool> SelectedDeviceScategories { get; set; }
 
-        /// <summary>the selected connection ports, one entry per port</summary>
+        /// <summary>
+        /// The selected connection ports, one entry per port.
+        /// </summary>
         public List<bool> SelectedPorts { get; set; }
 
-        /// <summary>the state of the scan request; null when none is stored</summary>
+        /// <summary>
+        /// The state of the scan request; null when none is stored.
+        /// </summary>
         public ScanningState? ScanRequest { get; set; }
 
         #endregion
@@ -137,7 +151,9 @@ namespace ESECCrmi.Settings
             get { return "ESECConfiguration"; }
         }
 
-        /// <summary>re-reads the file and the values held in the properties</summary>
+        /// <summary>
+        /// Re-reads the file and the values held in the properties.
+        /// </summary>
         public override void Reload()
         {
             base.Reload();
@@ -163,7 +179,9 @@ namespace ESECCrmi.Settings
             }
         }
 
-        /// <summary>writes the values held in the properties</summary>
+        /// <summary>
+        /// Writes the values held in the properties.
+        /// </summary>
         public override void Save()
         {
             SetProperty("UseOtherCredentials", UseOtherCredentials ? "1" : "0");

@@ -1,15 +1,11 @@
-#region Using Directives
-
 using System;
 using System.Xml;
-
-#endregion
 
 namespace ESECCrmi.Settings
 {
     /// <summary>
-    /// the console operators (toolcfg_users.xml): one &lt;User&gt; element each, its properties in
-    /// sections (General: id, name, mail); a cursor selects the user whose properties are read
+    /// The console operators (toolcfg_users.xml): one &lt;User&gt; element each, its properties in
+    /// sections (General: id, name, mail); a cursor selects the user whose properties are read.
     /// </summary>
     public class Users : SettingsFile
     {
@@ -37,7 +33,9 @@ namespace ESECCrmi.Settings
             return currentUser != null;
         }
 
-        /// <summary>selects the user with a name or id</summary>
+        /// <summary>
+        /// Selects the user with a name or id.
+        /// </summary>
         public bool MoveToUser(string user, bool ignoreCase)
         {
             XmlElement found = FindUser(user, ignoreCase);
@@ -47,7 +45,9 @@ namespace ESECCrmi.Settings
             return true;
         }
 
-        /// <summary>the stored name of the user with a name, "" when there is none</summary>
+        /// <summary>
+        /// The stored name of the user with a name, "" when there is none.
+        /// </summary>
         public string UserExists(string userName, bool ignoreCase)
         {
             StringComparison comparison = ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
@@ -60,7 +60,9 @@ namespace ESECCrmi.Settings
             return String.Empty;
         }
 
-        /// <summary>a property of the current user, "" when missing</summary>
+        /// <summary>
+        /// A property of the current user, "" when missing.
+        /// </summary>
         public string GetUserProperty(string section, string key)
         {
             return GetChildText(FindChild(currentUser, section), key);

@@ -1,12 +1,10 @@
-#region Using Directives
-
 using System;
-
-#endregion
 
 namespace OpCommon.Computers
 {
-    /// <summary>a computer of a browsed domain, with its check mark in the selection dialog</summary>
+    /// <summary>
+    /// A computer of a browsed domain, with its check mark in the selection dialog.
+    /// </summary>
     [Serializable]
     public class Computer
     {
@@ -17,7 +15,9 @@ namespace OpCommon.Computers
 
         public string Name { get; private set; }
 
-        /// <summary>checked in the selection dialog</summary>
+        /// <summary>
+        /// Checked in the selection dialog.
+        /// </summary>
         public bool Selected { get; set; }
 
         public override string ToString()

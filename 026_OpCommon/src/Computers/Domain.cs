@@ -1,13 +1,11 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 
-#endregion
-
 namespace OpCommon.Computers
 {
-    /// <summary>a domain (or workgroup) of the network with the computers browsed in it</summary>
+    /// <summary>
+    /// A domain (or workgroup) of the network with the computers browsed in it.
+    /// </summary>
     [Serializable]
     public class Domain
     {
@@ -31,7 +29,7 @@ namespace OpCommon.Computers
         #region Public Methods
 
         /// <summary>
-        /// refreshes the computer list. No Windows network is browsed here: the stored computers
+        /// Refreshes the computer list. No Windows network is browsed here: the stored computers
         /// stay, and the machine itself is listed in the domain it belongs to.
         /// </summary>
         public void Refresh()

@@ -1,5 +1,3 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,13 +5,11 @@ using System.Xml;
 
 using LandetroLogging;
 
-#endregion
-
 namespace OpCommon.Computers
 {
     /// <summary>
-    /// the domains of the network with their computers, as browsed so far; kept between sessions
-    /// in toolcfg_StoredDomains.xml (&lt;Domains&gt;&lt;Domain name&gt;&lt;Computer name/&gt;)
+    /// The domains of the network with their computers, as browsed so far; kept between sessions
+    /// in toolcfg_StoredDomains.xml (&lt;Domains&gt;&lt;Domain name&gt;&lt;Computer name/&gt;).
     /// </summary>
     [Serializable]
     public class Domains
@@ -36,7 +32,7 @@ namespace OpCommon.Computers
         #region Public Methods
 
         /// <summary>
-        /// refreshes the domain list. No Windows network is browsed here: the stored domains stay,
+        /// Refreshes the domain list. No Windows network is browsed here: the stored domains stay,
         /// and the domain the machine belongs to is added when it is missing.
         /// </summary>
         public void Refresh()
@@ -50,7 +46,9 @@ namespace OpCommon.Computers
             }
         }
 
-        /// <summary>the computers of every domain</summary>
+        /// <summary>
+        /// The computers of every domain.
+        /// </summary>
         public List<Computer> GetAllComputers()
         {
             List<Computer> computers = new List<Computer>();
@@ -59,7 +57,9 @@ namespace OpCommon.Computers
             return computers;
         }
 
-        /// <summary>reads the domains stored in a file; an unreadable file gives no domains</summary>
+        /// <summary>
+        /// Reads the domains stored in a file; an unreadable file gives no domains.
+        /// </summary>
         public static Domains LoadFromFile(string fileName)
         {
             Domains domains = new Domains();
@@ -86,7 +86,9 @@ namespace OpCommon.Computers
             return domains;
         }
 
-        /// <summary>stores the domains and their computers in a file</summary>
+        /// <summary>
+        /// Stores the domains and their computers in a file.
+        /// </summary>
         public void SaveToFile(string fileName)
         {
             XmlDocument document = new XmlDocument();

@@ -1,18 +1,16 @@
-#region Using Directives
-
 using System;
 using System.Net.NetworkInformation;
 
-#endregion
-
 namespace OpCommon.Computers
 {
-    /// <summary>the machine's place in the network</summary>
+    /// <summary>
+    /// The machine's place in the network.
+    /// </summary>
     public static class EnumerateComputers
     {
         /// <summary>
-        /// the domain the machine belongs to: its domain name, else (no domain set, which Linux
-        /// reports as "(none)") the domain of its accounts
+        /// The domain the machine belongs to: its domain name, else (no domain set, which Linux
+        /// reports as "(none)") the domain of its accounts.
         /// </summary>
         public static string GetJoinedDomain()
         {
@@ -28,10 +26,14 @@ namespace OpCommon.Computers
         }
     }
 
-    /// <summary>what a scan target names</summary>
+    /// <summary>
+    /// What a scan target names.
+    /// </summary>
     public enum ResolveType
     {
-        /// <summary>an IPv4 address</summary>
+        /// <summary>
+        /// An IPv4 address.
+        /// </summary>
         IPv4
     }
 }

@@ -1,37 +1,43 @@
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
-#endregion
-
 namespace OpCommon.Extensions
 {
-    /// <summary>extension methods of sequences and XML elements</summary>
+    /// <summary>
+    /// Extension methods of sequences and XML elements.
+    /// </summary>
     public static class CommonExtensions
     {
-        /// <summary>the sequence, or an empty one when it is null</summary>
+        /// <summary>
+        /// The sequence, or an empty one when it is null.
+        /// </summary>
         public static IEnumerable<T> NullGuard<T>(this IEnumerable<T> source)
         {
             return source ?? Enumerable.Empty<T>();
         }
 
-        /// <summary>true when the sequence is null or has no element</summary>
+        /// <summary>
+        /// True when the sequence is null or has no element.
+        /// </summary>
         public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
         {
             return source == null || !source.Any();
         }
 
-        /// <summary>runs an action on every element</summary>
+        /// <summary>
+        /// Runs an action on every element.
+        /// </summary>
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (T item in source)
                 action(item);
         }
 
-        /// <summary>an attribute of the element, null when the element or the attribute is missing</summary>
+        /// <summary>
+        /// An attribute of the element, null when the element or the attribute is missing.
+        /// </summary>
         public static XAttribute GetAttributeByName(this XElement element, string name)
         {
             if (element == null)

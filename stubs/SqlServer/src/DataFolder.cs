@@ -1,17 +1,13 @@
 // Stand-in for Microsoft SQL Server: the databases, one SQLite file each in the data folder.
 
-#region Using Directives
-
 using System;
 using System.IO;
 using Mono.Data.Sqlite;
 
-#endregion
-
 namespace SqlServer
 {
     /// <summary>
-    /// &lt;folder&gt;/&lt;name&gt;.db per database; names are case-insensitive; master is built in
+    /// &lt;folder&gt;/&lt;name&gt;.db per database; names are case-insensitive; master is built in.
     /// </summary>
     internal class DataFolder
     {
@@ -45,7 +41,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a name that can be a file name in the folder
+        /// A name that can be a file name in the folder.
         /// </summary>
         public static bool IsValidName(string name)
         {
@@ -54,7 +50,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the database's name as stored (its file's spelling), or null when it does not exist
+        /// The database's name as stored (its file's spelling), or null when it does not exist.
         /// </summary>
         public string Find(string name)
         {
@@ -78,7 +74,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the file of an existing database (null for master, which lives in memory)
+        /// The file of an existing database (null for master, which lives in memory).
         /// </summary>
         public string FilePath(string storedName)
         {
@@ -86,7 +82,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// CREATE DATABASE: an empty SQLite file in WAL mode; 1801 when the name exists
+        /// CREATE DATABASE: an empty SQLite file in WAL mode; 1801 when the name exists.
         /// </summary>
         public void Create(string name)
         {
@@ -107,7 +103,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// an open connection to a database file (created when missing), in WAL mode with a busy timeout
+        /// An open connection to a database file (created when missing), in WAL mode with a busy timeout.
         /// </summary>
         public static SqliteConnection Open(string file)
         {

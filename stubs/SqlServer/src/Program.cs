@@ -2,20 +2,16 @@
 // keeps each database as a SQLite file (Mono.Data.Sqlite) and translates only the T-SQL forms the
 // product and its data layer send. See the project's specs/sqlserver-standin.md.
 
-#region Using Directives
-
 using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-#endregion
-
 namespace SqlServer
 {
     /// <summary>
-    /// what the command line gives: port, data folder, the one accepted login
+    /// What the command line gives: port, data folder, the one accepted login.
     /// </summary>
     internal class ServerSettings
     {
@@ -27,7 +23,7 @@ namespace SqlServer
     }
 
     /// <summary>
-    /// SqlServer.exe port dataFolder user password [-v]
+    /// SqlServer.exe port dataFolder user password [-v].
     /// </summary>
     internal static class Program
     {
@@ -96,7 +92,7 @@ namespace SqlServer
         #region Internal Methods
 
         /// <summary>
-        /// one line on the console, serialised between the session threads
+        /// One line on the console, serialised between the session threads.
         /// </summary>
         internal static void Log(string format, params object[] args)
         {

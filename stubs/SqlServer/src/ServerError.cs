@@ -1,17 +1,13 @@
 // Stand-in for Microsoft SQL Server: errors as SQL Server numbers them, and SQLite failures mapped to them.
 
-#region Using Directives
-
 using System;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
-#endregion
-
 namespace SqlServer
 {
     /// <summary>
-    /// an error sent to the client as an ERROR token (specs/sqlserver-standin.md 3.9)
+    /// An error sent to the client as an ERROR token (specs/sqlserver-standin.md 3.9).
     /// </summary>
     internal class ServerError : Exception
     {
@@ -37,7 +33,7 @@ namespace SqlServer
         #region Public Methods
 
         /// <summary>
-        /// a SQLite failure as the SQL Server error of the same cause
+        /// A SQLite failure as the SQL Server error of the same cause.
         /// </summary>
         public static ServerError FromSqlite(SqliteException e)
         {
@@ -98,7 +94,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a value that does not convert to its column's type
+        /// A value that does not convert to its column's type.
         /// </summary>
         public static ServerError Conversion(object value, string type)
         {

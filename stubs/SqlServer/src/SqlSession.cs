@@ -2,20 +2,16 @@
 // session's SQLite connection and answers with SQL Server's result tokens and types
 // (specs/sqlserver-standin.md sections 3.5-3.11 and 8).
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using Mono.Data.Sqlite;
 
-#endregion
-
 namespace SqlServer
 {
     /// <summary>
-    /// one logged-in session: its database, SET options, transaction and attached databases
+    /// One logged-in session: its database, SET options, transaction and attached databases.
     /// </summary>
     internal class SqlSession : IDisposable
     {
@@ -26,7 +22,9 @@ namespace SqlServer
         private const ushort CmdDelete = 0xC4;
         private const ushort CmdUpdate = 0xC5;
 
-        /// <summary>longest nvarchar sent with a length; longer values go as nvarchar(max)</summary>
+        /// <summary>
+        /// Longest nvarchar sent with a length; longer values go as nvarchar(max).
+        /// </summary>
         private const int MaxNVarCharLength = 4000;
 
         #endregion
@@ -48,7 +46,7 @@ namespace SqlServer
         #region Constructors
 
         /// <summary>
-        /// opens the stored database (master in memory)
+        /// Opens the stored database (master in memory).
         /// </summary>
         public SqlSession(DataFolder folder, string database, bool verbose)
         {
@@ -69,7 +67,7 @@ namespace SqlServer
         #region Public Methods
 
         /// <summary>
-        /// RESETCONNECTION: SET options off; for a full reset an open transaction rolled back
+        /// RESETCONNECTION: SET options off; for a full reset an open transaction rolled back.
         /// </summary>
         public void Reset(bool rollback)
         {
@@ -83,7 +81,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a SQL batch; on error ERROR and a final DONE with DONE_ERROR
+        /// A SQL batch; on error ERROR and a final DONE with DONE_ERROR.
         /// </summary>
         public void ExecuteBatch(string sql, TokenWriter writer)
         {
@@ -103,8 +101,8 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// sp_executesql: the statements with their parameters, each closed by DONEINPROC, then
-        /// RETURNSTATUS and DONEPROC
+        /// Sp_executesql: the statements with their parameters, each closed by DONEINPROC, then
+        /// RETURNSTATUS and DONEPROC.
         /// </summary>
         public void ExecuteSql(string sql, Dictionary<string, object> parameters, TokenWriter writer)
         {
@@ -122,7 +120,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// transaction manager request: 5 begin, 7 commit, 8 rollback
+        /// Transaction manager request: 5 begin, 7 commit, 8 rollback.
         /// </summary>
         public void TransactionRequest(int request, TokenWriter writer)
         {
@@ -152,7 +150,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// an error as ERROR token
+        /// An error as ERROR token.
         /// </summary>
         public static void WriteError(TokenWriter writer, ServerError e)
         {
@@ -247,7 +245,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// SET NOCOUNT / SET FMTONLY are honoured, other SETs acknowledged
+        /// SET NOCOUNT / SET FMTONLY are honoured, other SETs acknowledged.
         /// </summary>
         private void RunSet(List<Token> significant)
         {
@@ -267,7 +265,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a statement for SQLite: names resolved, DATETIME comparisons and CREATE TABLE translated
+        /// A statement for SQLite: names resolved, DATETIME comparisons and CREATE TABLE translated.
         /// </summary>
         private void RunSql(List<Token> statement, Dictionary<string, object> parameters, TokenWriter writer, byte doneToken, ushort curCmd)
         {
@@ -321,7 +319,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// binds the @names the statement uses (case-insensitively, as SQL Server matches them)
+        /// Binds the @names the statement uses (case-insensitively, as SQL Server matches them).
         /// </summary>
         private static void AddParameters(SqliteCommand command, List<Token> significant, Dictionary<string, object> parameters)
         {
@@ -347,7 +345,7 @@ namespace SqlServer
         #region Results
 
         /// <summary>
-        /// COLMETADATA, ROWs (none under FMTONLY) and DONE with CurCmd SELECT
+        /// COLMETADATA, ROWs (none under FMTONLY) and DONE with CurCmd SELECT.
         /// </summary>
         private void WriteResult(SqliteDataReader reader, TokenWriter writer, byte doneToken)
         {
@@ -424,7 +422,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// SQL type of a column taken from a table: its declared type (null for an expression)
+        /// SQL type of a column taken from a table: its declared type (null for an expression).
         /// </summary>
         private static ColumnKind? DeclaredKind(string declaredType)
         {
@@ -466,7 +464,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// SQL type of an expression column from its values: text, else real, else integer (int when all fit)
+        /// SQL type of an expression column from its values: text, else real, else integer (int when all fit).
         /// </summary>
         private static ColumnKind KindFromValues(List<object[]> rows, int i)
         {
@@ -492,7 +490,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a value as its column's .NET type; 245 when it does not convert
+        /// A value as its column's .NET type; 245 when it does not convert.
         /// </summary>
         private static object Convert(object value, ColumnKind kind)
         {
@@ -551,7 +549,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// bit: 1/0, true/false
+        /// Bit: 1/0, true/false.
         /// </summary>
         private static bool ToBoolean(object value)
         {
@@ -581,8 +579,8 @@ namespace SqlServer
         #region Databases and Schema
 
         /// <summary>
-        /// the schema alias of a database named in a three-part name: "main" for this session's own
-        /// database, otherwise the database ATTACHed under its name
+        /// The schema alias of a database named in a three-part name: "main" for this session's own
+        /// database, otherwise the database ATTACHed under its name.
         /// </summary>
         private string Attach(string name)
         {
@@ -617,7 +615,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the DATETIME columns (upper case) of the tables the statement names, in this and the attached databases
+        /// The DATETIME columns (upper case) of the tables the statement names, in this and the attached databases.
         /// </summary>
         private HashSet<string> DateTimeColumns(List<Token> tokens)
         {

@@ -1,12 +1,8 @@
 // Stand-in for Microsoft SQL Server: T-SQL tokens and the split of a batch into statements.
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Text;
-
-#endregion
 
 namespace SqlServer
 {
@@ -15,18 +11,24 @@ namespace SqlServer
         Space,
         Comment,
         Word,
-        /// <summary>[identifier] or "identifier"</summary>
+        /// <summary>
+        /// [identifier] or "identifier".
+        /// </summary>
         Quoted,
-        /// <summary>'literal'</summary>
+        /// <summary>
+        /// 'literal'.
+        /// </summary>
         String,
-        /// <summary>N'literal'</summary>
+        /// <summary>
+        /// N'literal'.
+        /// </summary>
         NString,
         Number,
         Symbol
     }
 
     /// <summary>
-    /// one token; the statement text is the concatenation of its tokens' texts
+    /// One token; the statement text is the concatenation of its tokens' texts.
     /// </summary>
     internal class Token
     {
@@ -45,7 +47,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a name: a word that is no variable, or a quoted identifier
+        /// A name: a word that is no variable, or a quoted identifier.
         /// </summary>
         public bool IsIdentifier
         {
@@ -53,7 +55,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the name without its brackets or quotes
+        /// The name without its brackets or quotes.
         /// </summary>
         public string Identifier
         {
@@ -69,7 +71,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the value of a string literal
+        /// The value of a string literal.
         /// </summary>
         public string StringValue
         {
@@ -97,7 +99,7 @@ namespace SqlServer
     }
 
     /// <summary>
-    /// T-SQL tokenizer and statement splitter (specs/sqlserver-standin.md 4.4)
+    /// T-SQL tokenizer and statement splitter (specs/sqlserver-standin.md 4.4).
     /// </summary>
     internal static class SqlTokenizer
     {
@@ -116,7 +118,7 @@ namespace SqlServer
         #region Public Methods
 
         /// <summary>
-        /// splits the text into tokens; an unclosed literal is error 105
+        /// Splits the text into tokens; an unclosed literal is error 105.
         /// </summary>
         public static List<Token> Tokenize(string sql)
         {
@@ -207,7 +209,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// splits a batch at ';' and where a new statement starts at paren depth 0
+        /// Splits a batch at ';' and where a new statement starts at paren depth 0.
         /// </summary>
         public static List<List<Token>> Split(List<Token> tokens)
         {
@@ -267,7 +269,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the significant tokens of a statement
+        /// The significant tokens of a statement.
         /// </summary>
         public static List<Token> Significant(List<Token> tokens)
         {

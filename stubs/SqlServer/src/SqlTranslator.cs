@@ -1,19 +1,15 @@
 // Stand-in for Microsoft SQL Server: the few T-SQL forms the product sends, rewritten for SQLite
 // (specs/sqlserver-standin.md sections 6 and 7). Nothing else is rewritten.
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 
-#endregion
-
 namespace SqlServer
 {
     /// <summary>
-    /// token rewriting from T-SQL to SQLite
+    /// Token rewriting from T-SQL to SQLite.
     /// </summary>
     internal static class SqlTranslator
     {
@@ -23,7 +19,9 @@ namespace SqlServer
         private static readonly string[] textTypes = { "NVARCHAR", "NCHAR", "NTEXT", "VARCHAR", "CHAR", "TEXT" };
         private static readonly DateTime sqlEpoch = new DateTime(1900, 1, 1);
 
-        /// <summary>how DATETIME values are stored: sorts and compares as text</summary>
+        /// <summary>
+        /// How DATETIME values are stored: sorts and compares as text.
+        /// </summary>
         public const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss.fff";
 
         #endregion
@@ -31,7 +29,7 @@ namespace SqlServer
         #region Public Methods
 
         /// <summary>
-        /// exec ('literal'): the literal with its quotes undone, or null when the statement is not that form
+        /// Exec ('literal'): the literal with its quotes undone, or null when the statement is not that form.
         /// </summary>
         public static string ExecLiteral(List<Token> significant)
         {
@@ -44,7 +42,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// exec [dbo.]Paging_Cursor @Name = value, ...: the page as one SELECT; null when another procedure is named
+        /// Exec [dbo.]Paging_Cursor @Name = value, ...: the page as one SELECT; null when another procedure is named.
         /// </summary>
         public static string PagingCursor(List<Token> significant, out string procedure)
         {
@@ -129,7 +127,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// CREATE DATABASE [name]: the name
+        /// CREATE DATABASE [name]: the name.
         /// </summary>
         public static string CreateDatabaseName(List<Token> significant)
         {
@@ -141,8 +139,8 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// three-part names [db].dbo.T / db..T become [db].T (resolve gives the schema alias, "main" for the
-        /// session's own database); dbo.T becomes T
+        /// Three-part names [db].dbo.T / db..T become [db].T (resolve gives the schema alias, "main" for the
+        /// session's own database); dbo.T becomes T.
         /// </summary>
         public static List<Token> ResolveNames(List<Token> tokens, Func<string, string> resolve)
         {
@@ -212,7 +210,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// whether the statement compares a name with a number (so the DATETIME rule may apply)
+        /// Whether the statement compares a name with a number (so the DATETIME rule may apply).
         /// </summary>
         public static bool HasNumberComparison(List<Token> tokens)
         {
@@ -228,7 +226,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// &lt;datetime column&gt; &lt;op&gt; &lt;number&gt;: the number of days since 1900-01-01 becomes a date literal
+        /// &lt;datetime column&gt; &lt;op&gt; &lt;number&gt;: the number of days since 1900-01-01 becomes a date literal.
         /// </summary>
         public static List<Token> DateTimeComparisons(List<Token> tokens, ICollection<string> dateTimeColumns)
         {
@@ -284,7 +282,7 @@ namespace SqlServer
 
         /// <summary>
         /// CREATE TABLE: INT IDENTITY(1,1) ... PRIMARY KEY becomes INTEGER PRIMARY KEY, NVARCHAR(MAX) becomes
-        /// NVARCHAR, text columns get COLLATE NOCASE; declared type names stay
+        /// NVARCHAR, text columns get COLLATE NOCASE; declared type names stay.
         /// </summary>
         public static List<Token> CreateTable(List<Token> tokens)
         {

@@ -2,20 +2,16 @@
 // (packets, PRELOGIN, LOGIN7, SQL batch, RPC sp_executesql, attention, transaction manager;
 // specs/sqlserver-standin.md section 3).
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
 
-#endregion
-
 namespace SqlServer
 {
     /// <summary>
-    /// one client connection, run on its own thread
+    /// One client connection, run on its own thread.
     /// </summary>
     internal class TdsSession
     {
@@ -72,7 +68,7 @@ namespace SqlServer
         #region Public Methods
 
         /// <summary>
-        /// reads and answers messages until the client leaves or the login fails
+        /// Reads and answers messages until the client leaves or the login fails.
         /// </summary>
         public void Run()
         {
@@ -176,7 +172,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// ALL_HEADERS: its total length (U32, itself included) is skipped
+        /// ALL_HEADERS: its total length (U32, itself included) is skipped.
         /// </summary>
         private static int HeadersLength(byte[] payload)
         {
@@ -193,7 +189,7 @@ namespace SqlServer
         #region PRELOGIN and LOGIN7
 
         /// <summary>
-        /// VERSION 15.0.2000, ENCRYPTION NOT_SUP (the login then comes in clear), INSTOPT 0, THREADID, MARS 0
+        /// VERSION 15.0.2000, ENCRYPTION NOT_SUP (the login then comes in clear), INSTOPT 0, THREADID, MARS 0.
         /// </summary>
         private static byte[] PreloginReply()
         {
@@ -225,7 +221,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// checks the login and opens the database; a failure is answered and closes the connection
+        /// Checks the login and opens the database; a failure is answered and closes the connection.
         /// </summary>
         private bool Login(byte[] payload)
         {
@@ -284,7 +280,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a LOGIN7 string: offset and length (characters) at the given place, UTF-16LE
+        /// A LOGIN7 string: offset and length (characters) at the given place, UTF-16LE.
         /// </summary>
         private static string LoginString(byte[] payload, int at)
         {
@@ -298,7 +294,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the password: each byte XOR 0xA5, then its nibbles swapped
+        /// The password: each byte XOR 0xA5, then its nibbles swapped.
         /// </summary>
         private static string LoginPassword(byte[] payload, int at)
         {
@@ -322,7 +318,7 @@ namespace SqlServer
         #region RPC
 
         /// <summary>
-        /// one or more RPCs (separated by 0xFF); only sp_executesql without output parameters is served
+        /// One or more RPCs (separated by 0xFF); only sp_executesql without output parameters is served.
         /// </summary>
         private void Rpc(byte[] payload, int start, TokenWriter writer)
         {
@@ -375,7 +371,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// reads an RPC's TYPE_INFO and value; values come back ready to bind (bool as 0/1, DateTime as text)
+        /// Reads an RPC's TYPE_INFO and value; values come back ready to bind (bool as 0/1, DateTime as text).
         /// </summary>
         private class PayloadReader
         {
@@ -569,7 +565,7 @@ namespace SqlServer
         #region Packets
 
         /// <summary>
-        /// one message: packets up to EOM; the type and status of its first packet
+        /// One message: packets up to EOM; the type and status of its first packet.
         /// </summary>
         private bool ReadMessage(out byte type, out byte status, out byte[] payload)
         {
@@ -627,7 +623,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// a reply (type 0x04) split at the packet size, EOM on the last packet
+        /// A reply (type 0x04) split at the packet size, EOM on the last packet.
         /// </summary>
         private void Send(byte[] payload)
         {

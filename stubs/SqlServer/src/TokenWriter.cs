@@ -1,18 +1,14 @@
 // Stand-in for Microsoft SQL Server: the TDS token stream of the server's replies.
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-#endregion
-
 namespace SqlServer
 {
     /// <summary>
-    /// SQL types the stand-in sends (specs/sqlserver-standin.md 3.10)
+    /// SQL types the stand-in sends (specs/sqlserver-standin.md 3.10).
     /// </summary>
     internal enum ColumnKind
     {
@@ -25,18 +21,20 @@ namespace SqlServer
     }
 
     /// <summary>
-    /// one column of a result set
+    /// One column of a result set.
     /// </summary>
     internal class ResultColumn
     {
         public string Name;
         public ColumnKind Kind;
-        /// <summary>nvarchar: max bytes, 0xFFFF for nvarchar(max)</summary>
+        /// <summary>
+        /// Nvarchar: max bytes, 0xFFFF for nvarchar(max).
+        /// </summary>
         public int MaxBytes;
     }
 
     /// <summary>
-    /// builds the payload of one reply message (little-endian tokens)
+    /// Builds the payload of one reply message (little-endian tokens).
     /// </summary>
     internal class TokenWriter
     {
@@ -51,7 +49,9 @@ namespace SqlServer
         public const ushort DoneCount = 0x10;
         public const ushort DoneAttention = 0x20;
 
-        /// <summary>SQL_Latin1_General_CP1_CI_AS</summary>
+        /// <summary>
+        /// SQL_Latin1_General_CP1_CI_AS.
+        /// </summary>
         public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         private static readonly DateTime sqlEpoch = new DateTime(1900, 1, 1);
@@ -104,7 +104,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// B_VARCHAR: length in characters (byte), UTF-16LE
+        /// B_VARCHAR: length in characters (byte), UTF-16LE.
         /// </summary>
         public void BVarChar(string value)
         {
@@ -118,7 +118,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// US_VARCHAR: length in characters (U16), UTF-16LE
+        /// US_VARCHAR: length in characters (U16), UTF-16LE.
         /// </summary>
         public void UsVarChar(string value)
         {
@@ -137,7 +137,7 @@ namespace SqlServer
         #region Tokens
 
         /// <summary>
-        /// DONE, DONEPROC or DONEINPROC; remembers where its status is, so the MORE bit can be cleared
+        /// DONE, DONEPROC or DONEINPROC; remembers where its status is, so the MORE bit can be cleared.
         /// </summary>
         public void Done(byte token, ushort status, ushort curCmd, long rowCount)
         {
@@ -149,7 +149,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// the last DONE written becomes the final one of the message
+        /// The last DONE written becomes the final one of the message.
         /// </summary>
         public void ClearMoreOnLastDone()
         {
@@ -162,7 +162,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// ERROR (0xAA) or INFO (0xAB)
+        /// ERROR (0xAA) or INFO (0xAB).
         /// </summary>
         public void Error(int number, byte state, byte errorClass, string message, string procedure)
         {
@@ -185,7 +185,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// ENVCHANGE with B_VARCHAR values (types 1, 2, 4)
+        /// ENVCHANGE with B_VARCHAR values (types 1, 2, 4).
         /// </summary>
         public void EnvChange(byte type, string newValue, string oldValue)
         {
@@ -199,7 +199,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// ENVCHANGE with B_VARBYTE values (types 7, 8, 9, 10)
+        /// ENVCHANGE with B_VARBYTE values (types 7, 8, 9, 10).
         /// </summary>
         public void EnvChange(byte type, byte[] newValue, byte[] oldValue)
         {
@@ -215,7 +215,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// LOGINACK: TDS 7.4, "Microsoft SQL Server" 15.0.2000
+        /// LOGINACK: TDS 7.4, "Microsoft SQL Server" 15.0.2000.
         /// </summary>
         public void LoginAck()
         {
@@ -235,7 +235,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// COLMETADATA
+        /// COLMETADATA.
         /// </summary>
         public void ColMetadata(IList<ResultColumn> columns)
         {
@@ -278,7 +278,7 @@ namespace SqlServer
         }
 
         /// <summary>
-        /// ROW; the values are already of the column's .NET type or DBNull
+        /// ROW; the values are already of the column's .NET type or DBNull.
         /// </summary>
         public void Row(IList<ResultColumn> columns, object[] values)
         {
@@ -356,7 +356,7 @@ namespace SqlServer
         #region Private Methods
 
         /// <summary>
-        /// datetime: days since 1900-01-01 and 1/300 s since midnight (rounded)
+        /// Datetime: days since 1900-01-01 and 1/300 s since midnight (rounded).
         /// </summary>
         private void WriteDateTime(DateTime value)
         {
@@ -407,7 +407,7 @@ namespace SqlServer
         #region Internal Methods
 
         /// <summary>
-        /// whether a DateTime can go out as SQL Server datetime
+        /// Whether a DateTime can go out as SQL Server datetime.
         /// </summary>
         internal static bool IsSendableDate(DateTime value)
         {

@@ -22,7 +22,7 @@ namespace CommonUtils.BrowseComputers
 		private Button btnCancel;
 
 		/// <summary>
-		/// Constructor
+		/// Constructor.
 		/// </summary>
 		public SelectDomain()
 		{

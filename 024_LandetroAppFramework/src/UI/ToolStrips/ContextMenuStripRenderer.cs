@@ -1,14 +1,10 @@
-#region Using Directives
-
 using System.Drawing;
 using System.Windows.Forms;
-
-#endregion
 
 namespace LandetroAppFramework.UI.ToolStrips
 {
     /// <summary>
-    /// the look of the application's context menus: square corners, light colours
+    /// The look of the application's context menus: square corners, light colours.
     /// </summary>
     public class ContextMenuStripRenderer : ToolStripProfessionalRenderer
     {

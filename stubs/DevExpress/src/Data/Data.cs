@@ -3,9 +3,9 @@
 namespace DevExpress.Data
 {
     /// <summary>
-    /// where a grid column takes its values: Bound reads the row object's property named by the
+    /// Where a grid column takes its values: Bound reads the row object's property named by the
     /// column's FieldName; any other value makes the column unbound, filled by the view's
-    /// CustomUnboundColumnData event
+    /// CustomUnboundColumnData event.
     /// </summary>
     public enum UnboundColumnType
     {

@@ -1,19 +1,15 @@
 // Stand-in for DevExpress.Utils.ToolTipController: tool tips of a form's controls and hints shown
 // at a screen point, on a WinForms ToolTip. Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-#endregion
-
 namespace DevExpress.Utils
 {
     /// <summary>
-    /// gives controls tool tips (text, title, icon) and shows free hints
+    /// Gives controls tool tips (text, title, icon) and shows free hints.
     /// </summary>
     public class ToolTipController : Component
     {
@@ -48,7 +44,7 @@ namespace DevExpress.Utils
         #region Properties
 
         /// <summary>
-        /// whether tool tip texts may hold HTML tags (drawn as plain text here)
+        /// Whether tool tip texts may hold HTML tags (drawn as plain text here).
         /// </summary>
         public bool AllowHtmlText { get; set; }
 
@@ -57,14 +53,14 @@ namespace DevExpress.Utils
         #region Public Methods
 
         /// <summary>
-        /// whether the control's tool tip may hold HTML tags; the texts are drawn as plain text here
+        /// Whether the control's tool tip may hold HTML tags; the texts are drawn as plain text here.
         /// </summary>
         public void SetAllowHtmlText(Control control, DefaultBoolean value)
         {
         }
 
         /// <summary>
-        /// title of the control's tool tip
+        /// Title of the control's tool tip.
         /// </summary>
         public void SetTitle(Control control, string title)
         {
@@ -72,7 +68,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>
-        /// text of the control's tool tip; empty removes it
+        /// Text of the control's tool tip; empty removes it.
         /// </summary>
         public void SetToolTip(Control control, string text)
         {
@@ -85,7 +81,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>
-        /// shows a hint with the text at a point of the screen
+        /// Shows a hint with the text at a point of the screen.
         /// </summary>
         public void ShowHint(string text, Point screenPoint)
         {
@@ -99,7 +95,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>
-        /// hides the hint shown by ShowHint
+        /// Hides the hint shown by ShowHint.
         /// </summary>
         public void HideHint()
         {
@@ -115,7 +111,7 @@ namespace DevExpress.Utils
         #region Private Methods
 
         /// <summary>
-        /// gives the tool tip about to open the title and icon set for its control
+        /// Gives the tool tip about to open the title and icon set for its control.
         /// </summary>
         private void toolTip_Popup(object sender, PopupEventArgs e)
         {

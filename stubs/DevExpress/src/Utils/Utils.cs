@@ -1,17 +1,13 @@
 // Stand-in for DevExpress.Utils (DefaultBoolean, alignments, tool-tip icon type and the appearance
 // objects of grid columns and repository items). Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System.Drawing;
 using System.Drawing.Drawing2D;
-
-#endregion
 
 namespace DevExpress.Utils
 {
     /// <summary>
-    /// three-state switch: True, False, or the control's own default
+    /// Three-state switch: True, False, or the control's own default.
     /// </summary>
     public enum DefaultBoolean
     {
@@ -21,7 +17,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>
-    /// horizontal text alignment
+    /// Horizontal text alignment.
     /// </summary>
     public enum HorzAlignment
     {
@@ -32,7 +28,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>
-    /// vertical text alignment
+    /// Vertical text alignment.
     /// </summary>
     public enum VertAlignment
     {
@@ -43,7 +39,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>
-    /// icon shown in a tool tip; None shows no icon
+    /// Icon shown in a tool tip; None shows no icon.
     /// </summary>
     public enum ToolTipIconType
     {
@@ -59,7 +55,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>
-    /// look of a grid column header or of a repository item's cells
+    /// Look of a grid column header or of a repository item's cells.
     /// </summary>
     public class AppearanceObject
     {
@@ -73,17 +69,17 @@ namespace DevExpress.Utils
         #region Properties
 
         /// <summary>
-        /// gradient direction of the background
+        /// Gradient direction of the background.
         /// </summary>
         public LinearGradientMode GradientMode { get; set; }
 
         /// <summary>
-        /// image drawn beside the text
+        /// Image drawn beside the text.
         /// </summary>
         public Image Image { get; set; }
 
         /// <summary>
-        /// which of the settings are in force
+        /// Which of the settings are in force.
         /// </summary>
         public AppearanceOptions Options
         {
@@ -91,7 +87,7 @@ namespace DevExpress.Utils
         }
 
         /// <summary>
-        /// text alignment, used when Options.UseTextOptions is set
+        /// Text alignment, used when Options.UseTextOptions is set.
         /// </summary>
         public TextOptions TextOptions
         {
@@ -102,7 +98,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>
-    /// which settings of an AppearanceObject are in force
+    /// Which settings of an AppearanceObject are in force.
     /// </summary>
     public class AppearanceOptions
     {
@@ -110,7 +106,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>
-    /// text alignment of an AppearanceObject
+    /// Text alignment of an AppearanceObject.
     /// </summary>
     public class TextOptions
     {

@@ -2,8 +2,6 @@
 // with a legend, or side-by-side bars), or its empty-chart text when there is nothing to draw.
 // Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,19 +11,17 @@ using System.Globalization;
 using System.Windows.Forms;
 using DevExpress.Utils;
 
-#endregion
-
 namespace DevExpress.XtraCharts
 {
     /// <summary>
-    /// chart control
+    /// Chart control.
     /// </summary>
     public class ChartControl : Control, ISupportInitialize
     {
         #region Private Members
 
         /// <summary>
-        /// colours used when PaletteName names no palette of the repository
+        /// Colours used when PaletteName names no palette of the repository.
         /// </summary>
         private static readonly Palette DefaultPalette = new Palette("Default", PaletteScaleMode.Repeat, new[]
         {
@@ -71,7 +67,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// designer form of Series: setting it replaces all series
+        /// Designer form of Series: setting it replaces all series.
         /// </summary>
         public Series[] SeriesSerializable
         {
@@ -92,7 +88,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// items the bound series read their points from
+        /// Items the bound series read their points from.
         /// </summary>
         public object DataSource
         {
@@ -105,12 +101,12 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// diagram of bar series (none for pies)
+        /// Diagram of bar series (none for pies).
         /// </summary>
         public XYDiagram Diagram { get; set; }
 
         /// <summary>
-        /// palette of the repository whose entries colour the points
+        /// Palette of the repository whose entries colour the points.
         /// </summary>
         public string PaletteName { get; set; }
 
@@ -120,7 +116,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// 1-based palette entry that colours the first series of a bar chart (0: the first)
+        /// 1-based palette entry that colours the first series of a bar chart (0: the first).
         /// </summary>
         public int PaletteBaseColorNumber { get; set; }
 
@@ -132,7 +128,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// text shown when no series has a point to draw
+        /// Text shown when no series has a point to draw.
         /// </summary>
         public ChartText EmptyChartText
         {
@@ -150,7 +146,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// space between the control's edge and the chart
+        /// Space between the control's edge and the chart.
         /// </summary>
         public new ChartMargins Padding
         {
@@ -158,7 +154,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// label and view given to series created at run time
+        /// Label and view given to series created at run time.
         /// </summary>
         public SeriesBase SeriesTemplate
         {
@@ -277,7 +273,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// one slice per point, coloured by palette entry i, with a legend entry per point
+        /// One slice per point, coloured by palette entry i, with a legend entry per point.
         /// </summary>
         private bool DrawPie(Graphics g, Rectangle area, Series item, List<SeriesPoint> points)
         {
@@ -344,8 +340,8 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// bars side by side per argument; point 0 at the left, or at the bottom when the diagram
-        /// is rotated; one palette entry per series
+        /// Bars side by side per argument; point 0 at the left, or at the bottom when the diagram
+        /// is rotated; one palette entry per series.
         /// </summary>
         private bool DrawBars(Graphics g, Rectangle area, List<Series> drawn, List<List<SeriesPoint>> points)
         {
@@ -496,7 +492,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// value axis line, its labels and grid lines, as far as the axis shows them
+        /// Value axis line, its labels and grid lines, as far as the axis shows them.
         /// </summary>
         private void DrawValueAxis(Graphics g, ChartAxis axis, Rectangle plot, bool rotated, double min, double max, Func<double, float> toPixels)
         {
@@ -542,7 +538,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// draws the legend at the right of the area (when visible) and returns the rest
+        /// Draws the legend at the right of the area (when visible) and returns the rest.
         /// </summary>
         private Rectangle DrawLegend(Graphics g, Rectangle area, List<KeyValuePair<Color, string>> entries)
         {

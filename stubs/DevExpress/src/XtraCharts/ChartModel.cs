@@ -2,8 +2,6 @@
 // legend and XY diagram that the chart panels configure. Written from the callers; not the
 // vendor's code.
 
-#region Using Directives
-
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,8 +10,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using DevExpress.Utils;
-
-#endregion
 
 namespace DevExpress.XtraCharts
 {
@@ -80,7 +76,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// how a palette shorter than the points is reused (both spellings repeat the entries)
+    /// How a palette shorter than the points is reused (both spellings repeat the entries).
     /// </summary>
     public enum PaletteScaleMode
     {
@@ -93,7 +89,7 @@ namespace DevExpress.XtraCharts
     #region Shared Option Classes
 
     /// <summary>
-    /// border of a chart element
+    /// Border of a chart element.
     /// </summary>
     public class ChartBorder
     {
@@ -109,7 +105,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// how a chart element's area is filled
+    /// How a chart element's area is filled.
     /// </summary>
     public class FillStyleOptions
     {
@@ -117,7 +113,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// space around a chart element, in pixels
+    /// Space around a chart element, in pixels.
     /// </summary>
     public class ChartMargins
     {
@@ -131,7 +127,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// a text the chart shows instead of its series (EmptyChartText: no points to draw)
+    /// A text the chart shows instead of its series (EmptyChartText: no points to draw).
     /// </summary>
     public class ChartText
     {
@@ -143,7 +139,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// the chart's legend: one entry per point of a pie, one per series otherwise
+    /// The chart's legend: one entry per point of a pie, one per series otherwise.
     /// </summary>
     public class Legend
     {
@@ -164,7 +160,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// BottomToTop puts the first entry at the bottom
+        /// BottomToTop puts the first entry at the bottom.
         /// </summary>
         public LegendDirection Direction { get; set; }
 
@@ -188,7 +184,7 @@ namespace DevExpress.XtraCharts
     #region Palettes
 
     /// <summary>
-    /// a colour pair: Color, and Color2 where a gradient ends
+    /// A colour pair: Color, and Color2 where a gradient ends.
     /// </summary>
     public class PaletteEntry
     {
@@ -204,7 +200,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// named list of colours; entry i colours point i of a pie (series i of a bar chart)
+    /// Named list of colours; entry i colours point i of a pie (series i of a bar chart).
     /// </summary>
     public class Palette
     {
@@ -227,7 +223,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// entry for the index, the entries repeating past the end
+        /// Entry for the index, the entries repeating past the end.
         /// </summary>
         public PaletteEntry this[int index]
         {
@@ -236,7 +232,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// the palettes a chart can name in PaletteName
+    /// The palettes a chart can name in PaletteName.
     /// </summary>
     public class PaletteRepository
     {
@@ -248,7 +244,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// the palette of that name, or null when none was added
+        /// The palette of that name, or null when none was added.
         /// </summary>
         public Palette this[string name]
         {
@@ -265,18 +261,18 @@ namespace DevExpress.XtraCharts
     #region Point Options
 
     /// <summary>
-    /// number format of values
+    /// Number format of values.
     /// </summary>
     public class NumericOptions
     {
         /// <summary>
-        /// Percent shows 0.25 as 25%
+        /// Percent shows 0.25 as 25%.
         /// </summary>
         public NumericFormat Format { get; set; }
     }
 
     /// <summary>
-    /// whether pie values are shown as their share of the total
+    /// Whether pie values are shown as their share of the total.
     /// </summary>
     public class PercentOptions
     {
@@ -289,8 +285,8 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// text of a point in a label or legend: Pattern with {A} (argument) and {V} (value), or the
-    /// parts PointView names
+    /// Text of a point in a label or legend: Pattern with {A} (argument) and {V} (value), or the
+    /// parts PointView names.
     /// </summary>
     public class PointOptions
     {
@@ -311,7 +307,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// text for a point with the given argument and value; total is the sum of the series
+        /// Text for a point with the given argument and value; total is the sum of the series.
         /// </summary>
         internal string GetText(string argument, double value, double total)
         {
@@ -340,8 +336,8 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// point options of a pie: with ValueAsPercent the value shown is the point's share of the
-    /// total
+    /// Point options of a pie: with ValueAsPercent the value shown is the point's share of the
+    /// total.
     /// </summary>
     public class PiePointOptions : PointOptions
     {
@@ -367,7 +363,7 @@ namespace DevExpress.XtraCharts
     #region Labels and Views
 
     /// <summary>
-    /// labels drawn at the points of a series
+    /// Labels drawn at the points of a series.
     /// </summary>
     public abstract class SeriesLabelBase : ISupportInitialize
     {
@@ -397,7 +393,7 @@ namespace DevExpress.XtraCharts
         public bool LineVisible { get; set; }
 
         /// <summary>
-        /// text of each label
+        /// Text of each label.
         /// </summary>
         public PointOptions PointOptions { get; set; }
 
@@ -413,7 +409,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// labels of pie slices
+    /// Labels of pie slices.
     /// </summary>
     public class PieSeriesLabel : SeriesLabelBase
     {
@@ -423,20 +419,20 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// Inside draws the label on its slice, Outside beyond the rim
+        /// Inside draws the label on its slice, Outside beyond the rim.
         /// </summary>
         public PieSeriesLabelPosition Position { get; set; }
     }
 
     /// <summary>
-    /// labels of bars, drawn past the bar's end
+    /// Labels of bars, drawn past the bar's end.
     /// </summary>
     public class SideBySideBarSeriesLabel : SeriesLabelBase
     {
     }
 
     /// <summary>
-    /// how a series is drawn
+    /// How a series is drawn.
     /// </summary>
     public abstract class SeriesViewBase : ISupportInitialize
     {
@@ -457,8 +453,8 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// a pie: one slice per point, the first slice starting at Rotation degrees
-    /// counter-clockwise from the right
+    /// A pie: one slice per point, the first slice starting at Rotation degrees
+    /// counter-clockwise from the right.
     /// </summary>
     public class PieSeriesView : SeriesViewBase
     {
@@ -467,7 +463,7 @@ namespace DevExpress.XtraCharts
         {
         }
 
-        /// <param name="explodedPointIds">ids of the points drawn pulled out of the pie</param>
+        /// <param name="explodedPointIds">Ids of the points drawn pulled out of the pie.</param>
         public PieSeriesView(int[] explodedPointIds)
         {
             ExplodedPointIds = explodedPointIds ?? new int[0];
@@ -483,7 +479,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// bars, side by side per argument; horizontal when the diagram is Rotated
+    /// Bars, side by side per argument; horizontal when the diagram is Rotated.
     /// </summary>
     public class SideBySideBarSeriesView : SeriesViewBase
     {
@@ -495,7 +491,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// Gradient fills each bar from the palette entry's Color to its Color2
+        /// Gradient fills each bar from the palette entry's Color to its Color2.
         /// </summary>
         public FillStyleOptions FillStyle
         {
@@ -508,7 +504,7 @@ namespace DevExpress.XtraCharts
     #region Series and Points
 
     /// <summary>
-    /// one point: an argument and its value(s)
+    /// One point: an argument and its value(s).
     /// </summary>
     public class SeriesPoint
     {
@@ -532,21 +528,21 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// the points a series holds itself (used while it is not bound to the chart's DataSource)
+    /// The points a series holds itself (used while it is not bound to the chart's DataSource).
     /// </summary>
     public class SeriesPointCollection : List<SeriesPoint>
     {
     }
 
     /// <summary>
-    /// names of the data-source properties holding a series' values; the first one is used
+    /// Names of the data-source properties holding a series' values; the first one is used.
     /// </summary>
     public class ValueDataMemberCollection : List<string>
     {
     }
 
     /// <summary>
-    /// label and view settings, shared by a series and the chart's series template
+    /// Label and view settings, shared by a series and the chart's series template.
     /// </summary>
     public class SeriesBase
     {
@@ -556,8 +552,8 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// a series of a chart: its own Points, or, when ArgumentDataMember and ValueDataMembers name
-    /// properties, one point per item of the chart's DataSource
+    /// A series of a chart: its own Points, or, when ArgumentDataMember and ValueDataMembers name
+    /// properties, one point per item of the chart's DataSource.
     /// </summary>
     public class Series : SeriesBase, ISupportInitialize
     {
@@ -572,7 +568,7 @@ namespace DevExpress.XtraCharts
         public string Name { get; set; }
 
         /// <summary>
-        /// data-source property holding each point's argument
+        /// Data-source property holding each point's argument.
         /// </summary>
         public string ArgumentDataMember { get; set; }
 
@@ -587,12 +583,12 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// False hides the point labels
+        /// False hides the point labels.
         /// </summary>
         public DefaultBoolean LabelsVisibility { get; set; }
 
         /// <summary>
-        /// text of each point's legend entry (pies)
+        /// Text of each point's legend entry (pies).
         /// </summary>
         public PointOptions LegendPointOptions { get; set; }
 
@@ -611,7 +607,7 @@ namespace DevExpress.XtraCharts
         }
 
         /// <summary>
-        /// the points to draw: read from the data source when bound, else Points
+        /// The points to draw: read from the data source when bound, else Points.
         /// </summary>
         internal List<SeriesPoint> GetDrawnPoints(object dataSource)
         {
@@ -640,7 +636,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// the series of a chart; any change redraws the chart
+    /// The series of a chart; any change redraws the chart.
     /// </summary>
     public class SeriesCollection : Collection<Series>
     {
@@ -689,7 +685,7 @@ namespace DevExpress.XtraCharts
     #region XY Diagram
 
     /// <summary>
-    /// overlap handling of axis labels
+    /// Overlap handling of axis labels.
     /// </summary>
     public class ResolveOverlappingOptions
     {
@@ -701,7 +697,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// the labels along an axis
+    /// The labels along an axis.
     /// </summary>
     public class AxisLabel
     {
@@ -721,7 +717,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// scrolling range of an axis
+    /// Scrolling range of an axis.
     /// </summary>
     public class ScrollingRange
     {
@@ -729,7 +725,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// value range of an axis
+    /// Value range of an axis.
     /// </summary>
     public class AxisRange
     {
@@ -764,7 +760,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// an axis of an XY diagram: AxisX carries the arguments, AxisY the values
+    /// An axis of an XY diagram: AxisX carries the arguments, AxisY the values.
     /// </summary>
     public class ChartAxis
     {
@@ -807,7 +803,7 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// the pane of an XY diagram
+    /// The pane of an XY diagram.
     /// </summary>
     public class XYDiagramPane
     {
@@ -820,8 +816,8 @@ namespace DevExpress.XtraCharts
     }
 
     /// <summary>
-    /// diagram of bar series: arguments along AxisX, values along AxisY; Rotated swaps them
-    /// (arguments down the left side, first argument at the bottom)
+    /// Diagram of bar series: arguments along AxisX, values along AxisY; Rotated swaps them
+    /// (arguments down the left side, first argument at the bottom).
     /// </summary>
     public class XYDiagram : ISupportInitialize
     {

@@ -2,8 +2,6 @@
 // settings, items and buttons) and the popup types its callers name. Written from the callers;
 // not the vendor's code.
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,13 +9,11 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
-#endregion
-
 namespace DevExpress.XtraEditors
 {
     /// <summary>
-    /// editable combo box: a text box with a drop-down list of Properties.Items, each shown by its
-    /// ToString()
+    /// Editable combo box: a text box with a drop-down list of Properties.Items, each shown by its
+    /// ToString().
     /// </summary>
     public class ComboBoxEdit : UserControl
     {
@@ -48,12 +44,12 @@ namespace DevExpress.XtraEditors
         #region Events
 
         /// <summary>
-        /// the selected item changed (by the user or by setting SelectedIndex)
+        /// The selected item changed (by the user or by setting SelectedIndex).
         /// </summary>
         public event EventHandler SelectedIndexChanged;
 
         /// <summary>
-        /// the drop-down list opens. The list of the WinForms combo box inside is no .NET control,
+        /// The drop-down list opens. The list of the WinForms combo box inside is no .NET control,
         /// so there is no PopupListBoxForm to hand to the handlers and the event is not raised.
         /// </summary>
         public event EventHandler Popup;
@@ -63,7 +59,7 @@ namespace DevExpress.XtraEditors
         #region Properties
 
         /// <summary>
-        /// the editor's settings and items
+        /// The editor's settings and items.
         /// </summary>
         public RepositoryItemComboBox Properties
         {
@@ -71,8 +67,8 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>
-        /// index of the selected item in Properties.Items, -1 when none; setting -1 clears the
-        /// selection
+        /// Index of the selected item in Properties.Items, -1 when none; setting -1 clears the
+        /// selection.
         /// </summary>
         public int SelectedIndex
         {
@@ -81,7 +77,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>
-        /// the selected item, null when none
+        /// The selected item, null when none.
         /// </summary>
         public object SelectedItem
         {
@@ -90,7 +86,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>
-        /// the edit text
+        /// The edit text.
         /// </summary>
         [Browsable(true)]
         public override string Text
@@ -104,7 +100,7 @@ namespace DevExpress.XtraEditors
         #region Internal Methods
 
         /// <summary>
-        /// puts the items of Properties.Items into the list
+        /// Puts the items of Properties.Items into the list.
         /// </summary>
         internal void RefreshItems()
         {
@@ -159,7 +155,7 @@ namespace DevExpress.XtraEditors
 namespace DevExpress.XtraEditors.Repository
 {
     /// <summary>
-    /// settings of a ComboBoxEdit: its items, buttons and prompt
+    /// Settings of a ComboBoxEdit: its items, buttons and prompt.
     /// </summary>
     public class RepositoryItemComboBox : RepositoryItem, ISupportInitialize
     {
@@ -182,7 +178,7 @@ namespace DevExpress.XtraEditors.Repository
         #region Properties
 
         /// <summary>
-        /// the items of the drop-down list
+        /// The items of the drop-down list.
         /// </summary>
         public ComboBoxItemCollection Items
         {
@@ -190,7 +186,7 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         /// <summary>
-        /// buttons at the right of the edit box (the drop-down arrow)
+        /// Buttons at the right of the edit box (the drop-down arrow).
         /// </summary>
         public EditorButtonCollection Buttons
         {
@@ -204,7 +200,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoHeight { get; set; }
 
         /// <summary>
-        /// text shown while the editor is empty
+        /// Text shown while the editor is empty.
         /// </summary>
         public string NullValuePrompt { get; set; }
 
@@ -231,16 +227,18 @@ namespace DevExpress.XtraEditors.Repository
 namespace DevExpress.XtraEditors.Controls
 {
     /// <summary>
-    /// kind of an editor button
+    /// Kind of an editor button.
     /// </summary>
     public enum ButtonPredefines
     {
-        /// <summary>the drop-down arrow of a combo box</summary>
+        /// <summary>
+        /// The drop-down arrow of a combo box.
+        /// </summary>
         Combo
     }
 
     /// <summary>
-    /// a button of an editor
+    /// A button of an editor.
     /// </summary>
     public class EditorButton
     {
@@ -253,14 +251,14 @@ namespace DevExpress.XtraEditors.Controls
     }
 
     /// <summary>
-    /// the buttons of an editor
+    /// The buttons of an editor.
     /// </summary>
     public class EditorButtonCollection : List<EditorButton>
     {
     }
 
     /// <summary>
-    /// the items of a combo box editor; changes reach the drop-down list at once, or at EndUpdate
+    /// The items of a combo box editor; changes reach the drop-down list at once, or at EndUpdate.
     /// </summary>
     public class ComboBoxItemCollection
     {
@@ -348,18 +346,18 @@ namespace DevExpress.XtraEditors.Controls
 namespace DevExpress.XtraEditors.Popup
 {
     /// <summary>
-    /// the list shown by a combo box editor's popup
+    /// The list shown by a combo box editor's popup.
     /// </summary>
     public class PopupListBox : ListBox
     {
         /// <summary>
-        /// the editor that owns the popup
+        /// The editor that owns the popup.
         /// </summary>
         public ComboBoxEdit OwnerEdit { get; internal set; }
     }
 
     /// <summary>
-    /// the popup window of a combo box editor
+    /// The popup window of a combo box editor.
     /// </summary>
     public class PopupListBoxForm : Form
     {
@@ -370,7 +368,7 @@ namespace DevExpress.XtraEditors.Popup
 namespace DevExpress.Utils.Win
 {
     /// <summary>
-    /// an editor that opens a popup window
+    /// An editor that opens a popup window.
     /// </summary>
     public interface IPopupControl
     {

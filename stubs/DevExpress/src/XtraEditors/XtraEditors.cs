@@ -1,20 +1,16 @@
 // Stand-in for DevExpress.XtraEditors (navigator text location, border styles, the image combo box
 // repository item and its items). Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 
-#endregion
-
 namespace DevExpress.XtraEditors
 {
     /// <summary>
-    /// where a navigator button shows its text
+    /// Where a navigator button shows its text.
     /// </summary>
     public enum NavigatorButtonsTextLocation
     {
@@ -28,7 +24,7 @@ namespace DevExpress.XtraEditors
 namespace DevExpress.XtraEditors.Controls
 {
     /// <summary>
-    /// border of an editor or gauge control
+    /// Border of an editor or gauge control.
     /// </summary>
     public enum BorderStyles
     {
@@ -38,8 +34,8 @@ namespace DevExpress.XtraEditors.Controls
     }
 
     /// <summary>
-    /// one entry of an image combo box: a cell whose value equals Value shows the image at
-    /// ImageIndex of the owner's SmallImages
+    /// One entry of an image combo box: a cell whose value equals Value shows the image at
+    /// ImageIndex of the owner's SmallImages.
     /// </summary>
     public class ImageComboBoxItem
     {
@@ -66,12 +62,12 @@ namespace DevExpress.XtraEditors.Controls
     }
 
     /// <summary>
-    /// items of an image combo box
+    /// Items of an image combo box.
     /// </summary>
     public class ImageComboBoxItemCollection : List<ImageComboBoxItem>
     {
         /// <summary>
-        /// first item whose Value equals the given value, or null
+        /// First item whose Value equals the given value, or null.
         /// </summary>
         public ImageComboBoxItem GetItem(object value)
         {
@@ -90,7 +86,7 @@ namespace DevExpress.XtraEditors.Controls
 namespace DevExpress.XtraEditors.Repository
 {
     /// <summary>
-    /// editor settings shared by the cells of a grid column (ColumnEdit)
+    /// Editor settings shared by the cells of a grid column (ColumnEdit).
     /// </summary>
     public class RepositoryItem
     {
@@ -105,7 +101,7 @@ namespace DevExpress.XtraEditors.Repository
         public string Name { get; set; }
 
         /// <summary>
-        /// look of the cells
+        /// Look of the cells.
         /// </summary>
         public AppearanceObject Appearance
         {
@@ -116,7 +112,7 @@ namespace DevExpress.XtraEditors.Repository
     }
 
     /// <summary>
-    /// cells that show the image of the item matching their value
+    /// Cells that show the image of the item matching their value.
     /// </summary>
     public class RepositoryItemImageComboBox : RepositoryItem, ISupportInitialize
     {
@@ -129,7 +125,7 @@ namespace DevExpress.XtraEditors.Repository
         #region Properties
 
         /// <summary>
-        /// value to image mapping
+        /// Value to image mapping.
         /// </summary>
         public ImageComboBoxItemCollection Items
         {
@@ -137,7 +133,7 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         /// <summary>
-        /// images named by the items' ImageIndex
+        /// Images named by the items' ImageIndex.
         /// </summary>
         public ImageList SmallImages { get; set; }
 
@@ -146,7 +142,7 @@ namespace DevExpress.XtraEditors.Repository
         #region Public Methods
 
         /// <summary>
-        /// image of the item whose value equals the given value, or null
+        /// Image of the item whose value equals the given value, or null.
         /// </summary>
         public System.Drawing.Image GetImage(object value)
         {

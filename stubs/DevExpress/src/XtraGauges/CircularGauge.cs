@@ -2,8 +2,6 @@
 // needle, range bar, background layer and spindle cap, drawn with GDI+ in model units scaled into
 // the gauge's Bounds. Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,13 +13,11 @@ using DevExpress.XtraGauges.Core.Drawing;
 using DevExpress.XtraGauges.Core.Model;
 using DevExpress.XtraGauges.Win.Base;
 
-#endregion
-
 namespace DevExpress.XtraGauges.Win.Gauges.Circular
 {
     /// <summary>
-    /// a round gauge: its parts are laid out in model units and the whole is scaled, keeping its
-    /// proportions, into Bounds (pixels of the GaugeControl)
+    /// A round gauge: its parts are laid out in model units and the whole is scaled, keeping its
+    /// proportions, into Bounds (pixels of the GaugeControl).
     /// </summary>
     public class CircularGauge : IGauge, ISupportInitialize
     {
@@ -56,7 +52,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         public string Name { get; set; }
 
         /// <summary>
-        /// pixel rectangle of the gauge inside its control; may lie partly outside it
+        /// Pixel rectangle of the gauge inside its control; may lie partly outside it.
         /// </summary>
         public Rectangle Bounds
         {
@@ -99,7 +95,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         }
 
         /// <summary>
-        /// repaints the control showing the gauge
+        /// Repaints the control showing the gauge.
         /// </summary>
         internal Action Changed { get; set; }
 
@@ -121,7 +117,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         #region Internal Methods
 
         /// <summary>
-        /// draws every part, back (highest ZOrder) to front, scaled into Bounds
+        /// Draws every part, back (highest ZOrder) to front, scaled into Bounds.
         /// </summary>
         internal void Draw(Graphics g, Font defaultFont)
         {
@@ -204,7 +200,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         }
 
         /// <summary>
-        /// model rectangle shown in Bounds: the background layers, else the scales' ellipses
+        /// Model rectangle shown in Bounds: the background layers, else the scales' ellipses.
         /// </summary>
         private RectangleF ModelBounds()
         {
@@ -239,7 +235,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         }
 
         /// <summary>
-        /// draws a text in the box with the appearance's font, brush and format (default: centred)
+        /// Draws a text in the box with the appearance's font, brush and format (default: centred).
         /// </summary>
         internal static void DrawText(Graphics g, string text, TextAppearance appearance, Font defaultFont, RectangleF box)
         {
@@ -258,8 +254,8 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
     }
 
     /// <summary>
-    /// an arc scale: values MinValue..MaxValue spread over StartAngle..EndAngle (degrees,
-    /// clockwise, 0 to the right, -90 up) on an ellipse of RadiusX, RadiusY around Center
+    /// An arc scale: values MinValue..MaxValue spread over StartAngle..EndAngle (degrees,
+    /// clockwise, 0 to the right, -90 up) on an ellipse of RadiusX, RadiusY around Center.
     /// </summary>
     public class ArcScaleComponent : GaugeElement
     {
@@ -322,12 +318,12 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         public float RadiusY { get; set; }
 
         /// <summary>
-        /// number of major ticks, the first at MinValue and the last at MaxValue
+        /// Number of major ticks, the first at MinValue and the last at MaxValue.
         /// </summary>
         public int MajorTickCount { get; set; }
 
         /// <summary>
-        /// number of minor ticks between two major ones
+        /// Number of minor ticks between two major ones.
         /// </summary>
         public int MinorTickCount { get; set; }
 
@@ -351,7 +347,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         #region Internal Methods
 
         /// <summary>
-        /// the value limited to MinValue..MaxValue
+        /// The value limited to MinValue..MaxValue.
         /// </summary>
         internal float Clamp(float v)
         {
@@ -361,7 +357,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         }
 
         /// <summary>
-        /// angle (degrees) of a value, clamped to the scale
+        /// Angle (degrees) of a value, clamped to the scale.
         /// </summary>
         internal float AngleOf(float v)
         {
@@ -373,8 +369,8 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         }
 
         /// <summary>
-        /// point at the angle and at a distance from the centre given in RadiusX units (the
-        /// ellipse squeezes it vertically by RadiusY / RadiusX)
+        /// Point at the angle and at a distance from the centre given in RadiusX units (the
+        /// ellipse squeezes it vertically by RadiusY / RadiusX).
         /// </summary>
         internal PointF PointAt(float angle, float distance)
         {
@@ -386,7 +382,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         }
 
         /// <summary>
-        /// bounding rectangle of the ellipse at a distance (RadiusX units) from the centre
+        /// Bounding rectangle of the ellipse at a distance (RadiusX units) from the centre.
         /// </summary>
         internal RectangleF EllipseAt(float distance)
         {
@@ -395,7 +391,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         }
 
         /// <summary>
-        /// the ticks and the texts of the major ticks
+        /// The ticks and the texts of the major ticks.
         /// </summary>
         internal void Draw(Graphics g, Font defaultFont)
         {
@@ -446,8 +442,8 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
     }
 
     /// <summary>
-    /// the needle, pointing at Value on its ArcScale (clamped to the scale); it starts StartOffset
-    /// from the centre (negative: behind it) and ends EndOffset past the scale's radius
+    /// The needle, pointing at Value on its ArcScale (clamped to the scale); it starts StartOffset
+    /// from the centre (negative: behind it) and ends EndOffset past the scale's radius.
     /// </summary>
     public class ArcScaleNeedleComponent : GaugeElement
     {
@@ -504,8 +500,8 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
     }
 
     /// <summary>
-    /// a band over its ArcScale from AnchorValue to the scale's Value, StartOffset from the
-    /// centre out to EndOffset past the scale's radius
+    /// A band over its ArcScale from AnchorValue to the scale's Value, StartOffset from the
+    /// centre out to EndOffset past the scale's radius.
     /// </summary>
     public class ArcScaleRangeBarComponent : GaugeElement
     {
@@ -561,8 +557,8 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
     }
 
     /// <summary>
-    /// the gauge's background: a rounded rectangle of Size placed so that the scale's centre
-    /// lies at ScaleCenterPos (fractions of Size)
+    /// The gauge's background: a rounded rectangle of Size placed so that the scale's centre
+    /// lies at ScaleCenterPos (fractions of Size).
     /// </summary>
     public class ArcScaleBackgroundLayerComponent : GaugeElement
     {
@@ -575,7 +571,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         public SizeF Size { get; set; }
 
         /// <summary>
-        /// the layer's rectangle in model units
+        /// The layer's rectangle in model units.
         /// </summary>
         internal RectangleF Rectangle
         {
@@ -612,7 +608,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
     }
 
     /// <summary>
-    /// the cap over the needle's pivot at the scale's centre
+    /// The cap over the needle's pivot at the scale's centre.
     /// </summary>
     public class ArcScaleSpindleCapComponent : GaugeElement
     {

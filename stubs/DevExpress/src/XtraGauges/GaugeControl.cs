@@ -2,8 +2,6 @@
 // a control that draws its gauges, and a text placed on a gauge. Written from the callers; not the
 // vendor's code.
 
-#region Using Directives
-
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
@@ -12,12 +10,10 @@ using DevExpress.XtraGauges.Core.Base;
 using DevExpress.XtraGauges.Core.Drawing;
 using DevExpress.XtraGauges.Win.Gauges.Circular;
 
-#endregion
-
 namespace DevExpress.XtraGauges.Win
 {
     /// <summary>
-    /// control showing gauges, each in its Bounds (AutoLayout: each fills the control)
+    /// Control showing gauges, each in its Bounds (AutoLayout: each fills the control).
     /// </summary>
     public class GaugeControl : Control
     {
@@ -41,7 +37,7 @@ namespace DevExpress.XtraGauges.Win
         #region Properties
 
         /// <summary>
-        /// true: every gauge is sized to the whole control; false: gauges keep their Bounds
+        /// True: every gauge is sized to the whole control; false: gauges keep their Bounds.
         /// </summary>
         public bool AutoLayout { get; set; }
 
@@ -106,7 +102,7 @@ namespace DevExpress.XtraGauges.Win
 namespace DevExpress.XtraGauges.Win.Base
 {
     /// <summary>
-    /// a text drawn on a gauge, centred on Position within Size (model units)
+    /// A text drawn on a gauge, centred on Position within Size (model units).
     /// </summary>
     public class LabelComponent : GaugeElement
     {

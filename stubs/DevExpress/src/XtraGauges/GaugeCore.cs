@@ -3,8 +3,6 @@
 // string formats and text appearance) and DevExpress.XtraGauges.Base (IGauge). Written from the
 // callers; not the vendor's code.
 
-#region Using Directives
-
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -14,12 +12,10 @@ using System.Globalization;
 using DevExpress.XtraGauges.Core.Base;
 using DevExpress.XtraGauges.Core.Drawing;
 
-#endregion
-
 namespace DevExpress.XtraGauges.Base
 {
     /// <summary>
-    /// a gauge shown by a GaugeControl, in the pixel rectangle Bounds
+    /// A gauge shown by a GaugeControl, in the pixel rectangle Bounds.
     /// </summary>
     public interface IGauge
     {
@@ -30,7 +26,7 @@ namespace DevExpress.XtraGauges.Base
 namespace DevExpress.XtraGauges.Core.Base
 {
     /// <summary>
-    /// a point in gauge model units
+    /// A point in gauge model units.
     /// </summary>
     public struct PointF2D
     {
@@ -47,7 +43,7 @@ namespace DevExpress.XtraGauges.Core.Base
     }
 
     /// <summary>
-    /// scale factors along X and Y
+    /// Scale factors along X and Y.
     /// </summary>
     public struct FactorF2D
     {
@@ -64,7 +60,7 @@ namespace DevExpress.XtraGauges.Core.Base
     }
 
     /// <summary>
-    /// a part of a gauge; parts with a lower ZOrder are drawn over those with a higher one
+    /// A part of a gauge; parts with a lower ZOrder are drawn over those with a higher one.
     /// </summary>
     public abstract class GaugeElement : ISupportInitialize
     {
@@ -73,7 +69,7 @@ namespace DevExpress.XtraGauges.Core.Base
         public int ZOrder { get; set; }
 
         /// <summary>
-        /// called when a drawn value changed, to repaint the gauge holding the part
+        /// Called when a drawn value changed, to repaint the gauge holding the part.
         /// </summary>
         internal Action Changed { get; set; }
 
@@ -95,7 +91,7 @@ namespace DevExpress.XtraGauges.Core.Base
     }
 
     /// <summary>
-    /// parts of a gauge or scale
+    /// Parts of a gauge or scale.
     /// </summary>
     public class ElementCollection<T> : Collection<T>
     {
@@ -151,7 +147,7 @@ namespace DevExpress.XtraGauges.Core.Model
     }
 
     /// <summary>
-    /// shape of a tickmark (drawn as a line by the stand-in)
+    /// Shape of a tickmark (drawn as a line by the stand-in).
     /// </summary>
     public enum TickmarkShapeType
     {
@@ -198,7 +194,7 @@ namespace DevExpress.XtraGauges.Core.Model
     #endregion
 
     /// <summary>
-    /// a named value range of a scale
+    /// A named value range of a scale.
     /// </summary>
     public class ArcScaleRange : IRange
     {
@@ -206,7 +202,7 @@ namespace DevExpress.XtraGauges.Core.Model
     }
 
     /// <summary>
-    /// a state of a state indicator: its shape over StartValue..StartValue+IntervalLength
+    /// A state of a state indicator: its shape over StartValue..StartValue+IntervalLength.
     /// </summary>
     public class ScaleIndicatorState : IIndicatorState
     {
@@ -220,7 +216,7 @@ namespace DevExpress.XtraGauges.Core.Model
     }
 
     /// <summary>
-    /// a text attached to a scale
+    /// A text attached to a scale.
     /// </summary>
     public class ScaleLabel : ILabel
     {
@@ -243,8 +239,8 @@ namespace DevExpress.XtraGauges.Core.Model
     }
 
     /// <summary>
-    /// the major or minor tickmarks of a scale: a tick at ShapeOffset from the scale's radius
-    /// and, for major ticks, the value's text at TextOffset
+    /// The major or minor tickmarks of a scale: a tick at ShapeOffset from the scale's radius
+    /// and, for major ticks, the value's text at TextOffset.
     /// </summary>
     public class ScaleTickmark
     {
@@ -258,15 +254,15 @@ namespace DevExpress.XtraGauges.Core.Model
         public bool AllowTickOverlap { get; set; }
 
         /// <summary>
-        /// format of the value text: a composite format ("{0:F0}"), else a numeric format string;
-        /// null shows the plain value and an empty string shows none
+        /// Format of the value text: a composite format ("{0:F0}"), else a numeric format string;
+        /// null shows the plain value and an empty string shows none.
         /// </summary>
         public string FormatString { get; set; }
 
         public float ShapeOffset { get; set; }
 
         /// <summary>
-        /// width (XFactor) and length (YFactor) of the tick relative to a plain one
+        /// Width (XFactor) and length (YFactor) of the tick relative to a plain one.
         /// </summary>
         public FactorF2D ShapeScale { get; set; }
 
@@ -298,17 +294,17 @@ namespace DevExpress.XtraGauges.Core.Model
 namespace DevExpress.XtraGauges.Core.Drawing
 {
     /// <summary>
-    /// a brush described by a text such as "Color:Black"
+    /// A brush described by a text such as "Color:Black".
     /// </summary>
     public abstract class BrushObject
     {
         /// <summary>
-        /// a GDI+ brush filling the given bounds
+        /// A GDI+ brush filling the given bounds.
         /// </summary>
         internal abstract Brush CreateBrush(RectangleF bounds);
 
         /// <summary>
-        /// colour of "Name" or "#RRGGBB"
+        /// Colour of "Name" or "#RRGGBB".
         /// </summary>
         internal static Color ParseColor(string text)
         {
@@ -316,7 +312,7 @@ namespace DevExpress.XtraGauges.Core.Drawing
         }
 
         /// <summary>
-        /// the text between "key[" and its closing "]", or null
+        /// The text between "key[" and its closing "]", or null.
         /// </summary>
         internal static string Section(string text, string key)
         {
@@ -332,7 +328,7 @@ namespace DevExpress.XtraGauges.Core.Drawing
     }
 
     /// <summary>
-    /// a single colour: "Color:Black", "Color:#C00000"
+    /// A single colour: "Color:Black", "Color:#C00000".
     /// </summary>
     public class SolidBrushObject : BrushObject
     {
@@ -352,8 +348,8 @@ namespace DevExpress.XtraGauges.Core.Drawing
     }
 
     /// <summary>
-    /// a linear gradient: "Geometry[Start:x, y;End:x, y] GradientStops[0/Green;...;1/#C00000]";
-    /// the gradient runs across the filled bounds in the direction from Start to End
+    /// A linear gradient: "Geometry[Start:x, y;End:x, y] GradientStops[0/Green;...;1/#C00000]";
+    /// the gradient runs across the filled bounds in the direction from Start to End.
     /// </summary>
     public class LinearGradientBrushObject : BrushObject
     {
@@ -418,7 +414,7 @@ namespace DevExpress.XtraGauges.Core.Drawing
     }
 
     /// <summary>
-    /// recolouring of a needle or spindle cap: "Colors[Style1:Black;Style2:Red]"
+    /// Recolouring of a needle or spindle cap: "Colors[Style1:Black;Style2:Red]".
     /// </summary>
     public class StyleShader
     {
@@ -455,7 +451,7 @@ namespace DevExpress.XtraGauges.Core.Drawing
     }
 
     /// <summary>
-    /// text alignment and layout of a gauge text
+    /// Text alignment and layout of a gauge text.
     /// </summary>
     public class StringFormatObject
     {
@@ -482,7 +478,7 @@ namespace DevExpress.XtraGauges.Core.Drawing
     }
 
     /// <summary>
-    /// font, layout and brush of a gauge text
+    /// Font, layout and brush of a gauge text.
     /// </summary>
     public class TextAppearance
     {
@@ -494,7 +490,7 @@ namespace DevExpress.XtraGauges.Core.Drawing
     }
 
     /// <summary>
-    /// fill of a range bar
+    /// Fill of a range bar.
     /// </summary>
     public class RangeBarAppearance
     {

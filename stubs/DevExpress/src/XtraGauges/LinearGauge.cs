@@ -2,19 +2,15 @@
 // LinearScaleStateIndicatorComponent). The callers configure them without adding them to any gauge,
 // so they only hold their settings. Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System.Drawing;
 using DevExpress.XtraGauges.Core.Base;
 using DevExpress.XtraGauges.Core.Drawing;
 using DevExpress.XtraGauges.Core.Model;
 
-#endregion
-
 namespace DevExpress.XtraGauges.Win.Gauges.Linear
 {
     /// <summary>
-    /// a straight scale from StartPoint to EndPoint
+    /// A straight scale from StartPoint to EndPoint.
     /// </summary>
     public class LinearScaleComponent : GaugeElement
     {
@@ -65,7 +61,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Linear
     }
 
     /// <summary>
-    /// an indicator showing the state whose interval holds its scale's value
+    /// An indicator showing the state whose interval holds its scale's value.
     /// </summary>
     public class LinearScaleStateIndicatorComponent : GaugeElement
     {

@@ -1,21 +1,17 @@
 // Stand-in for DevExpress.XtraGrid.Columns (GridColumn and its options). Written from the callers;
 // not the vendor's code.
 
-#region Using Directives
-
 using System.Collections.ObjectModel;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
 
-#endregion
-
 namespace DevExpress.XtraGrid.Columns
 {
     /// <summary>
-    /// one column of a grid view: bound to the row property named by FieldName, or unbound
-    /// (UnboundType other than Bound) and filled by the view's CustomUnboundColumnData event
+    /// One column of a grid view: bound to the row property named by FieldName, or unbound
+    /// (UnboundType other than Bound) and filled by the view's CustomUnboundColumnData event.
     /// </summary>
     public class GridColumn
     {
@@ -42,37 +38,37 @@ namespace DevExpress.XtraGrid.Columns
         public string Name { get; set; }
 
         /// <summary>
-        /// header text (set from the form's resources)
+        /// Header text (set from the form's resources).
         /// </summary>
         public string Caption { get; set; }
 
         /// <summary>
-        /// whether the column is shown
+        /// Whether the column is shown.
         /// </summary>
         public bool Visible { get; set; }
 
         /// <summary>
-        /// width in pixels of a column whose size is fixed (OptionsColumn.AllowSize false)
+        /// Width in pixels of a column whose size is fixed (OptionsColumn.AllowSize false).
         /// </summary>
         public int Width { get; set; }
 
         /// <summary>
-        /// property of the row object shown in a bound column; any unique name for an unbound one
+        /// Property of the row object shown in a bound column; any unique name for an unbound one.
         /// </summary>
         public string FieldName { get; set; }
 
         /// <summary>
-        /// editor settings of the cells; an image combo box shows images instead of values
+        /// Editor settings of the cells; an image combo box shows images instead of values.
         /// </summary>
         public RepositoryItem ColumnEdit { get; set; }
 
         /// <summary>
-        /// Bound, or the value type of an unbound column
+        /// Bound, or the value type of an unbound column.
         /// </summary>
         public UnboundColumnType UnboundType { get; set; }
 
         /// <summary>
-        /// position of the column in its view's Columns, or -1 when in none
+        /// Position of the column in its view's Columns, or -1 when in none.
         /// </summary>
         public int AbsoluteIndex
         {
@@ -95,7 +91,7 @@ namespace DevExpress.XtraGrid.Columns
         }
 
         /// <summary>
-        /// view holding the column
+        /// View holding the column.
         /// </summary>
         internal GridView View { get; set; }
 
@@ -103,7 +99,7 @@ namespace DevExpress.XtraGrid.Columns
     }
 
     /// <summary>
-    /// the columns of a grid view, in display order
+    /// The columns of a grid view, in display order.
     /// </summary>
     public class GridColumnCollection : Collection<GridColumn>
     {
@@ -161,7 +157,7 @@ namespace DevExpress.XtraGrid.Columns
     }
 
     /// <summary>
-    /// what the user may do with a column
+    /// What the user may do with a column.
     /// </summary>
     public class OptionsColumn
     {
@@ -176,18 +172,18 @@ namespace DevExpress.XtraGrid.Columns
         public DefaultBoolean AllowGroup { get; set; }
 
         /// <summary>
-        /// false keeps the column at its Width
+        /// False keeps the column at its Width.
         /// </summary>
         public bool AllowSize { get; set; }
 
         /// <summary>
-        /// False stops sorting by a click on the header
+        /// False stops sorting by a click on the header.
         /// </summary>
         public DefaultBoolean AllowSort { get; set; }
     }
 
     /// <summary>
-    /// filtering options of a column
+    /// Filtering options of a column.
     /// </summary>
     public class OptionsColumnFilter
     {

@@ -1,8 +1,6 @@
 // Stand-in for DevExpress.XtraGrid.GridControl: a UserControl holding a DataGridView that the
 // MainView fills. Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -13,12 +11,10 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 
-#endregion
-
 namespace DevExpress.XtraGrid
 {
     /// <summary>
-    /// grid control: shows the rows of DataSource through its MainView
+    /// Grid control: shows the rows of DataSource through its MainView.
     /// </summary>
     public class GridControl : UserControl, ISupportInitialize
     {
@@ -47,7 +43,7 @@ namespace DevExpress.XtraGrid
         #region Properties
 
         /// <summary>
-        /// the rows: any IEnumerable (a list is read in its own order)
+        /// The rows: any IEnumerable (a list is read in its own order).
         /// </summary>
         public object DataSource
         {
@@ -67,7 +63,7 @@ namespace DevExpress.XtraGrid
         }
 
         /// <summary>
-        /// the view that shows the rows
+        /// The view that shows the rows.
         /// </summary>
         public BaseView MainView
         {
@@ -99,7 +95,7 @@ namespace DevExpress.XtraGrid
         }
 
         /// <summary>
-        /// the WinForms grid the view draws in
+        /// The WinForms grid the view draws in.
         /// </summary>
         internal GridSurface Surface
         {
@@ -111,7 +107,7 @@ namespace DevExpress.XtraGrid
         #region Public Methods
 
         /// <summary>
-        /// reads the rows of DataSource again (after the list was changed in place)
+        /// Reads the rows of DataSource again (after the list was changed in place).
         /// </summary>
         public void RefreshDataSource()
         {
@@ -137,21 +133,21 @@ namespace DevExpress.XtraGrid
     }
 
     /// <summary>
-    /// the views of a grid control
+    /// The views of a grid control.
     /// </summary>
     public class ViewCollection : List<BaseView>
     {
     }
 
     /// <summary>
-    /// the editor settings used by a grid control's columns
+    /// The editor settings used by a grid control's columns.
     /// </summary>
     public class RepositoryItemCollection : List<RepositoryItem>
     {
     }
 
     /// <summary>
-    /// settings of the record navigator a grid can show at its bottom (not shown by the stand-in)
+    /// Settings of the record navigator a grid can show at its bottom (not shown by the stand-in).
     /// </summary>
     public class GridEmbeddedNavigator
     {

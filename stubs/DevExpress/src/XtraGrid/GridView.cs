@@ -2,8 +2,6 @@
 // with one row per data-source item, keeps the focused row and raises the view's events.
 // Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,12 +14,10 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
-#endregion
-
 namespace DevExpress.XtraGrid.Views.Grid
 {
     /// <summary>
-    /// how the focused cell or row is outlined
+    /// How the focused cell or row is outlined.
     /// </summary>
     public enum DrawFocusRectStyle
     {
@@ -31,7 +27,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
 
     /// <summary>
-    /// table view of a grid control. Row handles are the row positions on screen, which are the
+    /// Table view of a grid control. Row handles are the row positions on screen, which are the
     /// data-source positions until the user sorts by a column; -1 is no row.
     /// </summary>
     public class GridView : BaseView, ISupportInitialize
@@ -62,12 +58,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         #region Events
 
         /// <summary>
-        /// the focused row changed (user click or keys, or a reload that left no row focused)
+        /// The focused row changed (user click or keys, or a reload that left no row focused).
         /// </summary>
         public event FocusedRowChangedEventHandler FocusedRowChanged;
 
         /// <summary>
-        /// asks for the values of unbound columns
+        /// Asks for the values of unbound columns.
         /// </summary>
         public event CustomColumnDataEventHandler CustomUnboundColumnData;
 
@@ -81,7 +77,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// the grid control whose rows the view shows
+        /// The grid control whose rows the view shows.
         /// </summary>
         public GridControl GridControl
         {
@@ -109,8 +105,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// handle of the focused row, -1 when none; setting it moves the focus (a handle past the
-        /// last row focuses none) and raises FocusedRowChanged when it changed
+        /// Handle of the focused row, -1 when none; setting it moves the focus (a handle past the
+        /// last row focuses none) and raises FocusedRowChanged when it changed.
         /// </summary>
         public int FocusedRowHandle
         {
@@ -127,7 +123,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// number of selected rows: the focused row, if any
+        /// Number of selected rows: the focused row, if any.
         /// </summary>
         public int SelectedRowsCount
         {
@@ -161,7 +157,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         #region Public Methods
 
         /// <summary>
-        /// the data-source item shown in the row, or null for -1 or a handle past the last row
+        /// The data-source item shown in the row, or null for -1 or a handle past the last row.
         /// </summary>
         public object GetRow(int rowHandle)
         {
@@ -173,7 +169,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// the value the row shows in the column, or null for -1 or a handle past the last row
+        /// The value the row shows in the column, or null for -1 or a handle past the last row.
         /// </summary>
         public object GetRowCellValue(int rowHandle, GridColumn column)
         {
@@ -185,7 +181,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// scrolls the grid so that the row is shown
+        /// Scrolls the grid so that the row is shown.
         /// </summary>
         public void MakeRowVisible(int rowHandle)
         {
@@ -224,7 +220,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// the grid's current cell moved; reports a new focused row unless the view itself moved it
+        /// The grid's current cell moved; reports a new focused row unless the view itself moved it.
         /// </summary>
         internal void OnSurfaceCurrentCellChanged()
         {
@@ -237,8 +233,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// puts the grid's current row back on the focused row after the grid moved it by itself
-        /// (Mono selects the first row when the grid's handle is created)
+        /// Puts the grid's current row back on the focused row after the grid moved it by itself
+        /// (Mono selects the first row when the grid's handle is created).
         /// </summary>
         internal void RestoreSurfaceFocus()
         {
@@ -274,7 +270,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// the value a cell of the column shows as an image, or null when the column shows text
+        /// The value a cell of the column shows as an image, or null when the column shows text.
         /// </summary>
         internal Image GetCellImage(int columnIndex, object value)
         {
@@ -288,8 +284,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         #region Private Methods
 
         /// <summary>
-        /// reads every row of the data source into the grid and focuses the given handle if it
-        /// still exists (else none)
+        /// Reads every row of the data source into the grid and focuses the given handle if it
+        /// still exists (else none).
         /// </summary>
         private void Fill(int keepHandle)
         {
@@ -339,8 +335,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// value of a cell: the row's property for a bound column, the handler's value for an
-        /// unbound one
+        /// Value of a cell: the row's property for a bound column, the handler's value for an
+        /// unbound one.
         /// </summary>
         private object GetValue(GridColumn column, int listSourceRowIndex)
         {
@@ -364,7 +360,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// one grid column per visible view column, set up from the view's options
+        /// One grid column per visible view column, set up from the view's options.
         /// </summary>
         private void BuildColumns(GridSurface surface)
         {
@@ -425,7 +421,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// moves the focus to a row and raises FocusedRowChanged when it changed
+        /// Moves the focus to a row and raises FocusedRowChanged when it changed.
         /// </summary>
         private void SetFocusedRow(int rowHandle)
         {
@@ -462,8 +458,8 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
 
     /// <summary>
-    /// the WinForms grid inside a GridControl: single full-row selection, images for
-    /// image-combo columns, focus changes reported to the view
+    /// The WinForms grid inside a GridControl: single full-row selection, images for
+    /// image-combo columns, focus changes reported to the view.
     /// </summary>
     internal class GridSurface : DataGridView
     {
@@ -488,7 +484,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         #region Properties
 
         /// <summary>
-        /// the view that fills this grid
+        /// The view that fills this grid.
         /// </summary>
         internal GridView View { get; set; }
 
@@ -562,7 +558,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
 
     /// <summary>
-    /// behaviour options of a view
+    /// Behaviour options of a view.
     /// </summary>
     public class OptionsBehavior
     {
@@ -572,13 +568,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// false makes every cell read-only
+        /// False makes every cell read-only.
         /// </summary>
         public bool Editable { get; set; }
     }
 
     /// <summary>
-    /// detail (master-detail) options of a view
+    /// Detail (master-detail) options of a view.
     /// </summary>
     public class OptionsDetail
     {
@@ -586,7 +582,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
 
     /// <summary>
-    /// selection options of a view
+    /// Selection options of a view.
     /// </summary>
     public class OptionsSelection
     {
@@ -594,7 +590,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
 
     /// <summary>
-    /// display options of a view
+    /// Display options of a view.
     /// </summary>
     public class OptionsView
     {
@@ -609,7 +605,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DefaultBoolean ShowHorizontalLines { get; set; }
 
         /// <summary>
-        /// whether the row header column is shown
+        /// Whether the row header column is shown.
         /// </summary>
         public bool ShowIndicator { get; set; }
 

@@ -1,17 +1,13 @@
 // Stand-in for DevExpress.XtraGrid.Views.Base (BaseView, focused-row and unbound-column event
 // arguments and handlers). Written from the callers; not the vendor's code.
 
-#region Using Directives
-
 using System;
 using DevExpress.XtraGrid.Columns;
-
-#endregion
 
 namespace DevExpress.XtraGrid.Views.Base
 {
     /// <summary>
-    /// a view that shows the rows of a GridControl
+    /// A view that shows the rows of a GridControl.
     /// </summary>
     public abstract class BaseView
     {
@@ -24,12 +20,12 @@ namespace DevExpress.XtraGrid.Views.Base
         #region Internal Methods
 
         /// <summary>
-        /// the grid's DataSource was replaced: read all rows again, nothing focused
+        /// The grid's DataSource was replaced: read all rows again, nothing focused.
         /// </summary>
         internal abstract void OnDataSourceChanged();
 
         /// <summary>
-        /// read all rows again from the same DataSource
+        /// Read all rows again from the same DataSource.
         /// </summary>
         internal abstract void RefreshData();
 
@@ -37,14 +33,14 @@ namespace DevExpress.XtraGrid.Views.Base
     }
 
     /// <summary>
-    /// focus moved from one row to another; a handle of -1 means no row
+    /// Focus moved from one row to another; a handle of -1 means no row.
     /// </summary>
     public class FocusedRowChangedEventArgs : EventArgs
     {
         #region Constructors
 
-        /// <param name="focusedRowHandle">the row focused now (-1: none)</param>
-        /// <param name="prevFocusedRowHandle">the row focused before (-1: none)</param>
+        /// <param name="focusedRowHandle">The row focused now (-1: none).</param>
+        /// <param name="prevFocusedRowHandle">The row focused before (-1: none).</param>
         public FocusedRowChangedEventArgs(int focusedRowHandle, int prevFocusedRowHandle)
         {
             FocusedRowHandle = focusedRowHandle;
@@ -56,12 +52,12 @@ namespace DevExpress.XtraGrid.Views.Base
         #region Properties
 
         /// <summary>
-        /// the row focused now (-1: none)
+        /// The row focused now (-1: none).
         /// </summary>
         public int FocusedRowHandle { get; private set; }
 
         /// <summary>
-        /// the row focused before (-1: none)
+        /// The row focused before (-1: none).
         /// </summary>
         public int PrevFocusedRowHandle { get; private set; }
 
@@ -71,8 +67,8 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
     /// <summary>
-    /// asks for the value of an unbound column's cell (IsGetData) in the row at ListSourceRowIndex
-    /// of the data source; the handler sets Value
+    /// Asks for the value of an unbound column's cell (IsGetData) in the row at ListSourceRowIndex
+    /// of the data source; the handler sets Value.
     /// </summary>
     public class CustomColumnDataEventArgs : EventArgs
     {
@@ -92,12 +88,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumn Column { get; private set; }
 
         /// <summary>
-        /// index of the row in the data source (not in the displayed order)
+        /// Index of the row in the data source (not in the displayed order).
         /// </summary>
         public int ListSourceRowIndex { get; private set; }
 
         /// <summary>
-        /// true: the grid asks for the value
+        /// True: the grid asks for the value.
         /// </summary>
         public bool IsGetData { get; private set; }
 
