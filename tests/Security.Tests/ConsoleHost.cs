@@ -67,7 +67,20 @@ namespace Security.Tests
         public static void RunMain(Action act)
         {
             System.Windows.Forms.Timer timer = NewTimer();
-            timer.Tick += delegate { act(); };
+            Exception failure = null;
+            timer.Tick += delegate
+            {
+                try
+                {
+                    act();
+                }
+                catch (Exception e)
+                {
+                    // Mono stops a timer whose tick throws, which would leave the console open
+                    failure = failure ?? e;
+                    OpenForms().ForEach(f => f.Close());
+                }
+            };
             timer.Start();
             try
             {
@@ -77,6 +90,8 @@ namespace Security.Tests
             {
                 EndConsole();
             }
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
         /// <summary>

@@ -38,6 +38,7 @@ namespace Security.Tests
             List<string> tree = new List<string>();
             string selected = null;
 
+            int ticks = 0;
             RunMain(delegate
             {
                 foreach (Form form in OpenForms().Where(f => f.Visible && f.Modal && !dialogs.Contains(f.GetType().Name)))
@@ -45,12 +46,14 @@ namespace Security.Tests
                     dialogs.Add(form.GetType().Name);
                     form.Close();
                 }
+                // the main window is visible before the start page is selected and the start-up
+                // dialog is shown; the tree is read after the dialog (or 10 s without it)
                 Form main = MainForm();
-                if (main == null || !main.Visible || OpenForms().Any(f => f.Visible && f.Modal))
+                if (main == null || !main.Visible || OpenForms().Any(f => f.Visible && f.Modal) || (dialogs.Count == 0 && ++ticks < 100))
                     return;
                 if (tree.Count == 0)
                 {
-                    TreeView navigation = FindControl<TreeView>(main);
+                    TreeView navigation = GetField<TreeView>(main, "navigationTree");
                     tree.AddRange(navigation.Nodes.Cast<TreeNode>().Select(n => n.Text + "(" + n.Nodes.Count + ")"));
                     selected = navigation.SelectedNode.FullPath;
                 }
