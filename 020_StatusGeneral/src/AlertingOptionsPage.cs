@@ -13,7 +13,8 @@ namespace StatusGeneral
     /// mails through, with a link to the alerting options. Answers "select" with "properties"
     /// (from the status pages' "configure alerting" links) by opening the options; the status
     /// pages reload their alerting status when the request returns, and "refreshAlerting" is
-    /// broadcast when the options change here.
+    /// broadcast when the options change here; "RefreshAll" (after a wizard or an import) reloads
+    /// the summary.
     /// </summary>
     [PageAttribute()]
     public class AlertingOptionsPage : PageControl
@@ -40,6 +41,10 @@ namespace StatusGeneral
                 if ((method == "select" || method == "Select") && list != null && list.Length > 0 && (list[0] as string) == "properties")
                 {
                     return ShowProperties();
+                }
+                if (method == "RefreshAll")
+                {
+                    LoadSummary();
                 }
             }
             catch (Exception ex)

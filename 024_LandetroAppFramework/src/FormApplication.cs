@@ -474,23 +474,18 @@ namespace LandetroAppFramework
 
             info.Page = page;
             page.Dock = DockStyle.Fill;
-            page.Visible = false;
             mainForm.PageHost.Controls.Add(page);
 
-            // a hidden page gets no Load: it is shown for its creation, then hidden again
+            // pages stay visible, so that each reads its own controls' state; the selected page is in front
+            if (currentPage != info)
+                page.SendToBack();
             try
             {
-                page.Visible = true;
                 page.CreateControl();
             }
             catch (Exception ex)
             {
                 LANDETROLog.LogError("Loading the page {0} failed: {1}", info.Id, ex.ToString());
-            }
-            finally
-            {
-                if (currentPage != info)
-                    page.Visible = false;
             }
             LANDETROLog.LogInfo("Page {0} loaded", info.Id);
             return page;
@@ -536,10 +531,8 @@ namespace LandetroAppFramework
                 {
                     LANDETROLog.LogError("Leaving the page {0} failed: {1}", previous.Id, ex.ToString());
                 }
-                previous.Page.Visible = false;
             }
 
-            info.Page.Visible = true;
             info.Page.BringToFront();
             info.Page.isActive = true;
             try

@@ -281,6 +281,31 @@ namespace Security.Tests
             Assert.Empty(after);
         }
 
+        [Fact]
+        public void AnImportFromTheToolsMenuReloadsTheBrowserWhileAnotherPageIsShown()
+        {
+            InsertEvent(1, DateTime.Now.AddMinutes(-5), 3000, "pc-a", "anna", null, null, "Kingston DataTraveler", 1, 3);
+            List<int> ids = null;
+            int listed = 0;
+
+            RunBrowser(delegate(IFramework framework, LogsBrowserPlugin page)
+            {
+                WaitForEvents(page);
+                framework.SendRequest("test", "idMonitorGeneral", "select", true);
+                WhenShown<ImportExport.ImportExportDialog>(delegate(ImportExport.ImportExportDialog wizard)
+                {
+                    wizard.DialogResult = DialogResult.OK;
+                });
+                ((ToolStripMenuItem)MainForm().MainMenuStrip.Items[0]).DropDownItems[1].PerformClick();
+                WaitForEvents(page);
+                ids = Ids(page);
+                listed = GetField<VirtualListView>(page, "lvEvents").VirtualListSize;
+            });
+
+            Assert.Equal(new[] { 1 }, ids);
+            Assert.Equal(1, listed);
+        }
+
         #region Helpers: the console
 
         private static void RunBrowser(Action<IFramework, LogsBrowserPlugin> check)

@@ -250,6 +250,50 @@ namespace Security.Tests
             Assert.Equal("admin@example.com;boss@example.com", users.GetUserProperty("General", "mail"));
         }
 
+        [Fact]
+        public void AnImportFromTheToolsMenuShowsTheImportedMailServerAndScanPortsOnTheirPages()
+        {
+            // the folder to import: this data with a mail server, and the first port not scanned
+            string source = Path.Combine(TestEnvironment.Root, "import-" + Guid.NewGuid().ToString("N"));
+            TestEnvironment.CopyFolder(TestEnvironment.DataDir, source);
+            File.WriteAllText(Path.Combine(source, "toolcfg_alerting.xml"),
+                "<Settings><MailServer><ServerName>mail.example.com</ServerName><Port>2525</Port><SenderEmail>alerts@example.com</SenderEmail></MailServer></Settings>");
+            string scanFile = Path.Combine(source, "toolcfg_scanConfiguration.xml");
+            File.WriteAllText(scanFile, File.ReadAllText(scanFile).Replace("<SelectedPorts>11111111", "<SelectedPorts>01111111"));
+            string summary = null, ports = null;
+            List<string> messages = new List<string>();
+
+            RunConsole(delegate(IFramework framework, GeneralStatusPage page)
+            {
+                framework.SendRequest("test", "idConfigAlerts", "select", true);
+                framework.SendRequest("test", "idDeviceScan", "select", true);
+                framework.SendRequest("test", "idMonitorGeneral", "select", true);
+                AnswerMessages(messages, DialogResult.OK);
+                WhenShown<ImportExport.ImportExportDialog>(delegate(ImportExport.ImportExportDialog wizard)
+                {
+                    CommonUtils.Wizard.Wizard steps = GetField<CommonUtils.Wizard.Wizard>(wizard, "wizard");
+                    GetField<RadioButton>(wizard, "rbImportFromFolder").Checked = true;
+                    steps.btnNext.PerformClick();
+                    GetField<TextBox>(wizard, "edLocation").Text = source;
+                    steps.btnNext.PerformClick();
+                    Pump(() => steps.Page.Name == "pageSelectSettings", 30000);
+                    // the default policy is in both folders
+                    WhenShown<ImportExport.DConflict>(delegate(ImportExport.DConflict conflict)
+                    {
+                        GetField<Button>(conflict, "btnOverwrite").PerformClick();
+                    });
+                    steps.btnNext.PerformClick();
+                });
+                ((ToolStripMenuItem)MainForm().MainMenuStrip.Items[0]).DropDownItems[1].PerformClick();
+                summary = Find<Label>(MainForm(), "lblSummary").Text;
+                ports = Find<DeviceScan.ColumnActionsPanel>(MainForm(), "columnActionsPanel").linkScanPorts.Text;
+            });
+
+            Assert.Single(messages);
+            Assert.Equal(string.Format(Text("AlertingSummary"), "mail.example.com", "2525", "alerts@example.com"), summary);
+            Assert.Equal("Firewire, PCMCIA, Bluetooth, Serial & Parallel, Infrared, SD, Internal", ports);
+        }
+
         #region Helpers
 
         private void StartHost()

@@ -11,9 +11,9 @@ namespace DeviceScan
     /// The device scan page (idDeviceScan): shows the current scan settings in the summary
     /// control, whose links open the scan options. Answers the requests of the Quick Start wizard
     /// and of the risk-assessment page: "select"/"Select" (the framework shows the page),
-    /// "RefreshScanSettings" (reloads the summary), "ScanOptions" (edits the given Scan in the
-    /// options dialog) and "StartScan" (records the scan request that the service runs; the
-    /// risk-assessment page follows its state and reads the results).
+    /// "RefreshScanSettings" and "RefreshAll" (reload the summary), "ScanOptions" (edits the given
+    /// Scan in the options dialog) and "StartScan" (records the scan request that the service
+    /// runs; the risk-assessment page follows its state and reads the results).
     /// </summary>
     [Page]
     public class DeviceScanPage : PageControl
@@ -52,6 +52,7 @@ namespace DeviceScan
                     // The framework brings the page to the front; nothing else is asked.
                     break;
 
+                case "RefreshAll":
                 case "RefreshScanSettings":
                     this.columnActionsPanel.ReloadActionsPreview();
                     break;
