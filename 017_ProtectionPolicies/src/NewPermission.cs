@@ -319,7 +319,8 @@ namespace ProtectionPolicies
                         DeviceEntry device = permissionObject.Device;
                         PolicySettingsDeviceEntry entry = new PolicySettingsDeviceEntry
                                                               {
-                                                                  DeviceId = permissionObject.DeviceGuid,
+                                                                  // the 32-digit form, as the page's DeviceRow.GuidString compares it
+                                                                  DeviceId = new Guid(permissionObject.DeviceGuid).ToString("N"),
                                                                   Serial = permissionObject.Serials,
                                                                   VendorId = device.VendorId,
                                                                   HardwareId = device.HardwareId,

@@ -239,6 +239,56 @@ namespace Security.Tests
             Assert.Empty(BlackListed(new PolicySettings(DefaultPolicyGuid)));
         }
 
+        [Fact]
+        public void ADeviceGivenToAUserShowsByNameInBothViewsAndOpensItsDevicesDialog()
+        {
+            // a device of the device database, as its New device dialog adds it
+            ProtectionPoliciesPlugin.Devices.AddNewDevice(new ESECCrmi.DeviceData.DeviceEntry
+            {
+                DeviceId = new Utils().GenerateGUID(), DeviceDescr = "Test stick", DeviceCategory = 2, VendorId = "VID_1234",
+                OriginalDeviceId = "PID_0001", HardwareId = "USB\\VID_1234&PID_0001", Serial = "", DevicePorts = ""
+            });
+            ProtectionPoliciesPlugin.Devices.Save();
+            string userView = null, deviceView = null, dialog = null;
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                OpenSecurity(page);
+                WhenShown<Form>(delegate(Form permission)
+                {
+                    WhenPicker("anna");
+                    Call(permission, "btnAddUser_Click", null, EventArgs.Empty);
+                    GetField<ListView>(permission, "lvObjects").Items.Cast<ListViewItem>().Single(i => i.Text == "Test stick").Checked = true;
+                    GetField<Button>(permission, "btnOk").PerformClick();
+                }, "NewPermission");
+                Call(page, "addNewPermissionsToolStripMenuItem_Click", null, EventArgs.Empty);
+                WaitForUsersGrid(page);
+                SandGrid users = GetField<SandGrid>(page, "usersGrid");
+                GridRow anna = Enumerable.Range(0, users.Rows.Count).Select(i => users.Rows[i]).Single(r => CellValue(users, r) == "anna");
+                anna.Expanded = true;
+                Pump(() => false, 200);
+                userView = CellValue(users, anna.NestedRows[0]);
+                users.SelectedElements.Clear();
+                users.SelectElement(anna.NestedRows[0]);
+                WhenShown(delegate(DevicesProperty devices)
+                {
+                    dialog = GetField<Control>(devices, "edInfo").Text;
+                    devices.DialogResult = DialogResult.OK;
+                });
+                Call(page, "propertiesToolStripMenuItem_Click", null, EventArgs.Empty);
+
+                Call(page, "securityLinkLabel5_LinkClicked", null, null);
+                Pump(() => false, 200);
+                Pump(() => !GetField<bool>(page, "devicesGridThreadIsRunning"), 20000);
+                SandGrid devicesGrid = GetField<SandGrid>(page, "devicesGrid");
+                deviceView = string.Join(",", Enumerable.Range(0, devicesGrid.Rows.Count).Select(i => CellValue(devicesGrid, devicesGrid.Rows[i])));
+            });
+
+            Assert.Equal("Test stick", userView);
+            Assert.Contains("VID_1234", dialog);
+            Assert.Contains("Test stick", deviceView.Split(','));
+        }
+
         #endregion
 
         #region File control
@@ -552,6 +602,14 @@ namespace Security.Tests
                 // entered; it must find the page still open
                 Pump(() => false, 1000);
             });
+        }
+
+        /// <summary>
+        /// The text of a grid row's first column.
+        /// </summary>
+        private static string CellValue(SandGrid grid, GridRow row)
+        {
+            return Convert.ToString(Call(row, "GetCellValue", grid.Columns[0]));
         }
 
         private static TreeView Tree(ProtectionPoliciesPlugin page)
