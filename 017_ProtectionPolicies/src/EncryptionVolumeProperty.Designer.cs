@@ -76,7 +76,7 @@ namespace ProtectionPolicies
             this.chkPasswordSecurity.Location = new System.Drawing.Point(15, 80);
             this.chkPasswordSecurity.Name = "chkPasswordSecurity";
             this.chkPasswordSecurity.TabIndex = 2;
-            this.chkPasswordSecurity.Text = "Require a minimum length for the users' encryption passwords";
+            this.chkPasswordSecurity.Text = "Require a minimum length for passwords";
             this.chkPasswordSecurity.CheckedChanged += new System.EventHandler(this.chkPasswordSecurity_CheckedChanged);
             // 
             // lblMinimumLength

@@ -108,6 +108,7 @@ namespace ProtectionPolicies
             // 
             // chObject
             // 
+            this.chObject.Text = "Category, port or device";
             this.chObject.Width = 360;
             // 
             // chkRead
