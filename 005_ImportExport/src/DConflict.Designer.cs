@@ -95,7 +95,7 @@ namespace ImportExport
             this.AcceptButton = this.btnKeep;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(390, 147);
+            this.ClientSize = new System.Drawing.Size(390, 172);
             this.ControlBox = false;
             this.Controls.Add(this.chkApplyToAll);
             this.Controls.Add(this.btnMerge);
@@ -109,7 +109,7 @@ namespace ImportExport
             this.Name = "DConflict";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.ResumeLayout(false);
             this.PerformLayout();
 
