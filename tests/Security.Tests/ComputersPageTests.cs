@@ -39,7 +39,7 @@ namespace Security.Tests
         {
             List<string> messages = new List<string>();
             List<string> listed = null;
-            bool addEnabledWhenEmpty = true, openAfterNext = false;
+            bool addEnabledWhenEmpty = true, openAfterNext = false, finishWhenEmpty = true;
 
             RunPage(delegate(IFramework framework, ComputersPlugIn page)
             {
@@ -54,6 +54,7 @@ namespace Security.Tests
                 dialog.CrmiComputers = GetField<ESECCrmi.Computers>(page, "crmiComputers");
                 dialog.PolicyGuid = PolicyGuid;
                 dialog.Show();
+                finishWhenEmpty = GetField<CommonUtils.Wizard.Wizard>(dialog, "wizard1").btnNext.Enabled;
                 TextBox name = GetField<TextBox>(dialog, "edComputer");
                 Button add = GetField<Button>(dialog, "btnAdd");
                 foreach (string typed in new[] { "pc-one", "PC-Two", "pc-one", "   " })
@@ -73,12 +74,41 @@ namespace Security.Tests
 
             Assert.Equal(new[] { "pc-one", "PC-Two" }, listed);
             Assert.False(addEnabledWhenEmpty);
+            Assert.False(finishWhenEmpty);
             Assert.True(openAfterNext);
             Assert.Equal(3, messages.Count);
             Assert.Contains(Resource("DenyComputerAdd"), messages[0]);
             Assert.Equal(Resource("AddComputersInvalidIPComputer"), messages[1]);
             Assert.Contains(Resource("DenyComputerAdd"), messages[2]);
             Assert.Equal(0, StoredCount());
+        }
+
+        [Fact]
+        public void ThePolicyPageOfAddComputersOffersFinishOnlyOnceAPolicyIsSelected()
+        {
+            bool finishBefore = true, finishAfter = false;
+
+            RunPage(delegate(IFramework framework, ComputersPlugIn page)
+            {
+                // behind the licence check: the wizard as the page builds it for another page's request
+                AddComputers dialog = new AddComputers();
+                dialog.PoliciesLogging = new PoliciesLogging();
+                dialog.CrmiComputersLock = GetField<object>(page, "crmiComputersLock");
+                dialog.CrmiComputers = GetField<ESECCrmi.Computers>(page, "crmiComputers");
+                dialog.NoPolicySelection = false;
+                dialog.SelectedComputers = new List<string> { "pc-one", "pc-two" };
+                dialog.Show();
+                Pump(() => false, 200);
+                Button finish = GetField<CommonUtils.Wizard.Wizard>(dialog, "wizard1").btnNext;
+                finishBefore = finish.Enabled;
+                GetField<ListView>(dialog, "vlvPolicies").SelectedIndices.Add(0);
+                Pump(() => false, 200);
+                finishAfter = finish.Enabled;
+                dialog.Dispose();
+            });
+
+            Assert.False(finishBefore);
+            Assert.True(finishAfter);
         }
 
         [Fact]

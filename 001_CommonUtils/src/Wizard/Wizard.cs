@@ -462,6 +462,15 @@ namespace CommonUtils.Wizard
                 page.Visible = false;
         }
 
+        /// <summary>
+        /// Shows the first page before the form's Load, so that the buttons its handlers set stay.
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            EnsureCurrentPage();
+            base.OnCreateControl();
+        }
+
         protected override void OnLayout(LayoutEventArgs e)
         {
             if (!syncingPages)
