@@ -232,7 +232,7 @@ namespace ProtectionPolicies
                     AddObject(deviceData.Description ?? entry.DeviceDescr, permissionObject, true);
                     if (permissionObject.Serials.Length == 0)
                     {
-                        listedDevices.Add(deviceData.DevGuid);
+                        listedDevices.Add(entry.DeviceId);
                     }
                 }
             }

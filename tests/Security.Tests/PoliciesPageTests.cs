@@ -240,7 +240,7 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void ADeviceGivenToAUserShowsByNameInBothViewsAndOpensItsDevicesDialog()
+        public void ADeviceGivenToAUserShowsByNameInBothViewsOpensItsDevicesDialogAndIsTickedFromItsRow()
         {
             // a device of the device database, as its New device dialog adds it
             ProtectionPoliciesPlugin.Devices.AddNewDevice(new ESECCrmi.DeviceData.DeviceEntry
@@ -249,7 +249,7 @@ namespace Security.Tests
                 OriginalDeviceId = "PID_0001", HardwareId = "USB\\VID_1234&PID_0001", Serial = "", DevicePorts = ""
             });
             ProtectionPoliciesPlugin.Devices.Save();
-            string userView = null, deviceView = null, dialog = null;
+            string userView = null, deviceView = null, dialog = null, ticked = null;
 
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
@@ -282,11 +282,30 @@ namespace Security.Tests
                 Pump(() => !GetField<bool>(page, "devicesGridThreadIsRunning"), 20000);
                 SandGrid devicesGrid = GetField<SandGrid>(page, "devicesGrid");
                 deviceView = string.Join(",", Enumerable.Range(0, devicesGrid.Rows.Count).Select(i => CellValue(devicesGrid, devicesGrid.Rows[i])));
+
+                // Add permissions from the devices view, with the device's row selected
+                devicesGrid.SelectedElements.Clear();
+                devicesGrid.SelectElement(Enumerable.Range(0, devicesGrid.Rows.Count).Select(i => devicesGrid.Rows[i]).Single(r => CellValue(devicesGrid, r) == "Test stick"));
+                WhenShown<Form>(delegate(Form permission)
+                {
+                    ticked = string.Join(",", GetField<ListView>(permission, "lvObjects").CheckedItems.Cast<ListViewItem>().Select(i => i.Text));
+                    WhenPicker("bob");
+                    Call(permission, "btnAddUser_Click", null, EventArgs.Empty);
+                    GetField<Button>(permission, "btnOk").PerformClick();
+                    if (permission.Visible) // OK stays disabled with nothing ticked
+                        permission.DialogResult = DialogResult.Cancel;
+                }, "NewPermission");
+                Call(page, "addNewPermissionsToolStripMenuItem_Click", null, EventArgs.Empty);
+                Pump(() => false, 200);
             });
 
             Assert.Equal("Test stick", userView);
             Assert.Contains("VID_1234", dialog);
             Assert.Contains("Test stick", deviceView.Split(','));
+            Assert.Equal("Test stick", ticked);
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.True(settings.MoveToUser(settings.GetUserIndex("bob")));
+            Assert.Equal("Test stick", settings.GetFirstUserDevice().DeviceDescr);
         }
 
         #endregion

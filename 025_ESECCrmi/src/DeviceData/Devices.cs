@@ -171,8 +171,15 @@ namespace ESECCrmi.DeviceData
             return null;
         }
 
+        /// <summary>
+        /// True when the element has the id; a device's guid matches in either of its forms (with
+        /// dashes, or the 32 digits that the policies keep).
+        /// </summary>
         private static bool SameId(XmlElement element, string id)
         {
+            Guid own, other;
+            if (Guid.TryParse(StoreXml.GetAttribute(element, "id"), out own) && Guid.TryParse(id, out other))
+                return own == other;
             return String.Equals(StoreXml.GetAttribute(element, "id"), id, StringComparison.OrdinalIgnoreCase);
         }
 
