@@ -175,7 +175,7 @@ namespace Security.Tests
             settings.SetProperty("Server", "");
             settings.Commit();
             string databaseText = null, protectionText = null, serviceText = null;
-            bool startLink = false;
+            bool startLink = false, clearOfScrollBar = false;
             object sharedConfigured = null;
 
             RunConsole(delegate(IFramework framework, GeneralStatusPage page)
@@ -192,6 +192,8 @@ namespace Security.Tests
                 // Mono cannot read a service's status: the panel shows it stopped, with its start link
                 serviceText = GetField<Label>(service, "lblServiceStatus").Text;
                 startLink = GetField<LinkLabel>(service, "linkStartService").Visible;
+                // the right column keeps clear of the dashboard's vertical scroll bar
+                clearOfScrollBar = protection.Right <= protection.Parent.Width - SystemInformation.VerticalScrollBarWidth;
             });
 
             Assert.Equal(Text("DatabaseNotConfigured"), databaseText);
@@ -199,6 +201,7 @@ namespace Security.Tests
             Assert.Equal(false, sharedConfigured);
             Assert.Equal(Text("ServiceStopped").Replace("[PRODUCT_NAME]", new Branding().GetProperty("ProductNameShort")), serviceText);
             Assert.True(startLink);
+            Assert.True(clearOfScrollBar);
         }
 
         [Fact]

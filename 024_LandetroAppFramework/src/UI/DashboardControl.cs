@@ -111,7 +111,11 @@ namespace LandetroAppFramework.UI
             layingOut = true;
             try
             {
-                LayoutPanels();
+                // the panels' heights do not depend on the widths: once they are taller than the
+                // client area, the widths leave room for the vertical scroll bar, which Mono keeps
+                // inside ClientSize
+                if (LayoutPanels(ClientSize.Width) > ClientSize.Height)
+                    LayoutPanels(Math.Min(ClientSize.Width, Width - SystemInformation.VerticalScrollBarWidth));
             }
             finally
             {
@@ -119,10 +123,10 @@ namespace LandetroAppFramework.UI
             }
         }
 
-        private void LayoutPanels()
+        private int LayoutPanels(int clientWidth)
         {
             int columnCount = Math.Max(1, columns.Count);
-            int[] widths = GetColumnWidths(columnCount);
+            int[] widths = GetColumnWidths(columnCount, clientWidth);
             int[] lefts = new int[columnCount];
             int[] bottoms = new int[columnCount];
             int x = Padding.Left;
@@ -154,12 +158,13 @@ namespace LandetroAppFramework.UI
                 contentHeight = Math.Max(contentHeight, top + height + Padding.Bottom);
             }
             AutoScrollMinSize = new Size(0, contentHeight);
+            return contentHeight;
         }
 
-        private int[] GetColumnWidths(int columnCount)
+        private int[] GetColumnWidths(int columnCount, int clientWidth)
         {
             int[] widths = new int[columnCount];
-            int available = Math.Max(0, ClientSize.Width - Padding.Horizontal);
+            int available = Math.Max(0, clientWidth - Padding.Horizontal);
             if (columns.Count == 0)
             {
                 widths[0] = available;
