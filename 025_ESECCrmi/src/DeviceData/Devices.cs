@@ -177,10 +177,11 @@ namespace ESECCrmi.DeviceData
         /// </summary>
         private static bool SameId(XmlElement element, string id)
         {
-            Guid own, other;
-            if (Guid.TryParse(StoreXml.GetAttribute(element, "id"), out own) && Guid.TryParse(id, out other))
-                return own == other;
-            return String.Equals(StoreXml.GetAttribute(element, "id"), id, StringComparison.OrdinalIgnoreCase);
+            string own = StoreXml.GetAttribute(element, "id");
+            Guid ownGuid, idGuid;
+            if (Guid.TryParse(own, out ownGuid) && Guid.TryParse(id, out idGuid))
+                return ownGuid == idGuid;
+            return String.Equals(own, id, StringComparison.OrdinalIgnoreCase);
         }
 
         private static VendorEntry ReadVendor(XmlElement element)
