@@ -122,10 +122,10 @@ namespace Security.Tests
             string empty = Path.Combine(TestEnvironment.Root, "empty-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(empty);
 
-            ImportExportDialog dialog = Run(TestEnvironment.DataDir, "rbImportFromFolder", empty, null);
+            string stoppedOn = Run(TestEnvironment.DataDir, "rbImportFromFolder", empty, null);
 
             Assert.Equal(new[] { ImportExportResources("InvalidFolderFormat") }, messages.ToArray());
-            Assert.Equal("pageLocation", Field<Wizard>(dialog, "wizard").Page.Name);
+            Assert.Equal("pageLocation", stoppedOn);
         }
 
         [Fact]
@@ -186,12 +186,14 @@ namespace Security.Tests
 
         /// <summary>
         /// Runs the wizard: the start page's choice, the location, the tree nodes to clear, then the
-        /// work; a conflict is answered with the named button, message boxes are closed.
+        /// work; a conflict is answered with the named button, message boxes are closed. Returns
+        /// the page shown when a message stopped the wizard before the settings page.
         /// </summary>
-        private ImportExportDialog Run(string dataFolder, string choice, string location, string answer, params string[] uncheck)
+        private string Run(string dataFolder, string choice, string location, string answer, params string[] uncheck)
         {
             messages.Clear();
             ImportExportDialog dialog = NewDialog(dataFolder, null);
+            string stoppedOn = null;
             Pump(dialog, delegate
             {
                 Field<RadioButton>(dialog, choice).Checked = true;
@@ -201,6 +203,7 @@ namespace Security.Tests
                 WaitFor(dialog, () => Field<Wizard>(dialog, "wizard").Page.Name == "pageSelectSettings" || messages.Count > 0);
                 if (messages.Count > 0)
                 {
+                    stoppedOn = Field<Wizard>(dialog, "wizard").Page.Name;
                     dialog.Close();
                     return;
                 }
@@ -219,7 +222,7 @@ namespace Security.Tests
                 }
                 Next(dialog);
             }, answer);
-            return dialog;
+            return stoppedOn;
         }
 
         private static ImportExportDialog NewDialog(string dataFolder, string autoImportPath)

@@ -194,6 +194,7 @@ namespace Security.Tests
         public void DeviceAddedToTheBlackListIsStoredAndRemovedAgain()
         {
             List<string> stored = null;
+            string secondAdd = null;
 
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
@@ -219,6 +220,15 @@ namespace Security.Tests
                         });
                     });
                     Call(blackList, "btnAdd_Click", null, EventArgs.Empty);
+
+                    // the editor shows the same browser again: it starts on its first page
+                    WhenShown(delegate(DeviceBrowserWithSerials browser)
+                    {
+                        CommonUtils.Wizard.Wizard steps = GetField<CommonUtils.Wizard.Wizard>(browser, "wizard1");
+                        secondAdd = steps.Page.Name + (steps.btnNext.Enabled ? " Next" : "");
+                        browser.DialogResult = DialogResult.Cancel;
+                    });
+                    Call(blackList, "btnAdd_Click", null, EventArgs.Empty);
                     GetField<Button>(blackList, "btnOK").PerformClick();
                 });
                 Call(page, "SetBlackList");
@@ -236,6 +246,7 @@ namespace Security.Tests
             });
 
             Assert.Equal(new[] { "Test stick 2 VID_1234 PID_0001" }, stored);
+            Assert.Equal("wizardPage1", secondAdd);
             Assert.Empty(BlackListed(new PolicySettings(DefaultPolicyGuid)));
         }
 

@@ -468,6 +468,12 @@ namespace CommonUtils.Wizard
         protected override void OnCreateControl()
         {
             EnsureCurrentPage();
+            Form form = FindForm();
+            if (form != null)
+            {
+                form.VisibleChanged -= form_VisibleChanged;
+                form.VisibleChanged += form_VisibleChanged;
+            }
             base.OnCreateControl();
         }
 
@@ -509,6 +515,19 @@ namespace CommonUtils.Wizard
         private void btnCancel_Click(object sender, EventArgs e)
         {
             CloseForm(DialogResult.Cancel);
+        }
+
+        /// <summary>
+        /// Once the form is hidden, goes to the first page with no pages to go back to, so that
+        /// the next showing starts there before the form's Load and Shown set the buttons.
+        /// </summary>
+        private void form_VisibleChanged(object sender, EventArgs e)
+        {
+            if (((Form)sender).Visible)
+                return;
+            history.Clear();
+            currentPage = null;
+            EnsureCurrentPage();
         }
 
         #endregion
