@@ -109,7 +109,7 @@ namespace CommonUtils.Computers
 		}
 		private void backgroundWorkerComputers_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			if (e.Result != null)
+			if (e.Error == null && e.Result != null)
 			{
 				Domain domain = e.Result as Domain;
 				UpdateComputersList (domain);
