@@ -430,9 +430,9 @@ namespace ImportExport
                 return false;
             }
 
-            // Logging and alerting cannot be transferred unless the alerting options are also
-            // selected.
-            if (loggingChecked == true && alertSettings.Checked == false)
+            // Logging and alerting cannot be transferred unless the alerting options, when
+            // present, are also selected.
+            if (loggingChecked == true && alertSettings != null && alertSettings.Checked == false)
             {
                 MsgBox.Show(this, String.Format(Properties.Resources.AlertingRequired, this.edLocation.Text),
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1432,6 +1432,8 @@ namespace ImportExport
                                     if (updateResult != returnCodes.DB_SUCCESS)
                                     {
                                         GFILog.LogError("Error upgrading the backup database.");
+                                        retCode = -5;
+                                        break;
                                     }
                                 }
                             }
