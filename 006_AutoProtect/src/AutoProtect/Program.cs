@@ -117,8 +117,10 @@ namespace AutoProtect
          
             base.Uninitialize();
 
-            // The timer is never stopped here, so a tick may still call Refresh while or after the
-            // manager stops.
+            // The timer is stopped and released before the manager stops, so no new tick calls Refresh.
+            timerRefresh.Elapsed -= new ElapsedEventHandler(timerRefresh_Elapsed);
+            timerRefresh.Stop();
+            timerRefresh.Dispose();
             manager.WaitToStop();
 
             LANDETROLog.LogInfo("Uninitialized.");
