@@ -15,6 +15,8 @@ namespace Deployment
     public class DeployementPlugin : PluginBase, IPlugin
     {
         private Timer timerRefresh;
+        private readonly object timerLock = new object();
+        private bool stopping;
         private DeploymentManager manager;
 
         private ESECCrmi.DeploymentHistory.Deployment crmiDeployment;
@@ -59,6 +61,10 @@ namespace Deployment
             manager.CrmiComputers = this.GetCrmiComputers(crmiComputersLock);
 
             // start the reporting timer
+            lock (timerLock)
+            {
+                stopping = false;
+            }
             timerRefresh = new Timer(3000);
             timerRefresh.Enabled = true;
             timerRefresh.Elapsed += new ElapsedEventHandler(this.timerRefresh_Elapsed);
@@ -89,6 +95,13 @@ namespace Deployment
         public override void Uninitialize()
         {
             GFILog.LogInfo("Uninitializing...");
+
+            // stop the reporting timer
+            lock (timerLock)
+            {
+                stopping = true;
+                timerRefresh.Stop();
+            }
 
             base.Uninitialize();
 
@@ -245,9 +258,22 @@ namespace Deployment
         {
             // The timer is paused during Refresh so that slow refreshes do not overlap on
             // thread-pool threads. An exception in Refresh would leave the timer disabled.
-            timerRefresh.Enabled = false;
+            lock (timerLock)
+            {
+                if (stopping)
+                {
+                    return;
+                }
+                timerRefresh.Enabled = false;
+            }
             manager.Refresh(this);
-            timerRefresh.Enabled = true;
+            lock (timerLock)
+            {
+                if (!stopping)
+                {
+                    timerRefresh.Enabled = true;
+                }
+            }
         }
 
         private void manager_DeploymentFinished(DeploymentTask task)
