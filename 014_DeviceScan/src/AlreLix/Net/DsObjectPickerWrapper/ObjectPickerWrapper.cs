@@ -95,8 +95,8 @@ namespace AlreLix.Net.DsObjectPickerWrapper
 			// Both scopes go in one contiguous block because aDsScopeInfos points to an array. The
 			// second is written one struct size past the first.
 			IntPtr pScopeInit = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO)) * 2);
-			Marshal.StructureToPtr(siis[0], pScopeInit, true);
-			Marshal.StructureToPtr(siis[1], new IntPtr(pScopeInit.ToInt64() + Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), true);
+			Marshal.StructureToPtr(siis[0], pScopeInit, false);
+			Marshal.StructureToPtr(siis[1], new IntPtr(pScopeInit.ToInt64() + Marshal.SizeOf(typeof(DSOP_SCOPE_INIT_INFO))), false);
 						
 			DSOP_INIT_INFO initInfo = new DSOP_INIT_INFO();
 			initInfo.cbSize = (uint)Marshal.SizeOf(initInfo);
@@ -147,7 +147,6 @@ namespace AlreLix.Net.DsObjectPickerWrapper
 					for(int i=0; i< cItems; i++)
 					{						
 						DS_SELECTION ds_Selection = (DS_SELECTION) Marshal.PtrToStructure(pTmpStg, typeof(DS_SELECTION) );       
-						Marshal.DestroyStructure(pTmpStg,typeof(DS_SELECTION));
 						pTmpStg = new IntPtr(pTmpStg.ToInt64() + Marshal.SizeOf(typeof(DS_SELECTION)));
 
 						retObjs[i] = new ADObject();
