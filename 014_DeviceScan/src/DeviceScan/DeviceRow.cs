@@ -62,6 +62,10 @@ namespace DeviceScan
             {
                 return ResourceStructures.portsDescriptions[(ResourceStructures.DevicePorts)this.Port];
             }
+            else if (computerColumn == DevicesColumn.VendorName)
+            {
+                return (string)GetColumnOrderCriteria(computerColumn);
+            }
             else
             {
                 object fieldString = fields[fieldsOrderCriteria[(int)computerColumn]];
