@@ -18,8 +18,7 @@ namespace ProtectionPolicies
 		private System.Windows.Forms.ToolStripMenuItem checkAllToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem uncheckAllToolStripMenuItem;
 		/// <summary>
-		/// Changed only through ItemChecked, so it is correct only if it starts at zero while no
-		/// item is checked.
+		/// Changed through ItemChecked and recomputed from the items when the menu opens.
 		/// </summary>
 		private int totalItemsChecked = 0;
 		private bool bCheck = true;
@@ -186,6 +185,8 @@ namespace ProtectionPolicies
 			// disabled.
 			bool unchecked_ = true;		// Initialize as if ALL Items are not checked
 			bool checked_ = true;		// Initialize as if ALL Items are checked
+
+			this.TotalItemsChecked = this.CheckedItems.Count;
 
 			for( int i = 0; i < this.SelectedItems.Count; i++ )
 			{

@@ -158,6 +158,8 @@ namespace DeviceScan
             bool allChecked = true;
             bool allNotChecked = true;
 
+            this.TotalItemsChecked = base.CheckedItems.Count;
+
             for (int tn = 0; tn < base.SelectedItems.Count; tn++)
             {
                 if (SelectedItems[tn].Checked)
@@ -178,7 +180,7 @@ namespace DeviceScan
 
         private void extListViewWithChecks_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
-            // The count moves by one per event and is never recomputed from the items.
+            // The count moves by one per event and is recomputed from the items when the menu opens.
             if (e.Item.Checked)
                 this.TotalItemsChecked++;
             else
