@@ -138,6 +138,14 @@ namespace Security.Tests
                         Find<TextBox>(area, "textBoxFrom").Text = "10.0.0.7";
                         Find<TextBox>(area, "textBoxTo").Text = "10.0.0.9";
                     });
+                    // an area added again with the other action takes that action
+                    foreach (Scan.AreaAction action in new[] { Scan.AreaAction.Include, Scan.AreaAction.Except })
+                        AddArea(options, delegate(AreaDefinitionBuilder area)
+                        {
+                            Find<ComboBox>(area, "comboBoxAreaType").SelectedIndex = (int)Scan.AreaType.Domain;
+                            Find<ComboBox>(area, "comboBoxAction").SelectedIndex = (int)action;
+                            Find<TextBox>(area, "textBoxDomain").Text = "LAB";
+                        });
                     Find<Button>(options, "btnOK").PerformClick();
                 });
                 summary.linkArea_LinkClicked(null, null);
@@ -149,7 +157,8 @@ namespace Security.Tests
                 Area(Scan.AreaType.IPRange, Scan.AreaAction.Include, "10.0.0.1-10.0.0.20"),
                 Area(Scan.AreaType.List, Scan.AreaAction.Include, "10.0.0.5,pc-01"),
                 Area(Scan.AreaType.Domain, Scan.AreaAction.Include, "CORP"),
-                Area(Scan.AreaType.IPRange, Scan.AreaAction.Except, "10.0.0.7-10.0.0.9")
+                Area(Scan.AreaType.IPRange, Scan.AreaAction.Except, "10.0.0.7-10.0.0.9"),
+                Area(Scan.AreaType.Domain, Scan.AreaAction.Except, "LAB")
             }, new Scan().ScanArea.Select(a => Area(a.type, a.action, a.param)));
         }
 

@@ -459,9 +459,9 @@ namespace DeviceScan
         {
             string stringDef = this.GetAreaDefinitionAsText(def);
             // A match means same type and same param, compared case-insensitively, with null and
-            // empty params treated as equal; the action is not part of the key. On a match only
-            // the list text is refreshed and the stored definition is kept, so re-adding an
-            // existing area with a different action changes the shown text but not scanArea.
+            // empty params treated as equal; the action is not part of the key. On a match the
+            // existing entry is removed and the new definition is placed by the ordering rules,
+            // so the shown text and scanArea both take the new action.
             int itemIndex = scanArea.FindIndex(
                 areaDef => 
                     (areaDef.type == def.type) && 
@@ -470,11 +470,11 @@ namespace DeviceScan
 
             if(itemIndex != -1)
             {
-                listViewAreaDefinitions.Items[itemIndex].Text = stringDef;
-
-                return;
+                scanArea.RemoveAt(itemIndex);
+                listViewAreaDefinitions.Items.RemoveAt(itemIndex);
             }
-            else if(scanArea.Count == 0 || def.action == Scan.AreaAction.Exclude)
+
+            if(scanArea.Count == 0 || def.action == Scan.AreaAction.Exclude)
             {
                 //add directly if it is the first item or an exclude item
                 scanArea.Add(def);
