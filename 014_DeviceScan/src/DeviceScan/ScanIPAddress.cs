@@ -128,7 +128,11 @@ namespace DeviceScan
 
         public static bool operator ==(ScanIPAddress ip1, ScanIPAddress ip2)
         {
-            // Calls Equals on ip1, so ip1 must be non-null.
+            // Two nulls are equal; otherwise calls Equals on ip1.
+            if (ReferenceEquals(ip1, null))
+            {
+                return ReferenceEquals(ip2, null);
+            }
             return (ip1.Equals(ip2));
         }
         public static bool operator !=(ScanIPAddress ip1, ScanIPAddress ip2)
