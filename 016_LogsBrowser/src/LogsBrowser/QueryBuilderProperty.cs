@@ -435,16 +435,20 @@ namespace LogsBrowser
             if (lvConditions.SelectedItems.Count == 1)
             {
                 QueryLine ql = queryInformation.queryLines[lvConditions.SelectedIndices[0]];
-                // These sets are not wrapped in ignoreDataStatus. Their change handlers may
-                // therefore recompute IsDirty here.
+                // These sets are wrapped in ignoreDataStatus. Their change handlers therefore
+                // leave IsDirty untouched here.
+                ignoreDataStatus = true;
                 cbNot.Checked = ql.Negated;
+                ignoreDataStatus = false;
                 if (lvConditions.VirtualListSize - 1 == lvConditions.SelectedIndices[0])
                 {
                     cbLogicalLink.Enabled = false;
                 }
                 else
                 {
+                    ignoreDataStatus = true;
                     cbLogicalLink.SelectedIndex = IndexOfLogicalOpLink(ql);
+                    ignoreDataStatus = false;
                 }
                 UpdateBracketButtons(ql);
             }
