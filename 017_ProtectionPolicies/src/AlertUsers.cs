@@ -117,12 +117,12 @@ namespace ProtectionPolicies {
                     selectedUsersList.Add(userRow);
                     // The key is the display name plus the row's list position. SortedList throws
                     // on a duplicate key, so this keeps two entries with the same name apart. For
-                    // example, "Admin" at positions 3 and 12 gives keys "Admin3" and "Admin12".
-                    sortedSelectedUsers.Add(userRow.UserName + i.ToString(), i);
+                    // example, "Admin" at positions 3 and 12 gives keys "Admin0000000003" and "Admin0000000012".
+                    sortedSelectedUsers.Add(userRow.UserName + i.ToString("D10"), i);
                 } else {
                     j = availableUsersList.Count;
                     availableUsersList.Add(userRow);
-                    sortedAvailableUsers.Add(userRow.UserName + j.ToString(), j);
+                    sortedAvailableUsers.Add(userRow.UserName + j.ToString("D10"), j);
                 }
 
                 successfull = users.MoveNextUser();
@@ -138,11 +138,11 @@ namespace ProtectionPolicies {
                 if (groupsGuidsList.Contains(groupRow.Guid)) {
                     i = selectedUsersList.Count;
                     selectedUsersList.Add(groupRow);
-                    sortedSelectedUsers.Add(groupRow.UserName + i.ToString(), i);
+                    sortedSelectedUsers.Add(groupRow.UserName + i.ToString("D10"), i);
                 } else {
                     j = availableUsersList.Count;
                     availableUsersList.Add(groupRow);
-                    sortedAvailableUsers.Add(groupRow.UserName + j.ToString(), j);
+                    sortedAvailableUsers.Add(groupRow.UserName + j.ToString("D10"), j);
                 }
                 successfull = groups.MoveNextGroup();
             }
@@ -261,12 +261,12 @@ namespace ProtectionPolicies {
         private void RefreshIndexes() {
             sortedAvailableUsers.Clear();
             for (int c = 0; c < availableUsersList.Count; c++) {
-                sortedAvailableUsers.Add(availableUsersList[c].UserName + c.ToString(), c);
+                sortedAvailableUsers.Add(availableUsersList[c].UserName + c.ToString("D10"), c);
             }
 
             sortedSelectedUsers.Clear();
             for (int c = 0; c < selectedUsersList.Count; c++) {
-                sortedSelectedUsers.Add(selectedUsersList[c].UserName + c.ToString(), c);
+                sortedSelectedUsers.Add(selectedUsersList[c].UserName + c.ToString("D10"), c);
             }
 
             lvAvailableUsers.VirtualListSize = (availableUsersList.Count);

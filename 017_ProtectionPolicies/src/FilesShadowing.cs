@@ -201,9 +201,9 @@ namespace ProtectionPolicies
 						int index = rowsList.Count;
 						rowsList.Add(filetyperow);
 						// The index suffix keeps duplicate types from throwing, so ".doc" at index
-						// 3 becomes ".doc3". Keys sort as strings, so ".doc10" comes before
-						// ".doc2".
-						sortedFileTypesList.Add(filetyperow.FileType + index.ToString(), index);
+						// 3 becomes ".doc0000000003". The fixed width keeps ".mp" at 34 and ".mp3"
+						// at 4 apart.
+						sortedFileTypesList.Add(filetyperow.FileType + index.ToString("D10"), index);
 					}
 					while (policySettings.MoveNextSubNode("File"));
 				}
