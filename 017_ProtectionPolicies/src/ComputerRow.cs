@@ -47,7 +47,7 @@ namespace ProtectionPolicies {
                     "",
                     "",
                     "",
-                    System.DateTime.Now.ToOADate(),
+                    0D,
                     "",
                     System.DateTime.FromOADate(0)};
             if ((fieldsOrderCriteria == null)) {
