@@ -368,11 +368,12 @@ namespace ProtectionPolicies
                     // strSourceGUID is what CopyPolicySettings copies from on finish.
                     strSourceGUID = policies.GetProperty("policyGUID");
                 }
+                policies.MoveToPolicy(tmpPolicyName);
                 // A trailing all-digit word is dropped together with the space before it, so
                 // copying "Office 3" suggests "Office 1" first if that name is free.
                 String[] str = sourcePolicyName.Split(' ');
 
-                if (IsNumeric(str[str.Length - 1]))
+                if (str.Length > 1 && IsNumeric(str[str.Length - 1]))
                 {
                     sourcePolicyName = sourcePolicyName.Substring(0, sourcePolicyName.Length - str[str.Length - 1].Length - 1);
                 }

@@ -83,6 +83,16 @@ namespace Security.Tests
                 WhenShown(delegate(CreateProtectionPolicy wizard)
                 {
                     policiesWhileOpen = PolicyNames(new Policies()).Count;
+                    // copy mode looks up its source policy; back in blank mode the option links
+                    // edit the new policy
+                    GetField<RadioButton>(wizard, "rbCopyProtection").Checked = true;
+                    GetField<RadioButton>(wizard, "rbBlankProtection").Checked = true;
+                    WhenShown(delegate(ControlledPortsProperty ports)
+                    {
+                        GetField<ListView>(ports, "lvPorts").Items[0].Checked = false;
+                        GetField<Button>(ports, "btnOK").PerformClick();
+                    });
+                    Call(wizard, "llSelectConnectivityPorts_LinkClicked", null, null);
                     Call(GetField<CommonUtils.Wizard.Wizard>(wizard, "wizard1"), "btnCancel_Click", null, EventArgs.Empty);
                 });
                 Call(page, "policyCreateNewPolicy_Click", null, EventArgs.Empty);
@@ -90,6 +100,7 @@ namespace Security.Tests
 
             Assert.Equal(2, policiesWhileOpen);
             Assert.Equal(new[] { DefaultPolicyName }, PolicyNames(new Policies()));
+            Assert.Equal("11111111", Node(new PolicySettings(DefaultPolicyGuid), "ControlledPorts", "ports"));
         }
 
         [Fact]
