@@ -14,6 +14,7 @@ namespace ProtectionPolicies
   {
     private DeviceDataChecked deviceData;
     private bool initialized;
+    private List<int> shownSelection = new List<int>();
     private IContainer components;
     private Button btnOk;
     private Button btnCancel;
@@ -55,6 +56,7 @@ namespace ProtectionPolicies
       this.pictureBox1.Image = this.devicesIcons.Images[this.deviceData.DeviceCategory];
       this.edDeviceName.Text = this.deviceData.Description;
       this.lvSerials.Items.Clear();
+      this.shownSelection.Clear();
       int num = 0;
       for (int i = 0; i < this.deviceData.Serials.Count; i++)
       {
@@ -62,7 +64,10 @@ namespace ProtectionPolicies
         // Items are added in Serials order after Clear, so item index equals serial index.
         listViewItem.Checked = this.deviceData.SelectedSerials.Contains(i);
         if (listViewItem.Checked)
+        {
           num++;
+          this.shownSelection.Add(i);
+        }
       }
       this.edSerial_TextChanged(null, null);
       this.lvSerials.TotalItemsChecked = num;
@@ -141,6 +146,16 @@ namespace ProtectionPolicies
     private void edSerial_Leave(object sender, EventArgs e)
     {
       this.AcceptButton = this.btnOk;
+    }
+    protected override void OnFormClosed(FormClosedEventArgs e)
+    {
+      if (this.initialized && this.DialogResult != DialogResult.OK)
+      {
+        this.deviceData.SelectedSerials.Clear();
+        foreach (int index in this.shownSelection)
+          this.deviceData.SelectedSerials.Add(index);
+      }
+      base.OnFormClosed(e);
     }
     protected override void Dispose(bool disposing)
     {
