@@ -259,8 +259,8 @@ namespace ProtectionPolicies
                         data.FileType = data.AssociatedTypes;
                     
                     // The users attribute is a semicolon list of names that are keys in
-                    // usersDictionary; an empty attribute gives a single empty entry.
-                    string[] users = policySettings.GetSubNodeProperty("users").Split(";".ToCharArray());
+                    // usersDictionary; an empty attribute gives no entries.
+                    string[] users = policySettings.GetSubNodeProperty("users").Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     List<string> userList = new List<string>();
                     userList.AddRange(users);
                     data.UsersList = userList;
@@ -610,6 +610,7 @@ namespace ProtectionPolicies
             }
 
             lvUsers.Refresh();
+            IsDirty = true;
         }
 
         private void timerUpdateDialog_Tick(object sender, EventArgs e)
