@@ -212,9 +212,8 @@ namespace ProtectionPolicies
 
           rec.UsersList = new List<string>();
           string userList = policySettings.GetSubNodeProperty("users");
-          // Splitting an empty users string gives one empty entry, so such a row gets a single ""
-          // user name.
-          string [] users = userList.Split(";".ToCharArray());
+          // Empty entries are skipped, so an empty users string gives a row with no user names.
+          string [] users = userList.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
           for (int i = 0; i < users.Length; i++)
             rec.UsersList.Add(users[i]);
@@ -502,6 +501,9 @@ namespace ProtectionPolicies
           }
         }
       }
+
+      foreach (string removedUser in usersToRemove)
+        initialUsersList.Remove(removedUser);
       
       policySettings.MoveFirstSubNode("User");
       for (i = 0; i < usersInList.Count; i++)
@@ -565,6 +567,9 @@ namespace ProtectionPolicies
             nodeCount++;
           }
         }
+
+        foreach (string removedType in fileTypesToRemove)
+          initialFileTypesList.Remove(removedType);
 
         policySettings.MoveFirstSubNode("File");
         for (int j = 0; j < rowsList.Count; j++)

@@ -338,19 +338,23 @@ namespace Security.Tests
         public void FileTypeFilterIsSavedAndReadBack()
         {
             int rowsReadBack = 0;
+            Action<FileTypeFilterProperty> addTextFilesForAlice = delegate(FileTypeFilterProperty filter)
+            {
+                WhenShown(delegate(FileTypeUsers users)
+                {
+                    GetField<Control>(users, "cbFileTypes").Text = "txt";
+                    WhenPicker("alice");
+                    Call(users, "btnAdd_Click", null, EventArgs.Empty);
+                    GetField<Button>(users, "btnOk").PerformClick();
+                });
+                Call(filter, "btnAdd_Click", null, EventArgs.Empty);
+            };
 
             RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
             {
                 WhenShown(delegate(FileTypeFilterProperty filter)
                 {
-                    WhenShown(delegate(FileTypeUsers users)
-                    {
-                        GetField<Control>(users, "cbFileTypes").Text = "txt";
-                        WhenPicker("alice");
-                        Call(users, "btnAdd_Click", null, EventArgs.Empty);
-                        GetField<Button>(users, "btnOk").PerformClick();
-                    });
-                    Call(filter, "btnAdd_Click", null, EventArgs.Empty);
+                    addTextFilesForAlice(filter);
                     GetField<RadioButton>(filter, "rbBlockAll").Checked = true;
                     GetField<Button>(filter, "btnOK").PerformClick();
                 });
@@ -358,8 +362,14 @@ namespace Security.Tests
 
                 WhenShown(delegate(FileTypeFilterProperty filter)
                 {
-                    rowsReadBack = GetField<ListView>(filter, "lvFileTypes").VirtualListSize;
-                    GetField<Button>(filter, "btnCancel").PerformClick();
+                    ListView types = GetField<ListView>(filter, "lvFileTypes");
+                    rowsReadBack = types.VirtualListSize;
+                    // removed and applied, then added again: the type is stored again
+                    types.SelectedIndices.Add(0);
+                    Call(filter, "btnRemove_Click", null, EventArgs.Empty);
+                    GetField<Button>(filter, "btnApply").PerformClick();
+                    addTextFilesForAlice(filter);
+                    GetField<Button>(filter, "btnOK").PerformClick();
                 });
                 Call(page, "SetFileTypes");
             });
