@@ -99,6 +99,7 @@ namespace ProtectionPolicies
         {
             if (usersList == null)
             {
+                usersList = new List<UserRow>();
                 lvUsers.VirtualListSize = 0;
                 this.lvUsers.Refresh();
             }
