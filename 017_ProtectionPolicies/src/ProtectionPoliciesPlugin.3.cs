@@ -470,7 +470,7 @@ namespace ProtectionPolicies
 					UpdatePolicySettingsAccess(userParentData.CRMIIndex, ucd.ChildType, ucd.CRMIIndex, ucd.ReadAccess, ucd.WriteAccess);
 				}
 
-				else if (colIndex == 3)
+				else if (colIndex == 3 && ucd.HasWriteAccess)
 				{
 					if (ucd.WriteAccess == 1)
 					{

@@ -175,7 +175,7 @@ namespace ProtectionPolicies
                         UpdatePolicySettingsAccess(rowChildData.UserCRMIIndex, rowDeviceData.ChildType, rowChildData.SecondLevelCRMIIndex, 1, rowChildData.WriteAccess);
                     }
                 }
-                else if (hitColumn == 2)
+                else if (hitColumn == 2 && rowChildData.HasWriteAccess)
                 {
                     if (rowChildData.WriteAccess == 1)
                     {
