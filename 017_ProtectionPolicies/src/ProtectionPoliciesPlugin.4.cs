@@ -85,6 +85,7 @@ namespace ProtectionPolicies
                     // branch sets its own header image first.
                     Divelements.SandGrid.DataUtilities.BindToClassInstances(usersGrid, currentLightweightGridData, typeof(LightweightGridRow), "ChildData");
                     ExpandUsersTree();
+                    usersGrid.ResumeLayout();
                     return;
                 case 1: //Priority
                     if ((userDevicesSortColumn != reorderedColumn) || userTreeListChanged)
