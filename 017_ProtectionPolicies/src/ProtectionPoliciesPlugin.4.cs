@@ -706,6 +706,7 @@ namespace ProtectionPolicies
 
             if (usersDevicesViewEnabled)
             {
+                this.StopUsersGridWorker();
                 List<string> removeUserNames = new List<string>();
                 List<int> changedUserIndexes = new List<int>();
                 for (int selectedIndex = 0; selectedIndex < usersGrid.SelectedElements.Count; selectedIndex++)
@@ -750,6 +751,7 @@ namespace ProtectionPolicies
             }
             else
             {
+                this.StopDevicesGridWorker();
                 List<string> removeUserNames = new List<string>();
                 for (int selectedIndex = 0; selectedIndex < devicesGrid.SelectedElements.Count; selectedIndex++)
                 {

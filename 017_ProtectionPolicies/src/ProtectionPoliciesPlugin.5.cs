@@ -534,6 +534,7 @@ namespace ProtectionPolicies
             // removing users does not disturb the rows still being read.
             if (usersDevicesViewEnabled)
             {
+                StopUsersGridWorker();
                 List<string> deletedUsers = new List<string>();
 
                 for (int i = 0; i < usersGrid.SelectedElements.Count; i++)
@@ -567,6 +568,7 @@ namespace ProtectionPolicies
             }
             else
             {
+                StopDevicesGridWorker();
                 List<string> deleteWhenEmpty = new List<string>();
 
                 for (int i = 0; i < devicesGrid.SelectedElements.Count; i++)
@@ -659,6 +661,7 @@ namespace ProtectionPolicies
                 if (newPermissionDialogWithSelections.ShowDialog(this) == DialogResult.OK) 
                 {
                     obsoleteAllComputers();
+                    StopUsersGridWorker();
                     policySettings.Reload();
                     StartUsersGridWorker();
                     deviceViewsNeedsRefreshing = true;
@@ -700,6 +703,7 @@ namespace ProtectionPolicies
                 if (newPermissionDialogWithSelections.ShowDialog(this) == DialogResult.OK)
                 {
                     obsoleteAllComputers();
+                    StopDevicesGridWorker();
                     policySettings.Reload();
                     StartDevicesGridWorker();
                     userViewsNeedsRefreshing = true;
