@@ -133,6 +133,7 @@ namespace ProtectionPolicies
         {
             if (!this.ControlInDesignMode)
             {
+                this.vendorListReady = false;
                 this.backGroundWorker.RunWorkerAsync();
             }
         }
@@ -330,7 +331,7 @@ namespace ProtectionPolicies
                 // because selectedVendor was just reset to the marker.
                 this.lvVendors.SelectItem(0, true);
                 this.lvVendors.Focus();
-                this.vendorListReady = true;
+                this.vendorListReady = !this.backGroundWorker.IsBusy;
                 this.alreadyRunning = false;
             }
         }
@@ -426,7 +427,7 @@ namespace ProtectionPolicies
             {
                 int num = this.lvVendors.SelectedIndices[0];
                 this.lvVendors.SelectedIndices.Clear();
-                this.lvVendors.SelectItem((this.lvVendors.VirtualListSize - num) - 1, true);
+                this.lvVendors.SelectItem((num == 0) ? 0 : (this.lvVendors.VirtualListSize - num), true);
             }
         }
 
@@ -659,9 +660,17 @@ namespace ProtectionPolicies
                 if (this.vendorsIdList.Contains(device.VendorId))
                 {
                     int num2 = this.vendorsIdList.IndexOf(device.VendorId);
-                    if (!this.vendorsSortedAscending)
+                    for (int k = 0; k < this.vendorsSortedList.Count; k++)
                     {
-                        num2 = (this.vendorsList.Count - num2) - 1;
+                        if (((int) this.vendorsSortedList[k].index) == num2)
+                        {
+                            num2 = k;
+                            break;
+                        }
+                    }
+                    if (!this.vendorsSortedAscending && (num2 != 0))
+                    {
+                        num2 = this.vendorsSortedList.Count - num2;
                     }
                     this.lvVendors.SelectItem(num2, true);
                     // Set to a marker that differs from every vendor id, so the direct call below
@@ -699,6 +708,7 @@ namespace ProtectionPolicies
                     this.devices.Save();
                     this.LoadAllDevices();
                     this.btnRemove.Enabled = this.devicesList.Count > 0;
+                    this.vendorListReady = false;
                     this.backGroundWorker.RunWorkerAsync();
                 }
                 ProtectionPoliciesPlugin.formsNotUpdatedWithDeviceDatabase.Clear();
@@ -1033,7 +1043,7 @@ namespace ProtectionPolicies
             }
             else
             {
-                if (this.lastDeviceFound != -1)
+                if ((this.lastDeviceFound != -1) && (this.lastDeviceFound < this.lvDevices.VirtualListSize))
                 {
                     this.lvDevices.SelectedIndices.Clear();
                     this.lvDevices.SelectedIndices.Add(this.lastDeviceFound);
@@ -1141,7 +1151,8 @@ namespace ProtectionPolicies
                     }
                     this.lookupWasChanged = false;
                 }
-                if (this.GetVendorByIndex(num2).VendorName.StartsWith(vendorToLookup, StringComparison.OrdinalIgnoreCase))
+                VendorData vendorByIndex = this.GetVendorByIndex(num2);
+                if ((vendorByIndex != null) && vendorByIndex.VendorName.StartsWith(vendorToLookup, StringComparison.OrdinalIgnoreCase))
                 {
                     this.foundVendorIndex = num2;
                     this.lastVendorFound = this.foundVendorIndex;
@@ -1326,6 +1337,7 @@ namespace ProtectionPolicies
             this.btnRemove.Click += new EventHandler(this.btnRemove_Click);
             this.timerDevices.Tick += new EventHandler(this.timerDevices_Tick);
             this.backGroundWorker.WorkerReportsProgress = true;
+            this.backGroundWorker.WorkerSupportsCancellation = true;
             this.backGroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backGroundWorker_DoWork);
             this.backGroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backGroundWorker_RunWorkerCompleted);
             this.backGroundWorker.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.backGroundWorker_ProgressChanged);
