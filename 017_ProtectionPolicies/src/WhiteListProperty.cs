@@ -287,8 +287,10 @@ namespace ProtectionPolicies {
                         newDeviceData.ProductId = deviceBrowserData.ProductId;
                         newDeviceData.VendorId = deviceBrowserData.VendorId;
                         newDeviceData.HardwareId = deviceBrowserData.HardwareId;
-                        for (int j = 0; (j < deviceBrowserData.SelectedSerials.Count); j = (j + 1)) {
-                            newDeviceData.AddToSerials(deviceBrowserData.Serials[deviceBrowserData.SelectedSerials[j]]);
+                        if ((this.deviceBrowserWithSerials.AllSerialsSelected == false)) {
+                            for (int j = 0; (j < deviceBrowserData.SelectedSerials.Count); j = (j + 1)) {
+                                newDeviceData.AddToSerials(deviceBrowserData.Serials[deviceBrowserData.SelectedSerials[j]]);
+                            }
                         }
                         this.devicesList.Add(newDeviceData.GuidValue, newDeviceData);
                         this.devicesIdList.Add(newDeviceData.GuidValue);
@@ -371,7 +373,7 @@ namespace ProtectionPolicies {
                 if ((this.vendorListReady == false)) {
                     text = deviceData.VendorId;
                 }
-                if (this.vendorsList.ContainsKey(deviceData.VendorId)) {
+                else if (this.vendorsList.ContainsKey(deviceData.VendorId)) {
                     text = this.vendorsList[deviceData.VendorId];
                 }
                 else {
