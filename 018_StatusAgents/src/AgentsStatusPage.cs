@@ -578,13 +578,19 @@ namespace StatusAgents
             try
             {
                 GFILog.LogInfo(">>");
-                if (onlineStatus.ContainsKey(computerId))
+                lock (crmiBeepingLock)
                 {
-                    onlineStatus[computerId] = lastBeep;
-                }
-                else
-                {
-                    onlineStatus.Add(computerId, lastBeep);
+                    lock (crmiComputersLock)
+                    {
+                        if (onlineStatus.ContainsKey(computerId))
+                        {
+                            onlineStatus[computerId] = lastBeep;
+                        }
+                        else
+                        {
+                            onlineStatus.Add(computerId, lastBeep);
+                        }
+                    }
                 }
                 GFILog.LogInfo("<<");
             }

@@ -1103,13 +1103,19 @@ namespace StatusGeneral
             try
             {
                 LANDETROLog.LogInfo(">>");
-                if (onlineStatus.ContainsKey(computerId))
+                lock (crmiBeepingLock)
                 {
-                    onlineStatus[computerId] = lastBeep;
-                }
-                else
-                {
-                    onlineStatus.Add(computerId, lastBeep);
+                    lock (crmiComputersLock)
+                    {
+                        if (onlineStatus.ContainsKey(computerId))
+                        {
+                            onlineStatus[computerId] = lastBeep;
+                        }
+                        else
+                        {
+                            onlineStatus.Add(computerId, lastBeep);
+                        }
+                    }
                 }
                 LANDETROLog.LogInfo("<<");
             }

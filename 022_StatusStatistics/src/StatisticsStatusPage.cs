@@ -263,13 +263,19 @@ namespace StatusStatistics
             try
             {
                 LandetroLogging.LANDETROLog.LogInfo(">>");
-                if (onlineStatus.ContainsKey(computerId))
+                lock (crmiBeepingLock)
                 {
-                    onlineStatus[computerId] = lastBeep;
-                }
-                else
-                {
-                    onlineStatus.Add(computerId, lastBeep);
+                    lock (crmiComputersLock)
+                    {
+                        if (onlineStatus.ContainsKey(computerId))
+                        {
+                            onlineStatus[computerId] = lastBeep;
+                        }
+                        else
+                        {
+                            onlineStatus.Add(computerId, lastBeep);
+                        }
+                    }
                 }
                 LandetroLogging.LANDETROLog.LogInfo("<<");
             }
