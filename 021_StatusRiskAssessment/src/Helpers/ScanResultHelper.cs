@@ -28,8 +28,8 @@ namespace StatusRiskAssessment.Helpers
             {
                 using(var reader = new StreamReader(filePath))
                 {
-                    // The whole document is loaded into memory here, so the lazy Results sequence
-                    // can still be read after the reader is disposed.
+                    // The whole document is loaded into memory here, so nothing is read from the
+                    // reader after it is disposed.
                     var doc = XDocument.Load(reader);
                     var rootElement = doc.Root;
                     // Duration and Time are parsed with en-US culture so that the file reads the
@@ -46,11 +46,10 @@ namespace StatusRiskAssessment.Helpers
                         SuccessCount = int.Parse(rootElement.Element("NrSuccess").Value),
                         Target = rootElement.Element("Target").Value,
                         Time = DateTime.Parse(rootElement.Element("Time").Value, CultureInfo.CreateSpecificCulture("en-US")),
-                        Results = rootElement.Descendants("Result").NullGuard().Select(e => GetResult(e))
+                        Results = rootElement.Descendants("Result").NullGuard().Select(e => GetResult(e)).ToList()
                     };
-                    // Results is a deferred query. GetResult runs only when a caller enumerates
-                    // it, outside this try, and runs again on each enumeration, building new
-                    // objects every time.
+                    // Results is built once here, inside this try, so a failure in GetResult
+                    // is logged and gives null.
                     return result;
                 }
             }
@@ -62,8 +61,8 @@ namespace StatusRiskAssessment.Helpers
         }
 
         /// <summary>
-        /// Expects a Devices child. Without one, Descendants is called on null and throws at
-        /// enumeration time.
+        /// Expects a Devices child. Without one, Descendants is called on null and throws, and
+        /// GetScanResult, which builds Results, logs it and returns null.
         /// </summary>
         private static Result GetResult(XElement element)
         {
