@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server. It is not SQL Server: a small TDS server on 127.0.0.1 that
 // keeps each database as a SQLite file (Mono.Data.Sqlite) and translates only the T-SQL forms the
-// product and its data layer send. See the project's specs/sqlserver-standin.md.
+// product and its data layer send.
 
 using System;
 using System.IO;

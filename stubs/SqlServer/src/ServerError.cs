@@ -7,7 +7,7 @@ using Mono.Data.Sqlite;
 namespace SqlServer
 {
     /// <summary>
-    /// An error sent to the client as an ERROR token (specs/sqlserver-standin.md 3.9).
+    /// An error sent to the client as an ERROR token.
     /// </summary>
     internal class ServerError : Exception
     {

@@ -1,6 +1,5 @@
 // Stand-in for Microsoft SQL Server: the SQL side of one client session. Runs the statements on the
-// session's SQLite connection and answers with SQL Server's result tokens and types
-// (specs/sqlserver-standin.md sections 3.5-3.11 and 8).
+// session's SQLite connection and answers with SQL Server's result tokens and types.
 
 using System;
 using System.Collections.Generic;

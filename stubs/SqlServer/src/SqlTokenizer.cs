@@ -99,7 +99,7 @@ namespace SqlServer
     }
 
     /// <summary>
-    /// T-SQL tokenizer and statement splitter (specs/sqlserver-standin.md 4.4).
+    /// T-SQL tokenizer and statement splitter.
     /// </summary>
     internal static class SqlTokenizer
     {

@@ -1,5 +1,5 @@
-// Stand-in for Microsoft SQL Server: the few T-SQL forms the product sends, rewritten for SQLite
-// (specs/sqlserver-standin.md sections 6 and 7). Nothing else is rewritten.
+// Stand-in for Microsoft SQL Server: the few T-SQL forms the product sends, rewritten for SQLite.
+// Nothing else is rewritten.
 
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 // Stand-in for Microsoft SQL Server: one TDS 7.4 connection as Mono's System.Data.SqlClient speaks it
-// (packets, PRELOGIN, LOGIN7, SQL batch, RPC sp_executesql, attention, transaction manager;
-// specs/sqlserver-standin.md section 3).
+// (packets, PRELOGIN, LOGIN7, SQL batch, RPC sp_executesql, attention, transaction manager).
 
 using System;
 using System.Collections.Generic;

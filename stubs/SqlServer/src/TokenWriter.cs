@@ -8,7 +8,7 @@ using System.Text;
 namespace SqlServer
 {
     /// <summary>
-    /// SQL types the stand-in sends (specs/sqlserver-standin.md 3.10).
+    /// SQL types the stand-in sends.
     /// </summary>
     internal enum ColumnKind
     {
