@@ -57,7 +57,7 @@ namespace ProtectionPolicies
       this.edDeviceName.Text = this.deviceData.Description;
       this.lvSerials.Items.Clear();
       this.shownSelection.Clear();
-      int num = 0;
+      int checkedCount = 0;
       for (int i = 0; i < this.deviceData.Serials.Count; i++)
       {
         ListViewItem listViewItem = this.lvSerials.Items.Add(this.deviceData.Serials[i]);
@@ -65,12 +65,12 @@ namespace ProtectionPolicies
         listViewItem.Checked = this.deviceData.SelectedSerials.Contains(i);
         if (listViewItem.Checked)
         {
-          num++;
+          checkedCount++;
           this.shownSelection.Add(i);
         }
       }
       this.edSerial_TextChanged(null, null);
-      this.lvSerials.TotalItemsChecked = num;
+      this.lvSerials.TotalItemsChecked = checkedCount;
       this.initialized = true;
     }
     private void lvSerials_ItemChecked(object sender, ItemCheckedEventArgs e)
@@ -88,7 +88,7 @@ namespace ProtectionPolicies
     }
     private void btnAdd_Click(object sender, EventArgs e)
     {
-      bool flag = false;
+      bool serialExists = false;
       int i;
       ListViewItem listViewItem;
       // Exact, case-sensitive match. A duplicate is ignored without notice.
@@ -97,14 +97,14 @@ namespace ProtectionPolicies
         listViewItem = this.lvSerials.Items[i];
         if (listViewItem.Text == this.edSerial.Text)
         {
-          flag = true;
+          serialExists = true;
           break;
         }
       }
-      if (flag)
+      if (serialExists)
         return;
-      ListViewItem listViewItem2 = this.lvSerials.Items.Add(this.edSerial.Text, this.edSerial.Text);
-      listViewItem2.Checked = true;
+      ListViewItem addedItem = this.lvSerials.Items.Add(this.edSerial.Text, this.edSerial.Text);
+      addedItem.Checked = true;
       // The checked count is kept by hand to match the new checked item.
       this.lvSerials.TotalItemsChecked += 1;
       this.edSerial.SelectAll();

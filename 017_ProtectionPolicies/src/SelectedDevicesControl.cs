@@ -72,7 +72,7 @@ namespace ProtectionPolicies
         /// </summary>
         private DateTime comboStartTimeDevices = DateTime.Now.AddSeconds(-10.0);
         private string devicesToLookup = "";
-        private string lastSearchedString2 = "";
+        private string lastSearchedStringDevices = "";
         private int lastDeviceFound = -1;
         private int foundDeviceIndex = -1;
         private DateTime comboStartTimeVendors;
@@ -163,7 +163,7 @@ namespace ProtectionPolicies
             // and the all-vendors entry comes first in ascending order.
             this.vendorsSortedList.Add("0" + item.VendorName, count);
             DateTime now = DateTime.Now;
-            int num2 = 0;
+            int vendorsAdded = 0;
             while (firstVendor != null)
             {
                 item = new VendorData {
@@ -181,27 +181,27 @@ namespace ProtectionPolicies
                     // vendorsList is read from the UI thread while this loop runs. The add is
                     // therefore done under a lock on the list itself, the same object
                     // GetVendorByIndex locks.
-                    object obj2 = this.vendorsList;
+                    object lockTarget = this.vendorsList;
                     bool lockTaken = false;
                     try
                     {
-                        System.Threading.Monitor.Enter(obj2, ref lockTaken);
+                        System.Threading.Monitor.Enter(lockTarget, ref lockTaken);
                         this.vendorsList.Add(item);
                     }
                     finally
                     {
                         if (lockTaken)
                         {
-                            System.Threading.Monitor.Exit(obj2);
+                            System.Threading.Monitor.Exit(lockTarget);
                         }
                     }
-                    // Progress is reported at most once per ten vendors (when num2 is 1, 11, 21,
+                    // Progress is reported at most once per ten vendors (when vendorsAdded is 1, 11, 21,
                     // …). It is reported only when the Seconds component of the time since the
                     // last report is above zero. Each report resizes the vendor list on the UI
                     // thread.
-                    if (num2 % 10 == 1)
+                    if (vendorsAdded % 10 == 1)
                     {
-                        TimeSpan span = (TimeSpan) (DateTime.Now - now);
+                        TimeSpan span = DateTime.Now - now;
                         if (span.Seconds > 0)
                         {
                             this.backGroundWorker.ReportProgress(1);
@@ -210,7 +210,7 @@ namespace ProtectionPolicies
                     }
                     this.vendorsIdList.Add(item.VendorId);
                     this.vendorsSortedList.Add("1" + item.VendorName, count);
-                    num2++;
+                    vendorsAdded++;
                     firstVendor = this.devices.GetNextVendor();
                 }
             }
@@ -218,21 +218,21 @@ namespace ProtectionPolicies
             // carries. Any vendor id that has devices but no vendor record gets a row named with
             // the resource prefix followed by the id.
             this.devices.SelectVendor("");
-            DeviceEntry entry2 = this.devices.GetFirstDevice();
-            while (entry2 != null)
+            DeviceEntry deviceEntry = this.devices.GetFirstDevice();
+            while (deviceEntry != null)
             {
-                if (!this.vendorsIdList.Contains(entry2.VendorId))
+                if (!this.vendorsIdList.Contains(deviceEntry.VendorId))
                 {
                     item = new VendorData {
-                        VendorId = entry2.VendorId,
-                        VendorName = Properties.Resources.SelectedDevicesVendorIdPrefix + entry2.VendorId
+                        VendorId = deviceEntry.VendorId,
+                        VendorName = Properties.Resources.SelectedDevicesVendorIdPrefix + deviceEntry.VendorId
                     };
                     count = this.vendorsList.Count;
                     this.vendorsList.Add(item);
                     this.vendorsIdList.Add(item.VendorId);
                     this.vendorsSortedList.Add("1" + item.VendorName, count);
                 }
-                entry2 = this.devices.GetNextDevice();
+                deviceEntry = this.devices.GetNextDevice();
             }
             // Only ascending order is stored. Descending order comes from reading this list
             // backwards in GetVendorByIndex.
@@ -258,47 +258,47 @@ namespace ProtectionPolicies
         /// </summary>
         private VendorData GetVendorByIndex(int sortedIndex)
         {
-            int num = sortedIndex;
+            int sortedPosition = sortedIndex;
             if (!this.vendorsSortedAscending)
             {
                 if (sortedIndex == 0)
                 {
-                    return (VendorData) this.vendorsList[0];
+                    return this.vendorsList[0];
                 }
-                num = --sortedIndex;
+                sortedPosition = --sortedIndex;
             }
-            if (this.vendorsSortedList.Count <= num)
+            if (this.vendorsSortedList.Count <= sortedPosition)
             {
                 return null;
             }
             int index = 0;
             if (this.vendorsSortedAscending)
             {
-                index = (int) this.vendorsSortedList[num].index;
+                index = this.vendorsSortedList[sortedPosition].index;
             }
             else
             {
-                index = (int) this.vendorsSortedList[(this.vendorsSortedList.Count - num) - 1].index;
+                index = this.vendorsSortedList[(this.vendorsSortedList.Count - sortedPosition) - 1].index;
             }
             VendorData data = null;
             // Once loading has completed the list no longer grows, so the lock is skipped. Until
             // then the worker may be adding to vendorsList at the same time.
             if (this.vendorListReady)
             {
-                return (VendorData) this.vendorsList[index];
+                return this.vendorsList[index];
             }
-            object obj2 = this.vendorsList;
+            object lockTarget = this.vendorsList;
             bool lockTaken = false;
             try
             {
-                System.Threading.Monitor.Enter(obj2, ref lockTaken);
-                data = (VendorData) this.vendorsList[index];
+                System.Threading.Monitor.Enter(lockTarget, ref lockTaken);
+                data = this.vendorsList[index];
             }
             finally
             {
                 if (lockTaken)
                 {
-                    System.Threading.Monitor.Exit(obj2);
+                    System.Threading.Monitor.Exit(lockTarget);
                 }
             }
             return data;
@@ -405,13 +405,13 @@ namespace ProtectionPolicies
             int index = 0;
             if (this.devicesSortedAscending)
             {
-                index = (int) this.devicesSortedList[sortedIndex].index;
+                index = this.devicesSortedList[sortedIndex].index;
             }
             else
             {
-                index = (int) this.devicesSortedList[(this.devicesSortedList.Count - sortedIndex) - 1].index;
+                index = this.devicesSortedList[(this.devicesSortedList.Count - sortedIndex) - 1].index;
             }
-            return (DeviceDataChecked) this.devicesList[index];
+            return this.devicesList[index];
         }
 
         private void lvVendors_ColumnClick(object sender, ColumnClickEventArgs e)
@@ -425,9 +425,9 @@ namespace ProtectionPolicies
             this.lvVendors.Refresh();
             if (this.lvVendors.SelectedIndices.Count > 0)
             {
-                int num = this.lvVendors.SelectedIndices[0];
+                int selectedRow = this.lvVendors.SelectedIndices[0];
                 this.lvVendors.SelectedIndices.Clear();
-                this.lvVendors.SelectItem((num == 0) ? 0 : (this.lvVendors.VirtualListSize - num), true);
+                this.lvVendors.SelectItem((selectedRow == 0) ? 0 : (this.lvVendors.VirtualListSize - selectedRow), true);
             }
         }
 
@@ -441,13 +441,13 @@ namespace ProtectionPolicies
             if (e.Item == null)
             {
                 DeviceDataChecked deviceByIndex = this.GetDeviceByIndex(e.ItemIndex);
-                string text = Properties.Resources.NotAvailable;
+                string description = Properties.Resources.NotAvailable;
                 string deviceCategoryDesc = Properties.Resources.NotAvailable;
                 string productId = Properties.Resources.NotAvailable;
                 string vendorId = Properties.Resources.NotAvailable;
                 if (string.Compare(deviceByIndex.Description.Trim(), "") != 0)
                 {
-                    text = deviceByIndex.Description;
+                    description = deviceByIndex.Description;
                 }
                 if (string.Compare(deviceByIndex.DeviceCategoryDesc.Trim(), "") != 0)
                 {
@@ -461,7 +461,7 @@ namespace ProtectionPolicies
                 {
                     vendorId = deviceByIndex.VendorId;
                 }
-                e.Item = new ListViewItem(new string[] { text, deviceCategoryDesc, productId, vendorId });
+                e.Item = new ListViewItem(new string[] { description, deviceCategoryDesc, productId, vendorId });
                 // DeviceCategory is used directly as the image index. Images 0 to 9 are device
                 // icons, and 10 and 11 are the sort arrows.
                 e.Item.ImageIndex = deviceByIndex.DeviceCategory;
@@ -499,7 +499,7 @@ namespace ProtectionPolicies
         /// </summary>
         private void lvDevices_DrawColumnHeader(object sender, DrawListViewColumnHeaderEventArgs e)
         {
-            int num;
+            int top;
             if (e.Header.Index != 0)
             {
                 e.DrawDefault = true;
@@ -508,18 +508,18 @@ namespace ProtectionPolicies
             e.DrawBackground();
             Rectangle bounds = e.Bounds;
             // This offset centres the text: a 24-pixel header with 14-pixel text gives 5.
-            num = (bounds.Size.Height - TextRenderer.MeasureText(e.Header.Text, e.Font).Height) / 2;
-            Rectangle rectangle = new Rectangle(4, num, e.Bounds.Width - 4, e.Bounds.Height - num);
+            top = (bounds.Size.Height - TextRenderer.MeasureText(e.Header.Text, e.Font).Height) / 2;
+            Rectangle rectangle = new Rectangle(4, top, e.Bounds.Width - 4, e.Bounds.Height - top);
             if (((int) this.devicesSelectedColumn) == e.Header.Index)
             {
                 if (this.lvDevices.SmallImageList != null)
                 {
                     bounds = e.Bounds;
-                    num = (bounds.Size.Height - this.lvDevices.SmallImageList.ImageSize.Height) / 2;
-                    this.lvDevices.SmallImageList.Draw(e.Graphics, 5, num, (this.devicesSortedAscending ? 10 : 11));
+                    top = (bounds.Size.Height - this.lvDevices.SmallImageList.ImageSize.Height) / 2;
+                    this.lvDevices.SmallImageList.Draw(e.Graphics, 5, top, (this.devicesSortedAscending ? 10 : 11));
                 }
-                int num2 = this.lvDevices.SmallImageList.ImageSize.Width + 5;
-                rectangle = new Rectangle(rectangle.X + num2, rectangle.Y, rectangle.Width - num2, rectangle.Height);
+                int imageShift = this.lvDevices.SmallImageList.ImageSize.Width + 5;
+                rectangle = new Rectangle(rectangle.X + imageShift, rectangle.Y, rectangle.Width - imageShift, rectangle.Height);
             }
             TextRenderer.DrawText(e.Graphics, e.Header.Text, e.Font, rectangle, e.ForeColor, Color.Transparent, TextFormatFlags.WordEllipsis);
         }
@@ -548,18 +548,18 @@ namespace ProtectionPolicies
                 this.devicesSelectedColumn = (DeviceCheckedColumn) e.Column;
                 CommonUtils.ListViewUtils.SetHeaderImage(this.lvDevices.Columns[(int) this.devicesSelectedColumn], 10);
                 // The Serials column is ordered by the VendorId criterion.
-                DeviceCheckedColumn serials = this.devicesSelectedColumn;
+                DeviceCheckedColumn orderColumn = this.devicesSelectedColumn;
                 if (this.devicesSelectedColumn == DeviceCheckedColumn.Serials)
                 {
-                    serials = DeviceCheckedColumn.VendorId;
+                    orderColumn = DeviceCheckedColumn.VendorId;
                 }
                 // Keys are rebuilt from devicesList positions, so every sorted entry still points
                 // at an index into devicesList.
                 this.devicesSortedList.Clear();
                 for (int i = 0; i < this.devicesList.Count; i++)
                 {
-                    DeviceDataChecked checked2 = this.devicesList[i];
-                    this.devicesSortedList.Add(checked2.GetColumnOrderCriteria(serials).ToString(), i);
+                    DeviceDataChecked device = this.devicesList[i];
+                    this.devicesSortedList.Add(device.GetColumnOrderCriteria(orderColumn).ToString(), i);
                 }
                 this.devicesSortedList.Sort(new Comparison<ObjectWithIndex>(this.SortList));
                 this.lvDevices.Refresh();
@@ -659,20 +659,20 @@ namespace ProtectionPolicies
                 }
                 if (this.vendorsIdList.Contains(device.VendorId))
                 {
-                    int num2 = this.vendorsIdList.IndexOf(device.VendorId);
+                    int vendorRow = this.vendorsIdList.IndexOf(device.VendorId);
                     for (int k = 0; k < this.vendorsSortedList.Count; k++)
                     {
-                        if (((int) this.vendorsSortedList[k].index) == num2)
+                        if (this.vendorsSortedList[k].index == vendorRow)
                         {
-                            num2 = k;
+                            vendorRow = k;
                             break;
                         }
                     }
-                    if (!this.vendorsSortedAscending && (num2 != 0))
+                    if (!this.vendorsSortedAscending && (vendorRow != 0))
                     {
-                        num2 = this.vendorsSortedList.Count - num2;
+                        vendorRow = this.vendorsSortedList.Count - vendorRow;
                     }
-                    this.lvVendors.SelectItem(num2, true);
+                    this.lvVendors.SelectItem(vendorRow, true);
                     // Set to a marker that differs from every vendor id, so the direct call below
                     // always reloads the device list. This holds even when the new device's vendor
                     // was already selected.
@@ -689,21 +689,21 @@ namespace ProtectionPolicies
         {
             if (CommonUtils.MsgBox.Show(Properties.Resources.DevicesControlDeleteDeviceConfirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                List<string> list = new List<string>();
+                List<string> guidsToDelete = new List<string>();
                 for (int i = 0; i < this.lvDevices.SelectedIndices.Count; i++)
                 {
                     DeviceDataChecked deviceByIndex = this.GetDeviceByIndex(this.lvDevices.SelectedIndices[i]);
-                    list.Add(deviceByIndex.GuidString);
+                    guidsToDelete.Add(deviceByIndex.GuidString);
                 }
-                for (int j = 0; j < list.Count; j++)
+                for (int j = 0; j < guidsToDelete.Count; j++)
                 {
-                    this.devices.DeleteDevice(list[j]);
-                    this.selectedGuids.Remove(list[j]);
+                    this.devices.DeleteDevice(guidsToDelete[j]);
+                    this.selectedGuids.Remove(guidsToDelete[j]);
                 }
                 // Saves and reloads only when something was deleted. The vendor reload runs again
                 // because LoadVendors leaves out vendors with no devices, so a vendor emptied by
                 // this delete drops out. RunWorkerAsync throws if the worker is still busy.
-                if (list.Count > 0)
+                if (guidsToDelete.Count > 0)
                 {
                     this.devices.Save();
                     this.LoadAllDevices();
@@ -743,11 +743,11 @@ namespace ProtectionPolicies
             {
                 if (sender != null)
                 {
-                    ListView view2 = (ListView) sender;
-                    view2.SelectedIndices.Clear();
-                    for (int i = 0; i < view2.Items.Count; i++)
+                    ListView listView = (ListView) sender;
+                    listView.SelectedIndices.Clear();
+                    for (int i = 0; i < listView.Items.Count; i++)
                     {
-                        view2.SelectedIndices.Add(i);
+                        listView.SelectedIndices.Add(i);
                     }
                 }
             }
@@ -837,28 +837,28 @@ namespace ProtectionPolicies
 
         private void contextMenuDevices_Opening(object sender, CancelEventArgs e)
         {
-            bool flag = true;
-            bool flag2 = true;
+            bool allUnchecked = true;
+            bool allChecked = true;
             for (int i = 0; i < this.lvDevices.SelectedIndices.Count; i++)
             {
                 DeviceDataChecked deviceByIndex = this.GetDeviceByIndex(this.lvDevices.SelectedIndices[i]);
                 if (deviceByIndex.CheckedDevice)
                 {
-                    flag = false;
+                    allUnchecked = false;
                 }
                 else
                 {
-                    flag2 = false;
+                    allChecked = false;
                 }
-                if (!flag && !flag2)
+                if (!allUnchecked && !allChecked)
                 {
                     break;
                 }
             }
             this.checkAllToolStripMenuItem2.Enabled = this.TotalSelectedDevices < this.lvDevices.VirtualListSize;
             this.contextMenuDeviceClasses2.Enabled = this.TotalSelectedDevices > 0;
-            this.checkSelectedToolStripMenuItem2.Enabled = !flag2;
-            this.uncheckSelectedToolStripMenuItem2.Enabled = !flag;
+            this.checkSelectedToolStripMenuItem2.Enabled = !allChecked;
+            this.uncheckSelectedToolStripMenuItem2.Enabled = !allUnchecked;
         }
 
         private void checkAllToolStripMenuItem2_Click(object sender, EventArgs e)
@@ -921,30 +921,30 @@ namespace ProtectionPolicies
         {
             get
             {
-                string str = "";
+                string lookupText = "";
                 bool lockTaken = false;
-                object obj2 = this.lockObject;
+                object lockTarget = this.lockObject;
                 try
                 {
-                    System.Threading.Monitor.Enter(obj2, ref lockTaken);
-                    str = this.devicesToLookup;
+                    System.Threading.Monitor.Enter(lockTarget, ref lockTaken);
+                    lookupText = this.devicesToLookup;
                 }
                 finally
                 {
                     if (lockTaken)
                     {
-                        System.Threading.Monitor.Exit(obj2);
+                        System.Threading.Monitor.Exit(lockTarget);
                     }
                 }
-                return str;
+                return lookupText;
             }
             set
             {
                 bool lockTaken = false;
-                object obj2 = this.lockObject;
+                object lockTarget = this.lockObject;
                 try
                 {
-                    System.Threading.Monitor.Enter(obj2, ref lockTaken);
+                    System.Threading.Monitor.Enter(lockTarget, ref lockTaken);
                     this.lookupWasChangedDevices = true;
                     this.devicesToLookup = value;
                 }
@@ -952,7 +952,7 @@ namespace ProtectionPolicies
                 {
                     if (lockTaken)
                     {
-                        System.Threading.Monitor.Exit(obj2);
+                        System.Threading.Monitor.Exit(lockTarget);
                     }
                 }
             }
@@ -967,7 +967,7 @@ namespace ProtectionPolicies
         /// </summary>
         private void lvDevices_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TimeSpan span = (TimeSpan) (DateTime.Now - this.comboStartTimeDevices);
+            TimeSpan span = DateTime.Now - this.comboStartTimeDevices;
             if ((span.Seconds > 0) || (e.KeyChar == this.lastKeyPressedDevices))
             {
                 this.comboStartTimeDevices = DateTime.Now;
@@ -992,40 +992,36 @@ namespace ProtectionPolicies
         private void LookupDevice()
         {
             this.deviceLookupIsRunning = true;
-            int num = 0;
-            int num2 = num;
+            int row = 0;
             string devicesToLookup = this.DevicesToLookup;
-            if ((this.lastSearchedString2 == devicesToLookup) && (this.lastDeviceFound != -1))
+            if ((this.lastSearchedStringDevices == devicesToLookup) && (this.lastDeviceFound != -1))
             {
-                num = this.lastDeviceFound + 1;
-                num2 = num;
+                row = this.lastDeviceFound + 1;
             }
             this.foundDeviceIndex = -1;
-            while (num2 < this.devicesList.Count)
+            while (row < this.devicesList.Count)
             {
                 if (this.lookupWasChangedDevices)
                 {
                     devicesToLookup = this.DevicesToLookup;
-                    if ((this.lastSearchedString2 == devicesToLookup) && (this.lastDeviceFound != -1))
+                    if ((this.lastSearchedStringDevices == devicesToLookup) && (this.lastDeviceFound != -1))
                     {
-                        num = this.lastDeviceFound + 1;
-                        num2 = num;
+                        row = this.lastDeviceFound + 1;
                     }
                     else
                     {
-                        num = 0;
-                        num2 = num;
+                        row = 0;
                     }
                     this.lookupWasChangedDevices = false;
                 }
-                if (this.GetDeviceByIndex(num2).Description.StartsWith(devicesToLookup, StringComparison.OrdinalIgnoreCase))
+                if (this.GetDeviceByIndex(row).Description.StartsWith(devicesToLookup, StringComparison.OrdinalIgnoreCase))
                 {
-                    this.foundDeviceIndex = num2;
+                    this.foundDeviceIndex = row;
                     this.lastDeviceFound = this.foundDeviceIndex;
-                    this.lastSearchedString2 = devicesToLookup;
+                    this.lastSearchedStringDevices = devicesToLookup;
                     break;
                 }
-                num2++;
+                row++;
             }
             this.Invoke(new DelegateFromThread(this.OnLookupFinishedDevices));
         }
@@ -1060,7 +1056,7 @@ namespace ProtectionPolicies
         /// </summary>
         private void lvVendors_KeyPress(object sender, KeyPressEventArgs e)
         {
-            TimeSpan span = (TimeSpan) (DateTime.Now - this.comboStartTimeVendors);
+            TimeSpan span = DateTime.Now - this.comboStartTimeVendors;
             if ((span.Seconds > 0) || (e.KeyChar == this.lastKeyPressedVendors))
             {
                 this.comboStartTimeVendors = DateTime.Now;
@@ -1081,30 +1077,30 @@ namespace ProtectionPolicies
         {
             get
             {
-                string str = "";
+                string lookupText = "";
                 bool lockTaken = false;
-                object obj2 = this.lockObject;
+                object lockTarget = this.lockObject;
                 try
                 {
-                    System.Threading.Monitor.Enter(obj2, ref lockTaken);
-                    str = this.vendorToLookup;
+                    System.Threading.Monitor.Enter(lockTarget, ref lockTaken);
+                    lookupText = this.vendorToLookup;
                 }
                 finally
                 {
                     if (lockTaken)
                     {
-                        System.Threading.Monitor.Exit(obj2);
+                        System.Threading.Monitor.Exit(lockTarget);
                     }
                 }
-                return str;
+                return lookupText;
             }
             set
             {
                 bool lockTaken = false;
-                object obj2 = this.lockObject;
+                object lockTarget = this.lockObject;
                 try
                 {
-                    System.Threading.Monitor.Enter(obj2, ref lockTaken);
+                    System.Threading.Monitor.Enter(lockTarget, ref lockTaken);
                     this.lookupWasChanged = true;
                     this.vendorToLookup = value;
                 }
@@ -1112,7 +1108,7 @@ namespace ProtectionPolicies
                 {
                     if (lockTaken)
                     {
-                        System.Threading.Monitor.Exit(obj2);
+                        System.Threading.Monitor.Exit(lockTarget);
                     }
                 }
             }
@@ -1125,41 +1121,37 @@ namespace ProtectionPolicies
         private void LookupVendor()
         {
             this.vendorLookupIsRunning = true;
-            int num = 0;
-            int num2 = num;
+            int row = 0;
             string vendorToLookup = this.VendorToLookup;
             if ((this.lastSearchedString == vendorToLookup) && (this.lastVendorFound != -1))
             {
-                num = this.lastVendorFound + 1;
-                num2 = num;
+                row = this.lastVendorFound + 1;
             }
             this.foundVendorIndex = -1;
-            while (num2 < this.vendorsList.Count)
+            while (row < this.vendorsList.Count)
             {
                 if (this.lookupWasChanged)
                 {
                     vendorToLookup = this.VendorToLookup;
                     if ((this.lastSearchedString == vendorToLookup) && (this.lastVendorFound != -1))
                     {
-                        num = this.lastVendorFound + 1;
-                        num2 = num;
+                        row = this.lastVendorFound + 1;
                     }
                     else
                     {
-                        num = 0;
-                        num2 = num;
+                        row = 0;
                     }
                     this.lookupWasChanged = false;
                 }
-                VendorData vendorByIndex = this.GetVendorByIndex(num2);
+                VendorData vendorByIndex = this.GetVendorByIndex(row);
                 if ((vendorByIndex != null) && vendorByIndex.VendorName.StartsWith(vendorToLookup, StringComparison.OrdinalIgnoreCase))
                 {
-                    this.foundVendorIndex = num2;
+                    this.foundVendorIndex = row;
                     this.lastVendorFound = this.foundVendorIndex;
                     this.lastSearchedString = vendorToLookup;
                     break;
                 }
-                num2++;
+                row++;
             }
             this.Invoke(new DelegateFromThread(this.OnLookupFinishedVendors));
         }
