@@ -250,7 +250,7 @@ namespace ProtectionPolicies
 
     private int SortList(ObjectWithIndex x, ObjectWithIndex y)
     {
-      return x.value.CompareTo((object) y.value);
+      return x.value.CompareTo(y.value);
     }
 
 		private void lvDevices_ColumnClick(object sender, ColumnClickEventArgs e)
@@ -316,8 +316,8 @@ namespace ProtectionPolicies
         {
             while (enumerator.MoveNext())
             {
-                DeviceRow row2 = this.devicesList[enumerator.Current];
-                this.sortedDevicesList.Add(row2.GetColumnOrderCriteria(this.devicesSelectedColumn).ToString(), row2.GuidValue);
+                DeviceRow row = this.devicesList[enumerator.Current];
+                this.sortedDevicesList.Add(row.GetColumnOrderCriteria(this.devicesSelectedColumn).ToString(), row.GuidValue);
             }
         }
         this.sortedDevicesList.Sort(new Comparison<ObjectWithIndex>(this.SortList));
@@ -496,7 +496,7 @@ namespace ProtectionPolicies
 
       if (subItem == 0)
       {
-        imageIndex = (int)ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)record.DeviceCategory];
+        imageIndex = ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)record.DeviceCategory];
       }
       else
       {

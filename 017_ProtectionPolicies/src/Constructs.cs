@@ -31,7 +31,7 @@ namespace ProtectionPolicies
             // Slots are positional: 0 description, 1 category, 2 product id, 3 serial summary, 4
             // vendor id. GetColumnText and GetColumnOrderCriteria index this array by the
             // DeviceCheckedColumn value, so the order must match that enum.
-            items = new object[] { "", (int)1, "", Properties.Resources.AllTheSerials, "" };
+            items = new object[] { "", 1, "", Properties.Resources.AllTheSerials, "" };
             selectedSerials = new List<int>();
             serials = new List<string>();
             importedSerials = new List<string>();

@@ -371,11 +371,11 @@ namespace ProtectionPolicies
                 policies.MoveToPolicy(tmpPolicyName);
                 // A trailing all-digit word is dropped together with the space before it, so
                 // copying "Office 3" suggests "Office 1" first if that name is free.
-                String[] str = sourcePolicyName.Split(' ');
+                String[] words = sourcePolicyName.Split(' ');
 
-                if (str.Length > 1 && IsNumeric(str[str.Length - 1]))
+                if (words.Length > 1 && IsNumeric(words[words.Length - 1]))
                 {
-                    sourcePolicyName = sourcePolicyName.Substring(0, sourcePolicyName.Length - str[str.Length - 1].Length - 1);
+                    sourcePolicyName = sourcePolicyName.Substring(0, sourcePolicyName.Length - words[words.Length - 1].Length - 1);
                 }
 
                 // Numbers 1 to 255 are tried. If all are taken, newPolicyName keeps its previous

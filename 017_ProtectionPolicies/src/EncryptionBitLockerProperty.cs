@@ -566,8 +566,7 @@ namespace ProtectionPolicies
                 result = x.CompareTo(y);
             else if (usersSortColumn == 1)
             {
-                bool value = x.ReadRights;
-                result = value.CompareTo(y.ReadRights);
+                result = x.ReadRights.CompareTo(y.ReadRights);
             }
             else
                 result = x.WriteRights.CompareTo(y.WriteRights);

@@ -327,16 +327,16 @@ namespace ProtectionPolicies
                         RegistryKey extKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("." + types[i]);
                         if (extKey.ValueCount > 0)
                         {
-                            object val = extKey.GetValue(string.Empty);
-                            if (val != null)
+                            object progId = extKey.GetValue(string.Empty);
+                            if (progId != null)
                             {
-                                RegistryKey typeKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(val.ToString());
+                                RegistryKey typeKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(progId.ToString());
                                 if (typeKey != null && typeKey.ValueCount > 0)
                                 {
-                                    object val2 = typeKey.GetValue(string.Empty);
-                                    if (val2 != null)
+                                    object typeDescription = typeKey.GetValue(string.Empty);
+                                    if (typeDescription != null)
                                     {
-                                        itm.Description = val2.ToString();
+                                        itm.Description = typeDescription.ToString();
                                         itm.Icon = InteropUtils.GetIconForExtension("." + types[i]);
                                     }
                                 }
@@ -412,16 +412,16 @@ namespace ProtectionPolicies
                     RegistryKey extKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("." + id);
                     if (extKey != null && extKey.ValueCount > 0)
                     {
-                        object val = extKey.GetValue(string.Empty);
-                        if (val != null)
+                        object progId = extKey.GetValue(string.Empty);
+                        if (progId != null)
                         {
-                            RegistryKey typeKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(val.ToString());
+                            RegistryKey typeKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(progId.ToString());
                             if (typeKey.ValueCount > 0)
                             {
-                                object val2 = typeKey.GetValue(string.Empty);
-                                if (val2 != null)
+                                object typeDescription = typeKey.GetValue(string.Empty);
+                                if (typeDescription != null)
                                 {
-                                    itm.Description = val2.ToString();
+                                    itm.Description = typeDescription.ToString();
                                     itm.Icon = InteropUtils.GetIconForExtension("." + id);
                                 }
                             }

@@ -97,7 +97,7 @@ namespace ProtectionPolicies
             var moveToPolicy = Policies.MoveFirstPolicy();
             while (moveToPolicy)
             {
-                cbProtection.Items.Add((string)Policies.GetProperty("policyName"));
+                cbProtection.Items.Add(Policies.GetProperty("policyName"));
                 moveToPolicy = Policies.MoveNextPolicy();
             }
             if (cbProtection.Items.Count > 0)

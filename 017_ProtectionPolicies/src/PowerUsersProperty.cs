@@ -136,7 +136,7 @@ namespace ProtectionPolicies
 		private void btnAddUser_Click(object sender, EventArgs e)
 		{
 			string alreadyUsedNames = "";
-			int aux = 0;
+			int namesOnLine = 0;
 			ObjectPickerUtilities objPickerUtil = new ObjectPickerUtilities();
 			UserGroupData[] usersAdded =  objPickerUtil.BrowseForUsers(this.Handle);
 			bool changed = false;
@@ -151,15 +151,15 @@ namespace ProtectionPolicies
 				{
 					// Refused names are joined with ", ", and every fourth one ends with "\n"
 					// instead, so the warning wraps after four names per line.
-					if (aux == 3)
+					if (namesOnLine == 3)
 					{
 						alreadyUsedNames += usersAdded[i].UserDescription + "\n";
-						aux = 0;
+						namesOnLine = 0;
 					} 
 					else 
 					{
 						alreadyUsedNames += usersAdded[i].UserDescription + ", ";
-						aux ++;
+						namesOnLine ++;
 					}
 					continue;
 				}

@@ -369,7 +369,7 @@ namespace ProtectionPolicies
         /// </summary>
         private object GetCrmiComputersLock()
         {
-            object crmiComputersLock = (object)Framework.GetSharedObject("CrmiComputersLock");
+            object crmiComputersLock = Framework.GetSharedObject("CrmiComputersLock");
             if (crmiComputersLock == null)
             {
                 crmiComputersLock = new object();

@@ -57,14 +57,14 @@ namespace ProtectionPolicies
 				}
 				if (dd.ChildType == UserChildData.ChildDataType.DeviceCategory)
 				{
-					return devicesIcons.Images[(int)ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)dd.DevId]];
+					return devicesIcons.Images[ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)dd.DevId]];
 				} 
 				else if(dd.ChildType == UserChildData.ChildDataType.Port)
 				{
-					return portsIcons.Images[(int)ResourceStructures.portsImageIndexes[(ResourceStructures.DevicePorts)dd.DevId]];
+					return portsIcons.Images[ResourceStructures.portsImageIndexes[(ResourceStructures.DevicePorts)dd.DevId]];
 				} else if (dd.ChildType == UserChildData.ChildDataType.Device)
 				{
-					return devicesIcons.Images[(int)ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)dd.DevId]];
+					return devicesIcons.Images[ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)dd.DevId]];
 				}
 			}
 			return null;
@@ -332,13 +332,13 @@ namespace ProtectionPolicies
 			{
 				if (ucd.ChildType == UserChildData.ChildDataType.DeviceCategory)
 				{
-					return devicesIcons.Images[(int)ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)ucd.ChildId]];
+					return devicesIcons.Images[ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)ucd.ChildId]];
 				} else if (ucd.ChildType == UserChildData.ChildDataType.Port)
 				{
-					return portsIcons.Images[(int)ResourceStructures.portsImageIndexes[(ResourceStructures.DevicePorts)ucd.ChildId]];
+					return portsIcons.Images[ResourceStructures.portsImageIndexes[(ResourceStructures.DevicePorts)ucd.ChildId]];
 				} else if (ucd.ChildType == UserChildData.ChildDataType.Device)
 				{
-					return devicesIcons.Images[(int)ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)ucd.ChildId]];
+					return devicesIcons.Images[ResourceStructures.deviceCategoryImageIndexes[(ResourceStructures.DeviceCategories)ucd.ChildId]];
 				}
 			}
 			else if (columnIndex == 1)

@@ -692,7 +692,7 @@ namespace ProtectionPolicies
             // share it. Column index 0 maps to UserName and column 1 to ReadAccess. Columns 2 to 4
             // all map to WriteAccess unless handled earlier in GetColumnOrderCriteria.
             if (fieldsOrderCriteria == null)
-                fieldsOrderCriteria = new int[5] { 0, 1, 2, 2, 2 };
+                fieldsOrderCriteria = new int[fieldsCount] { 0, 1, 2, 2, 2 };
         }
 
         /// <summary>
@@ -953,7 +953,7 @@ namespace ProtectionPolicies
             // one first fails the Guid cast. Slot 5 caches the serials text shown in the list.
             fields = new object[fieldsCount] { "", "", "", "", 0, "All" };
             if (fieldsOrderCriteria == null)
-                fieldsOrderCriteria = new int[6] { 1, 4, 3, 2, 5, 5 }; // customized for the device column
+                fieldsOrderCriteria = new int[fieldsCount] { 1, 4, 3, 2, 5, 5 }; // customized for the device column
             serials = new List<string>();
             this.serialsDescriptionUpdated = false;
         }
@@ -1120,7 +1120,7 @@ namespace ProtectionPolicies
             // Slot 4 holds IsGroup, but no column maps to it.
             fields = new object[fieldsCount] { "", "", 0, 0, false, "", ""};
             if (fieldsOrderCriteria == null)
-                fieldsOrderCriteria = new int[7] { 6, 2, 3, 3, 3, 3,3 }; // customized for the user column
+                fieldsOrderCriteria = new int[fieldsCount] { 6, 2, 3, 3, 3, 3,3 }; // customized for the user column
         }
 
         /// <summary>

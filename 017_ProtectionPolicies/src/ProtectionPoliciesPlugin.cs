@@ -592,11 +592,11 @@ namespace ProtectionPolicies
         /// </summary>
         private void ShowAsDefaultNode(TreeNode node)
         {
-            foreach (TreeNode node1 in navPnProtectionPolicies.Nodes)
+            foreach (TreeNode policyNode in navPnProtectionPolicies.Nodes)
             {
-                node1.ForeColor = navPnProtectionPolicies.ForeColor;
-                node1.ImageIndex = 0;
-                node1.SelectedImageIndex = 0;
+                policyNode.ForeColor = navPnProtectionPolicies.ForeColor;
+                policyNode.ImageIndex = 0;
+                policyNode.SelectedImageIndex = 0;
             }
 
             node.ForeColor = Color.Green;
