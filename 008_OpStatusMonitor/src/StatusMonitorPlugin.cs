@@ -268,22 +268,22 @@ namespace OpStatusMonitor
 
         private object GetSharedObject(string objectName, object sharedLock)
         {
-            object ret;
+            object sharedObject;
             
             lock (sharedLock)
             {
-                ret = SendData("GetSharedObject", objectName);
-                if (ret == null)
+                sharedObject = SendData("GetSharedObject", objectName);
+                if (sharedObject == null)
                 {
                     // Status Monitor creates a shared Computers. This can be used by OpStausMonitor and OpAutoProtect.
                     if (objectName == "CrmiComputers")
-                        ret = new Computers("AutoProtect.AutoProtectPlugin.GetCrmiComputers");
+                        sharedObject = new Computers("AutoProtect.AutoProtectPlugin.GetCrmiComputers");
                     if (objectName == "CrmiBeeping")
-                        ret = new Beeping();
-                    SendData("SetSharedObject", new KeyValuePair<string, object>(objectName, ret));
+                        sharedObject = new Beeping();
+                    SendData("SetSharedObject", new KeyValuePair<string, object>(objectName, sharedObject));
                 }
             }
-            return ret;
+            return sharedObject;
         }
 
 		private void StartListen()

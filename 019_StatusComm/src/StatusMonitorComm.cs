@@ -144,24 +144,24 @@ namespace StatusComm
 		/// </summary>
 		private object GetSharedObject(string objectName, object sharedLock)
 		{
-			object obj = null;
+			object sharedObject = null;
 			lock (sharedLock)
 			{
-				obj = framework.GetSharedObject(objectName);
-				if (obj == null)
+				sharedObject = framework.GetSharedObject(objectName);
+				if (sharedObject == null)
 				{
 					if (objectName == "CrmiComputers")
 					{
-						obj = new Computers("Computers.ComputersPlugin.GetCrmiComputers");
+						sharedObject = new Computers("Computers.ComputersPlugin.GetCrmiComputers");
 					}
 					else if (objectName == "CrmiBeeping") {
-						obj = new Beeping();
+						sharedObject = new Beeping();
 					}
 					// Stored so later callers, in this module or others, get this same instance.
-					framework.SetSharedObject(objectName, obj);
+					framework.SetSharedObject(objectName, sharedObject);
 				}
 			}
-			return obj;
+			return sharedObject;
 		}
 
 		public event CommunicationDelegate CommunicationDataReceived

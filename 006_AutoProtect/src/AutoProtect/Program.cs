@@ -137,7 +137,7 @@ namespace AutoProtect
         /// </summary>
         private object GetCrmiComputersLock()
         {
-            object crmiComputersLock = (object)base.SendData("GetSharedObject", "CrmiComputersLock");
+            object crmiComputersLock = base.SendData("GetSharedObject", "CrmiComputersLock");
             if (crmiComputersLock == null)
             {
                 crmiComputersLock = new object();

@@ -342,30 +342,30 @@ namespace AutoProtect
 
         private string getNameFromIp(string ip)
         {
-            string rslt = ip;
+            string name = ip;
             try
             {
                 IntPtr ptr = IntPtr.Zero;
                 WKSTA_INFO_100 info;
-                int ret;
-                ret = NetWkstaGetInfo(ip, 100, out ptr);
+                int status;
+                status = NetWkstaGetInfo(ip, 100, out ptr);
 
-                if (ret == 0)
+                if (status == 0)
                 {
                     info = (WKSTA_INFO_100)Marshal.PtrToStructure(
                     ptr, typeof(WKSTA_INFO_100));
-                    rslt = info.wki100_computername;
+                    name = info.wki100_computername;
                     // The buffer from NetWkstaGetInfo is allocated by the API and must be released
                     // with NetApiBufferFree after marshaling.
                     NetApiBufferFree(ptr);
-                    return rslt;
+                    return name;
                 }
 
             }
             catch (Exception)
             {
             }
-            return rslt;
+            return name;
         }
         protected void PrepareInstallationFiles(RemoteInformation information)
         {

@@ -493,12 +493,12 @@ namespace AutoProtect
                     throw new ArgumentException();
                 }
 
-                foreach (string t in targets)
+                foreach (string entry in targets)
                 {
                     //file: case
-                    if (t.StartsWith("file:"))
+                    if (entry.StartsWith("file:"))
                     {
-                        string filename = t.Substring("file:".Length);
+                        string filename = entry.Substring("file:".Length);
                         // Removes surrounding quotes so quoted paths containing spaces work.
                         if (filename.StartsWith("\"") && filename.EndsWith("\""))
                             filename = filename.Substring(1, filename.Length - 2);
@@ -508,19 +508,19 @@ namespace AutoProtect
                             throw new FileNotFoundException();
                         }
 
-                        List<string> list = ImportComputerList(filename);
+                        List<string> computerNames = ImportComputerList(filename);
                         AreaDefinition def = new AreaDefinition();
                         def.type = AreaType.List;
                         def.action = AreaAction.Include;
-                        def.param = string.Join(",", list.ToArray());
+                        def.param = string.Join(",", computerNames.ToArray());
                         areaList.Add(def);
                     }
                     else
                     {
                         //range
-                        if (t.IndexOf('-') != -1)
+                        if (entry.IndexOf('-') != -1)
                         {
-                            string[] range = t.Split("-".ToCharArray());
+                            string[] range = entry.Split("-".ToCharArray());
 
                             System.Net.IPAddress ipStart, ipEnd;
                             if ((range.Length == 2)
@@ -538,7 +538,7 @@ namespace AutoProtect
                                 AreaDefinition rangeDef = new AreaDefinition();
                                 rangeDef.type = AreaType.Range;
                                 rangeDef.action = AreaAction.Include;
-                                rangeDef.param = t;
+                                rangeDef.param = entry;
                                 areaList.Add(rangeDef);
 
                                 continue;
@@ -547,9 +547,9 @@ namespace AutoProtect
 
                         //computer name (single) or IP address
                         IPAddress addr;
-                        if (!IPAddress.TryParse(t, out addr)
-                            && !t.Equals("localhost", StringComparison.CurrentCultureIgnoreCase)
-                            && !IsValidComputer(t)
+                        if (!IPAddress.TryParse(entry, out addr)
+                            && !entry.Equals("localhost", StringComparison.CurrentCultureIgnoreCase)
+                            && !IsValidComputer(entry)
                             )
                         {
                             //error: bad IP or computer name
@@ -560,7 +560,7 @@ namespace AutoProtect
                         AreaDefinition def = new AreaDefinition();
                         def.type = AreaType.List;
                         def.action = AreaAction.Include;
-                        def.param = t;
+                        def.param = entry;
                         areaList.Add(def);
                     }
                 }
