@@ -483,14 +483,14 @@ namespace UpdateTool
 
         private static string GetAdministratorEmail()
         {
-            var ms = new Users();
-            string userName = ms.UserExists("endpointsecurityadministrator", true);
+            var users = new Users();
+            string userName = users.UserExists("endpointsecurityadministrator", true);
             if (!string.IsNullOrEmpty(userName))
             {
-                bool result = ms.MoveToUser(userName, false);
+                bool result = users.MoveToUser(userName, false);
                 if (result)
                 {
-                    return ms.GetUserProperty("General", "mail");
+                    return users.GetUserProperty("General", "mail");
                 }
             }
             return string.Empty;
@@ -498,16 +498,16 @@ namespace UpdateTool
 
         private static string GetProductCode()
         {
-            var ci = new ESECCrmi.Branding();
-            return ci.GetProperty("ProductNameExtraShort");
+            var branding = new ESECCrmi.Branding();
+            return branding.GetProperty("ProductNameExtraShort");
         }
 
         private static string GetProductCodeFull()
         {
-            var ci = new ESECCrmi.Branding();
-            string productCode = ci.GetProperty("ProductNameExtraShort");
-            string productMajorVersion = ci.GetProperty("ProductMajorVer");
-            string productMinorVersion = ci.GetProperty("ProductMinorVer");
+            var branding = new ESECCrmi.Branding();
+            string productCode = branding.GetProperty("ProductNameExtraShort");
+            string productMajorVersion = branding.GetProperty("ProductMajorVer");
+            string productMinorVersion = branding.GetProperty("ProductMinorVer");
             if (productMajorVersion == null)
             {
                 productMajorVersion = "NA";
@@ -517,15 +517,14 @@ namespace UpdateTool
 
         private static string GetProductVersionEx()
         {
-            var ci = new ESECCrmi.Branding();
-            return ci.GetProperty("ProductMajorVer");
+            var branding = new ESECCrmi.Branding();
+            return branding.GetProperty("ProductMajorVer");
         }
 
         private static string GetBuildNumber()
         {
-            var ci = new ESECCrmi.CRMIIni();
-            var build = ci.GetProperty("Build");
-            return build;
+            var crmiIni = new ESECCrmi.CRMIIni();
+            return crmiIni.GetProperty("Build");
         }
 
         private static string GetInstallId()
