@@ -143,12 +143,12 @@ namespace Computers
         {
             get
             {
-                string getString = null;
+                string progress = null;
                 lock (progressValue)
                 {
-                    getString = progressValue;
+                    progress = progressValue;
                 }
-                return getString;
+                return progress;
             }
             set
             {
@@ -165,12 +165,12 @@ namespace Computers
         {
             get
             {
-                string getString = "";
+                string fileName = "";
                 lock (safeFileName)
                 {
-                    getString = safeFileName;
+                    fileName = safeFileName;
                 }
-                return getString;
+                return fileName;
             }
             set { lock (safeFileName) { safeFileName = value; } }
         }

@@ -211,7 +211,7 @@ namespace Computers
 
         // Sync lock objects
         private object lockFlags = new object();
-        private object lockFlags2 = new object();
+        private object refreshComputersNeededLock = new object();
         private object crmiPoliciesLock;
         private ESECCrmi.Policies crmiPolicies;
         private object crmiComputersLock;
@@ -261,7 +261,7 @@ namespace Computers
             get
             {
                 Boolean val;
-                lock (this.lockFlags2)
+                lock (this.refreshComputersNeededLock)
                 {
                     val = this.refreshComputersNeeded;
                 } 
@@ -269,7 +269,7 @@ namespace Computers
             }
             set
             {
-                lock (this.lockFlags2)
+                lock (this.refreshComputersNeededLock)
                 {
                     this.refreshComputersNeeded = value;
                 }
@@ -1126,8 +1126,7 @@ namespace Computers
                     this.CurrentSortedComputersList.Clear();
                     for (int i = 0; i < this.CurrentComputersList.Count; ++i)
                     {
-                        object obj = (object)this.CurrentComputersList[i].GetColumnOrderCriteria((ComputersColumn)reorderedColumn);
-                        this.CurrentSortedComputersList.Add(obj.ToString(), i);
+                        this.CurrentSortedComputersList.Add(this.CurrentComputersList[i].GetColumnOrderCriteria((ComputersColumn)reorderedColumn).ToString(), i);
                     }
                     this.CurrentSortedComputersList.Sort(new Comparison<ObjectWithIndex>(this.SortList));
                 }
@@ -2084,11 +2083,11 @@ namespace Computers
                     method = (string)request[1];
 
 
-                    object[] iObj = (object[])request[2];
-                    list = new Object[iObj.Length];
-                    for (Int32 k = 0; k < iObj.Length; ++k)
+                    object[] requestArgs = (object[])request[2];
+                    list = new Object[requestArgs.Length];
+                    for (Int32 k = 0; k < requestArgs.Length; ++k)
                     {
-                        list[k] = iObj[k];
+                        list[k] = requestArgs[k];
                     }                
                 
                 }
@@ -2383,9 +2382,9 @@ namespace Computers
                             case OpCommon.DiscoveryStatus.dstPerformed :
                                 // Unfortunately the GetAll seems to be broken , if the engine is restarted ( it loses all data after restart)
                                 // as a workaround we need reload the computers even if we didnt get data from discovery
-                                List<ESECCrmi.Computer> list1 = (List<ESECCrmi.Computer>)discoveryEntry.data;
+                                List<ESECCrmi.Computer> discoveredComputers = (List<ESECCrmi.Computer>)discoveryEntry.data;
 
-                                foreach (ESECCrmi.Computer comp in list1)
+                                foreach (ESECCrmi.Computer comp in discoveredComputers)
                                 {
                                     AddComputerMessageAndRefresh(ComputerActivityMessageType.NewComputerDiscovered, comp.ComputerName, true);
                                 }

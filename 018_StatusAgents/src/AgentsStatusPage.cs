@@ -138,10 +138,10 @@ namespace StatusAgents
             {
                 ESECCrmi.Settings.Alerting settAlerting = new ESECCrmi.Settings.Alerting();
 
-                long l = settAlerting.MoveFirstMailServer();
+                long serverPosition = settAlerting.MoveFirstMailServer();
                 // -1 from MoveFirstMailServer means no mail server is defined, which is shown as
                 // not configured.
-                if (-1 == l)
+                if (-1 == serverPosition)
                 {
                     alertingStatusPanel.AlertingStatus = AlertingStatus.NotConfigured;
                     alertingStatusPanel.ServerName = string.Empty;

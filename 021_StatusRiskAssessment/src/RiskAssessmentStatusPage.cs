@@ -407,9 +407,9 @@ namespace StatusRiskAssessment
             {
                 using (FileStream tmpScanResultFileStream = new FileStream(scanResultFilePath, FileMode.Open, FileAccess.Read))
                 {
-                    var tmpSr = XDocument.Load(tmpScanResultFileStream);
+                    var scanResultDocument = XDocument.Load(tmpScanResultFileStream);
 
-                    var computers = tmpSr.Descendants("Computer");
+                    var computers = scanResultDocument.Descendants("Computer");
                     // Computers whose Scanned attribute is "0" get no RiskFactors attribute. Each
                     // attribute read here must exist on every Computer element, or .Value throws
                     // and no temp file is written.
@@ -447,7 +447,7 @@ namespace StatusRiskAssessment
                         }
                     }
 
-                    tmpSr.Save(tmpScanResultFilePath);
+                    scanResultDocument.Save(tmpScanResultFilePath);
                 }
             }
             catch (Exception ex)

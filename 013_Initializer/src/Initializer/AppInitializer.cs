@@ -69,7 +69,7 @@ namespace Initializer
             CRMIIni ini = new CRMIIni();
             string strRegPath = ini.GetProperty("RegistryPath");
             RegistryKey landetroKey;
-            bool reload_wc = false;
+            bool imported = false;
             string strImport;
             try
             {
@@ -89,12 +89,12 @@ namespace Initializer
 
                         if (MsgBox.Show(Properties.Resources.OlderVersion.Replace("[PRODUCT_NAME]", productName), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
-                            ImportExportDialog ie_dlg = new ImportExportDialog(strImport);
-                            DialogResult res = ie_dlg.ShowDialog();
+                            ImportExportDialog importDialog = new ImportExportDialog(strImport);
+                            DialogResult res = importDialog.ShowDialog();
                             if (res == DialogResult.OK)
                             {
                                 framework.BroadcastRequest("initializer", "RefreshAll");
-                                reload_wc = true;
+                                imported = true;
                             }
                         }
                     }
@@ -115,14 +115,14 @@ namespace Initializer
             }
 
             // A successful import suppresses the first-run wizard and the default-update request.
-            if (!reload_wc && this.ShowQSW())
+            if (!imported && this.ShowQSW())
             {
                 framework.SendRequest("initializer", "idGeneral", "defaultUpdate", false, true);
             }
 
             // An imported version older than 4.3 still shows the wizard and resets the update
             // schedule, even after a successful import.
-            if ((!reload_wc && this.ShowQSW()) || this.IsVersionOlderThan43())
+            if ((!imported && this.ShowQSW()) || this.IsVersionOlderThan43())
             {
                 this.SetDefaultUpdateConfiguration();
                 QuickStart qs;

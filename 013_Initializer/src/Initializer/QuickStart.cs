@@ -1524,12 +1524,11 @@ namespace Initializer
         {
             List<string> installedInstances = new List<string>();
 
-            Func<object, string[]> rc = delegate(object r)
+            Func<object, string[]> toStringArray = delegate(object registryValue)
               {
                   try
                   {
-                      string[] returnValue = (string[])r;
-                      return returnValue;
+                      return (string[])registryValue;
                   }
                   catch (Exception ex)
                   {
@@ -1542,14 +1541,14 @@ namespace Initializer
             string[] instances64 = GetRegistryValue<string[]>(
                 @"SOFTWARE\Microsoft\Microsoft SQL Server",
                 "InstalledInstances",
-                rc,
+                toStringArray,
                 Microsoft.Win32.RegistryView.Registry64);
 
             // x86 instances
             string[] instances32 = GetRegistryValue<string[]>(
                 @"SOFTWARE\Microsoft\Microsoft SQL Server",
                 "InstalledInstances",
-                rc,
+                toStringArray,
                 Microsoft.Win32.RegistryView.Registry32);
 
             if (instances64 != null)
@@ -1599,13 +1598,13 @@ namespace Initializer
                     "QuickStartWizard: Computing MD5 hash for file {0}.", fileName);
                 FileStream file = new FileStream(fileName, FileMode.Open);
                 MD5 md5 = new MD5CryptoServiceProvider();
-                byte[] retVal = md5.ComputeHash(file);
+                byte[] hashBytes = md5.ComputeHash(file);
                 file.Close();
 
                 StringBuilder sb = new StringBuilder();
-                for (int i = 0; i < retVal.Length; i++)
+                for (int i = 0; i < hashBytes.Length; i++)
                 {
-                    sb.Append(retVal[i].ToString("x2"));
+                    sb.Append(hashBytes[i].ToString("x2"));
                 }
 
                 md5Hash = sb.ToString();

@@ -22,7 +22,7 @@ namespace DeviceScan
             // The default mapping gives column value n slot n, so a column value of 9 or more
             // throws.
             if (fieldsOrderCriteria == null) // if order criteria is created then no need to create this
-                fieldsOrderCriteria = new int[9] { 0, 1, 2, 3, 4, 5, 6, 7, 8 };
+                fieldsOrderCriteria = new int[fieldsCount] { 0, 1, 2, 3, 4, 5, 6, 7, 8 };
         }
 
         public static int[] fieldsOrderCriteria = null;

@@ -188,14 +188,14 @@ namespace DeviceScan
             if (target.IndexOf(computerScanRange) >= 0)
             {
                 String firstPart = target.Substring(0, target.IndexOf(computerScanRange));
-                String basePart, secondPart;
-                int ipVal;
-                if (IsValidIP(firstPart, out basePart, out ipVal, false))
+                String firstIpBase, secondPart;
+                int firstLastByte;
+                if (IsValidIP(firstPart, out firstIpBase, out firstLastByte, false))
                 {
                     secondPart = target.Substring(target.IndexOf(computerScanRange) + 1);
-                    String basePart1;
-                    int ipVal1;
-                    if (IsValidIP(secondPart, out basePart1, out ipVal1, false))
+                    String secondIpBase;
+                    int secondLastByte;
+                    if (IsValidIP(secondPart, out secondIpBase, out secondLastByte, false))
                         return ItemType.IPRange;
                 }
                 // A hyphen that does not join two addresses, as in "web-01", leaves the text a

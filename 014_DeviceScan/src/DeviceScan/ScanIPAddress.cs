@@ -25,16 +25,16 @@ namespace DeviceScan
         {
             get
             {
-                string ret = "";
+                string address = "";
                 for (int i = 0; i < partsCount; i++)
                 {
-                    ret += parts[i].ToString();
+                    address += parts[i].ToString();
                     if (i < partsCount - 1)
                     {
-                        ret += ".";
+                        address += ".";
                     }
                 }
-                return ret;
+                return address;
             }
             set
             {
@@ -163,17 +163,17 @@ namespace DeviceScan
 
         public ScanIPAddress NextIP()
         {
-            byte[] tmpParts = new byte[4];
+            byte[] nextParts = new byte[partsCount];
             for (int i = 0; i < partsCount; i++)
             {
-                tmpParts[i] = parts[i];
+                nextParts[i] = parts[i];
             }
             int checkPos;
             for (checkPos = partsCount - 1; checkPos >= 0; checkPos--)
             {
-                if (tmpParts[checkPos] < 254)
+                if (nextParts[checkPos] < 254)
                 {
-                    tmpParts[checkPos]++;
+                    nextParts[checkPos]++;
                     break;
                 }
                 else
@@ -182,23 +182,23 @@ namespace DeviceScan
                     {
                         return null;
                     }
-                    tmpParts[checkPos] = 0;
+                    nextParts[checkPos] = 0;
                     if (checkPos == ScanIPAddress.partsCount - 1)
                     {
-                        tmpParts[checkPos] = 1;
+                        nextParts[checkPos] = 1;
                     }
                 }
             }
-            string str = "";
+            string nextAddress = "";
             for (int i = 0; i < partsCount; i++)
             {
-                str += tmpParts[i].ToString();
+                nextAddress += nextParts[i].ToString();
                 if (i < partsCount - 1)
                 {
-                    str += ".";
+                    nextAddress += ".";
                 }
             }
-            return new ScanIPAddress(str);
+            return new ScanIPAddress(nextAddress);
         }
 
         private void SetAddress(string ip)

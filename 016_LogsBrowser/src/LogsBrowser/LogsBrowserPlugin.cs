@@ -525,9 +525,9 @@ namespace LogsBrowser
                     DataRow dataRow = resultsTable.Rows[i];
 
                     int id = Convert.ToInt32(dataRow.ItemArray.GetValue(resultsTable.Columns.IndexOf("ID")));
-                    string str = dataRow.ItemArray.GetValue(resultsTable.Columns.IndexOf("CATEGORY_NAME")).ToString();
+                    string categoryName = dataRow.ItemArray.GetValue(resultsTable.Columns.IndexOf("CATEGORY_NAME")).ToString();
 
-                    deviceCategories.Add(id, str);
+                    deviceCategories.Add(id, categoryName);
                 }
             }
 
@@ -552,9 +552,9 @@ namespace LogsBrowser
                     DataRow dataRow = resultsTable.Rows[i];
 
                     int id = Convert.ToInt32(dataRow.ItemArray.GetValue(resultsTable.Columns.IndexOf("ID")));
-                    string str = dataRow.ItemArray.GetValue(resultsTable.Columns.IndexOf("PORT_NAME")).ToString();
+                    string portName = dataRow.ItemArray.GetValue(resultsTable.Columns.IndexOf("PORT_NAME")).ToString();
 
-                    connectionPorts.Add(id, str);
+                    connectionPorts.Add(id, portName);
                 }
             }
 

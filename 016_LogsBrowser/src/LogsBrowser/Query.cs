@@ -27,10 +27,10 @@ namespace LogsBrowser
 
         public void AddOperator(string name, FieldOperator fo)
         {
-            int value = operatorsList.Count;
+            int index = operatorsList.Count;
             operatorsList.Add(fo);
 
-            operators.Add(name, value);
+            operators.Add(name, index);
         }
     }
     
@@ -44,10 +44,10 @@ namespace LogsBrowser
         public Dictionary<string, int> valuesDictionary = new Dictionary<string, int>();
         public void AddValue(string name, CustomValues cv)
         {
-            int value = valuesList.Count;
+            int index = valuesList.Count;
             valuesList.Add(cv);
 
-            valuesDictionary.Add(name, value);
+            valuesDictionary.Add(name, index);
         }
     }
 
@@ -195,9 +195,9 @@ namespace LogsBrowser
                 }
                 else if (opArg.StartsWith("@Custom=", StringComparison.OrdinalIgnoreCase))
                 {
-                    string opArg2 = opArg.Replace("@Custom=", "");
+                    string customFormat = opArg.Replace("@Custom=", "");
                     filterQuery = filterQuery + " " + leftBraces.ToString() + not +
-                        string.Format(opArg2, EscapeLiteral(ql.Value.ToString())) + " " +
+                        string.Format(customFormat, EscapeLiteral(ql.Value.ToString())) + " " +
                         rightBraces + ql.LogicalLink;
                 }
                 else

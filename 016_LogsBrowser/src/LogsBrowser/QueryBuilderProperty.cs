@@ -613,9 +613,9 @@ namespace LogsBrowser
             int position = queryInformation.queryLines.IndexOf(current);
             QueryLine prev = queryInformation.queryLines[position - 1];
             //swap line link operators
-            string tempAnd = current.LogicalLink;
+            string logicalLink = current.LogicalLink;
             current.LogicalLink = prev.LogicalLink;
-            prev.LogicalLink = tempAnd;
+            prev.LogicalLink = logicalLink;
             //swap brackets            
             int leftBrackets = current.LeftBrackets;
             int rightBrackets = current.RightBrackets;
@@ -642,9 +642,9 @@ namespace LogsBrowser
             int position = queryInformation.queryLines.IndexOf(current);
             QueryLine after = queryInformation.queryLines[position + 1];
             //swap line link operators
-            string tempAnd = current.LogicalLink;
+            string logicalLink = current.LogicalLink;
             current.LogicalLink = after.LogicalLink;
-            after.LogicalLink = tempAnd;
+            after.LogicalLink = logicalLink;
             //swap brackets            
             int leftBrackets = current.LeftBrackets;
             int rightBrackets = current.RightBrackets;

@@ -137,14 +137,14 @@ namespace StatusRiskAssessment.Panels
 
         private void gcRiskLevel_Resize(object sender, EventArgs e)
         {
-            var b = this.circularGauge.Bounds;
+            var gaugeBounds = this.circularGauge.Bounds;
 
-            var left = (this.gcRiskLevel.Width - b.Width) / 2;
+            var left = (this.gcRiskLevel.Width - gaugeBounds.Width) / 2;
 
             // Only X changes, so the gauge stays centred horizontally with its height and top
             // kept. Example: control width 400, gauge width 292 gives left = 54; a narrower
             // control gives a negative left.
-            this.circularGauge.Bounds = new System.Drawing.Rectangle(new System.Drawing.Point(left, b.Y), b.Size);
+            this.circularGauge.Bounds = new System.Drawing.Rectangle(new System.Drawing.Point(left, gaugeBounds.Y), gaugeBounds.Size);
         }
 
         #endregion
