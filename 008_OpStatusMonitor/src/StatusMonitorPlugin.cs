@@ -302,7 +302,8 @@ namespace OpStatusMonitor
                 channelOptions["strictBinding"] = false;
                 channelOptions["secure"] = true;
 
-                string groupName = (new System.Security.Principal.SecurityIdentifier("S-1-1-0")).Translate(typeof(System.Security.Principal.NTAccount)).ToString();
+                // Only the administrators (the consoles' users and the service's own account) may connect.
+                string groupName = (new System.Security.Principal.SecurityIdentifier("S-1-5-32-544")).Translate(typeof(System.Security.Principal.NTAccount)).ToString();
                 channelOptions["authorizedGroup"] = groupName;
 
                 op_Channel = new IpcChannel(channelOptions, null, null);

@@ -265,8 +265,9 @@ namespace Remote //UIStatusMonitorComm.cs
 
             hchannel["secure"] = true;
 
-            string everyone = new System.Security.Principal.SecurityIdentifier("S-1-1-0").Translate(typeof(System.Security.Principal.NTAccount)).ToString();
-            hchannel["authorizedGroup"] = everyone;
+            // Only the administrators (the service's account among them) may call back into the console.
+            string administrators = new System.Security.Principal.SecurityIdentifier("S-1-5-32-544").Translate(typeof(System.Security.Principal.NTAccount)).ToString();
+            hchannel["authorizedGroup"] = administrators;
 
             mi_Channel = new IpcChannel(hchannel, null, null);
             ChannelServices.RegisterChannel(mi_Channel, false);
