@@ -174,7 +174,53 @@ namespace Security.Tests
             Assert.Equal(0, exitCode);
             Assert.True(File.Exists(Path.Combine(downloads, "resume.dat")));
             Assert.Contains("CALL \"update.exe\" --resume --noui", File.ReadAllText(batch));
+            // the wait for the installed updater ends after a failed install
+            Assert.Contains("IF %tries% GTR 120 GOTO :done", File.ReadAllText(batch));
             Assert.Contains("Restarting the updater through " + batch + " in " + TestEnvironment.BinDir + ".", Log());
+        }
+
+        [Fact]
+        public void APackageSentWithoutAContentLengthIsDownloadedWhole()
+        {
+            string package = Path.Combine(served, "updates", "good.zip");
+            MakePackage(Path.GetDirectoryName(package), "good.zip");
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/updates/";
+            probe.Stop();
+            using (HttpListener chunked = new HttpListener())
+            {
+                chunked.Prefixes.Add(url);
+                chunked.Start();
+                Thread reply = new Thread(delegate()
+                {
+                    HttpListenerContext context = chunked.GetContext();
+                    context.Response.SendChunked = true;
+                    byte[] body = File.ReadAllBytes(package);
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                });
+                reply.Start();
+
+                AppDomain domain = AppDomain.CreateDomain("update", null, new AppDomainSetup
+                {
+                    ApplicationBase = TestEnvironment.BinDir,
+                    ConfigurationFile = Path.Combine(TestEnvironment.BinDir, "update.exe.config")
+                });
+                try
+                {
+                    UpdateToolRunner runner = (UpdateToolRunner)domain.CreateInstanceAndUnwrap(
+                        typeof(UpdateToolRunner).Assembly.FullName, typeof(UpdateToolRunner).FullName);
+                    Assert.True(runner.Download(url, "good.zip", downloads));
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                }
+                reply.Join(10000);
+            }
+
+            Assert.Equal(File.ReadAllBytes(package), File.ReadAllBytes(Path.Combine(downloads, "good.zip")));
         }
 
         #region Helpers
@@ -331,6 +377,16 @@ namespace Security.Tests
             }
             shown = wasShown;
             return MainForm.ExitCode;
+        }
+
+        /// <summary>
+        /// Downloads one package of the update list (read from url) into folder.
+        /// </summary>
+        public bool Download(string url, string file, string folder)
+        {
+            Update update = new Update { UpdateFileName = file };
+            typeof(Update).GetProperty("UpdateUrl").SetValue(update, new Uri(url), null);
+            return update.Download(folder).Succeeded;
         }
     }
 }

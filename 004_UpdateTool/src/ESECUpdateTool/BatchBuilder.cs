@@ -25,12 +25,17 @@ namespace ESECUpdateTool {
                 // target's directory.
                 sw.WriteLine("CD \"..\\..\\\"");
 
+                sw.WriteLine("SET tries=0");
                 sw.WriteLine(":retry1");
                 // Waits until the starter has put a new copy of the target back in place before
-                // launching it.
-                sw.WriteLine(String.Format("IF NOT EXIST \"{0}\" GOTO :retry1", Path.GetFileName(targetPath)));
+                // launching it, for two minutes at most: after a failed or cancelled install
+                // nothing is launched.
+                sw.WriteLine("SET /A tries+=1");
+                sw.WriteLine("IF %tries% GTR 120 GOTO :done");
+                sw.WriteLine(String.Format("IF NOT EXIST \"{0}\" (TIMEOUT /T 1 /NOBREAK > NUL & GOTO :retry1)", Path.GetFileName(targetPath)));
 
                 sw.WriteLine(String.Format("CALL \"{0}\" {1}", Path.GetFileName(targetPath), newInstanceArg));
+                sw.WriteLine(":done");
 
                 // filePath is written as given, unlike the other paths, so the script deletes
                 // itself last.

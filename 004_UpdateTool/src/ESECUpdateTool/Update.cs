@@ -240,10 +240,8 @@ namespace ESECUpdateTool
                             FileAccess.Write,
                             FileShare.None ) )
                         {
-                            for ( long currByte = 0; currByte < response.ContentLength; currByte++ )
-                                fWrite.WriteByte(
-                                    (byte)sPayload.ReadByte()
-                                    );
+                            // Read to the end: a reply without a content length gives -1.
+                            sPayload.CopyTo( fWrite );
                             _downloaded = os.Succeded;
                             fWrite.Flush();
                             fWrite.Close();
@@ -800,15 +798,15 @@ namespace ESECUpdateTool
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create( url );
                 request.Method = "POST";
                 request.Credentials = new NetworkCredential( username, pass );
+                request.ContentType = "application/x-www-form-urlencoded";
+                request.CachePolicy = new RequestCachePolicy( RequestCacheLevel.NoCacheNoStore );
+                request.KeepAlive = true;
+                request.AllowAutoRedirect = false;
                 Stream writeme = request.GetRequestStream();
                 StreamWriter sw = new StreamWriter( writeme );
                 sw.Write( param );
                 sw.Flush();
                 sw.Close();
-                request.ContentType = "application/x-www-form-urlencoded";
-                request.CachePolicy = new RequestCachePolicy( RequestCacheLevel.NoCacheNoStore );
-                request.KeepAlive = true;
-                request.AllowAutoRedirect = false;
 
                 response = (HttpWebResponse)request.GetResponse();
                 if ( response.StatusCode == HttpStatusCode.Found )

@@ -232,10 +232,8 @@ namespace UpdateTool
                             FileStream outputStream = File.Open(GetPathInFolder(folder, UpdateFileName), FileMode.Create,
                                                                 FileAccess.Write, FileShare.None))
                         {
-                            for (long position = 0; position < response.ContentLength; position++)
-                            {
-                                outputStream.WriteByte((byte)responseStream.ReadByte());
-                            }
+                            // Read to the end: a reply without a content length gives -1.
+                            responseStream.CopyTo(outputStream);
                             downloaded = status.Succeeded;
                             outputStream.Flush();
                         }
@@ -573,18 +571,17 @@ namespace UpdateTool
                 HttpWebRequest request = (HttpWebRequest) WebRequest.Create(url);
                 request.Method = "POST";
                 request.Credentials = new NetworkCredential(userName, password);
+                request.ContentType = "application/x-www-form-urlencoded";
+                request.CachePolicy = new System.Net.Cache.RequestCachePolicy(
+                    System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
+                request.KeepAlive = true;
+                request.AllowAutoRedirect = false;
 
                 var requestStream = request.GetRequestStream();
                 var writer = new StreamWriter(requestStream);
                 writer.Write(postParameters);
                 writer.Flush();
                 writer.Close();
-
-                request.ContentType = "application/x-www-form-urlencoded";
-                request.CachePolicy = new System.Net.Cache.RequestCachePolicy(
-                    System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
-                request.KeepAlive = true;
-                request.AllowAutoRedirect = false;
 
                 response = (HttpWebResponse)request.GetResponse();
 

@@ -24,10 +24,15 @@ namespace UpdateTool
                 // exactly two folders below the directory holding the target file; the later
                 // file-name-only checks depend on that.
                 writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "CD \"..\\..\\\""));
+                writer.WriteLine("SET tries=0");
                 writer.WriteLine(":retry1");
-                // Waits for the installer to place the new program file before launching it.
-                writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "IF NOT EXIST \"{0}\" GOTO :retry1", Path.GetFileName(targetPath)));
+                // Waits for the installer to place the new program file before launching it, for
+                // two minutes at most: after a failed or cancelled install nothing is launched.
+                writer.WriteLine("SET /A tries+=1");
+                writer.WriteLine("IF %tries% GTR 120 GOTO :done");
+                writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "IF NOT EXIST \"{0}\" (TIMEOUT /T 1 /NOBREAK > NUL & GOTO :retry1)", Path.GetFileName(targetPath)));
                 writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "CALL \"{0}\" {1}", Path.GetFileName(targetPath), newInstanceArg));
+                writer.WriteLine(":done");
                 // The script deletes its own file last, using the full path because the current
                 // directory has changed.
                 writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "DEL \"{0}\"", filePath));
