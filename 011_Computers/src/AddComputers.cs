@@ -307,19 +307,20 @@ namespace Computers
             vlvPolicies.VirtualListSize = policiesList.Count;
         }
 
+        /// <summary>
+        /// Runs on the import thread for each line of the file: only the line is read, never the
+        /// text box (GetItemType). A range is neither an address nor a name, so it is refused.
+        /// </summary>
         private bool TextValidAsComputerIp(string text)
         {
-            if (GetItemType() == ItemType.Computer)
-            {
-                string strIpBase;
-                int lastByte;
-                //Check for valid IP.
-                if (IsValidIP(text, out strIpBase, out lastByte, true))
-                    return true;
-                //Check for valid Computer Name.
-                if (IsValidComputer(text))
-                    return true;
-            }
+            string strIpBase;
+            int lastByte;
+            //Check for valid IP.
+            if (IsValidIP(text, out strIpBase, out lastByte, true))
+                return true;
+            //Check for valid Computer Name.
+            if (IsValidComputer(text))
+                return true;
             return false;
         }
 
@@ -526,13 +527,14 @@ namespace Computers
             if (strIp4.Trim() == "" || !IsNumber(strIp4))
                 return false;
 
-            if ((Convert.ToInt16(strIp1) < 1 || Convert.ToInt16(strIp1) > 254))
+            // A part longer than three digits is out of range, and past 16 bits it would not convert.
+            if ((strIp1.Length > 3 || Convert.ToInt16(strIp1) < 1 || Convert.ToInt16(strIp1) > 254))
                 return false;
-            if ((Convert.ToInt16(strIp2) < 0 || Convert.ToInt16(strIp2) > 255))
+            if ((strIp2.Length > 3 || Convert.ToInt16(strIp2) < 0 || Convert.ToInt16(strIp2) > 255))
                 return false;
-            if ((Convert.ToInt16(strIp3) < 0 || Convert.ToInt16(strIp3) > 255))
+            if ((strIp3.Length > 3 || Convert.ToInt16(strIp3) < 0 || Convert.ToInt16(strIp3) > 255))
                 return false;
-            if ((Convert.ToInt16(strIp4) < 1 || Convert.ToInt16(strIp4) > 254))
+            if ((strIp4.Length > 3 || Convert.ToInt16(strIp4) < 1 || Convert.ToInt16(strIp4) > 254))
                 return false;
             ipBase = strIp1.Trim() + "." + strIp2.Trim() + "." + strIp3.Trim() + ".";
             lastByte = Convert.ToInt16(strIp4);

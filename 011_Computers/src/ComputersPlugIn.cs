@@ -907,7 +907,9 @@ namespace Computers
 
                 //  If called with forceRefresh, exit at this point
                 //  we don't want to wait for the computers to change
-                if (this.forceComputersReload || (this.reloadTime - startTime) > 1000)
+                //  A request raised during this pass (a group switch) still gets its pass: no
+                //  new thread is started for it while this one runs.
+                if (!this.RefreshComputersNeeded && (this.forceComputersReload || (this.reloadTime - startTime) > 1000))
                 {
                     this.forceComputersReload = false;
                     break;
@@ -2955,11 +2957,16 @@ namespace Computers
             {
                 return;
             }
-            // The flag is read and then cleared by the delete thread.
+            // The flag is read and then cleared by the delete thread; a delete that is not
+            // confirmed clears it here.
             this.deleteWithoutUninstall = true;
             if (this.DeleteSelectedComputers())
             {
                 this.lvComputers.SelectedIndices.Clear();
+            }
+            else
+            {
+                this.deleteWithoutUninstall = false;
             }
         }
 

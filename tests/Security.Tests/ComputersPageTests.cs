@@ -2,6 +2,7 @@ extern alias ComputersPart;
 
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -57,11 +58,19 @@ namespace Security.Tests
                 finishWhenEmpty = GetField<CommonUtils.Wizard.Wizard>(dialog, "wizard1").btnNext.Enabled;
                 TextBox name = GetField<TextBox>(dialog, "edComputer");
                 Button add = GetField<Button>(dialog, "btnAdd");
-                foreach (string typed in new[] { "pc-one", "PC-Two", "pc-one", "   " })
+                foreach (string typed in new[] { "pc-one", "PC-Two", "pc-one", "   ", "1.2.3.99999" })
                 {
                     name.Text = typed;
                     add.PerformClick();
                 }
+                // a text file's lines, imported (on the page's thread) while the box holds a range
+                name.Text = "10.0.0.1-10.0.0.9";
+                string file = Path.Combine(TestEnvironment.Root, "computers.txt");
+                File.WriteAllLines(file, new[] { "pc-three", "10.1.2.3" });
+                typeof(AddComputers).GetProperty("SafeFileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, file, null);
+                Thread import = new Thread(() => Call(dialog, "LoadComputersFromFile"));
+                import.Start();
+                Pump(() => !import.IsAlive, 10000);
                 name.Text = "";
                 addEnabledWhenEmpty = add.Enabled;
 
@@ -72,14 +81,15 @@ namespace Security.Tests
                 dialog.Dispose();
             });
 
-            Assert.Equal(new[] { "pc-one", "PC-Two" }, listed);
+            Assert.Equal(new[] { "10.1.2.3", "pc-one", "pc-three", "PC-Two" }, listed);
             Assert.False(addEnabledWhenEmpty);
             Assert.False(finishWhenEmpty);
             Assert.True(openAfterNext);
-            Assert.Equal(3, messages.Count);
+            Assert.Equal(4, messages.Count);
             Assert.Contains(Resource("DenyComputerAdd"), messages[0]);
             Assert.Equal(Resource("AddComputersInvalidIPComputer"), messages[1]);
-            Assert.Contains(Resource("DenyComputerAdd"), messages[2]);
+            Assert.Equal(Resource("AddComputersInvalidIPComputer"), messages[2]);
+            Assert.Contains(Resource("DenyComputerAdd"), messages[3]);
             Assert.Equal(0, StoredCount());
         }
 
@@ -217,6 +227,9 @@ namespace Security.Tests
             RunPage(delegate(IFramework framework, ComputersPlugIn page)
             {
                 SelectComputers(page, "pc-installed", "pc-new");
+                // a removal without uninstall, not confirmed, leaves the next removal as it is
+                WhenShown<Form>(box => box.DialogResult = DialogResult.No, "MessageBoxForm");
+                Call(page, "deleteComputersWithoutUninstallMenuItem_Click", null, null);
                 AnswerMessages(new List<string>(), DialogResult.Yes);
                 Call(page, "deleteComputersMenuItem_Click", null, null);
                 WaitForDelete(page);
