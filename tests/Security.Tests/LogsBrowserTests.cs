@@ -115,6 +115,21 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void TheNavigationBarOffersTheNextPagesOnceTheCountGrows()
+        {
+            using (NavigationBar bar = new NavigationBar())
+            {
+                bar.PageSize = 1000;
+                bar.IsEnabled = true;
+                bar.Count = 10;
+                bar.Position = 1;
+                bar.Count = 2500;
+                Assert.True(GetField<ToolStripButton>(bar, "btnNext").Enabled);
+                Assert.True(GetField<ToolStripButton>(bar, "btnLast").Enabled);
+            }
+        }
+
+        [Fact]
         public void EventDetailsShowTheDeviceAndTheRequestedAccess()
         {
             DateTime now = DateTime.Now;

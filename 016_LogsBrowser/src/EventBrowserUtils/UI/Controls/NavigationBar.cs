@@ -57,8 +57,8 @@ namespace EventBrowserUtils.UI.Controls
 				if(position > pagesCount)
 				{
 					position = pagesCount;
-					UpdateState();
 				}
+				UpdateState();
 			}
 		}
 
