@@ -182,6 +182,13 @@ namespace ProtectionPolicies
                     SortedList<string, UserRow> newUsersList = contentAwarenessTemplateDialog.Users;
                     ContentAwarenessRow rowNew = new ContentAwarenessRow();
                     rowNew.Template = newTemplate;
+                    // An edited row given another template (one created from the dialog) is
+                    // replaced: it leaves the list and its users go to that template as if added.
+                    if (editContentRow && rows[lvFileTypes.SelectedIndices[0]].Template != newTemplate)
+                    {
+                        rows.RemoveAt(lvFileTypes.SelectedIndices[0]);
+                        editContentRow = false;
+                    }
 
                     // Merge into an existing row for the same template, or add a new row.
                     bool findrow = false;
@@ -281,19 +288,20 @@ namespace ProtectionPolicies
                     // Get it here:
                     for (bool validNode = PolicySettings.MoveFirstSubNode("Template"); validNode; validNode = PolicySettings.MoveNextSubNode("Template"))
                     {
-                        // A malformed id makes Guid.Parse throw, which also ends loading through
-                        // the catch below and keeps only the rows added so far.
-                        Guid id = Guid.Parse( PolicySettings.GetSubNodeProperty("id") );
+                        // A malformed id matches no template, so the entry is skipped like one
+                        // missing from the library, and the other templates still load.
+                        Guid id;
+                        Guid.TryParse( PolicySettings.GetSubNodeProperty("id"), out id );
 
                         Template template = ESECCrmi.ContentTemplates.Templates.FirstOrDefault(t => t.Id == id);
                         // Policy entries whose template id is not in the loaded library are
                         // skipped silently.
                         if (template != null)
                         {
-                            // Every name in the semicolon list must exist in ContentBlockingUsers.
-                            // A missing name throws KeyNotFoundException when ToList runs, and the
-                            // catch below stops loading the remaining templates.
+                            // Only names that exist in ContentBlockingUsers are taken; a missing
+                            // name is left out of the row.
                             IEnumerable<UserRow> userRows = PolicySettings.GetSubNodeProperty("users").Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)
+                                .Where(user => usersDictionary.ContainsKey(user))
                                 .Select(user => usersDictionary[user]);
                             rows.Add(new ContentAwarenessRow() { 
                                 // Template from Templates.xml

@@ -330,8 +330,8 @@ namespace ProtectionPolicies
 		{
 			//Remove Users
 			List<string> usersToDelete = new List<string>();
-			// Users are matched by name only. A name present both at load and now is never
-			// rewritten, even if its description changed.
+			// Users are matched by name only. A name present both at load (or the last Apply) and
+			// now is never rewritten, even if its description changed.
 			for (int i = 0; i < initialUsersList.Count; i++) 
 			{
 				if (!usersNameList.Contains(initialUsersList[i])) 
@@ -378,8 +378,8 @@ namespace ProtectionPolicies
 				for (int i = 0; i < usersList.Count; i++) 
 				{
 					UserRow ur = usersList[i];
-					// Only names absent at load are written. Names that were loaded and kept
-					// already exist as nodes.
+					// Only names absent at load (or the last Apply) are written. Names that were
+					// loaded and kept already exist as nodes.
 					if (!initialUsersList.Contains(ur.UserName)) 
 					{
 						policiesLogging.AddLog(string.Format(Properties.Resources.ActionLogAddPowerUserPermission, ur.UserName));
@@ -398,6 +398,8 @@ namespace ProtectionPolicies
 					}
 				}
 			}
+			// The nodes now hold the listed names, so a later Apply compares against these.
+			initialUsersList = new List<string>(usersNameList);
 
 			// With workInMemory set, changes stay in policySettings for the caller to save.
 			if (!workInMemory)

@@ -462,6 +462,82 @@ namespace Security.Tests
             Assert.Contains("Card numbers", File.ReadAllText(Path.Combine(TestEnvironment.DataDir, "Templates.xml")));
         }
 
+        [Fact]
+        public void ContentRulesLoadPastABadEntryAndAnEditedRuleTakesTheTemplateCreatedForIt()
+        {
+            ContentTemplates.Template cards = new ContentTemplates.Template { Id = Guid.NewGuid(), Name = "Card numbers", Value = @"\d{16}" };
+            ContentTemplates.Templates.Add(cards);
+            ContentTemplates.Save();
+            PolicySettings policy = new PolicySettings(DefaultPolicyGuid);
+            policy.AddSubNode("ContentBlockingUsers", "User");
+            policy.SetSubNodeProperty("name", "alice");
+            foreach (string[] rule in new[] { new[] { "not-a-guid", "alice" }, new[] { cards.Id.ToString(), "alice;ghost" } })
+            {
+                policy.AddSubNode("ContentBlocking", "Template");
+                policy.SetSubNodeProperty("id", rule[0]);
+                policy.SetSubNodeProperty("users", rule[1]);
+            }
+            policy.Save();
+            List<string> listed = new List<string>();
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenShown(delegate(ContentAwarenessProperty content)
+                {
+                    ListView rules = GetField<ListView>(content, "lvFileTypes");
+                    System.Action list = () => listed.Add(string.Join(", ", Enumerable.Range(0, rules.VirtualListSize).Select(i => rules.Items[i].Text + " " + rules.Items[i].SubItems[1].Text)));
+                    list();
+                    rules.SelectedIndices.Add(0);
+                    WhenShown(delegate(ContentAwarenessTemplateSelection selection)
+                    {
+                        WhenShown(delegate(ContentAwarenessTemplateCreation creation)
+                        {
+                            GetField<ComboBox>(creation, "cbUse").SelectedIndex = 0;
+                            GetField<TextBox>(creation, "tbName").Text = "Passport numbers";
+                            GetField<TextBox>(creation, "tbValue").Text = @"[A-Z]\d{8}";
+                            GetField<Button>(creation, "btnOk").PerformClick();
+                        });
+                        Call(selection, "llCreateTemplate_LinkClicked", null, null);
+                        GetField<Button>(selection, "btnOk").PerformClick();
+                    });
+                    Call(content, "btnEdit_Click", null, EventArgs.Empty);
+                    list();
+                    GetField<Button>(content, "btnOK").PerformClick();
+                });
+                Call(page, "SetContentAwareness");
+            });
+
+            Assert.Equal(new[] { "Card numbers alice", "Passport numbers alice" }, listed);
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.True(settings.SelectNode("ContentBlocking"));
+            Assert.True(settings.MoveFirstSubNode("Template"));
+            Assert.Equal(ContentTemplates.Templates.Single(t => t.Name == "Passport numbers").Id.ToString(), settings.GetSubNodeProperty("id"));
+            Assert.Equal("alice", settings.GetSubNodeProperty("users"));
+            Assert.False(settings.MoveNextSubNode("Template"));
+        }
+
+        [Fact]
+        public void APowerUserAppliedAndThenRemovedIsRemovedFromThePolicy()
+        {
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                WhenShown(delegate(PowerUsersProperty powerUsers)
+                {
+                    WhenPicker("bob");
+                    Call(powerUsers, "btnAddUser_Click", null, EventArgs.Empty);
+                    GetField<Button>(powerUsers, "btnApply").PerformClick();
+                    GetField<ListView>(powerUsers, "lvPowerUsers").SelectedIndices.Add(0);
+                    Call(powerUsers, "btnRemoveUser_Click", null, EventArgs.Empty);
+                    GetField<Button>(powerUsers, "btnOK").PerformClick();
+                });
+                Call(page, "SetPowerUsers");
+            });
+
+            PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
+            Assert.True(settings.SelectNode("PowerUsers"));
+            Assert.False(settings.MoveFirstSubNode("User"));
+        }
+
         #endregion
 
         #region Alerting
