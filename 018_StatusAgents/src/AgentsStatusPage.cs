@@ -439,9 +439,13 @@ namespace StatusAgents
                         // Only fills gaps. An entry that is already present, such as one set by
                         // UpdateLastBeep from a newer beeper event, is kept rather than
                         // overwritten with the stored value.
-                        if (!onlineStatus.ContainsKey(computerId))
+                        // Under the computers lock too, as the online count reads the table under it.
+                        lock (crmiComputersLock)
                         {
-                            onlineStatus.Add(computerId, lastBeep);
+                            if (!onlineStatus.ContainsKey(computerId))
+                            {
+                                onlineStatus.Add(computerId, lastBeep);
+                            }
                         }
                         computerId = crmiBeeping.MoveNextComputerNode();
                     }

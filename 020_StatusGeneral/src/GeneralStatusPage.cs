@@ -979,9 +979,13 @@ namespace StatusGeneral
 
                         // Existing entries are kept, so a beep already received through
                         // BeeperEvent is not overwritten by the stored value.
-                        if (!onlineStatus.ContainsKey(computerid))
+                        // Under the computers lock too, as the online count reads the table under it.
+                        lock (crmiComputersLock)
                         {
-                            onlineStatus.Add(computerid, beep);
+                            if (!onlineStatus.ContainsKey(computerid))
+                            {
+                                onlineStatus.Add(computerid, beep);
+                            }
                         }
                         computerid = crmiBeeping.MoveNextComputerNode();
                     }

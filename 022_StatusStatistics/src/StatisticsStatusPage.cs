@@ -128,9 +128,13 @@ namespace StatusStatistics
                         // An entry that is already present is kept rather than overwritten. A
                         // beeper event may already have recorded a newer time, and this initial
                         // snapshot must not replace it.
-                        if (!onlineStatus.ContainsKey(computerId))
+                        // Under the computers lock too, as the online count reads the table under it.
+                        lock (crmiComputersLock)
                         {
-                            onlineStatus.Add(computerId, lastBeep);
+                            if (!onlineStatus.ContainsKey(computerId))
+                            {
+                                onlineStatus.Add(computerId, lastBeep);
+                            }
                         }
 
                         computerId = crmiBeeping.MoveNextComputerNode();
