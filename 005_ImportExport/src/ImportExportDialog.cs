@@ -1284,9 +1284,9 @@ namespace ImportExport
                 {
                     this.backgroundWorkerImportExport.ReportProgress(100, Properties.Resources.StartingService);
                     this.serviceController.Start();
-                    // No timeout here either. A failed start is only logged and does not change
-                    // wasSuccessfull.
-                    this.serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                    // A service that stops again while starting ends the wait after two minutes.
+                    // A failed start is only logged and does not change wasSuccessfull.
+                    this.serviceController.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMinutes(2));
                 }
             }
             catch (Exception e)

@@ -329,14 +329,14 @@ namespace Deployment.NetUtils
                 if (svc.Status == ServiceControllerStatus.Stopped || svc.Status == ServiceControllerStatus.StopPending)
                 {
                     svc.Start();
-                    // Waits with no timeout, so a service that never reaches Running blocks this
-                    // call indefinitely.
-                    svc.WaitForStatus(ServiceControllerStatus.Running);
+                    // A service that never reaches Running (one that stops again while starting)
+                    // ends the wait after two minutes with a timeout, reported as a failed start.
+                    svc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMinutes(2));
                 }
                 else if (svc.Status == ServiceControllerStatus.Paused || svc.Status == ServiceControllerStatus.PausePending)
                 {
                     svc.Continue();
-                    svc.WaitForStatus(ServiceControllerStatus.Running);
+                    svc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMinutes(2));
                 }
             }
             catch (Exception e)
