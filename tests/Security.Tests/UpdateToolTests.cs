@@ -40,10 +40,7 @@ namespace Security.Tests
             Directory.CreateDirectory(Path.Combine(served, "updates"));
             Directory.CreateDirectory(downloads);
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            port = FreePort();
             server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(TestEnvironment.BinDir, "UpdateServer.exe"), port, served)) { UseShellExecute = false });
             WaitForServer();
 
@@ -184,10 +181,7 @@ namespace Security.Tests
         {
             string package = Path.Combine(served, "updates", "good.zip");
             MakePackage(Path.GetDirectoryName(package), "good.zip");
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/updates/";
-            probe.Stop();
+            string url = "http://127.0.0.1:" + FreePort() + "/updates/";
             using (HttpListener chunked = new HttpListener())
             {
                 chunked.Prefixes.Add(url);
@@ -202,21 +196,8 @@ namespace Security.Tests
                 });
                 reply.Start();
 
-                AppDomain domain = AppDomain.CreateDomain("update", null, new AppDomainSetup
-                {
-                    ApplicationBase = TestEnvironment.BinDir,
-                    ConfigurationFile = Path.Combine(TestEnvironment.BinDir, "update.exe.config")
-                });
-                try
-                {
-                    UpdateToolRunner runner = (UpdateToolRunner)domain.CreateInstanceAndUnwrap(
-                        typeof(UpdateToolRunner).Assembly.FullName, typeof(UpdateToolRunner).FullName);
-                    Assert.True(runner.Download(url, "good.zip", downloads));
-                }
-                finally
-                {
-                    AppDomain.Unload(domain);
-                }
+                Assert.True(InUpdateDomain(Path.Combine(TestEnvironment.BinDir, "update.exe.config"),
+                    runner => runner.Download(url, "good.zip", downloads)));
                 reply.Join(10000);
             }
 
@@ -344,18 +325,38 @@ namespace Security.Tests
             string configFile = Path.Combine(downloads, "..", "update.exe.config");
             config.Save(configFile);
 
+            bool wasShown = false;
+            int exitCode = InUpdateDomain(configFile, runner => runner.Run(options.NoUI, options.AutoCheck, invalidLicence, out wasShown));
+            shown = wasShown;
+            return exitCode;
+        }
+
+        /// <summary>
+        /// Calls a runner in an application domain configured like update.exe with configFile.
+        /// </summary>
+        private static T InUpdateDomain<T>(string configFile, Func<UpdateToolRunner, T> call)
+        {
             AppDomain domain = AppDomain.CreateDomain("update", null,
                 new AppDomainSetup { ApplicationBase = TestEnvironment.BinDir, ConfigurationFile = configFile });
             try
             {
                 UpdateToolRunner runner = (UpdateToolRunner)domain.CreateInstanceAndUnwrap(
                     typeof(UpdateToolRunner).Assembly.FullName, typeof(UpdateToolRunner).FullName);
-                return runner.Run(options.NoUI, options.AutoCheck, invalidLicence, out shown);
+                return call(runner);
             }
             finally
             {
                 AppDomain.Unload(domain);
             }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int free = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return free;
         }
 
         #endregion
