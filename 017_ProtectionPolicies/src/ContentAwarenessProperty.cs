@@ -42,7 +42,8 @@ namespace ProtectionPolicies
         public ContentAwarenessProperty()
         {
             InitializeComponent();
-            usersDictionary = new Dictionary<string, UserRow>();            
+            // Names are looked up ignoring case, as the users are written out once each ignoring case.
+            usersDictionary = new Dictionary<string, UserRow>(StringComparer.InvariantCultureIgnoreCase);            
             rows = new List<ContentAwarenessRow>();
         }
 
@@ -98,13 +99,14 @@ namespace ProtectionPolicies
 
         /// <summary>
         /// Writes the assignments into the policy, then saves the template library, and flags the
-        /// change for the caller.
+        /// change for the caller when the policy was saved.
         /// </summary>
         void ContentAwarenessProperty_SaveData( bool isNew, PropertyPageBase sender )
         {
-            SaveTemplatesData();
+            bool policySaved = SaveTemplatesData();
             ESECCrmi.ContentTemplates.Save();
-            ContentWasChanged = true;
+            if (policySaved)
+                ContentWasChanged = true;
         }
 
         #endregion
@@ -326,9 +328,9 @@ namespace ProtectionPolicies
 
 
 		/// <summary>
-        /// Save the file types from the list to the policy settings file.
+        /// Save the file types from the list to the policy settings file; false when that fails.
         /// </summary>
-        private void SaveTemplatesData()
+        private bool SaveTemplatesData()
         {
             try
             {
@@ -377,10 +379,12 @@ namespace ProtectionPolicies
                 }
                 
                 PolicySettings.Save();
+                return true;
             }
             catch (Exception ex)
             {
                 GfiLogging.GFILog.LogError("Failed to load Content Awareness dialog data with error: {0}", ex.Message);
+                return false;
             }
         }
 

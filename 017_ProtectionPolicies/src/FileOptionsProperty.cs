@@ -73,8 +73,10 @@ namespace ProtectionPolicies
 
         private void FileOptionsProperty_SaveData(bool isNew, CommonUtils.PropertyPage.PropertyPageBase sender)
         {
-            this.SaveFileOptions();
-            this.ContentWasChanged = true;
+            if (this.SaveFileOptions())
+            {
+                this.ContentWasChanged = true;
+            }
         }
 
         private void FileOptionsProperty_Shown(object sender, EventArgs e)
@@ -253,7 +255,7 @@ namespace ProtectionPolicies
             }
         }
 
-        private void SaveFileOptions()
+        private bool SaveFileOptions()
         {
             try
             {
@@ -277,12 +279,14 @@ namespace ProtectionPolicies
                 }
 
                 this.PolicySettings.Save();
+                return true;
             }
             catch (Exception ex)
             {
-                // Save failures are only logged, and the SaveData handler still marks the content
-                // as changed.
+                // Save failures are only logged, and the SaveData handler leaves the content
+                // unchanged.
                 GFILog.LogError("Failed to save file options: {0}", ex.Message);
+                return false;
             }
         }
 

@@ -471,7 +471,11 @@ namespace Security.Tests
             PolicySettings policy = new PolicySettings(DefaultPolicyGuid);
             policy.AddSubNode("ContentBlockingUsers", "User");
             policy.SetSubNodeProperty("name", "alice");
-            foreach (string[] rule in new[] { new[] { "not-a-guid", "alice" }, new[] { cards.Id.ToString(), "alice;ghost" } })
+            ContentTemplates.Template ids = new ContentTemplates.Template { Id = Guid.NewGuid(), Name = "Ids", Value = @"\d{9}" };
+            ContentTemplates.Templates.Add(ids);
+            ContentTemplates.Save();
+            // the user is written once for two rules and named in another case by the second
+            foreach (string[] rule in new[] { new[] { "not-a-guid", "alice" }, new[] { cards.Id.ToString(), "alice;ghost" }, new[] { ids.Id.ToString(), "ALICE" } })
             {
                 policy.AddSubNode("ContentBlocking", "Template");
                 policy.SetSubNodeProperty("id", rule[0]);
@@ -507,13 +511,51 @@ namespace Security.Tests
                 Call(page, "SetContentAwareness");
             });
 
-            Assert.Equal(new[] { "Card numbers alice", "Passport numbers alice" }, listed);
+            Assert.Equal(new[] { "Card numbers alice, Ids alice", "Ids alice, Passport numbers alice" }, listed);
             PolicySettings settings = new PolicySettings(DefaultPolicyGuid);
             Assert.True(settings.SelectNode("ContentBlocking"));
             Assert.True(settings.MoveFirstSubNode("Template"));
+            Assert.Equal(ids.Id.ToString() + " alice", settings.GetSubNodeProperty("id") + " " + settings.GetSubNodeProperty("users"));
+            Assert.True(settings.MoveNextSubNode("Template"));
             Assert.Equal(ContentTemplates.Templates.Single(t => t.Name == "Passport numbers").Id.ToString(), settings.GetSubNodeProperty("id"));
             Assert.Equal("alice", settings.GetSubNodeProperty("users"));
             Assert.False(settings.MoveNextSubNode("Template"));
+        }
+
+        [Fact]
+        public void OptionsThatCannotBeSavedAreNotReportedAsChanged()
+        {
+            string file = new PolicySettings(DefaultPolicyGuid).FileName;
+            string stored = File.ReadAllText(file);
+            List<bool> changed = new List<bool>();
+
+            RunPage(delegate(IFramework framework, ProtectionPoliciesPlugin page)
+            {
+                // a folder stands where the policy file is written while each dialog is open
+                WhenShown(delegate(FileOptionsProperty options)
+                {
+                    File.Delete(file);
+                    Directory.CreateDirectory(file);
+                    GetField<TextBox>(options, "tbMaxFileSize").Text = "10";
+                    GetField<Button>(options, "btnOK").PerformClick();
+                    changed.Add(options.ContentWasChanged);
+                });
+                Call(page, "SetFileOptions");
+                Directory.Delete(file);
+                File.WriteAllText(file, stored);
+                WhenShown(delegate(ContentAwarenessProperty content)
+                {
+                    File.Delete(file);
+                    Directory.CreateDirectory(file);
+                    GetField<Button>(content, "btnOK").PerformClick();
+                    changed.Add(content.ContentWasChanged);
+                });
+                Call(page, "SetContentAwareness");
+                Directory.Delete(file);
+                File.WriteAllText(file, stored);
+            });
+
+            Assert.Equal(new[] { false, false }, changed);
         }
 
         [Fact]
