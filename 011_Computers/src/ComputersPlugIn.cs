@@ -969,7 +969,9 @@ namespace Computers
 
             // Read sort mode for current group
             bool ascending = this.computersSortedAscending;
-            // Method will toggle ascending flag, read descending as ascending flag is not changed
+            // The new rows are sorted by their text: flagged as changed, the method re-sorts them
+            // with the column's key type and leaves the ascending flag as it is
+            this.computersListChanged = true;
             ReorderComputersForColumn ((int) this.selectedComputersColumn);
             this.computersSortedAscending = ascending;
 
@@ -1214,10 +1216,10 @@ namespace Computers
                         lastSelected = i;
                     }
                 }
-                if (ensureVisible)
+                // lastSelected stays -1 when none of the saved GUIDs are among the current rows,
+                // and there is then no row to scroll to.
+                if (ensureVisible && lastSelected >= 0)
                 {
-                    // lastSelected stays -1 when none of the saved GUIDs are among the current
-                    // rows.
                     this.lvComputers.EnsureVisible(lastSelected);
                 }
 

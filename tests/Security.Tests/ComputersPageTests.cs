@@ -3,6 +3,7 @@ extern alias ComputersPart;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -240,6 +241,31 @@ namespace Security.Tests
             Assert.True(marked.PendingDeployment);
             Assert.Equal((int)DeploymentType.dtUninstall, marked.DeploymentType);
             Assert.Single(ActivityMessages().FindAll(m => m.Contains("pc-new")));
+        }
+
+        [Fact]
+        public void TheScheduleOrderHoldsAfterAReload()
+        {
+            string december = StoreComputer("pc-december", PolicyGuid, true, 0, 0, "");
+            string january = StoreComputer("pc-january", PolicyGuid, true, 0, 0, "");
+            StoreComputer("pc-unscheduled", PolicyGuid, false, 0, 40000, "");
+            ESECCrmi.Computers store = new ESECCrmi.Computers();
+            store.Begin();
+            store.GetComputerByGuid(december).ScheduleDeployment = new DateTime(2026, 12, 1).ToOADate();
+            store.GetComputerByGuid(january).ScheduleDeployment = new DateTime(2027, 1, 5).ToOADate();
+            store.Commit();
+            List<string> order = null;
+
+            RunPage(delegate(IFramework framework, ComputersPlugIn page)
+            {
+                ListView list = GetField<ListView>(page, "lvComputers");
+                Call(page, "lvComputers_ColumnClick", list, new ColumnClickEventArgs((int)ComputersColumn.SheduledFor));
+                Call(page, "ReloadComputers", true);
+                WaitForList(page);
+                order = Enumerable.Range(0, list.VirtualListSize).Select(i => ((ComputerRow)Call(page, "GetComputerByIndex", i)).ComputerName).ToList();
+            });
+
+            Assert.Equal(new[] { "pc-unscheduled", "pc-december", "pc-january" }, order);
         }
 
         [Fact]
