@@ -1503,9 +1503,10 @@ namespace Initializer
                 UInt32 bytesNeeded = 0;
                 // needs 4k
                 IntPtr intPtrQueryConfig = Marshal.AllocHGlobal(4096);
-                QueryServiceConfig(intPtrService, intPtrQueryConfig, 4096, out bytesNeeded);
                 QUERY_SERVICE_CONFIG objConfig = new QUERY_SERVICE_CONFIG();
-                Marshal.PtrToStructure(intPtrQueryConfig, objConfig);
+                // A failed query writes nothing to the buffer, so no name is read from it
+                if (QueryServiceConfig(intPtrService, intPtrQueryConfig, 4096, out bytesNeeded))
+                    Marshal.PtrToStructure(intPtrQueryConfig, objConfig);
                 Marshal.FreeHGlobal(intPtrQueryConfig);
 
                 returnValue = objConfig.lpServiceStartName;
