@@ -103,9 +103,8 @@ namespace AlreLix.Net.DsObjectPickerWrapper
     #region SelectionDataObject
     /// <summary>
     /// The picker's result. GetData puts the selection list in a new global memory block:
-    /// cItems (int32), cFetchedAttributes (int32, 0), then cItems DS_SELECTION records written with
-    /// Marshal.StructureToPtr, which the reader frees with Marshal.DestroyStructure. The block itself
-    /// belongs to the reader.
+    /// cItems (int32), cFetchedAttributes (int32, 0), cItems DS_SELECTION records, then the records'
+    /// strings, which point into the same block. The block belongs to the reader.
     /// </summary>
     internal class SelectionDataObject : IDataObject
     {
@@ -131,12 +130,29 @@ namespace AlreLix.Net.DsObjectPickerWrapper
         {
             int recordSize = Marshal.SizeOf(typeof(DS_SELECTION));
             int headerSize = Marshal.SizeOf(typeof(uint)) * 2;
-            IntPtr block = GlobalAlloc(GPTR, new UIntPtr((uint)(headerSize + recordSize * selection.Count)));
-            Marshal.WriteInt32(block, 0, selection.Count);
-            Marshal.WriteInt32(block, 4, 0);
-            for (int i = 0; i < selection.Count; i++)
+            List<DS_SELECTION> records = selection.ConvertAll(ToSelection);
+            int textSize = 0;
+            foreach (DS_SELECTION record in records)
             {
-                Marshal.StructureToPtr(ToSelection(selection[i]), new IntPtr(block.ToInt64() + headerSize + i * recordSize), false);
+                foreach (string text in Texts(record))
+                    textSize += (text.Length + 1) * 2;
+            }
+            IntPtr block = GlobalAlloc(GPTR, new UIntPtr((uint)(headerSize + recordSize * records.Count + textSize)));
+            Marshal.WriteInt32(block, 0, records.Count);
+            Marshal.WriteInt32(block, 4, 0);
+            long textAt = block.ToInt64() + headerSize + recordSize * records.Count;
+            for (int i = 0; i < records.Count; i++)
+            {
+                // the four string pointers lead the record; the zeroed block ends each text
+                IntPtr recordAt = new IntPtr(block.ToInt64() + headerSize + i * recordSize);
+                string[] texts = Texts(records[i]);
+                for (int field = 0; field < texts.Length; field++)
+                {
+                    Marshal.WriteIntPtr(recordAt, field * IntPtr.Size, new IntPtr(textAt));
+                    Marshal.Copy(texts[field].ToCharArray(), 0, new IntPtr(textAt), texts[field].Length);
+                    textAt += (texts[field].Length + 1) * 2;
+                }
+                Marshal.WriteInt32(recordAt, (int)Marshal.OffsetOf(typeof(DS_SELECTION), "flScopeType"), (int)records[i].flScopeType);
             }
             b.tymed = (uint)TYMED.TYMED_HGLOBAL;
             b.hGlobal = block;
@@ -160,6 +176,14 @@ namespace AlreLix.Net.DsObjectPickerWrapper
             record.pvarFetchedAttributes = IntPtr.Zero;
             record.flScopeType = local ? DSOP_SCOPE_TYPE_FLAGS.DSOP_SCOPE_TYPE_TARGET_COMPUTER : DSOP_SCOPE_TYPE_FLAGS.DSOP_SCOPE_TYPE_UPLEVEL_JOINED_DOMAIN;
             return record;
+        }
+
+        /// <summary>
+        /// The strings of a record, in the order of its fields.
+        /// </summary>
+        private static string[] Texts(DS_SELECTION record)
+        {
+            return new string[] { record.pwzName, record.pwzADsPath, record.pwzClass, record.pwzUPN };
         }
 
         public void GetDataHere(ref FORMATETC pFormatEtc, ref STGMEDIUM b)

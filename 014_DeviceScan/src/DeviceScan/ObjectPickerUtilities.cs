@@ -182,10 +182,9 @@ namespace DeviceScan
                     for (int i = 0; i < nTotalUsersAndGroups; i++)
                     {
                         // Get user details in DS_SELECTION format
+                        // The strings are copied into dsSelect; their unmanaged text lies in the
+                        // picker's block, which is not the caller's to free piece by piece.
                         DS_SELECTION dsSelect = (DS_SELECTION)(Marshal.PtrToStructure(tempPtr, typeof(DS_SELECTION)));
-                        // The strings were already copied into dsSelect by PtrToStructure, so they
-                        // remain usable after the unmanaged copies are released here.
-                        Marshal.DestroyStructure(tempPtr, typeof(DS_SELECTION));
 
                         // Move to next selected user or group
                         tempPtr = (IntPtr)((long)tempPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
@@ -264,8 +263,9 @@ namespace DeviceScan
 
                         string SID = "";
                         // The return value is ignored, so an account whose SID lookup fails gets
-                        // an empty Sid rather than stopping the loop.
-                        GetSidForUser(dsSelect.pwzUPN, ref SID);
+                        // an empty Sid rather than stopping the loop. Groups and local or downlevel
+                        // accounts have no UPN and are looked up as domain\name.
+                        GetSidForUser(String.IsNullOrEmpty(dsSelect.pwzUPN) ? domainName + dsSelect.pwzName : dsSelect.pwzUPN, ref SID);
                         arrUserGroup[i].Sid = SID;
                     }
                 }
@@ -595,7 +595,6 @@ namespace DeviceScan
                     {
                         // Get computer details in DS_SELECTION format
                         DS_SELECTION dsSelect = (DS_SELECTION)(Marshal.PtrToStructure(tempPtr, typeof(DS_SELECTION)));
-                        Marshal.DestroyStructure(tempPtr, typeof(DS_SELECTION));
 
                         // Move to next selected computer
                         tempPtr = (IntPtr)((long)tempPtr + Marshal.SizeOf(typeof(DS_SELECTION)));
