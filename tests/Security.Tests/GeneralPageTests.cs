@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using EditLicenseKey;
@@ -117,7 +116,7 @@ namespace Security.Tests
         [InlineData("no build", "Could not check for newer builds: ")]
         public void CheckForNewerBuildsComparesTheLatestBuildWithTheInstalledOne(string answer, string expected)
         {
-            int port = FreePort();
+            int port = TestEnvironment.FreePort();
             string server = "http://127.0.0.1:" + port;
             ESECCrmi.Settings.Miscellaneous misc = new ESECCrmi.Settings.Miscellaneous();
             misc.SetModule("UpdateTool");
@@ -230,15 +229,6 @@ namespace Security.Tests
             for (int i = 0; i < keysAndValues.Length; i += 2)
                 updates.SetProperty(keysAndValues[i], keysAndValues[i + 1]);
             updates.Commit();
-        }
-
-        private static int FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         #endregion

@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using ESECCrmi;
@@ -45,7 +43,7 @@ namespace Security.Tests
             TestEnvironment.Ensure();
             DataFolder = Path.Combine(TestEnvironment.Root, "sql-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataFolder);
-            Port = FreePort();
+            Port = TestEnvironment.FreePort();
 
             string exe = Path.GetFullPath(Path.Combine(TestEnvironment.BinDir, "..", "..", "..", "bin", "SqlServer.exe"));
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + DataFolder + "\" " + User + " " + Password);
@@ -154,15 +152,6 @@ namespace Security.Tests
             }
             if (savedSettings != null)
                 File.WriteAllText(settingsFile, savedSettings);
-        }
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using ESECCrmi;
 
 namespace Security.Tests
@@ -71,5 +73,17 @@ namespace Security.Tests
         /// Touches the static constructor before a test uses the product's classes.
         /// </summary>
         public static void Ensure() { }
+
+        /// <summary>
+        /// A loopback port that nothing listens on at the moment.
+        /// </summary>
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace Security.Tests
             Directory.CreateDirectory(Path.Combine(served, "updates"));
             Directory.CreateDirectory(downloads);
 
-            port = FreePort();
+            port = TestEnvironment.FreePort();
             server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(TestEnvironment.BinDir, "UpdateServer.exe"), port, served)) { UseShellExecute = false });
             WaitForServer();
 
@@ -181,7 +181,7 @@ namespace Security.Tests
         {
             string package = Path.Combine(served, "updates", "good.zip");
             MakePackage(Path.GetDirectoryName(package), "good.zip");
-            string url = "http://127.0.0.1:" + FreePort() + "/updates/";
+            string url = "http://127.0.0.1:" + TestEnvironment.FreePort() + "/updates/";
             using (HttpListener chunked = new HttpListener())
             {
                 chunked.Prefixes.Add(url);
@@ -348,15 +348,6 @@ namespace Security.Tests
             {
                 AppDomain.Unload(domain);
             }
-        }
-
-        private static int FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int free = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return free;
         }
 
         #endregion
